@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing; all jackpot behavior comes from BaseJackpotManager.
+/// </summary>
+public class BeautifulGoddessJackpotManager : BaseJackpotManager {
+}

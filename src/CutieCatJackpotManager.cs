@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base jackpot behaviour unchanged.
+/// </summary>
+public class CutieCatJackpotManager : BaseJackpotManager
+{}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour of its own beyond the shown BaseSymbol base class.
+/// </summary>
+public class FortuneDragonJackpotSymbol : BaseSymbol
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses BaseSymbol behaviour unchanged.
+/// </summary>
+public class FortuneFullmoonBridgeSymbols : BaseSymbol
+{
+}

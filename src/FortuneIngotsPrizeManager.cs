@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses BasePrizeManager behaviour unchanged.
+/// </summary>
+public class FortuneIngotsPrizeManager : BasePrizeManager
+{
+  
+}

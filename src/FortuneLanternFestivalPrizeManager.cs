@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class FortuneLanternFestivalPrizeManager : BasePrizeManager
+{
+    public void PlayWild()
+    {
+    }
+}

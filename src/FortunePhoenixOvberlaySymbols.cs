@@ -1,0 +1,8 @@
+using UnityEngine;
+using DG.Tweening;
+/// <summary>
+/// This class has no members.
+/// </summary>
+public class FortunePhoenixOvberlaySymbols : MonoBehaviour
+{
+}

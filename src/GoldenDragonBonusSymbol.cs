@@ -1,0 +1,7 @@
+using BaseSlotEnums;
+
+/// <summary>
+/// Marker type for bonus reel symbols.
+/// </summary>
+public class GoldenDragonBonusSymbol : BaseSymbol {
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base jackpot behaviour unchanged.
+/// </summary>
+public class SweetieGangxiJackpotManager : BaseJackpotManager
+{
+}
