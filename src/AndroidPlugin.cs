@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PRIVORA.GoogleAnalytics_NS;
 using UnityEngine;
 using UnityEngine.Purchasing;
 

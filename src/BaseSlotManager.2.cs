@@ -8,7 +8,7 @@ using UnityEngine;
 /// Drives the round flow as a state machine keyed by GameState values cast to int; subclasses may
 /// register extra integer states through OnChangeState(int).
 /// </summary>
-public abstract class BaseSlotManager : StateMachine<int>
+public abstract partial class BaseSlotManager : StateMachine<int>
 {
     public SlotCommon.SpinResponse SpinResult { get { return spinResponse; } }
     protected SlotCommon.SpinResponse spinResponse;

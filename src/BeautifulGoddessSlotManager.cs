@@ -82,7 +82,7 @@ public class BeautifulGoddessSlotManager : BaseSlotManager<Slot11.SpinResponse>
         }
 
         // Free spins go straight to their end state; normal spins continue to MORE.
-        OnChangeState(IsFreeSpinMode? GameState.FREE_SPIN_END : GameState.MORE);
+        OnChangeState(IsFreeSpinMode? GameState.FREE_WIN : GameState.WIN);
     }
 
     IEnumerator FadeBGM()

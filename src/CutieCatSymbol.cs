@@ -45,7 +45,7 @@ public class CutieCatSymbol : BaseSymbol
         {
             base.ChangeSymbolAction(action);
             // Going back to normal also hides every multiplier overlay.
-            if (action == Symbol_Action.Normal)
+            if (action == Symbol_Action.Idle)
             {
                 DeactiveAllMulti();
             }

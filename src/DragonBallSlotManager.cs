@@ -258,7 +258,7 @@ public class DragonBallSlotManager : BaseSlotManager<Slot7.SpinResponse>
         }
 
         // Free spins keep the bonus track at full volume. Only normal spins fade the music.
-        OnChangeState(!IsFreeSpinMode ? GameState.PRIZE_START : GameState.FREE_PRIZE_START);
+        OnChangeState(!IsFreeSpinMode ? GameState.WIN : GameState.FREE_WIN);
     }
 
     IEnumerator FadeBGM()

@@ -180,7 +180,7 @@ public class FortuneDragonJackpotSlotManager : BaseSlotManager<Slot13.SpinRespon
 			{
 				Sound.Stop("013_reel_03");
 			}
-			OnChangeState((!IsFreeSpinMode) ? GameState.FINISH : GameState.FREEEND);
+			OnChangeState((!IsFreeSpinMode) ? GameState.WIN : GameState.FREE_WIN);
 		}
 	}
 

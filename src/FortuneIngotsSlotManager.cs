@@ -116,7 +116,7 @@ public class FortuneIngotsSlotManager : BaseSlotManager<Slot1.SpinResponse>
             StartCoroutine(FadeBGM());
         }
 
-        OnChangeState(IsFreeSpinMode ? GameState.FREE_SPIN_END : GameState.WIN);
+        OnChangeState(IsFreeSpinMode ? GameState.FREE_WIN : GameState.WIN);
     }
 
     IEnumerator FadeBGM()

@@ -472,7 +472,7 @@ public class FortuneLanternFestivalSymbols : BaseSymbol
     {
         if (GetCurrentIndex() == 15)
         {
-            if (action == Symbol_Action.STOP) TriggerAnim.Play("15");
+            if (action == Symbol_Action.Idle) TriggerAnim.Play("15");
         }
         base.ChangeSymbolAction(action);
     }

@@ -68,7 +68,7 @@ public class FortunePhoenixJackpotPopupManager : MonoBehaviour
         // once.
         if(timeoutBgm)                                                              // timeoutBgm이 true와 같을때
         {
-            Common.Sound.Stop(((FortunePhoenixSlotManager)BaseSlotManager.Instance).SOUND_JACKPOTRESULT_TWEENDOWN);    // 잭팟결과 Jump사운드 정지 
+            Sound.Stop(((FortunePhoenixSlotManager)BaseSlotManager.Instance).SOUND_JACKPOTRESULT_TWEENDOWN);    // 잭팟결과 Jump사운드 정지 
             StartCoroutine(FadeBGM(0.5f, true));                                    // BGM 페이드인 코루틴 실행
             timeoutBgm = false;                                                     // timeoutBgm 초기화
         }
@@ -111,7 +111,7 @@ public class FortunePhoenixJackpotPopupManager : MonoBehaviour
             yield return null;                                                                          // 한 프레임 대기
         }
         timeout = false;                                                                                // 타임오버인지 체크하는 변수 false 처리
-        Common.Sound.Stop(((FortunePhoenixSlotManager)BaseSlotManager.Instance).SOUND_JACKPOTRESULT_TWEENDOWN);            // 잭팟결과 Jump사운드 정지
+        Sound.Stop(((FortunePhoenixSlotManager)BaseSlotManager.Instance).SOUND_JACKPOTRESULT_TWEENDOWN);            // 잭팟결과 Jump사운드 정지
     }
     /// <summary>
     /// BGM 페이드인 코루틴 함수
@@ -129,7 +129,7 @@ public class FortunePhoenixJackpotPopupManager : MonoBehaviour
             // Volume drops linearly, reaching zero after fadeouttime seconds; with 0.7 at 60 fps
             // it falls about 0.024 per frame.
             volume -= (Time.deltaTime / fadeouttime);                                                               // 볼륨값 계산
-            Common.Sound.ChangeVolume(volume);                                                                      // 볼륨값 대입
+            Sound.ChangeVolume(volume);                                                                      // 볼륨값 대입
             yield return null;                                                                                      // 한 프레임 대기
         }
         // The slot background music is only restarted when bonusreelBG is true, even if the fade

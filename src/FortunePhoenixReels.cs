@@ -63,7 +63,7 @@ public class FortunePhoenixReels : BaseReel
             ReelTranslate(ratio, false);
         }
 
-        m_ReelingMode = ReelingMode.Linear;
+        m_ReelingMode = (int)ReelMove.READYTOSTOP;
         yield return RountineSpin();
 
         while (true)
@@ -76,7 +76,7 @@ public class FortunePhoenixReels : BaseReel
 
         yield return RountineStopping();
 
-        m_ReelingMode = ReelingMode.Normal;
+        m_ReelingMode = (int)ReelMove.STOPPING;
 
         StartCoroutine(sounddelay());
         stopCount = 0;
@@ -175,13 +175,13 @@ public class FortunePhoenixReels : BaseReel
                 for (int i = symbols.Length - 1; i > 0; i--)
                 {
                     symbols[i].ChangeSymbolIndex(symbols[i - 1].GetCurrentIndex());
-                    if (m_ReelingMode == ReelingMode.Linear)
+                    if (m_ReelingMode == (int)ReelMove.READYTOSTOP)
                     {
                         symbols[i].ChangeSymbolAction(BaseSymbol.Symbol_Action.Unuse);
                     }
                 }
                 symbols[0].ChangeSymbolIndex(getReelStrip(currentReelStripIndex + symbols.Length - 1), true);
-                if (m_ReelingMode == ReelingMode.Linear)
+                if (m_ReelingMode == (int)ReelMove.READYTOSTOP)
                 {
                     symbols[0].ChangeSymbolAction(BaseSymbol.Symbol_Action.Unuse);
                 }

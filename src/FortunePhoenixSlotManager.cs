@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;
-using CodeStage.AntiCheat.Storage;
 using DG.Tweening;
 
 public class FortunePhoenixSlotManager : BaseSlotManager<Slot16.SpinResponse>

@@ -1,8 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using BaseSlotEnums;
 using TMPro;
-using SelroRex.CommonSlot;
 
 /// <summary>
 /// Symbol view with masked and expanding wild states; animation clips are named by symbol index

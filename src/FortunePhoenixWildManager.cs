@@ -1,5 +1,4 @@
 using UnityEngine;
-using SelroRex.CommonSlot;
 
 /// <summary>
 /// Keeps one pooled expanding wild per reel, created on first use.

@@ -4,15 +4,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
-using PRIVORA.Lib;
 using UniRx;
 using Facebook.Unity;
 using ExitGames.Client.Photon;
 using PRIVORA.Data;
 using META.Chat;
-using JetBrains.Annotations;
 using Newtonsoft.Json.Linq;
-using SelectableItemList;
 
 public class GameManager : MonoBehaviour
 {

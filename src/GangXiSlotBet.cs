@@ -46,7 +46,7 @@ public class GangXiSlotBet : MultiSlotBet
 
         // The text is refreshed in every state, but the affordability color changes only when the
         // slot is idle.
-        if (BaseSlotManager.Instance.GetState() != SlotState.IDLE)
+        if (BaseSlotManager.Instance.GetState() != (int)BaseSlotManager.GameState.READY)
             return;
 
         // Coin check

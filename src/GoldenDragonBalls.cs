@@ -1,7 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using BaseSlotEnums;
-using SelroRex.CommonSlot;
 
 /// <summary>
 /// Collectible ball counter: each ball goes from idle to animating to held.

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BaseSlotEnums;
-using SelroRex.CommonSlot;
 
 /// <summary>
 /// Reel for the two-reel bonus spin that picks free spins and a multiplier.
@@ -38,7 +36,7 @@ public class GoldenDragonBonusReel : BaseReel {
             prePose = heightInterval * symbols.Length * startCurve.Evaluate(time);
         }
         
-        m_ReelingMode = Enum_ReelingMode.Spinning;
+        m_ReelingMode = (int)ReelMove.READYTOSTOP;
 
         yield return RountineSpin();
 
@@ -49,7 +47,7 @@ public class GoldenDragonBonusReel : BaseReel {
 
         yield return RountineStopping();
 
-        m_ReelingMode = Enum_ReelingMode.Stop;
+        m_ReelingMode = (int)ReelMove.STOPPING;
         stopCount = 0;
 
         HideSpeedReelBG();

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BaseSlotEnums;
-using SelroRex.CommonSlot;
 using TMPro;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using BaseSlotEnums;
 
 /// <summary>
 /// Marker type for bonus reel symbols.

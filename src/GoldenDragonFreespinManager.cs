@@ -1,4 +1,3 @@
-using SelroRex.CommonSlot;
 
 /// <summary>
 /// Shared free spin values: WildMultiplier is used as the bonus reel 1 stop index.

@@ -1,4 +1,3 @@
-using SelroRex.CommonSlot;
 
 public class GoldenDragonPrizeManager : BasePrizeManager {
     /// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using BaseSlotEnums;
-using SelroRex.CommonSlot;
 
 /// <summary>
 /// Main game reel; the speed-reel background is turned off for this game.

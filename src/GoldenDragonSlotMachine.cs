@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using BaseSlotEnums;
-using SelroRex.CommonSlot;
 
 /// <summary>
 /// Main five-reel machine with fixed start layouts for the normal and bonus screens.

@@ -172,7 +172,7 @@ public partial class GoldenDragonSlotManager : BaseSlotManager<Slot6.SpinRespons
 			yield return new WaitForSeconds(m_ScatterNotableTimer);
 		}
 
-		OnChangeState((IsFreeSpinMode ? GameState.FREESPIN_HITEVENT : GameState.NORMALSPIN_HITEVENT));
+		OnChangeState((IsFreeSpinMode ? GameState.FREE_WIN : GameState.WIN));
 	}
 
 	/// <summary>

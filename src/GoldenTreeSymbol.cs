@@ -27,7 +27,7 @@ public class GoldenTreeSymbol : BaseSymbol
 
     public override void ChangeSymbolAction(Symbol_Action action)
     {
-        if (GetCurrentIndex() == 15 && action == Symbol_Action.Symbol_Action_Idle)
+        if (GetCurrentIndex() == 15 && action == Symbol_Action.Idle)
         {
             TriggerAnim.Play("15");
         }

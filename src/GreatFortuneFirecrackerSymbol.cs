@@ -35,7 +35,7 @@ public class GreatFortuneFirecrackerSymbol : BaseSymbol
 
     public override void ChangeSymbolAction(Symbol_Action action)
     {
-        if (GetCurrentIndex() == 15 && action == Symbol_Action.GENERIC)
+        if (GetCurrentIndex() == 15 && action == Symbol_Action.Idle)
         {
             TriggerAnim.Play("15");
         }

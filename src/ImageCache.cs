@@ -5,7 +5,6 @@ using UnityEngine.Networking;
 using System;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine.UI;
-using UnityEngine.Assertions;
 
 /// <summary>
 /// Supplies textures from built-in Resources first, then the disk cache, then a download. All

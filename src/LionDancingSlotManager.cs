@@ -482,7 +482,7 @@ public class LionDancingSlotManager : BaseSlotManager<Slot4.SpinResponse>
         {
             StartCoroutine(FadeBGM());
         }
-        OnChangeState(!IsFreeSpinMode ? GameState.EVALUATE : GameState.FREE_EVALUATE);
+        OnChangeState(!IsFreeSpinMode ? GameState.WIN : GameState.FREE_WIN);
     }
 
     private IEnumerator FadeBGM()

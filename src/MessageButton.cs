@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ArabicSupport;
 
 public class MessageButton : Hidable {
     public static MessageButton instance;

@@ -294,7 +294,7 @@ public class MonkeyKingSlotManager : BaseSlotManager<Slot3.SpinResponse>
 
         // The state is set now and then set again by DirectReelDelay, 0.4 seconds later in
         // CONTINUE mode.
-        OnChangeState(IsFreeSpinMode == false ? GameState.Idle : GameState.WaitEnd);
+        OnChangeState(IsFreeSpinMode == false ? GameState.WIN : GameState.FREE_WIN);
     }
 
     IEnumerator DirectReelDelay(bool bIsExtra)
@@ -302,7 +302,7 @@ public class MonkeyKingSlotManager : BaseSlotManager<Slot3.SpinResponse>
         float DelayTimer = (bIsExtra == true) ? 0.4f : 0.0f;
         yield return new WaitForSeconds(DelayTimer);
 
-        OnChangeState(IsFreeSpinMode == false ? GameState.Idle : GameState.WaitEnd);
+        OnChangeState(IsFreeSpinMode == false ? GameState.WIN : GameState.FREE_WIN);
     }
 
     //보너스심볼 3개등장 프리스핀진입

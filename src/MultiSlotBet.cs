@@ -82,7 +82,7 @@ public class MultiSlotBet : SlotBet
 
         // The texts are always refreshed, but the red or white affordability colour changes only
         // during Play, so it keeps its last value in any other state.
-        if (BaseSlotManager.instance.GetState() != BaseSlotManager.State.Play)
+        if (BaseSlotManager.instance.GetState() != (int)BaseSlotManager.GameState.READY)
             return;
 
         if (BaseSlotUI.instance.CheckCoin() == false)

@@ -12,6 +12,7 @@ using SlotCommon;
 
 using PRIVORA;
 using PRIVORA.Data;
+using PRIVORA.Protocol;
 
 using META.Chat;
 
@@ -719,7 +720,7 @@ public class NetworkManager : Photon.PunBehaviour
 
         // Login is sent directly, outside the queue. Its answer comes through OnLoginResult, not
         // OnCustomResponse.
-        return PhotonNetwork.networkingPeer.OpCustom(OperationCode.INIT, data, true);
+        return PhotonNetwork.networkingPeer.OpCustom(OperationCode.Login, data, true);
     }
 
     #region User Command
@@ -728,7 +729,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = MakeArg();
 
-        return this.SendCustomRequest(OperationCode.ENTER_LOBBY, (byte)MessageCode.SLOT_LIST, data,
+        return this.SendCustomRequest(OperationCode.GetSlotList, (byte)MessageCode.SLOT_LIST, data,
             (retCode, jsonData) =>
             {
                 JToken json = JToken.Parse(jsonData);
@@ -742,7 +743,7 @@ public class NetworkManager : Photon.PunBehaviour
 		data.Add((int)MessageCode.VERSION, UserInfoManager.GetVersion());
 		data.Add((int)MessageCode.PLATFORM, UserInfoManager.GetPlatform());
 
-		return this.SendCustomRequest(OperationCode.GET_ASSETBUNDLE_INFO, (byte)MessageCode.ASSETBUNDLE_INFO_LIST, data,
+		return this.SendCustomRequest(OperationCode.GetBundleInfoList, (byte)MessageCode.ASSETBUNDLE_INFO_LIST, data,
             (retCode, jsonData) =>
             {
                 JToken json = JToken.Parse(jsonData);
@@ -880,7 +881,7 @@ public class NetworkManager : Photon.PunBehaviour
         data[(int)MessageCode.DEBUG_STOP_INDEX] = debug_stopIndex;
         data[(int)MessageCode.SPIN_TYPE] = (int)spinType;
 
-        this.SendCustomRequest(OperationCode.SPIN, new byte[] { (byte)MessageCode.SPIN, (byte)MessageCode.ASSETS }, data,
+        this.SendCustomRequest(OperationCode.Spin, new byte[] { (byte)MessageCode.SPIN, (byte)MessageCode.ASSETS }, data,
             (retCode, jsonData) =>
             {
                 WriteLog("OnSpinResult:{0}", new object[] { jsonData[0] });
@@ -917,7 +918,7 @@ public class NetworkManager : Photon.PunBehaviour
         data[(int)MessageCode.UUID] = slotUuid;
         data[(int)MessageCode.BONUS] = bonus;
 
-        return SendCustomRequest(OperationCode.SELECT_BONUS, (byte)MessageCode.BONUS, data, (retCode, jsonData) =>
+        return SendCustomRequest(OperationCode.SelectBonus, (byte)MessageCode.BONUS, data, (retCode, jsonData) =>
         {
             JToken json = JToken.Parse(jsonData);
             action(json);
@@ -929,7 +930,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data[(int)MessageCode.EXTERN_USER_ID] = userId;
 
-        return SendCustomRequest(OperationCode.GET_PROFILE, (byte)MessageCode.PROFILE, data, (retCode, jsonData) =>
+        return SendCustomRequest(OperationCode.GetProfile, (byte)MessageCode.PROFILE, data, (retCode, jsonData) =>
         {
             JToken json = JToken.Parse(jsonData);
             action(json);
@@ -941,7 +942,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data[(int)MessageCode.PROFILE] = jsonString;
 
-        return SendCustomRequest(OperationCode.UPDATE_PROFILE, (byte)MessageCode.SUCCESS, data,
+        return SendCustomRequest(OperationCode.UpdateProfile, (byte)MessageCode.SUCCESS, data,
             (retCode, jsonData) =>
             {
                 UpdatePhotonProperty();
@@ -954,7 +955,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data[(int)MessageCode.PLAYER_ID] = playerId;
 
-        return this.SendCustomRequest(OperationCode.GET_PLAYER_PROFILE, (byte)MessageCode.PLAYER_PROFILE, data,
+        return this.SendCustomRequest(OperationCode.GetPlayerProfile, (byte)MessageCode.PLAYER_PROFILE, data,
             (retCode, jsonData) =>
             {
                 var _profile = JsonUtil.Deserialize<PRIVORA.Data.PlayerProfile>(jsonData);
@@ -966,7 +967,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = this.MakeArg();
 
-        return this.SendCustomRequest(OperationCode.GET_NEAR_PLAYER, (byte)MessageCode.NEAR_PLAYER, data,
+        return this.SendCustomRequest(OperationCode.GetNearPlayer, (byte)MessageCode.NEAR_PLAYER, data,
             (retCode, jsonData) =>
             {
                 var _nearPlayer = JsonUtil.Deserialize<List<PRIVORA.Data.PlayerProfile>>(jsonData);
@@ -978,7 +979,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = this.MakeArg();
 
-        return this.SendCustomRequest(OperationCode.GET_FRIEND, (byte)MessageCode.NEAR_PLAYER, data,
+        return this.SendCustomRequest(OperationCode.GetFriends, (byte)MessageCode.NEAR_PLAYER, data,
             (retCode, jsonData) =>
             {
                 if (retCode != ReturnCode.SUCCESS)
@@ -1041,7 +1042,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data[(int)MessageCode.PLAYER_ID] = friendId;
 
-        return this.SendCustomRequest(OperationCode.ADD_FRIEND, (byte)MessageCode.SUCCESS, data,
+        return this.SendCustomRequest(OperationCode.AddFriend, (byte)MessageCode.SUCCESS, data,
             (retCode, jsonData) =>
             {
                 action();
@@ -1053,7 +1054,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data[(int)MessageCode.PLAYER_ID] = friendId;
 
-        return this.SendCustomRequest(OperationCode.REMOVE_FRIEND, (byte)MessageCode.SUCCESS, data,
+        return this.SendCustomRequest(OperationCode.RemoveFriend, (byte)MessageCode.SUCCESS, data,
             (retCode, jsonData) =>
             {
                 action();
@@ -1065,7 +1066,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data.Add((int)MessageCode.PLAYER_ID, friendId);
 
-        return this.SendCustomRequest(OperationCode.ACCEPT_FRIEND, (byte)MessageCode.SUCCESS, data,
+        return this.SendCustomRequest(OperationCode.AcceptFriend, (byte)MessageCode.SUCCESS, data,
             (retCode, jsonData) =>
             {
                 action();
@@ -1077,7 +1078,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data.Add((int)MessageCode.PLAYER_ID, friendId);
 
-        return this.SendCustomRequest(OperationCode.CANCEL_FRIEND, (byte)MessageCode.SUCCESS, data,
+        return this.SendCustomRequest(OperationCode.CancelFriend, (byte)MessageCode.SUCCESS, data,
             (retCode, jsonData) =>
             {
                 action();
@@ -1089,7 +1090,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data.Add((int)MessageCode.EXTERN_USER_ID, likedUserId);
 
-        return SendCustomRequest(OperationCode.LIKE_USER, (byte)MessageCode.LIKE_USER_DATETIME, data,
+        return SendCustomRequest(OperationCode.LikeUser, (byte)MessageCode.LIKE_USER_DATETIME, data,
             (retCode, json) =>
             {
                 JToken jResult = JToken.Parse(json);
@@ -1103,7 +1104,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = this.MakeArg();
 
-        return this.SendCustomRequest(OperationCode.GET_PRODUCT_LIST, (byte)MessageCode.PRODUCT_LIST, data,
+        return this.SendCustomRequest(OperationCode.GetProductList, (byte)MessageCode.PRODUCT_LIST, data,
             (retCode, jsonData) =>
             {
                 if (retCode == ReturnCode.SUCCESS)
@@ -1131,10 +1132,10 @@ public class NetworkManager : Photon.PunBehaviour
         switch (type)
         {
             case InAppPurchaseManager.ItemType.ORB:
-                eventCode = OperationCode.CREATE_ORB_PRODUCT_PURCHASE;
+                eventCode = OperationCode.CreateOrbPurchase;
                 break;
             case InAppPurchaseManager.ItemType.BANKRUPT:
-                eventCode = OperationCode.CREATE_BANKRUPT_PRODUCT_PURCHASE;
+                eventCode = OperationCode.CreateBankruptOfferPurchase;
                 break;
             case InAppPurchaseManager.ItemType.SEASON:
                 eventCode = OperationCode.CREATE_SEASON_PRODUCT_PURCHASE;
@@ -1143,7 +1144,7 @@ public class NetworkManager : Photon.PunBehaviour
                 eventCode = OperationCode.CREATE_PIGGY_PRODUCT_PURCHASE;
                 break;
             default:
-                eventCode = OperationCode.CREATE_GENERAL_PRODUCT_PURCHASE;
+                eventCode = OperationCode.CreateProductPurchase;
                 break;
         }
 
@@ -1171,10 +1172,10 @@ public class NetworkManager : Photon.PunBehaviour
         switch (type)
         {
             case InAppPurchaseManager.ItemType.ORB:
-                eventCode = OperationCode.FINISH_ORB_PRODUCT_PURCHASE;
+                eventCode = OperationCode.FinishOrbPurchase;
                 break;
             case InAppPurchaseManager.ItemType.BANKRUPT:
-                eventCode = OperationCode.FINISH_BANKRUPT_PRODUCT_PURCHASE;
+                eventCode = OperationCode.FinishBankruptOfferPurchase;
                 break;
             case InAppPurchaseManager.ItemType.SEASON:
                 eventCode = OperationCode.FINISH_SEASON_PRODUCT_PURCHASE;
@@ -1183,7 +1184,7 @@ public class NetworkManager : Photon.PunBehaviour
                 eventCode = OperationCode.FINISH_PIGGY_PRODUCT_PURCHASE;
                 break;
             default:
-                eventCode = OperationCode.FINISH_GENERAL_PRODUCT_PURCHASE;
+                eventCode = OperationCode.FinishProductPurchase;
                 break;
         }
 
@@ -1211,10 +1212,10 @@ public class NetworkManager : Photon.PunBehaviour
         switch (type)
         {
             case InAppPurchaseManager.ItemType.ORB:
-                eventCode = OperationCode.FAILED_ORB_PRODUCT_PURCHASE;
+                eventCode = OperationCode.FailedOrbPurchase;
                 break;
             case InAppPurchaseManager.ItemType.BANKRUPT:
-                eventCode = OperationCode.FAILED_BANKRUPT_PRODUCT_PURCHASE;
+                eventCode = OperationCode.FailedBankruptOfferPurchase;
                 break;
             case InAppPurchaseManager.ItemType.SEASON:
                 eventCode = OperationCode.FAILED_SEASON_PRODUCT_PURCHASE;
@@ -1223,7 +1224,7 @@ public class NetworkManager : Photon.PunBehaviour
                 eventCode = OperationCode.FAILED_PIGGY_PRODUCT_PURCHASE;
                 break;
             default:
-                eventCode = OperationCode.FAILED_GENERAL_PRODUCT_PURCHASE;
+                eventCode = OperationCode.FailedProductPurchase;
                 break;
         }
 
@@ -1243,7 +1244,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data.Add((int)MessageCode.PACKAGE, JsonUtil.Serialize(purchase));
 
-        return this.SendCustomRequest(OperationCode.PURCHASE_PRODUCT, (byte)MessageCode.PURCHASED, data,
+        return this.SendCustomRequest(OperationCode.Purchase, (byte)MessageCode.PURCHASED, data,
             (retCode, jsonData) =>
             {
                 JToken json = JToken.Parse(jsonData);
@@ -1257,7 +1258,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
 
         // This uses the PURCHASE_PRODUCT operation but reads SALE_INFO from the reply.
-        return SendCustomRequest(OperationCode.PURCHASE_PRODUCT, (byte)MessageCode.SALE_INFO, data,
+        return SendCustomRequest(OperationCode.Purchase, (byte)MessageCode.SALE_INFO, data,
             (retCode, jsonData) =>
             {
                 JToken json = JToken.Parse(jsonData);
@@ -1311,15 +1312,15 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = this.MakeArg();
 
-        return this.SendCustomRequest(OperationCode.GET_SPECIAL_BONUS_INFO, (byte)MessageCode.SPECIAL_BONUS_INFO, data,
+        return this.SendCustomRequest(OperationCode.GetSpecialBonusInfo, (byte)MessageCode.SPECIAL_BONUS_INFO, data,
             (retCode, jsonData) =>
             {
-                UserInfoManager.instance.specialBonusInfo = JsonUtil.Deserialize<SpecialBonus>(jsonData);
+                UserInfoManager.instance.specialBonusInfo = JsonUtil.Deserialize<PRIVORA.Data.SpecialBonus>(jsonData);
                 action(jsonData);
             });
     }
 
-    public bool CollectSpecialBonus(SpecialBonus specialBonus, Action<string> action)
+    public bool CollectSpecialBonus(PRIVORA.Data.SpecialBonus specialBonus, Action<string> action)
     {
         var data = this.MakeArg();
 
@@ -1332,7 +1333,7 @@ public class NetworkManager : Photon.PunBehaviour
 
         data.Add((int)MessageCode.SPECIAL_BONUS_INFO, JsonUtil.Serialize(specialBonusData));
 
-        return this.SendCustomRequest(OperationCode.COLLECT_SPECIAL_BONUS, (byte)MessageCode.SPECIAL_BONUS_RESULT, data,
+        return this.SendCustomRequest(OperationCode.CollectSpecialBonus, (byte)MessageCode.SPECIAL_BONUS_RESULT, data,
             (retCode, jsonData) =>
             {
                 action(jsonData);
@@ -1345,7 +1346,7 @@ public class NetworkManager : Photon.PunBehaviour
 
         data.Add((int)MessageCode.BET_LOTTERY, JsonUtil.Serialize(lottery));
 
-        return this.SendCustomRequest(OperationCode.LOTTERY, (byte)MessageCode.LOTTERY_RESULT, data,
+        return this.SendCustomRequest(OperationCode.Lottery, (byte)MessageCode.LOTTERY_RESULT, data,
             (retCode, jsonData) =>
             {
                 JToken json = JToken.Parse(jsonData);
@@ -1357,7 +1358,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = this.MakeArg();
 
-        return this.SendCustomRequest(OperationCode.GET_LOTTERY_WINNING_INFO, (byte)MessageCode.SUCCESS, data,
+        return this.SendCustomRequest(OperationCode.GetWinLotteryInfo, (byte)MessageCode.SUCCESS, data,
             (retCode, jsonData) =>
             {
                 action();
@@ -1368,7 +1369,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = this.MakeArg();
 
-        return this.SendCustomRequest(OperationCode.CREATE_CLUB, (byte)MessageCode.SUCCESS, data,
+        return this.SendCustomRequest(OperationCode.CreateClub, (byte)MessageCode.SUCCESS, data,
             (retCode, jsonData) =>
             {
                 action();
@@ -1379,7 +1380,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = this.MakeArg();
 
-        return this.SendCustomRequest(OperationCode.JOIN_CLUB, (byte)MessageCode.SUCCESS, data,
+        return this.SendCustomRequest(OperationCode.JoinClub, (byte)MessageCode.SUCCESS, data,
             (retCode, jsonData) =>
             {
                 action();
@@ -1390,7 +1391,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = this.MakeArg();
 
-        return this.SendCustomRequest(OperationCode.EXIT_CLUB, (byte)MessageCode.SUCCESS, data,
+        return this.SendCustomRequest(OperationCode.ExitClub, (byte)MessageCode.SUCCESS, data,
             (retCode, jsonData) =>
             {
                 action();
@@ -1401,7 +1402,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = this.MakeArg();
 
-        return this.SendCustomRequest(OperationCode.DELETE_CLUB, (byte)MessageCode.SUCCESS, data,
+        return this.SendCustomRequest(OperationCode.DeleteClub, (byte)MessageCode.SUCCESS, data,
             (retCode, jsonData) =>
             {
                 action();
@@ -1454,7 +1455,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data.Add((int)MessageCode.FACEBOOK, jsonString);
 
-        return this.SendCustomRequest(OperationCode.UPDATE_FACEBOOK, (byte)MessageCode.FACEBOOK_PROFILE, data, (retCode, jsonData) =>
+        return this.SendCustomRequest(OperationCode.UpdateFacebookUserInfo, (byte)MessageCode.FACEBOOK_PROFILE, data, (retCode, jsonData) =>
         {
             if (retCode == ReturnCode.SUCCESS)
             {
@@ -1469,7 +1470,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data.Add((int)MessageCode.PRODUCT_ID, productId);
 
-        return this.SendCustomRequest(OperationCode.GET_FREE_BANKRUPT_OFFER, (byte)MessageCode.LAST_BUY_THE_COIN, data, (retCode, jsonData) =>
+        return this.SendCustomRequest(OperationCode.GetFreeBankruptOffer, (byte)MessageCode.LAST_BUY_THE_COIN, data, (retCode, jsonData) =>
         {
             long lResult = 0;
             // A missing or invalid reply turns into 0 instead of throwing.
@@ -1484,7 +1485,7 @@ public class NetworkManager : Photon.PunBehaviour
         Dictionary<byte, object> data = this.MakeArg();
         data.Add((int)MessageCode.PRODUCT_ID, productId);
 
-        return this.SendCustomRequest(OperationCode.SELECT_BANKRUPT_OFFER, (byte)MessageCode.SUCCESS, data, (retCode, jsonData) =>
+        return this.SendCustomRequest(OperationCode.SelectBankruptOffer, (byte)MessageCode.SUCCESS, data, (retCode, jsonData) =>
         {
             action();
         });
@@ -1493,7 +1494,7 @@ public class NetworkManager : Photon.PunBehaviour
     public bool CollectDailyBonus(System.Action action)
     {
         var data = this.MakeArg();
-        return this.SendCustomRequest(OperationCode.COLLECT_DAILY_BONUS, (byte)MessageCode.DAILY_BONUS, data, (retCode, jsonData) =>
+        return this.SendCustomRequest(OperationCode.CollectDailyBonus, (byte)MessageCode.DAILY_BONUS, data, (retCode, jsonData) =>
         {
             action();
         });
@@ -1504,7 +1505,7 @@ public class NetworkManager : Photon.PunBehaviour
         Dictionary<byte, object> data = this.MakeArg();
         data.Add((int)MessageCode.LOTTERY_DRAW_RESULT, JsonUtil.Serialize(results));
 
-        return this.SendCustomRequest(OperationCode.COLLECT_LOTTERY, (byte)MessageCode.SUCCESS, data, (retCode, jsonData) =>
+        return this.SendCustomRequest(OperationCode.CollectLottery, (byte)MessageCode.SUCCESS, data, (retCode, jsonData) =>
         {
             action();
         });
@@ -1514,7 +1515,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = this.MakeArg();
 
-        return this.SendCustomRequest(OperationCode.COLLECT_WHEEL, (byte)MessageCode.WHEEL_RESULT, data, (retCode, jsonData) =>
+        return this.SendCustomRequest(OperationCode.CollectWheel, (byte)MessageCode.WHEEL_RESULT, data, (retCode, jsonData) =>
         {
             action(JsonUtil.Deserialize<WheelResult>(jsonData));
         });
@@ -1524,7 +1525,7 @@ public class NetworkManager : Photon.PunBehaviour
     {
         var data = this.MakeArg();
 
-        return SendCustomRequest(OperationCode.GET_LOBBY_STATUS, (byte)MessageCode.LOBBY_STATUS, data,
+        return SendCustomRequest(OperationCode.GetLobbyStatus, (byte)MessageCode.LOBBY_STATUS, data,
             (retCode, jsonData) =>
             {
                 UserInfoManager.instance.Deserialize(jsonData);
@@ -1538,7 +1539,7 @@ public class NetworkManager : Photon.PunBehaviour
 		var data = this.MakeArg();
 		data.Add((int)MessageCode.PICTURE, picture);
 
-		return this.SendCustomRequest(OperationCode.UPDATE_PICTURE, (byte)MessageCode.PICTURE, data, (retCode, jsonData) =>
+		return this.SendCustomRequest(OperationCode.UpdatePicture, (byte)MessageCode.PICTURE, data, (retCode, jsonData) =>
 		{
 			if (retCode != ReturnCode.SUCCESS)
             {
@@ -1564,7 +1565,7 @@ public class NetworkManager : Photon.PunBehaviour
 		data.Add((int)MessageCode.UUID, slotUuid);
 		data.Add((int)MessageCode.BET, bet);
 
-		return this.SendCustomRequest(OperationCode.GET_BANKRUPT_OFFERS, (byte)MessageCode.BANKRUPT_OFFER, data, (retCode, jsonData) =>
+		return this.SendCustomRequest(OperationCode.GetBankruptOffer, (byte)MessageCode.BANKRUPT_OFFER, data, (retCode, jsonData) =>
 		{
 			List<BankruptOffer> list = JsonUtil.Deserialize<List<BankruptOffer>>(jsonData);
 			action(list);
@@ -1574,21 +1575,21 @@ public class NetworkManager : Photon.PunBehaviour
 	public bool UpdateFirstBuyViewCount(Action action)
 	{
 		var data = this.MakeArg();
-		return this.SendCustomRequest(OperationCode.UPDATE_FIRST_BUY_VIEW_COUNT, (byte)MessageCode.SUCCESS, data, (_1, _2) => {action();});
+		return this.SendCustomRequest(OperationCode.UpdateFirstBuyViewCount, (byte)MessageCode.SUCCESS, data, (_1, _2) => {action();});
 	}
 
 	public bool SubscribeSubscription(int subscriptionId, System.Action action)
 	{
 		var data = this.MakeArg();
 		data.Add((int)MessageCode.SUBSCRIPTION_ID, subscriptionId);
-		return this.SendCustomRequest(OperationCode.SUBSCRIBE_SUBSCRIPTION, (byte)MessageCode.SUCCESS, data, (_1, _2) => {action();});
+		return this.SendCustomRequest(OperationCode.SubscribeSubscription, (byte)MessageCode.SUCCESS, data, (_1, _2) => {action();});
 	}
 
 
 	public bool GetShopBonusInfo(Action<PRIVORA.Data.ShopBonus> action)
 	{
 		var data = this.MakeArg();
-		return this.SendCustomRequest(OperationCode.GET_SHOP_BONUS_INFO, (byte)MessageCode.SHOP_BONUS_INFO, data, (retCode, jsonData) =>
+		return this.SendCustomRequest(OperationCode.GetShopBonusInfo, (byte)MessageCode.SHOP_BONUS_INFO, data, (retCode, jsonData) =>
 		{
 			PRIVORA.Data.ShopBonus shopBonus = JsonUtil.Deserialize<PRIVORA.Data.ShopBonus>(jsonData);
 			action(shopBonus);
@@ -1599,7 +1600,7 @@ public class NetworkManager : Photon.PunBehaviour
 	{
 		var data = this.MakeArg();
 		data.Add((int)MessageCode.SHOP_BONUS_INFO, JsonUtil.Serialize(oldBonus));
-		return this.SendCustomRequest(OperationCode.COLLECT_SHOP_BONUS, (byte)MessageCode.SHOP_BONUS_INFO, data, (retCode, jd) =>
+		return this.SendCustomRequest(OperationCode.CollectShopBonus, (byte)MessageCode.SHOP_BONUS_INFO, data, (retCode, jd) =>
 		{
 			PRIVORA.Data.ShopBonus newBonus = JsonUtil.Deserialize<PRIVORA.Data.ShopBonus>(jd);
 			action(newBonus);
@@ -1611,7 +1612,7 @@ public class NetworkManager : Photon.PunBehaviour
 		var data = this.MakeArg();
 		data.Add((int)MessageCode.USER_QUESTION, JsonUtil.Serialize(userQuestion));
 
-		return this.SendCustomRequest(OperationCode.CREATE_USER_QUESTION, (byte)MessageCode.SUCCESS, data, (retCode, jd) =>
+		return this.SendCustomRequest(OperationCode.CreateUserQuestion, (byte)MessageCode.SUCCESS, data, (retCode, jd) =>
 		{
 			action();
 		});
@@ -1621,7 +1622,7 @@ public class NetworkManager : Photon.PunBehaviour
 	{
 		var data = this.MakeArg();
 
-		return this.SendCustomRequest(OperationCode.GET_USER_QUESTION_WITH_ANSWER, (byte)MessageCode.USER_QUESTION_ANSWER, data, (retCode, jsonString) =>
+		return this.SendCustomRequest(OperationCode.GetUserQuestionWithAnswer, (byte)MessageCode.USER_QUESTION_ANSWER, data, (retCode, jsonString) =>
 		{
 			List<UserQuestionAnswer> list = JsonUtil.Deserialize<List<UserQuestionAnswer>>(jsonString);
 			action(list);
@@ -1634,7 +1635,7 @@ public class NetworkManager : Photon.PunBehaviour
 		var data = this.MakeArg();
 		data.Add((int)MessageCode.USER_QUESTION_ID, userQuestionId);
 
-		return this.SendCustomRequest(OperationCode.COLLECT_QUESTION_REWARD_COIN, (byte)MessageCode.SUCCESS, data, (retCode, jsonString) =>
+		return this.SendCustomRequest(OperationCode.CollectQuestionRewardCoin, (byte)MessageCode.SUCCESS, data, (retCode, jsonString) =>
 		{
 			action();
 		});
@@ -2139,7 +2140,7 @@ public class NetworkManager : Photon.PunBehaviour
         var data = this.MakeArg();
         data[(int)MessageCode.UUID] = EnterSlotUuid;
         data[(int)MessageCode.LOBBY_ROOM_TYPE] = IsHighlimit ? (int)ELobbyRoomType.HIGHROLLER : (int)ELobbyRoomType.NORMAL;
-        PhotonNetwork.networkingPeer.OpCustom(OperationCode.ENTER_SLOT_ROOM, data, true);
+        PhotonNetwork.networkingPeer.OpCustom(OperationCode.GetSlotDetail, data, true);
     }
 
     /// <summary>

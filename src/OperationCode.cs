@@ -5,7 +5,7 @@ using System;
 /// and be unique in this class. Callers in other assemblies keep the old number of a const until
 /// they are rebuilt.
 /// </summary>
-public class OperationCode
+public partial class OperationCode
 {
 	/// <summary>
 	/// Any reference to this member raises a warning, and its value stays taken.

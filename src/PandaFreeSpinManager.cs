@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using LitJson;
 
 using TMPro;
-using Mystique;
 
 /// <summary>
 /// Shows free-spin scatter animations per bonus colour and runs the free-spin win board, its

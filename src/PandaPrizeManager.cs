@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
 
-using Mystique;
 
 /// <summary>
 /// Highlights every win line at once, then cycles through them one at a time until StopPrizeSymbol

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using LitJson;
 
 using TMPro;
-using Mystique;
 
 /// <summary>
 /// Reel that treats symbol index 200 as notable and silences its stop sound on extra columns.

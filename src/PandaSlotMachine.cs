@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using LitJson;
 
 using TMPro;
-using Mystique;
 
 /// <summary>
 /// Five-reel panda machine handling fixed opening symbols, the extra-bonus effects, the back-spin

@@ -207,7 +207,7 @@ public class PandaSlotManager : BaseSlotManager<Slot5.SpinResponse>
 
     public void OnEndBackSpin()
     {
-        OnChangeState(!IsFreeSpinMode ? GameState.RESULT_WIN : GameState.FREE_RESULT_WIN);
+        OnChangeState(!IsFreeSpinMode ? GameState.WIN : GameState.FREE_WIN);
     }
 
     public override void OnReelStopAll()
@@ -221,7 +221,7 @@ public class PandaSlotManager : BaseSlotManager<Slot5.SpinResponse>
 
         bool bIsSpeedReelSpin2 = PandaGameMode.instance.speedReelMode == PandaGameMode.SPEEDREEL_MODE.RETURN;
 
-        OnChangeState(!IsFreeSpinMode ? GameState.RESULT_WIN : GameState.FREE_RESULT_WIN);
+        OnChangeState(!IsFreeSpinMode ? GameState.WIN : GameState.FREE_WIN);
     }
 
     IEnumerator DirectReelDelay(bool bIsSpeedReelSpin2)
@@ -230,7 +230,7 @@ public class PandaSlotManager : BaseSlotManager<Slot5.SpinResponse>
 
         yield return new WaitForSeconds(DelayTimer);
 
-        OnChangeState(!IsFreeSpinMode ? GameState.RESULT_WIN : GameState.FREE_RESULT_WIN);
+        OnChangeState(!IsFreeSpinMode ? GameState.WIN : GameState.FREE_WIN);
     }
 
     /// <summary>

@@ -2,11 +2,8 @@ using UnityEngine;
 using PRIVORA;
 using PRIVORA.Data;
 using DG.Tweening;
-using JsonFx.Serialization.Resolvers;
-using Tween;
 using UniRx;
 using UnityEngine.UI;
-using PRIVORA.Data.SubData;
 
 /// <summary>
 /// Holds the serialized references for one store item: its index, the extra-bonus animators, the

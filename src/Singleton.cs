@@ -24,6 +24,13 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
         }
     }
 
+    // Callers name the one instance in several ways; each returns singleton.
+    static public T a { get { return singleton; } }
+    static public T instance { get { return singleton; } }
+    static public T Instance { get { return singleton; } }
+    static public T inst { get { return singleton; } }
+    static public T Get { get { return singleton; } }
+
     protected virtual void Awake()
     {
         _instance = this as T;

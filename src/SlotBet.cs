@@ -302,7 +302,7 @@ public class SlotBet : Hidable
         TextBet.text = BetToString(betValue);
 
         // The affordability colour is left unchanged unless the slot is READY.
-        if (BaseSlotManager.GetInstance().GetState() != BaseSlotManager.STATE.READY)
+        if (BaseSlotManager.GetInstance().GetState() != (int)BaseSlotManager.GameState.READY)
         {
             return;
         }

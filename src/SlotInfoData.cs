@@ -10,19 +10,20 @@ public class SlotInfoData : ScriptableObject
     /// Created on first access and kept across scene loads with DontDestroyOnLoad, so every scene
     /// shares the same instance.
     /// </summary>
-    static SlotInfoData instance;
+    static SlotInfoData _instance;
     public static SlotInfoData a
     {
         get
         {
-            if (instance == null)
+            if (_instance == null)
             {
-                instance = SlotInfoData.CreateInstance<SlotInfoData>();
-                DontDestroyOnLoad(instance);
+                _instance = SlotInfoData.CreateInstance<SlotInfoData>();
+                DontDestroyOnLoad(_instance);
             }
-            return instance;
+            return _instance;
         }
     }
+    public static SlotInfoData instance { get { return a; } }
 
     /// <summary>
     /// Returns null when no entry has this Id.

@@ -3,7 +3,6 @@ using System.Collections;
 using PRIVORA;
 using PRIVORA.Data;
 using DG.Tweening;
-using Tween;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -54,7 +53,7 @@ public class SpecialBonus : Hidable
         // The position is moved down before the tween so the tween has a start point to ease back
         // from to basePosition.
         transform.position = basePosition + Vector3.down * 2f;
-        gameObject.AddTween(new Tween.Tween[]{new TweenMove(basePosition.x,basePosition.y, basePosition.z,0.5f, Tween.Tween.easeOutCirc)});
+        gameObject.AddTween(new Tween[]{new TweenMove(basePosition.x,basePosition.y, basePosition.z,0.5f, Tween.easeOutCirc)});
     }
 
     /// <summary>

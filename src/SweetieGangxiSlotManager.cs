@@ -112,7 +112,7 @@ public class SweetieGangxiSlotManager : BaseSlotManager<Slot12.SpinResponse>
 
 			if (!IsBankruptMode)
 			{
-				UserInfoManager.Point.CoinOut(BaseSlotUI.instance.TotalBetting());
+				UserInfoManager.Point.CoinOut(BaseSlotUI<MultipleSlotUI>.instance.TotalBetting());
 				WinCoin.instance.Clear();
 			}
 		}
@@ -225,14 +225,14 @@ public class SweetieGangxiSlotManager : BaseSlotManager<Slot12.SpinResponse>
 	public void SetSlotbet(int id, int credit)
 	{
 		SymbolBet[id] = credit;
-		BaseSlotUI.instance.SetSlotbet(SymbolBet);
+		BaseSlotUI<MultipleSlotUI>.instance.SetSlotbet(SymbolBet);
 		UpdateOnProgressive();
 	}
 
 	public void SetSlotbet(int[] bet)
 	{
 		SymbolBet = bet;
-		BaseSlotUI.instance.SetSlotbet(SymbolBet);
+		BaseSlotUI<MultipleSlotUI>.instance.SetSlotbet(SymbolBet);
 	}
 
 	public override void OnSpinRequestCallback()

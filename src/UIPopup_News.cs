@@ -1,3 +1,4 @@
+using static PRIVORA.Data.EventPopupData;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

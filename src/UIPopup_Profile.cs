@@ -1,5 +1,4 @@
 using PRIVORA;
-using PRIVORA.Async;
 using PRIVORA.Data;
 using System;
 using UniRx;

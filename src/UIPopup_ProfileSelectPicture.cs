@@ -1,3 +1,4 @@
+using PRIVORA.Data;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -116,8 +116,8 @@ public class UIPopup_ViewHistory_Detail : UIPopup
             _itemA[ ind ] = UIManager.instance.CreateObject<Item_FAQ_Detail_ItemA>("UI/Prefab/Item/Item_FAQ_Detail_ItemA", _layoutContent.transform);
             if (null != _itemA[ ind ])
             {
-                _itemA[ ind ].SetUp(text:_QnATopicData.AnswerMessage[ ind ].Message,
-                                    date:_QnATopicData.AnswerMessage[ ind ].Created.ToLocalTime());
+                _itemA[ ind ].SetUp(message_:_QnATopicData.AnswerMessage[ ind ].Message,
+                                    createTime_:_QnATopicData.AnswerMessage[ ind ].Created.ToLocalTime());
             }
         }
     }

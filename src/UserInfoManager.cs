@@ -28,7 +28,7 @@ public class UserInfoManager : MonoBehaviour
 	public static UserPoint   Point       { get { return instance.userPoint;      } }
 	public static UserProfile Profile     { get { return instance.userProfile;    } }
 	public static UserPiggyBank   Piggy     { get { return instance.userPiggy;    } }
-	public static SpecialBonus    SpecialBonus    { get { return instance.specialBonusInfo;    } }
+	public static PRIVORA.Data.SpecialBonus    SpecialBonus    { get { return instance.specialBonusInfo;    } }
 	public static FacebookUserInfo Facebook { get { return instance.facebookUserInfo; } set { instance.facebookUserInfo = value; } }
     public static SocialInfo SocialInfo { get { return instance.socialInfo; } }
     public static List<PlayerProfile> Friends { get { return instance.FriendList; } }
@@ -42,7 +42,7 @@ public class UserInfoManager : MonoBehaviour
     public SocialInfo socialInfo = new SocialInfo();
     public UserProfile userProfile = new UserProfile();
     public UserPoint userPoint = new UserPoint();
-    public SpecialBonus specialBonusInfo = new SpecialBonus();
+    public PRIVORA.Data.SpecialBonus specialBonusInfo = new PRIVORA.Data.SpecialBonus();
     public List<LotteryDrawResult> lotteryDrawResult = new List<LotteryDrawResult>();
     public FacebookEventResult FBEventResult { get; set; }
 	public List<EventPopupData> EventPopupList { get; set; }
@@ -322,7 +322,7 @@ public class UserInfoManager : MonoBehaviour
 		}
         if (GameManager.instance != null) GameManager.instance.UpdatePiggybankStatus();
 
-        specialBonusInfo = aResult["special_bonus"].ToObject<SpecialBonus>();
+        specialBonusInfo = aResult["special_bonus"].ToObject<PRIVORA.Data.SpecialBonus>();
 
 		if (aResult["facebook_user_info"] != null && aResult["facebook_user_info"].HasValues)
         {

@@ -54,7 +54,7 @@ namespace PRIVORA.Data
             // the category is INIT.
             if ((sendTimeMill + 3000L) < Util.CurrentTimeMillis || LogQueue.Count >= DEQUEUE_SIZE || NetworkManager.CURRENT_CATEGORY.Equals(ActionLog.CATEGORY.INIT))
             {
-                if (NetworkManager.instance.State != NetworkManager.PING_STATE.OTHER_PROCESS) // 네트워크 상태가 비정상이면 notification 상태 변경
+                if (NetworkManager.instance.State != NetworkManager.Status.NOT_CONNECTED) // 네트워크 상태가 비정상이면 notification 상태 변경
                 {
                     NetworkManager.instance.SetActionLog();
                 }

@@ -261,6 +261,7 @@ namespace PRIVORA.Data
             NETWORK_ERROR_UI_HIDE = 2203,   // NETWORK_ERROR UI 숨김
 
             NEWS_CLICK = 2300,          // 알림 클릭 - 이벤트 
+            SELECT_PICTURE = 2400, SELECT_BOX_COUNTRY_SELECTED = 2401, SELECT_BOX_GENDER_SELECTED = 2402, COLLECTBONUS = 2403, STORE_SPECIAL_BONUS_ACCEPT_REWARD = 2404,
 
             /// <summary>
             /// Codes of 10000 and up need 14 bits, so packing them with the category byte requires
@@ -323,6 +324,7 @@ namespace PRIVORA.Data
             M_PAYMENT_WELCOME_REWARD = 32, // 서버
             M_CREATE_GAME = 33, // 서버
             M_JOIN_GAME = 34,
+            SELECT_PICTURE = 35, SELECT_BOX = 36, BONUSCOIN = 37, Marketing = 38,
         };
     }
 

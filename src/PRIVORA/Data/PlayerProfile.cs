@@ -3,9 +3,6 @@ namespace PRIVORA.Data
     using System;
     using Newtonsoft.Json;
 
-    using PRIVORA.Enum;
-    using PRIVORA.Utils;
-
     /// <summary>
     /// A player's profile as sent by the server, also used for friends.
     /// </summary>

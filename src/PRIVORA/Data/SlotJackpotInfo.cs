@@ -9,7 +9,7 @@ namespace PRIVORA.Data
     /// Jackpot balances for one slot. They come in as JSON under keys "a" to "f", or from a Photon
     /// binary stream through Deserialize.
     /// </summary>
-    public class SlotJackpotInfo
+    public partial class SlotJackpotInfo
     {
         /// <summary>
         /// Custom type code under which this class is expected to be registered with Photon. Both

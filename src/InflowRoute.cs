@@ -1,0 +1,8 @@
+/// <summary>
+/// How the player came to install the app, from the attribution data.
+/// </summary>
+public enum InflowRoute
+{
+    Organic,
+    Nonorganic
+}

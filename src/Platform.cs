@@ -1,0 +1,10 @@
+/// <summary>
+/// The client platform sent with login (UserInfoManager.GetPlatform).
+/// </summary>
+public static class Platform
+{
+    public enum Type
+    {
+        Android,
+    }
+}

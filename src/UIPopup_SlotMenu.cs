@@ -1,0 +1,6 @@
+/// <summary>
+/// The menu opened from the settings button inside a slot.
+/// </summary>
+public class UIPopup_SlotMenu : UIPopup_SideMenu
+{
+}

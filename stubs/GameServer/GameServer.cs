@@ -1,0 +1,563 @@
+// Stand-in of the game server: the Player or a test registers it with PhotonNetwork.RegisterServer
+// (at the address PhotonNetwork.PhotonServerSettings names: this machine). It keeps everything in
+// memory and answers each operation the client sends from the request and that state.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ExitGames.Client.Photon;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PRIVORA.Data;
+using PRIVORA.Protocol;
+using SlotCommon;
+
+namespace GameServer
+{
+    public class GameServer : IPhotonServerStandIn
+    {
+        public const long StartCoin = 10000000;
+        public const long FreeBankruptCoin = 1000000;
+        public const long DailyBonusCoin = 50000;
+        public const long SpecialBonusCoin = 20000;
+        public const long ShopBonusCoin = 30000;
+        public const int SpecialBonusSeconds = 3600;
+        public const int MaxPlayers = 5;
+
+        public readonly List<User> Users = new List<User>();
+        public readonly List<SlotMachine> Slots = new List<SlotMachine>();
+        public readonly List<Product> Products = new List<Product>();
+        private readonly Random random;
+        private readonly Dictionary<PhotonClientStandIn, User> signedIn = new Dictionary<PhotonClientStandIn, User>();
+        private readonly Dictionary<PhotonClientStandIn, string> slotOf = new Dictionary<PhotonClientStandIn, string>();
+        private readonly List<Room> rooms = new List<Room>();
+        private readonly Dictionary<Room, byte> roomCapacity = new Dictionary<Room, byte>();
+        private int nextPurchaseId = 1;
+
+        /// <summary>The machines of the slot list, by id (Slot1 ... Slot22 of the client).</summary>
+        public static readonly string[] SlotNames =
+        {
+            "FortuneIngots", "RedWall", "MonkeyKing", "LionDancing", "Panda", "GoldenDragon", "DragonBall", "FortuneCash",
+            "CutieCat", "GreatFortunePond", "BeautifulGoddess", "SweetieGangxi", "FortuneDragonJackpot", "Slot14",
+            "GoldenTree", "FortunePhoenix", "GreatFortuneFirecracker", "FortuneLanternFestival", "Slot19", "GoldenFrog",
+            "Slot21", "FortuneFullmoonBridge",
+        };
+
+        public GameServer(int seed = 1)
+        {
+            random = new Random(seed);
+            for (int i = 0; i < SlotNames.Length; i++) Slots.Add(new SlotMachine(i + 1, SlotNames[i], random));
+            Products.Add(new Product(1, "coin_1", 0, 0, 1000000, 0, 0, 1000000, 0.99f, null, 0, 0));
+            Products.Add(new Product(2, "coin_2", 0, 1, 5000000, 1000000, 20, 6000000, 4.99f, null, 0, 0));
+            Products.Add(new Product(3, "coin_3", 0, 2, 12000000, 4000000, 33, 16000000, 9.99f, null, 0, 0));
+            // Other players, for the friends, profile and room features.
+            foreach (var name in new[] { "Mei", "Jun", "Lin" }) NewUser(null, name);
+        }
+
+        public User NewUser(string deviceId, string nickname)
+        {
+            var user = new User { Id = Users.Count + 1, DeviceId = deviceId, Nickname = nickname, Coin = StartCoin };
+            user.Mails.Add(new UserMail(1, "Welcome!", false, 1, 100000, DateTime.UtcNow.AddDays(7), false, false));
+            Users.Add(user);
+            return user;
+        }
+
+        // ---- connection, lobby and rooms
+
+        public bool Connect(PhotonClientStandIn client, string gameVersion)
+        {
+            return true;
+        }
+
+        public void Disconnect(PhotonClientStandIn client)
+        {
+            LeaveRoom(client);
+            User user;
+            if (signedIn.TryGetValue(client, out user)) user.Online = false;
+            signedIn.Remove(client);
+        }
+
+        public RoomInfo[] JoinLobby(PhotonClientStandIn client)
+        {
+            if (signedIn.ContainsKey(client))
+                client.SendEvent((byte)EventCode.SLOT_PROGRESSIVE_INFO, new Dictionary<byte, object> { { (byte)MessageCode.JACKPOT_INFO_LIST, JsonConvert.SerializeObject(JackpotInfoList()) } });
+            return rooms.Select(room => new RoomInfo(room.Name, room.CustomProperties) { PlayerCount = room.PlayerCount }).ToArray();
+        }
+
+        public short JoinRoom(PhotonClientStandIn client, string roomName, RoomOptions createOptions, out Room room, out string message)
+        {
+            room = rooms.FirstOrDefault(r => r.Name == roomName);
+            message = null;
+            if (createOptions != null)
+            {
+                if (room != null) { message = "A game with the specified id already exist."; room = null; return 32766; }
+                var properties = new Hashtable();
+                if (createOptions.CustomRoomProperties != null)
+                    foreach (System.Collections.DictionaryEntry entry in createOptions.CustomRoomProperties) properties[entry.Key] = entry.Value;
+                room = new Room(roomName ?? Guid.NewGuid().ToString(), properties);
+                rooms.Add(room);
+                roomCapacity[room] = createOptions.MaxPlayers;
+            }
+            else if (room == null)
+            {
+                message = "Game does not exist";
+                return ErrorCode.GameDoesNotExist;
+            }
+            else if (roomCapacity[room] != 0 && room.PlayerCount >= roomCapacity[room])
+            {
+                message = "Game full";
+                room = null;
+                return ErrorCode.GameFull;
+            }
+            room.Players.Add(client.Player);
+            return 0;
+        }
+
+        public void LeaveRoom(PhotonClientStandIn client)
+        {
+            foreach (var room in rooms.Where(r => r.Players.Contains(client.Player)).ToArray())
+            {
+                room.Players.Remove(client.Player);
+                if (room.PlayerCount == 0) { rooms.Remove(room); roomCapacity.Remove(room); }
+            }
+            slotOf.Remove(client);
+        }
+
+        public void SetPlayerProperties(PhotonClientStandIn client, Hashtable changedProperties)
+        {
+            // Only one client plays at a time; nobody else is in its room to tell.
+        }
+
+        // ---- operations
+
+        public void OnOperationRequest(PhotonClientStandIn client, byte code, Dictionary<byte, object> parameters)
+        {
+            var request = new Request(parameters);
+            if (code == OperationCode.Login)
+            {
+                Login(client, request);
+                return;
+            }
+            User user;
+            if (!signedIn.TryGetValue(client, out user))
+            {
+                Refuse(client, code, "not signed in");
+                return;
+            }
+            if (code == OperationCode.GetSlotDetail)
+            {
+                EnterSlotRoom(client, user, request);
+                return;
+            }
+            if (code == OperationCode.SET_ACTION_LOG)
+            {
+                // Sent unreliably; no answer is awaited.
+                return;
+            }
+            var answer = Answer(client, user, code, request);
+            if (answer == null) Refuse(client, code, "refused");
+            else client.SendOperationResponse(answer);
+        }
+
+        private void Login(PhotonClientStandIn client, Request request)
+        {
+            string deviceId = request.String(MessageCode.DEVICE) ?? "device";
+            var user = Users.FirstOrDefault(u => u.DeviceId == deviceId) ?? NewUser(deviceId, "Guest" + (Users.Count + 1));
+            if (user.Online && !request.Bool(MessageCode.DO_FORCE_LOGIN))
+            {
+                client.SendMonoMessage("OnLoginResult", ReturnCode.ALREADY_ONLINE, "");
+                return;
+            }
+            foreach (var other in signedIn.Where(pair => pair.Value == user).Select(pair => pair.Key).ToArray()) signedIn.Remove(other);
+            string facebookId = request.String(MessageCode.FACEBOOK_ID);
+            if (!string.IsNullOrEmpty(facebookId)) user.FacebookId = facebookId;
+            user.Online = true;
+            signedIn[client] = user;
+            client.SendMonoMessage("OnLoginResult", ReturnCode.SUCCESS, LobbyStatus(user).ToString(Formatting.None));
+        }
+
+        /// <summary>What sign-in and the lobby status carry, as UserInfoManager.Deserialize reads it.</summary>
+        public JObject LobbyStatus(User user)
+        {
+            var slotList = JArray.FromObject(Slots.Select(slot => new SlotInfo(slot.Id, slot.Name, slot.Uuid, 1, 0.97f, 1.05f)));
+            return new JObject
+            {
+                ["id"] = user.Id,
+                ["session"] = user.Session,
+                ["user_profile"] = JObject.FromObject(user.Profile()),
+                ["user_piggy_bank"] = JObject.FromObject(PiggyBank(user)),
+                ["special_bonus"] = JObject.FromObject(SpecialBonus(user)),
+                ["new_mail_count"] = user.Mails.Count(m => !m.Checked),
+                ["max_bet"] = Slots[0].BetTable.Last(),
+                ["sale_button"] = 0,
+                ["is_unread_qna"] = false,
+                ["license_agreement_required"] = !user.AgreedLicense,
+                ["slot_jackpot_info_list"] = JArray.FromObject(JackpotInfoList()),
+                ["asset_info"] = new JObject { ["base_url"] = "file:///bundles/", ["normal_slot_list"] = slotList, ["hilimit_slot_list"] = slotList },
+            };
+        }
+
+        private void EnterSlotRoom(PhotonClientStandIn client, User user, Request request)
+        {
+            var slot = Slots.FirstOrDefault(s => s.Uuid == request.String(MessageCode.UUID));
+            if (slot == null)
+            {
+                client.SendMonoMessage("OnSlotDetail", ReturnCode.EVENT_SERVER_ERROR, "{}");
+                return;
+            }
+            slotOf[client] = slot.Uuid;
+            client.SendMonoMessage("OnSlotDetail", ReturnCode.SUCCESS, slot.Detail(FreeSpinsOf(user, slot)).ToString(Formatting.None));
+        }
+
+        private int FreeSpinsOf(User user, SlotMachine slot)
+        {
+            int freeSpins;
+            user.FreeSpins.TryGetValue(slot.Uuid, out freeSpins);
+            return freeSpins;
+        }
+
+        /// <summary>The answer to a custom operation, or null to refuse it.</summary>
+        private OperationResponse Answer(PhotonClientStandIn client, User user, byte code, Request request)
+        {
+            switch (code)
+            {
+                case OperationCode.GetSlotList:
+                    return Ok(code, MessageCode.SLOT_LIST, Json(Slots.Select(s => new SlotInfo(s.Id, s.Name, s.Uuid, 1, 0.97f, 1.05f))));
+                case OperationCode.GetBundleInfoList:
+                    return Ok(code, MessageCode.ASSETBUNDLE_INFO_LIST, "[]");
+                case OperationCode.GetLobbyStatus:
+                    return Ok(code, MessageCode.LOBBY_STATUS, LobbyStatus(user).ToString(Formatting.None));
+                case OperationCode.Spin:
+                    return Spin(client, user, request);
+                case OperationCode.SelectBonus:
+                    return SelectBonus(client, user, request);
+
+                case OperationCode.GetProfile:
+                    return Other(request.Int(MessageCode.EXTERN_USER_ID), other => Ok(code, MessageCode.PROFILE, Json(other.Profile())));
+                case OperationCode.UpdateProfile:
+                    {
+                        var profile = JsonConvert.DeserializeObject<UserProfile>(request.String(MessageCode.PROFILE));
+                        user.Nickname = profile.Nickname;
+                        user.Country = profile.Country;
+                        user.Age = profile.Age;
+                        user.Gender = profile.Gender;
+                        return Ok(code);
+                    }
+                case OperationCode.UpdatePicture:
+                    user.Picture = request.Int(MessageCode.PICTURE);
+                    return Ok(code, MessageCode.PICTURE, user.Picture);
+                case OperationCode.GetPlayerProfile:
+                    return Other(request.Int(MessageCode.PLAYER_ID), other => Ok(code, MessageCode.PLAYER_PROFILE, Json(other.PlayerProfile(user))));
+                case OperationCode.GetNearPlayer:
+                    return Ok(code, MessageCode.NEAR_PLAYER, Json(Users.Where(u => u != user).Select(u => u.PlayerProfile(user))));
+                case OperationCode.GetFriends:
+                    return Ok(code, MessageCode.NEAR_PLAYER, Json(Users.Where(u => user.Friends.Contains(u.Id) || user.SentRequests.Contains(u.Id) || u.SentRequests.Contains(user.Id)).Select(u => u.PlayerProfile(user))));
+                case OperationCode.AddFriend:
+                    return Other(request.Int(MessageCode.PLAYER_ID), other => { if (!user.Friends.Contains(other.Id)) user.SentRequests.Add(other.Id); return Ok(code); });
+                case OperationCode.AcceptFriend:
+                    return Other(request.Int(MessageCode.PLAYER_ID), other =>
+                    {
+                        if (!other.SentRequests.Remove(user.Id)) return null;
+                        user.Friends.Add(other.Id);
+                        other.Friends.Add(user.Id);
+                        return Ok(code);
+                    });
+                case OperationCode.CancelFriend:
+                    return Other(request.Int(MessageCode.PLAYER_ID), other => { user.SentRequests.Remove(other.Id); other.SentRequests.Remove(user.Id); return Ok(code); });
+                case OperationCode.RemoveFriend:
+                    return Other(request.Int(MessageCode.PLAYER_ID), other => { user.Friends.Remove(other.Id); other.Friends.Remove(user.Id); return Ok(code); });
+                case OperationCode.LikeUser:
+                    return Other(request.Int(MessageCode.EXTERN_USER_ID), other =>
+                    {
+                        other.Likes++;
+                        return Ok(code, MessageCode.LIKE_USER_DATETIME, new JObject { ["date_time"] = DateTime.UtcNow.ToString("o") }.ToString(Formatting.None));
+                    });
+                case OperationCode.UpdateFacebookUserInfo:
+                    return Ok(code, MessageCode.FACEBOOK_PROFILE, Json(new FacebookResponse(!string.IsNullOrEmpty(user.FacebookId), user.Coin, 0, 0)));
+
+                // Shop and billing: nothing bought is ever paid for.
+                case OperationCode.GetProductList:
+                    return Ok(code, MessageCode.PRODUCT_LIST, Json(Products));
+                case OperationCode.Purchase:
+                    {
+                        var answer = Ok(code, MessageCode.SALE_INFO, "{}");
+                        if (request.Has(MessageCode.PACKAGE)) answer[(byte)MessageCode.PURCHASED] = new JObject { ["paid"] = false, ["coin"] = user.Coin }.ToString(Formatting.None);
+                        return answer;
+                    }
+                case OperationCode.CreateProductPurchase:
+                case OperationCode.CreateOrbPurchase:
+                case OperationCode.CreateBankruptOfferPurchase:
+                case OperationCode.CREATE_SEASON_PRODUCT_PURCHASE:
+                case OperationCode.CREATE_PIGGY_PRODUCT_PURCHASE:
+                    return Ok(code, MessageCode.PRODUCT_PURCHASE_ID, nextPurchaseId++);
+                case OperationCode.FinishProductPurchase:
+                case OperationCode.FinishOrbPurchase:
+                case OperationCode.FinishBankruptOfferPurchase:
+                case OperationCode.FINISH_SEASON_PRODUCT_PURCHASE:
+                case OperationCode.FINISH_PIGGY_PRODUCT_PURCHASE:
+                    return null;
+                case OperationCode.FailedProductPurchase:
+                case OperationCode.FailedOrbPurchase:
+                case OperationCode.FailedBankruptOfferPurchase:
+                case OperationCode.FAILED_SEASON_PRODUCT_PURCHASE:
+                case OperationCode.FAILED_PIGGY_PRODUCT_PURCHASE:
+                    return Ok(code);
+                case OperationCode.PAYMENT_WELCOME_REWARD:
+                    return Ok(code, MessageCode.LAST_BUY_THE_COIN, 0L);
+                case OperationCode.FIRST_BUY_POPUP:
+                    return null;
+                case OperationCode.GET_SEASON_OFFER_INFO:
+                    return null;
+                case OperationCode.UpdateFirstBuyViewCount:
+                case OperationCode.SubscribeSubscription:
+                    return Ok(code);
+                case OperationCode.GetShopBonusInfo:
+                    return Ok(code, MessageCode.SHOP_BONUS_INFO, Json(ShopBonus(user)));
+                case OperationCode.CollectShopBonus:
+                    if (!ShopBonus(user).IsAvailable) return null;
+                    user.Coin += ShopBonusCoin;
+                    user.LastShopBonus = DateTime.UtcNow;
+                    return Ok(code, MessageCode.SHOP_BONUS_INFO, Json(ShopBonus(user)));
+
+                // Piggy bank: breaking it is bought, so it never breaks.
+                case OperationCode.GET_PIGGY_BANK_INFO:
+                    return Ok(code, MessageCode.USER_PIGGY_BANK, Json(PiggyBank(user)));
+                case OperationCode.GET_PIGGY_BANK_LIST:
+                    return Ok(code, MessageCode.PIGGY_BANK_LIST, Json(new[] { new PRIVORA.Data.PiggyBank(1, "piggy", "", 0, 0.01f, 1, 4.99f) }));
+                case OperationCode.BREAK_THE_PIGGY_BANK:
+                    return null;
+
+                // Bankrupt offers.
+                case OperationCode.GetBankruptOffer:
+                    return Ok(code, MessageCode.BANKRUPT_OFFER, "[]");
+                case OperationCode.GetFreeBankruptOffer:
+                    if (user.Coin >= Slots[0].BetTable[0]) return null;
+                    user.Coin += FreeBankruptCoin;
+                    return Ok(code, MessageCode.LAST_BUY_THE_COIN, FreeBankruptCoin);
+                case OperationCode.SelectBankruptOffer:
+                    return Ok(code);
+
+                // Bonuses.
+                case OperationCode.GetSpecialBonusInfo:
+                    return Ok(code, MessageCode.SPECIAL_BONUS_INFO, Json(SpecialBonus(user)));
+                case OperationCode.CollectSpecialBonus:
+                    if (!SpecialBonus(user).IsAvailable) return null;
+                    user.Coin += SpecialBonusCoin;
+                    user.LastSpecialBonus = DateTime.UtcNow;
+                    return Ok(code, MessageCode.SPECIAL_BONUS_RESULT, new JObject { ["coin"] = user.Coin.ToString(), ["special_bonus"] = JObject.FromObject(SpecialBonus(user)) }.ToString(Formatting.None));
+                case OperationCode.CollectDailyBonus:
+                    if (user.LastDailyBonus.Date == DateTime.UtcNow.Date) return null;
+                    user.Coin += DailyBonusCoin;
+                    user.LastDailyBonus = DateTime.UtcNow;
+                    return Ok(code, MessageCode.DAILY_BONUS, new JObject { ["coin"] = user.Coin.ToString() }.ToString(Formatting.None));
+                case OperationCode.CollectWheel:
+                    {
+                        int hit = random.Next(8);
+                        long win = (hit + 1) * 10000L;
+                        user.Coin += win;
+                        return Ok(code, MessageCode.WHEEL_RESULT, Json(new WheelResult(win, hit, user.Coin)));
+                    }
+
+                // Lottery.
+                case OperationCode.Lottery:
+                    return Ok(code, MessageCode.LOTTERY_RESULT, request.String(MessageCode.BET_LOTTERY));
+                case OperationCode.GetWinLotteryInfo:
+                case OperationCode.CollectLottery:
+                    return Ok(code);
+
+                // Mail.
+                case OperationCode.GET_USER_MAIL_LIST:
+                    return Ok(code, MessageCode.USER_MAIL_LIST, Json(user.Mails));
+                case OperationCode.CHECK_USER_MAIL:
+                    return Mail(user, request, mail => { mail.Checked = true; return Ok(code); });
+                case OperationCode.CHECK_COIN_TO_MAIL:
+                    return Mail(user, request, mail =>
+                    {
+                        if (mail.Received) return null;
+                        mail.Received = true;
+                        mail.Checked = true;
+                        user.Coin += mail.Data;
+                        return Ok(code, MessageCode.CHECK_COIN_TO_MAIL, new JObject { ["new_coin"] = user.Coin }.ToString(Formatting.None));
+                    });
+                case OperationCode.DELETE_USER_MAIL:
+                    return Mail(user, request, mail => { user.Mails.Remove(mail); return Ok(code); });
+
+                // Questions and answers.
+                case OperationCode.CreateUserQuestion:
+                    return Ok(code);
+                case OperationCode.GetUserQuestionWithAnswer:
+                    return Ok(code, MessageCode.USER_QUESTION_ANSWER, "[]");
+                case OperationCode.CollectQuestionRewardCoin:
+                    return Ok(code);
+                case OperationCode.CREATE_QNA:
+                    {
+                        var asked = JObject.Parse(request.String(MessageCode.CREATE_QNA));
+                        user.Questions.Add(new QnATopic(user.Questions.Count + 1, (int?)asked["category"] ?? 0, (string)asked["email"] ?? "", (int?)asked["reply_id"] ?? 0));
+                        return Ok(code);
+                    }
+                case OperationCode.GET_QNA_LIST:
+                    return Ok(code, MessageCode.QNA_LIST, Json(user.Questions));
+                case OperationCode.GET_FAQ_LIST:
+                    return Ok(code, MessageCode.FAQ_LIST, Json(new GetFAQListResponse(new FAQ[0], user.Questions.Count > 0)));
+                case OperationCode.COLLECT_QNA_REWARD_COIN:
+                    return Ok(code, MessageCode.LAST_BUY_THE_COIN, 0L);
+                case OperationCode.DELETE_QNA:
+                    user.Questions.RemoveAll(q => q.Id == request.Int(MessageCode.TOPIC_ID));
+                    return Ok(code);
+                case OperationCode.READ_QNA_ANSWER_MESSAGE:
+                    return Ok(code);
+
+                // Coupons: no coupon event is running.
+                case OperationCode.GET_EVENT_COUPON:
+                    return Ok(code, MessageCode.EVENT_COUPON, "null");
+                case OperationCode.RECEIVE_EVENT_COUPON:
+                    return null;
+
+                // Settings and the rest.
+                case OperationCode.SET_USER_PUSH_ON_OFF:
+                    user.PushOn = request.Bool(MessageCode.USER_PUSH);
+                    return Ok(code);
+                case OperationCode.SET_AGREE_LICENSE:
+                    user.AgreedLicense = true;
+                    return Ok(code);
+                case OperationCode.DID_RATE_US:
+                    user.RatedUs = true;
+                    return Ok(code);
+                case OperationCode.CreateClub:
+                case OperationCode.JoinClub:
+                case OperationCode.ExitClub:
+                case OperationCode.DeleteClub:
+                    return Ok(code);
+            }
+            return null;
+        }
+
+        private OperationResponse Spin(PhotonClientStandIn client, User user, Request request)
+        {
+            var slot = Slots.FirstOrDefault(s => s.Uuid == request.String(MessageCode.UUID));
+            long bet = request.Int(MessageCode.BET);
+            if (slot == null || bet <= 0) return null;
+            int freeSpins = FreeSpinsOf(user, slot);
+            bool freeSpin = freeSpins > 0;
+            if (!freeSpin && bet > user.Coin) return null;
+
+            var outcome = slot.Spin(bet, request.Int(MessageCode.DEBUG), request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random);
+            if (freeSpin) freeSpins--;
+            else user.Coin -= bet;
+            freeSpins += outcome.NewFreeSpins;
+            user.FreeSpins[slot.Uuid] = freeSpins;
+            user.Coin += outcome.TotalWin;
+            user.PiggyBalance += bet / 100;
+            slot.Pot += bet / 100;
+            user.Exp += bet;
+            while (user.Exp >= user.ExpToNextLevel) { user.Exp -= user.ExpToNextLevel; user.Level++; }
+
+            var result = new JObject
+            {
+                ["reel_stop"] = JArray.FromObject(outcome.ReelStop),
+                ["paylines"] = new JArray(outcome.Paylines),
+                ["scatter_count"] = outcome.ScatterCount,
+                ["exp"] = user.Exp,
+                ["exp_2x"] = false,
+                ["level"] = user.Level,
+                ["coin"] = user.Coin,
+                ["total_win"] = outcome.TotalWin,
+                ["normal_win"] = outcome.TotalWin,
+                ["free_spin"] = freeSpins,
+                ["new_free_spin"] = outcome.NewFreeSpins,
+                ["played_free_spin"] = freeSpin ? 1 : 0,
+                ["jackpot_count"] = 0,
+                ["jackpot_win"] = 0,
+                ["max_bet"] = slot.BetTable.Last(),
+                ["pot"] = slot.Pot,
+                ["progressive_delta"] = 0,
+                ["user_piggy_bank"] = JObject.FromObject(PiggyBank(user)),
+            };
+            var answer = Ok(OperationCode.Spin, MessageCode.SPIN, result.ToString(Formatting.None));
+            answer[(byte)MessageCode.ASSETS] = new JObject { ["coin"] = user.Coin }.ToString(Formatting.None);
+            if (slotOf.ContainsKey(client))
+                client.SendEvent((byte)EventCode.SLOT_PROGRESSIVE, new Dictionary<byte, object> { { (byte)MessageCode.SLOT_PROGRESSIVE, slot.Pot } });
+            return answer;
+        }
+
+        /// <summary>The pick after a free-spin trigger: the picked button's free spins are added to the machine being played.</summary>
+        private OperationResponse SelectBonus(PhotonClientStandIn client, User user, Request request)
+        {
+            string uuid;
+            if (!slotOf.TryGetValue(client, out uuid)) return null;
+            int bonus = request.Int(MessageCode.BONUS);
+            user.FreeSpins[uuid] = (user.FreeSpins.ContainsKey(uuid) ? user.FreeSpins[uuid] : 0) + 5 + bonus * 5;
+            var peaches = Enumerable.Range(0, 5).Select(i => i <= bonus ? 1 : 0);
+            return Ok(OperationCode.SelectBonus, MessageCode.BONUS, new JObject { ["free_spin"] = user.FreeSpins[uuid], ["peach_status"] = JArray.FromObject(peaches) }.ToString(Formatting.None));
+        }
+
+        private SlotJackpotInfo[] JackpotInfoList()
+        {
+            return Slots.Select(slot => new SlotJackpotInfo { slotId = slot.Id, linkedId = 0, mJackpotType = 0, lobbyRoomType = (int)ELobbyRoomType.NORMAL, JackpotBalanceList = new[] { slot.Pot }, OldJackpotBalanceList = new[] { slot.Pot } }).ToArray();
+        }
+
+        private UserPiggyBank PiggyBank(User user)
+        {
+            return new UserPiggyBank(user.Id, 1, 0, 0.01f, 1, user.PiggyBalance, DateTime.UtcNow.AddDays(7), "", DateTime.UtcNow);
+        }
+
+        private PRIVORA.Data.SpecialBonus SpecialBonus(User user)
+        {
+            long elapsed = (long)Math.Min(SpecialBonusSeconds, (DateTime.UtcNow - user.LastSpecialBonus).TotalSeconds);
+            return new PRIVORA.Data.SpecialBonus(elapsed >= SpecialBonusSeconds, SpecialBonusCoin, SpecialBonusSeconds, elapsed, SpecialBonusSeconds - elapsed);
+        }
+
+        private PRIVORA.Data.ShopBonus ShopBonus(User user)
+        {
+            long elapsed = (long)Math.Min(SpecialBonusSeconds, (DateTime.UtcNow - user.LastShopBonus).TotalSeconds);
+            return new PRIVORA.Data.ShopBonus(elapsed >= SpecialBonusSeconds, ShopBonusCoin, SpecialBonusSeconds, elapsed, SpecialBonusSeconds - elapsed);
+        }
+
+        private OperationResponse Other(int userId, Func<User, OperationResponse> answer)
+        {
+            var other = Users.FirstOrDefault(u => u.Id == userId);
+            return other == null ? null : answer(other);
+        }
+
+        private OperationResponse Mail(User user, Request request, Func<UserMail, OperationResponse> answer)
+        {
+            var mail = user.Mails.FirstOrDefault(m => m.Id == request.Int(MessageCode.USER_MAIL_ID));
+            return mail == null ? null : answer(mail);
+        }
+
+        private static string Json(object value)
+        {
+            return JsonConvert.SerializeObject(value);
+        }
+
+        private static OperationResponse Ok(byte code)
+        {
+            return new OperationResponse { OperationCode = code, ReturnCode = ReturnCode.SUCCESS };
+        }
+
+        private static OperationResponse Ok(byte code, MessageCode key, object payload)
+        {
+            var response = Ok(code);
+            response[(byte)key] = payload;
+            return response;
+        }
+
+        private static void Refuse(PhotonClientStandIn client, byte code, string message)
+        {
+            client.SendOperationResponse(new OperationResponse { OperationCode = code, ReturnCode = ReturnCode.EVENT_SERVER_ERROR, DebugMessage = message });
+        }
+
+        /// <summary>A request's parameters, keyed by MessageCode.</summary>
+        private class Request
+        {
+            private readonly Dictionary<byte, object> parameters;
+
+            public Request(Dictionary<byte, object> parameters) { this.parameters = parameters; }
+
+            public bool Has(MessageCode key) { return parameters.ContainsKey((byte)key); }
+            public object Value(MessageCode key) { object value; parameters.TryGetValue((byte)key, out value); return value; }
+            public string String(MessageCode key) { var value = Value(key); return value == null ? null : value.ToString(); }
+            public int Int(MessageCode key) { var value = Value(key); return value == null ? 0 : Convert.ToInt32(value); }
+            public bool Bool(MessageCode key) { var value = Value(key); return value != null && Convert.ToBoolean(value); }
+        }
+    }
+}

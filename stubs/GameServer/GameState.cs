@@ -1,0 +1,69 @@
+// Stand-in of the game server: the users and what they hold, in memory.
+using System;
+using System.Collections.Generic;
+using PRIVORA.Data;
+
+namespace GameServer
+{
+    public class User
+    {
+        public int Id;
+        public string DeviceId;
+        public string Session = Guid.NewGuid().ToString("N");
+        public string Nickname;
+        public int Country;
+        public int Age;
+        public int Gender;
+        public int Picture;
+        public int Level = 1;
+        public long Exp;
+        public long Coin;
+        public int Likes;
+        public string FacebookId = "";
+        public bool Online;
+        public long PiggyBalance;
+        /// <summary>Free spins still to play, by slot uuid.</summary>
+        public readonly Dictionary<string, int> FreeSpins = new Dictionary<string, int>();
+        public readonly HashSet<int> Friends = new HashSet<int>();
+        /// <summary>Friend requests this user sent and the other has not yet accepted.</summary>
+        public readonly HashSet<int> SentRequests = new HashSet<int>();
+        public readonly List<UserMail> Mails = new List<UserMail>();
+        public readonly List<QnATopic> Questions = new List<QnATopic>();
+        public DateTime LastSpecialBonus = DateTime.MinValue;
+        public DateTime LastShopBonus = DateTime.MinValue;
+        public DateTime LastDailyBonus = DateTime.MinValue;
+        public bool PushOn = true;
+        public bool AgreedLicense;
+        public bool RatedUs;
+
+        /// <summary>Exp needed to leave a level.</summary>
+        public long ExpToNextLevel { get { return Level * 100000L; } }
+
+        public UserProfile Profile()
+        {
+            return new UserProfile(Id, Nickname, Country, Level, Exp, 0, Coin, Age, Gender, Picture);
+        }
+
+        public PlayerProfile PlayerProfile(User viewer)
+        {
+            var profile = new PlayerProfile();
+            profile.Id = Id;
+            profile.Nickname = Nickname;
+            profile.Country = Country;
+            profile.Level = Level;
+            profile.Exp = Exp;
+            profile.Coin = Coin;
+            profile.Like = Likes;
+            profile.Picture = Picture;
+            profile.FacebookId = FacebookId;
+            profile.Age = Age;
+            profile.Gender = Gender;
+            profile.Status = Friends.Contains(viewer.Id) ? PRIVORA.Data.PlayerProfile.RequestStatus.AlreadyFriend
+                : viewer.SentRequests.Contains(Id) ? PRIVORA.Data.PlayerProfile.RequestStatus.SentRequest
+                : SentRequests.Contains(viewer.Id) ? PRIVORA.Data.PlayerProfile.RequestStatus.ReceivedRequest
+                : PRIVORA.Data.PlayerProfile.RequestStatus.None;
+            profile.LastOnline = DateTime.UtcNow;
+            return profile;
+        }
+    }
+}

@@ -1,0 +1,116 @@
+// Stand-in of the game server: the slot machines, their reel strips and the spin.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    /// <summary>One machine of the slot list: its id and uuid (as SlotInfoData looks them up), reels, rows and paylines.</summary>
+    public class SlotMachine
+    {
+        public const int SymbolCount = 10;
+        /// <summary>The scatter: three or more anywhere give free spins.</summary>
+        public const int Scatter = SymbolCount - 1;
+        public const int FreeSpinsWon = 10;
+
+        public int Id;
+        public string Uuid;
+        public string Name;
+        public int ReelCount = 5;
+        public int RowCount = 3;
+        public int[][] Strips;
+        /// <summary>Each payline as the row it crosses on each reel.</summary>
+        public int[][] Lines;
+        public long[] BetTable = { 1000, 2000, 5000, 10000, 20000, 50000, 100000 };
+        public long Pot = 5000000;
+
+        public SlotMachine(int id, string name, Random random)
+        {
+            Id = id;
+            Uuid = "slot-" + id.ToString("00");
+            Name = name;
+            // Each strip holds every symbol three times, shuffled.
+            Strips = Enumerable.Range(0, ReelCount)
+                .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
+                .ToArray();
+            var lines = new List<int[]>();
+            for (int row = 0; row < RowCount; row++) lines.Add(Enumerable.Repeat(row, ReelCount).ToArray());
+            lines.Add(new[] { 0, 1, 2, 1, 0 });
+            lines.Add(new[] { 2, 1, 0, 1, 2 });
+            Lines = lines.ToArray();
+        }
+
+        /// <summary>The symbol at a row of a reel stopped at stop: the strip entry row places past the stop.</summary>
+        public int SymbolAt(int reel, int stop, int row)
+        {
+            int[] strip = Strips[reel];
+            return strip[(stop + row) % strip.Length];
+        }
+
+        /// <summary>Each line as the [reel][row] map the client's BasePrizeManager keeps ("bitmap" of the slot detail).</summary>
+        public int[][][] LineBitmaps()
+        {
+            return Lines.Select(line => Enumerable.Range(0, ReelCount)
+                .Select(reel => Enumerable.Range(0, RowCount).Select(row => line[reel] == row ? 1 : 0).ToArray()).ToArray()).ToArray();
+        }
+
+        /// <summary>The answer to entering the machine (OnSlotDetail), as BaseSlotMachine.HandleEnterSlot reads it.</summary>
+        public JObject Detail(int freeSpins)
+        {
+            return new JObject
+            {
+                ["uuid"] = Uuid,
+                ["reel"] = JArray.FromObject(Strips),
+                ["pot"] = Pot,
+                ["bitmap"] = JArray.FromObject(LineBitmaps()),
+                ["bet_table"] = JArray.FromObject(BetTable),
+                ["line_num"] = Lines.Length,
+                ["linked_p_jackpot"] = 0,
+                ["free_spin"] = freeSpins,
+            };
+        }
+
+        /// <summary>
+        /// Stops the reels (at debugStops when given, else at random) and pays each line whose first
+        /// symbols from the left are the same, three or more, bet / lines x the count; three or more
+        /// scatters anywhere (or a debug spin type with its lowest bit set) give free spins.
+        /// </summary>
+        public SpinOutcome Spin(long bet, int debug, int[] debugStops, Random random)
+        {
+            var outcome = new SpinOutcome();
+            outcome.ReelStop = Enumerable.Range(0, ReelCount)
+                .Select(reel => debugStops != null && reel < debugStops.Length
+                    ? ((debugStops[reel] % Strips[reel].Length) + Strips[reel].Length) % Strips[reel].Length
+                    : random.Next(Strips[reel].Length))
+                .ToArray();
+            long lineBet = Math.Max(1, bet / Lines.Length);
+            for (int line = 0; line < Lines.Length; line++)
+            {
+                int symbol = SymbolAt(0, outcome.ReelStop[0], Lines[line][0]);
+                int count = 1;
+                while (count < ReelCount && SymbolAt(count, outcome.ReelStop[count], Lines[line][count]) == symbol) count++;
+                if (count < 3 || symbol == Scatter) continue;
+                var bitmap = new int[RowCount, ReelCount];
+                for (int reel = 0; reel < count; reel++) bitmap[Lines[line][reel], reel] = 1;
+                long win = lineBet * count * (symbol + 1);
+                outcome.Paylines.Add(new JObject { ["line"] = line, ["bitmap"] = JArray.FromObject(bitmap), ["win"] = win, ["symbol"] = symbol, ["count"] = count });
+                outcome.TotalWin += win;
+            }
+            for (int reel = 0; reel < ReelCount; reel++)
+                for (int row = 0; row < RowCount; row++)
+                    if (SymbolAt(reel, outcome.ReelStop[reel], row) == Scatter) outcome.ScatterCount++;
+            if (outcome.ScatterCount >= 3 || (debug & 1) != 0) outcome.NewFreeSpins = FreeSpinsWon;
+            return outcome;
+        }
+    }
+
+    public class SpinOutcome
+    {
+        public int[] ReelStop;
+        public List<JObject> Paylines = new List<JObject>();
+        public long TotalWin;
+        public int ScatterCount;
+        public int NewFreeSpins;
+    }
+}

@@ -1,0 +1,117 @@
+// Stand-in of the Unity player: plugs in the game server stand-in, registers the scenes, loads scene 0
+// (Intro) and runs frames, reading commands from standard input, one a line:
+//   run N                      run N frames
+//   call Type.Method [args]    call a public method of the first active Type, as a button wired in a scene would
+//   tap Path/To/Object [text]  click a Button, flip a Toggle, or type text into an InputField and end the edit
+//   print [Path/To/Object]     the active hierarchy (or one object's) with the components and texts on it
+//   quit
+using System;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Player
+{
+    public static class Program
+    {
+        const int FramesAfterCommand = 10;
+
+        public static void Main()
+        {
+            PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, new GameServer.GameServer());
+            Scenes.Register();
+            SceneManager.LoadScene(0);
+            StandIn.Step(FramesAfterCommand);
+
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                Console.WriteLine("> " + line);
+                string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                string rest = line.Substring(words[0].Length).Trim();
+                try
+                {
+                    switch (words[0])
+                    {
+                        case "run": StandIn.Step(int.Parse(words[1])); continue;
+                        case "call": Call(words[1], words.Skip(2).ToArray()); break;
+                        case "tap": Tap(words[1], words.Length > 2 ? rest.Substring(words[1].Length).Trim() : null); break;
+                        case "print": Print(words.Length > 1 ? words[1] : null); continue;
+                        case "quit": return;
+                        default: Console.WriteLine("commands: run N | call Type.Method [args] | tap Path [text] | print [Path] | quit"); continue;
+                    }
+                }
+                catch (Exception e) { Console.WriteLine(e.GetType().Name + ": " + e.Message); }
+                StandIn.Step(FramesAfterCommand);
+            }
+        }
+
+        static void Call(string target, string[] args)
+        {
+            int dot = target.LastIndexOf('.');
+            string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+            var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t));
+            if (type == null) { Console.WriteLine("no component class " + typeName); return; }
+            var component = Object.FindObjectOfType(type);
+            if (component == null) { Console.WriteLine("no active " + typeName); return; }
+            var method = type.GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length >= args.Length
+                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+            if (method == null) { Console.WriteLine("no public " + typeName + "." + methodName + " taking " + args.Length + " arguments"); return; }
+            var parameters = method.GetParameters();
+            var values = parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+            method.Invoke(method.IsStatic ? null : component, values);
+        }
+
+        static object Convert(string text, Type type)
+        {
+            if (type.IsEnum) return Enum.Parse(type, text);
+            if (text == "null" && !type.IsValueType) return null;
+            return System.Convert.ChangeType(text, Nullable.GetUnderlyingType(type) ?? type, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        static void Tap(string path, string text)
+        {
+            var go = GameObject.Find(path);
+            if (go == null) { Console.WriteLine("no active object " + path); return; }
+            // GetComponents: GetComponent on a placeholder would add what it is asked for.
+            var input = go.GetComponents<InputField>().FirstOrDefault();
+            var toggle = go.GetComponents<Toggle>().FirstOrDefault();
+            var button = go.GetComponents<Button>().FirstOrDefault();
+            if (input != null) { input.text = text ?? ""; input.onEndEdit.Invoke(input.text); }
+            else if (toggle != null) { if (toggle.interactable) toggle.isOn = !toggle.isOn; }
+            else if (button != null) { if (button.interactable) button.onClick.Invoke(); else Console.WriteLine(path + " is not interactable"); }
+            else Console.WriteLine(path + " has no Button, Toggle or InputField");
+        }
+
+        static void Print(string path)
+        {
+            if (path != null)
+            {
+                var go = GameObject.Find(path);
+                if (go == null) Console.WriteLine("no active object " + path); else Print(go.transform, 0);
+                return;
+            }
+            foreach (var scene in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).GroupBy(t => t.gameObject.scene.name))
+            {
+                Console.WriteLine("[" + scene.Key + "]");
+                foreach (var root in scene) Print(root, 1);
+            }
+        }
+
+        static void Print(Transform t, int depth)
+        {
+            var components = t.GetComponents<Component>();
+            var parts = components.Where(c => !(c is Transform)).Select(c => c.GetType().Name).ToList();
+            string text = components.OfType<Text>().FirstOrDefault()?.text ?? components.OfType<TMP_Text>().FirstOrDefault()?.text
+                ?? components.OfType<InputField>().FirstOrDefault()?.text;
+            Console.WriteLine(new string(' ', depth * 2) + t.name + (parts.Count > 0 ? " [" + string.Join(", ", parts) + "]" : "")
+                + (string.IsNullOrEmpty(text) ? "" : " \"" + text.Replace("\n", "\\n") + "\""));
+            foreach (Transform child in t) if (child.gameObject.activeSelf) Print(child, depth + 1);
+        }
+    }
+}

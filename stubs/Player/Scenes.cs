@@ -1,0 +1,243 @@
+// Stand-in of the game's Unity scenes (Intro, Common, Lobby, SlotScene): each builder makes the scene's
+// root objects with the components and the Inspector values the scene would hold. What the code takes from a
+// prefab that is not here stays a blank placeholder of the Unity stand-in.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using RenbeVik.InfinityScrollView;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static class Scenes
+    {
+        /// <summary>Registers the scene builders in build order: Intro is index 0.</summary>
+        public static void Register()
+        {
+            StandIn.RegisterScene("Intro", Intro);
+            StandIn.RegisterScene("Common", Common);
+            StandIn.RegisterScene("Lobby", Lobby);
+            StandIn.RegisterScene("SlotScene", SlotScene);
+        }
+
+        static void Intro()
+        {
+            var canvas = Make("Canvas", null, false);
+            var login = Add<Login>(canvas);
+            login.Canvas = Add<Canvas>(canvas);
+            Add<Slider>(Make("Slider", canvas, false));
+            Add<Text>(Make("Text", canvas, false));
+            login.txtVersion = Add<Text>(Make("Version", canvas));
+            login.trTitle = Make("Title", canvas).transform;
+            Add<TitleController>(login.trTitle.gameObject);
+            Add<UserInfoManager>(Make("UserInfoManager"));
+            canvas.SetActive(true);
+        }
+
+        static void Common()
+        {
+            var camera = Make("Main Camera");
+            camera.tag = "MainCamera";
+            Add<Camera>(camera);
+            Add<UIManager>(Make("UICanvas")).gameObject.AddComponent<Canvas>();
+
+            var game = Make("GameManager", null, false);
+            var manager = Add<GameManager>(game);
+            Make("Message", game, false);
+            manager.Players = Enumerable.Range(1, 4).Select(i =>
+            {
+                var player = Make("Player" + i, game);
+                Make("profile", player);
+                Add<InSlotPlayer>(player);
+                return player;
+            }).ToArray();
+            Add<Text>(Make("Text", manager.MessageCount = Make("MessageCount", game, false)));
+
+            var profilePanel = Make("Profile", game, false);
+            var profile = Add<Profile>(profilePanel);
+            profile.TextCoin = Add<Text>(Make("Coin", profilePanel));
+            profile.Level = Add<Text>(Make("Level", profilePanel));
+            Make("My profile", profilePanel);
+            profile.ExpObject = Children(profilePanel, "Exp", 2);
+            profile.ExpGaugeEffect = Children(profilePanel, "ExpGaugeEffect", 2);
+            profile.ExpGaugeUpEffect = Children(profilePanel, "ExpGaugeUpEffect", 2);
+            profile.ExpBar = Children(profilePanel, "ExpBar", 2).Select(Add<Image>).ToArray();
+            var saleTexts = Make("SaleEffect", profilePanel);
+            foreach (var language in new[] { "EN", "TW", "CN" }) Make("TEXT_" + language, saleTexts);
+            Set(profile, "profileSaleEff", saleTexts.transform);
+            profile.tmLobby = Make("Lobby", profilePanel).transform;
+            profile.btnLobby = Add<Button>(Make("LobbyButton", profile.tmLobby.gameObject));
+
+            var social = Make("Social", game, false);
+            Add<Social>(social);
+            var messageButton = Make("MessageButton", game, false);
+            Add<MessageButton>(messageButton);
+            var win = Make("WinManager", null, false);
+            Add<Animator>(win);
+            Add<WinManager>(win);
+            foreach (var panel in new[] { profilePanel, social, messageButton, game, win }) panel.SetActive(true);
+        }
+
+        static void Lobby()
+        {
+            var lobby = Make("Lobby", null, false);
+            var logic = Add<LobbyLogic>(lobby);
+            Set(logic, "tmLobbyBG", Make("LobbyBG", lobby).transform);
+            logic.NormalScrollView = ScrollView(lobby, "NormalScrollView", "SlotGames", out logic.NormalSlotGamesTransform);
+            logic.HighLimitScrollView = ScrollView(lobby, "HighLimitScrollView", "HighLimitSlotGames", out logic.HighLimitSlotGamesTransform);
+            var friends = Make("FriendScrollView", lobby);
+            Add<ScrollRect>(friends).content = (RectTransform)Make("Content", friends).transform;
+            var infinity = Add<InfinityScrollView>(friends);
+            infinity.item = Add<Item_LobbyFriend>(Make("FriendRow", friends, false));
+            logic._NormalInfinityscrollView = logic._HighLimitInfinityscrollView = infinity;
+            logic._NormaltmProfileParent = Make("Players", lobby).transform;
+            logic.AniEnterHiLimit = Add<Animator>(Make("EnterHighLimit", lobby, false));
+            logic.txtFriend = Make("FriendText", lobby, false);
+            lobby.SetActive(true);
+        }
+
+        static Transform ScrollView(GameObject lobby, string name, string slots, out RectTransform slotParent)
+        {
+            var view = Make(name, lobby);
+            var content = Make("Content", view);
+            Add<ScrollRect>(view).content = (RectTransform)content.transform;
+            slotParent = (RectTransform)Make(slots, content).transform;
+            return view.transform;
+        }
+
+        /// <summary>
+        /// Each machine as its slot prefab holds it: the slot id, then the slot manager, machine, reel and symbol
+        /// classes; after ';' the other managers on the slot; after a second ';' the slot UI classes
+        /// (BaseSlotUI, SlotBet, SpinButton and WinCoin unless given). Every machine shows 5 reels of 3 rows
+        /// (one hidden symbol above and below) of the server's 10 symbols.
+        /// </summary>
+        static readonly string[] Machines =
+        {
+            "1 FortuneIngotsSlotManager FortuneIngotsSlotMachine FortuneIngotsReel FortuneIngotsSymbol; FortuneIngotsPrizeManager FortuneIngotsJackpotManager FortuneIngotsFreeSpinManager",
+            "2 RedWallSlotManager RedWallSlotMachine RedWallReel RedWallSymbols; RedWallPrizeManager RedWallFreeSpinManager RedWallMultiHitManager RWWildLayerManager RWOverlayPrizeManager RWDisplaySymbolManager",
+            "3 MonkeyKingSlotManager MonkeyKingSlotMachine MonkeyKingReel MonkeyKingSymbols; MonkeyKingPrizeManager MonkeyKingFreeSpinManager MonkeyKingBonusSelectManager MonkeyKingExpWildManager MonkeyKingPeachManager MKMultiHitManager MKPeachManager MKGameMode",
+            "4 LionDancingSlotManager LionDancingSlotMachine LionDancingReels LionDancingSymbols; LDJackpotManager LionDancingFreeSpinManager LionDancingFreeFireManager LDEffectManager LDFireworkCrackerManager LDJackpotTriggerManager LDPickModeManager",
+            "5 PandaSlotManager PandaSlotMachine PandaReel PandaSymbols; PandaPrizeManager PandaFreeSpinManager PandaExpWildManager PandaExtraManager PandaGameMode",
+            "6 GoldenDragonSlotManager GoldenDragonSlotMachine GoldenDragonReels GoldenDragonSymbols; GoldenDragonPrizeManager GoldenDragonFreespinManager GDMultiHitManager",
+            "7 DragonBallSlotManager DragonBallSlotMachine DragonBallReels DragonBallSymbols; DragonBallPrizeManager DragonBallJackPotManager DragonBallRespinManager DBFreeSpinManager DBJackpotManager",
+            "8 FortuneCashSlotManager FortuneCashSlotMachine FortuneCashReels FortuneCashSymbol; FortuneCashPrizeManager FortuneCashJackpotManager FortuneCashPopupManager; MultipleSlotUI MultiSlotBet SpinButton WinCoin",
+            "9 CutieCatSlotManager CutieCatSlotMachine CutieCatReel CutieCatSymbol; CutieCatPrizeManager CutieCatJackpotManager CutieCatPopupManager",
+            "10 GreatFortunePondSlotManager GreatFortunePondSlotMachine GreatFortunePondReels GreatFortunePondMultiSymbol; GreatFortunePondPrizeManager GreatFortunePondJackpotManager GreatFortunePondFreeSpinManager GreatFortunePondMultitextManager GreatFortunePondPayLineManager",
+            "11 BeautifulGoddessSlotManager BeautifulGoddessSlotMachine BeautifulGoddessReelsFast BeautifulGoddessSymbol; BeautifulGoddessPrizeManager BeautifulGoddessJackpotManager BeautifulGoddessFreeSpinManager BeartifulGoddessOverlayManager",
+            "12 SweetieGangxiSlotManager SweetieGangxiSlotMachine SweetieGangxiReels SweetieGangxiSymbols; SweetieGangxiPrizeManager SweetieGangxiJackpotManager SweetieGangxiCreditsManager SweetieGangxiCreditSlotManager; MultipleSlotUI GangXiSlotBet GangxiSpinButton GangXiWinCoin",
+            "13 FortuneDragonJackpotSlotManager FortuneDragonJackpotSlotMachine FortuneDragonJackpotReels FortuneDragonJackpotSymbol; FortuneDragonJackpotPrizeManager FortuneDragonJackpotJackpotManager; FortuneDragonJackpotSlotUI FortuneDragonJackpotSlotBet FortuneDragonJackpotSpinButton FortuneDragonJackpotWinCoin",
+            "15 GoldenTreeSlotManager GoldenTreeSlotMachine GoldenTreeReel GoldenTreeSymbol; GoldenTreePrizeManager GoldenTreeJackpotManager GoldenTreeFreespinManager",
+            "16 FortunePhoenixSlotManager FortunePhoenixSlotMachine FortunePhoenixReels FortunePhoenixSymbols; FortunePhoenixPrizeManager FortunePhoenixJackpotManager FortunePhoenixFreespinManager FortunePhoenixRespinManager FortunePhoenixWildManager FortunePhoenixOverlayManager FortunePhoenixLockLineManager FortunePhoenixJackpotPopupManager",
+            "17 GreatFortuneFirecrackerSlotManager GreatFortuneFirecrackerSlotMachine GreatFortuneFirecrackerReel GreatFortuneFirecrackerSymbol; GreatFortuneFirecrackerPrizeManager GreatFortuneFirecrackerJackpotManager GreatFortuneFirecrackerFreeSpinManager",
+            "18 FortuneLanternFestivalSlotManager FortuneLanternFestivalSlotMachine FortuneLanternFestivalReels FortuneLanternFestivalSymbols; FortuneLanternFestivalPrizeManager FortuneLanternFestivalJackpotManager FortuneLanternFestivalFreeSpinManager FortuneLanternFestivalLanternManager FortuneLanternFestivalMultitextManager",
+            "20 GoldenFrogSlotManager GoldenFrogSlotMachine GoldenFrogReels GoldenFrogSymbols; GoldenFrogPrizeManager GoldenFrogJackpotManager GoldenFrogFreeSpinManager GoldenFrogPopupManager GoldenFrogStackReelManager",
+            "22 FortuneFullmoonBridgeSlotManager FortuneFullmoonBridgeSlotMachine FortuneFullmoonBridgeReels FortuneFullmoonBridgeSymbols; FortuneFullmoonBridgePrizeManager FortuneFullmoonBridgeFreeSpinManager FortuneFullmoonBridgeRouletteManager FortuneFullmoonBridgeStackReelManager FortuneFullmoonBridgeMultiTextManager",
+        };
+        const int ReelCount = 5, RowCount = 3, HiddenRows = 1, SymbolCount = 10;
+
+        static void SlotScene()
+        {
+            int id = UserInfoManager.instance.CurrentSlotIndex;
+            string row = Machines.FirstOrDefault(m => m.Split(' ')[0] == id.ToString());
+            if (row == null) { Debug.LogError("SlotScene: no machine for slot " + id); return; }
+            string[] parts = row.Split(';');
+            string[] main = parts[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            string[] ui = (parts.Length > 2 ? parts[2] : "BaseSlotUI SlotBet SpinButton WinCoin").Split(' ', StringSplitOptions.RemoveEmptyEntries);
+
+            Add<Camera>(Make("SlotCamera"));
+            var slot = Make("Slot" + id, null, false);
+            Add(slot, main[1]);
+            var machine = (BaseSlotMachine)Add(slot, main[2]);
+            machine.rowNum = ReelCount;
+            machine.hideColNum = HiddenRows;
+            machine.colsNum = RowCount + 2 * HiddenRows;
+            machine.widthInterval = 2f;
+            machine.heightInterval = 2f;
+            machine.loopSpeed = 30f;
+            machine.reelStopTimeTerm = 0.2f;
+            machine.addStopTime = 1f;
+            machine.startCurve = new AnimationCurve();
+            machine.endCurve = new AnimationCurve();
+            machine.reelObject = (BaseReel)Add(Make("Reel", slot, false), main[3]);
+            var symbol = Make("Symbol", slot, false);
+            machine.symbolObject = (BaseSymbol)Add(symbol, main[4]);
+            machine.symbolObject.symbolInfo = Enumerable.Range(0, SymbolCount).Select(i => new BaseSymbol.SymbolInfo
+            {
+                symbolIndex = i,
+                normalSymbol = Make("Symbol" + i, symbol, false),
+                notableSymbol = Make("Notable" + i, symbol, false),
+                prizeSymbol = Make("Prize" + i, symbol, false),
+                unuseSymbol = Make("Unuse" + i, symbol, false),
+            }).ToArray();
+            foreach (var name in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
+                Add(Make(name, slot), name);
+
+            var slotUI = Make("SlotUI", null, false);
+            Add(slotUI, ui[0]);
+            foreach (var name in ui.Skip(1)) Add(Make(name, slotUI), name);
+            slot.SetActive(true);
+            slotUI.SetActive(true);
+        }
+
+        // ---- helpers: what the Unity editor does when a scene is saved and loaded
+
+        static GameObject Make(string name, GameObject parent = null, bool active = true)
+        {
+            var go = new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent.transform, false);
+            go.SetActive(active);
+            return go;
+        }
+
+        static GameObject[] Children(GameObject parent, string name, int count)
+        {
+            return Enumerable.Range(0, count).Select(i => Make(name + i, parent)).ToArray();
+        }
+
+        static T Add<T>(GameObject go) where T : Component { return (T)Add(go, typeof(T)); }
+
+        static Component Add(GameObject go, string typeName)
+        {
+            var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null);
+            if (type != null) return Add(go, type);
+            Debug.LogError("Scene: no class " + typeName + " in the build; " + go.name + " is left without it");
+            return null;
+        }
+
+        /// <summary>
+        /// Adds a component as a loaded scene holds it: the serialized lists, arrays, strings and plain
+        /// serializable objects that nothing set are empty rather than null, as Unity deserializes them.
+        /// </summary>
+        static Component Add(GameObject go, Type type)
+        {
+            var component = go.AddComponent(type);
+            const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (var t = type; t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
+                foreach (var f in t.GetFields(fields))
+                {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(component) != null) continue;
+                    var ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(component, "");
+                    else if (ft.IsArray && ft.GetArrayRank() == 1 && !ft.GetElementType().IsArray) f.SetValue(component, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(component, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+                        f.SetValue(component, Activator.CreateInstance(ft));
+                }
+            return component;
+        }
+
+        /// <summary>An Inspector value of a private [SerializeField] field.</summary>
+        static void Set(object target, string field, object value)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null) { f.SetValue(target, value); return; }
+            }
+            throw new MissingFieldException(target.GetType().Name, field);
+        }
+    }
+}
