@@ -156,11 +156,11 @@ public class BasePrizeManager : Singleton<BasePrizeManager>
         return false;
     }
 
-    public void WallSwitch(bool on)
+    public void WallSwitch(bool b = false)
     {
         if (wall != null)
         {
-            wall.SetActive(on);
+            wall.SetActive(b);
         }
     }
 

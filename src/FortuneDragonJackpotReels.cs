@@ -98,7 +98,7 @@ public class FortuneDragonJackpotReels : BaseReelNoneSkippable
 	public IEnumerator AfterRountine()
 	{
 		float currentStopOffset;
-		if (reelDirection == ReelDirection.Down)
+		if (reelDirection == BaseSlotMachine.ReelDirection.Down)
 		{
 			var localPos = transform.localPosition;
 			currentStopOffset = localPos.y - originalPos.y + heightInterval * symbols.Length;

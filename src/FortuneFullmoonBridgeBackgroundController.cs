@@ -129,11 +129,11 @@ public class FortuneFullmoonBridgeBackgroundController : Singleton<FortuneFullmo
 	{
 		// The popup shows for 5.5 s on the full-moon background. The effect and looping BGM then
 		// start, and after 3.5 s more, ShowHotmodeEnd tells the manager the intro is done.
-		Singleton<FortuneFullmoonBridgeFreeSpinManager>.Instance.SetBKBG(isfullmoon: true);
+		Singleton<FortuneFullmoonBridgeFreeSpinManager>.Instance.SetBKBG(true);
 		FullMoonModePopup.SetActive(true);
 		yield return new WaitForSeconds(5.5f);
 		FullMoonModePopup.SetActive(false);
-		Singleton<FortuneFullmoonBridgeFreeSpinManager>.Instance.SetBKBG(isfullmoon: false);
+		Singleton<FortuneFullmoonBridgeFreeSpinManager>.Instance.SetBKBG(false);
 		FullmoonEffect.SetActive(true);
 		FullmoonAnim.Play("Intro");
 		GameManager.SoundBg(((FortuneFullmoonBridgeSlotManager)BaseSlotManager.Instance).SOUND_FULLMOONSREEL_BG, true);

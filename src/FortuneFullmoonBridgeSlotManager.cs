@@ -97,7 +97,7 @@ public class FortuneFullmoonBridgeSlotManager : BaseSlotManager<Slot22.SpinRespo
 		DebugUI.Clear();
         OnSpinStart();
 
-        NetworkManager.instance.Spin(UserInfoManager.instance.CurrentSlotInfo.Uuid, SlotBet.instance.Bet, (IsBankruptMode == true ? 1 : 0), null,
+        NetworkManager.instance.Spin<Slot22.SpinResponse>(UserInfoManager.instance.CurrentSlotInfo.Uuid, SlotBet.instance.Bet, (IsBankruptMode == true ? 1 : 0), null,
                                      spinType, (jData) => {
             spinResponse = jData;
             Singleton<BaseSlotMachine>.a.SetTargetIndxes(spinResponse.ReelStop);
@@ -411,7 +411,7 @@ public class FortuneFullmoonBridgeSlotManager : BaseSlotManager<Slot22.SpinRespo
             SpinButton.instance.SetMode(SpinButtonMode.NORMAL);
         }
 
-        Singleton<BaseSlotMachine>.a.ChangeReelStrips();
+        Singleton<BaseSlotMachine>.a.ChangeReelStrips(true);
 
         EndShowResult = false;
 

@@ -93,7 +93,7 @@ public class FortunePhoenixSlotManager : BaseSlotManager<Slot16.SpinResponse>
             return;
         }
 
-        long progrssivePoint = SlotManager.instance.SpinResult.Progressive;
+        long progrssivePoint = BaseSlotManager.instance.SpinResult.Progressive;
         Debug.Log(progrssivePoint);
         long bet = SlotBet.instance.TotalBet;
 
@@ -123,7 +123,7 @@ RespinCounter = -1;
 			// highlight.
 			if (SpinResult.Respin_IsNewLink[index / 5, index % 5] > 0 && OldLinkSymbol[index / 5, index % 5] <= 0)
 			{
-				((FortunePhoenixReels)SlotMachine.instance.reels[index]).PlayNotableSymbolRespin();
+				((FortunePhoenixReels)BaseSlotMachine.instance.reels[index]).PlayNotableSymbolRespin();
 			}
 			return;
 		}
@@ -147,11 +147,11 @@ RespinCounter = -1;
 		{
 			// A symbol index of exactly 200 is a scatter, and any index above 200 is a respin
 			// symbol.
-			if (SlotMachine.instance.reels[index].symbols[i].GetCurrentIndex() == 200)
+			if (BaseSlotMachine.instance.reels[index].symbols[i].GetCurrentIndex() == 200)
 			{
 				bhaveScatter = true;
 			}
-			if (SlotMachine.instance.reels[index].symbols[i].GetCurrentIndex() > 200)
+			if (BaseSlotMachine.instance.reels[index].symbols[i].GetCurrentIndex() > 200)
 			{
 				// The count is kept per visible row, across all reels that have stopped since reel
 				// 0.
@@ -168,7 +168,7 @@ RespinCounter = -1;
 		{
 			if (bhaveScatter)
 			{
-				SlotMachine.instance.reels[index].PlayNotableSymbol();
+				BaseSlotMachine.instance.reels[index].PlayNotableSymbol();
 
 				ScatterCounter++;
 
@@ -179,7 +179,7 @@ RespinCounter = -1;
 		{
 			if (bhaveScatter)
 			{
-				SlotMachine.instance.reels[index].PlayNotableSymbol();
+				BaseSlotMachine.instance.reels[index].PlayNotableSymbol();
 
 				ScatterCounter++;
 			}
@@ -189,7 +189,7 @@ RespinCounter = -1;
 		{
 			if (bhaveScatter)
 			{
-				SlotMachine.instance.reels[index].PlayNotableSymbol();
+				BaseSlotMachine.instance.reels[index].PlayNotableSymbol();
 			}
 		}
 
@@ -200,7 +200,7 @@ RespinCounter = -1;
 			// and 2 - 3 < 2 holds. A gap makes index minus count reach 2 or more.
 			if (index - RespinActionLine[RespinCounter] < 2)
 			{
-				((FortunePhoenixReels)SlotMachine.instance.reels[index]).PlayNotableSymbolRespin();
+				((FortunePhoenixReels)BaseSlotMachine.instance.reels[index]).PlayNotableSymbolRespin();
 			}
 		}
 	}
@@ -235,7 +235,7 @@ RespinCounter = -1;
 		int line = FindRespinLine();
 		for (int j = 0; j < arr.Length; ++j)
 		{
-			if (SlotMachine.instance.reels[j].symbols[line].GetCurrentIndex() >= 201)
+			if (BaseSlotMachine.instance.reels[j].symbols[line].GetCurrentIndex() >= 201)
 			{
 				arr[j] = 1;
 			}
@@ -273,14 +273,14 @@ RespinCounter = -1;
 	}
 	protected override IEnumerator OnSpinStartEnter()
 	{
-		SlotMachine.instance.startspin = true;
+		BaseSlotMachine.instance.startspin = true;
 		if (IsFreeSpinMode)
 		{
-			JackpotManager.instance.StopJackpotSymbols();
-			PrizeManager.instance.StopPrizeSymbol();
+			BaseJackpotManager.instance.StopJackpotSymbols();
+			BasePrizeManager.instance.StopPrizeSymbol();
 			// The count shown is decreased by one as the spin starts, because the spin being
 			// started is one of the remaining free spins.
-			SpinButton.instance.UpdateInSlotInfo(SlotManager.instance.SpinResult.FreeSpin - 1);
+			SpinButton.instance.UpdateInSlotInfo(BaseSlotManager.instance.SpinResult.FreeSpin - 1);
 		}
 		else
 		{
@@ -306,13 +306,13 @@ RespinCounter = -1;
         {
             // Reels that are already locked are skipped, so only unlocked reels spin.
             FortunePhoenixIndicator.instance.SetLeftSpin(SpinResult.RemainingRespinCount - 1);
-            ((FortunePhoenixSlotMachine)SlotMachine.instance).SetSkipReel(SpinResult.Respin_IsRespinSymbol);
+            ((FortunePhoenixSlotMachine)BaseSlotMachine.instance).SetSkipReel(SpinResult.Respin_IsRespinSymbol);
         }
         isCallback = false;
-		SlotUI.instance.OnSpinStart();
-		JackpotManager.instance.StopJackpotSymbols();
-		JackpotManager.instance.HideJackpotUI();
-		PrizeManager.instance.StopPrizeSymbol();
+		BaseSlotUI.instance.OnSpinStart();
+		BaseJackpotManager.instance.StopJackpotSymbols();
+		BaseJackpotManager.instance.HideJackpotUI();
+		BasePrizeManager.instance.StopPrizeSymbol();
 
 		Profile.instance.UpdatePoint(-1);
 
@@ -335,15 +335,15 @@ RespinCounter = -1;
 			, new System.Action<Slot16.SpinResponse>((jData) =>
 		   {
 				spinResponse = jData;
-				SlotMachine.instance.SetTargetIndxes(spinResponse.ReelStop);
+				BaseSlotMachine.instance.SetTargetIndxes(spinResponse.ReelStop);
 				
 				if (isRespinMode)
 				{
-					((FortunePhoenixSlotMachine)SlotMachine.instance).SetRespinTargetIndxes();
+					((FortunePhoenixSlotMachine)BaseSlotMachine.instance).SetRespinTargetIndxes();
 				}
 
-				PrizeManager.instance.CreatPrizeList(spinResponse);
-				JackpotManager.instance.SetJackpot();
+				BasePrizeManager.instance.CreatPrizeList(spinResponse);
+				BaseJackpotManager.instance.SetJackpot();
 				
 
 				if (IsFreeSpinMode)
@@ -363,7 +363,7 @@ RespinCounter = -1;
 			);
 
 
-		SlotMachine.instance.SpinStart();
+		BaseSlotMachine.instance.SpinStart();
         
 		yield return null;
 
@@ -382,7 +382,7 @@ RespinCounter = -1;
 			gameObject.AddTween(new TweenDelay(stopButtonEnableTime - processTime)
 								.EndEvent(() =>
 							   {
-								   if (SlotMachine.instance.IsLastReelStop == false)
+								   if (BaseSlotMachine.instance.IsLastReelStop == false)
 									   SpinButton.instance.SetState(SpinButtonState.STOP_ENABLED);
 							   })
 							);
@@ -400,7 +400,7 @@ RespinCounter = -1;
 			yield return new WaitForSeconds(spinDuration - processTime);
 
 
-		SlotMachine.instance.SpinEnd();
+		BaseSlotMachine.instance.SpinEnd();
     }
 
 
@@ -408,23 +408,23 @@ RespinCounter = -1;
 
 	protected override void StateInit()
 	{
-		AddState(GameState.READY, OnReadyEnter);
-		AddState(GameState.SPIN_START, OnSpinStartEnter);
-		AddState(GameState.CHECK_WIN_PRIZE, OnCheckWinPrizeEnter);
+		AddState((int)GameState.READY, OnReadyEnter);
+		AddState((int)GameState.SPIN_START, OnSpinStartEnter);
+		AddState((int)GameState.WIN, OnCheckWinPrizeEnter);
 
 
 
-		AddState(GameState.FREE_ENTER, OnFreeEnterEnter);
-		AddState(GameState.FREE_CHECK_WIN_PRIZE, OnFreeCheckWinPrizeEnter);
-		AddState(GameState.FREE_EXIT, OnFreeExitEnter);
+		AddState((int)GameState.FREE_ENTER, OnFreeEnterEnter);
+		AddState((int)GameState.FREE_WIN, OnFreeCheckWinPrizeEnter);
+		AddState((int)GameState.FREE_EXIT, OnFreeExitEnter);
 
 		// Respin states use enum values from 256 up, so they do not collide with the base
 		// GameState values.
-		AddState((GameState)FPGameState.RESPIN_ENTER, OnRespinEnterEnter);
-		AddState((GameState)FPGameState.RESPIN_WIN, OnRespinCheckWinPrizeEnter);
-		AddState((GameState)FPGameState.RESPIN_EXIT, OnRespinExitEnter);
+		AddState((int)FPGameState.RESPIN_ENTER, OnRespinEnterEnter);
+		AddState((int)FPGameState.RESPIN_WIN, OnRespinCheckWinPrizeEnter);
+		AddState((int)FPGameState.RESPIN_EXIT, OnRespinExitEnter);
 
-		SlotMachine.instance.reelSoundDelay = BaseSlotManager.ReelStopSoundDelaySeconds;
+		BaseSlotMachine.instance.reelSoundDelay = ReelStopSoundDelaySeconds;
 		FadeBGMdelaytime = 1.5f;
 		IsScatterSound = false;
 
@@ -434,14 +434,14 @@ RespinCounter = -1;
 
 	public override void SetHitEvent()
 	{
-		NormalWinQueue.Add(new QueueEvent(PrizeManager.instance.IsPrize, HitEventWin, ApplyCoinNormal));
-		NormalWinQueue.Add(new QueueEvent(PrizeManager.instance.IsBigWin, HitEventBigWin, ApplyCoinBigWin));
+		NormalWinQueue.Add(new QueueEvent(BasePrizeManager.instance.IsPrize, HitEventWin, ApplyCoinNormal));
+		NormalWinQueue.Add(new QueueEvent(BasePrizeManager.instance.IsBigWin, HitEventBigWin, ApplyCoinBigWin));
 		NormalWinQueue.Add(new QueueEvent(isPrizeScatter, HitEventScatter, null));
 
 
 		FreeWinQueue.Add(new QueueEvent(HasExpandWIld, HitEventInit, null));
-		FreeWinQueue.Add(new QueueEvent(PrizeManager.instance.IsPrize, OnFreeWinPrizeEnter, ApplyCoinNormal));
-		FreeWinQueue.Add(new QueueEvent(PrizeManager.instance.IsBigWin, HitEventBigWin, ApplyCoinBigWin));
+		FreeWinQueue.Add(new QueueEvent(BasePrizeManager.instance.IsPrize, OnFreeWinPrizeEnter, ApplyCoinNormal));
+		FreeWinQueue.Add(new QueueEvent(BasePrizeManager.instance.IsBigWin, HitEventBigWin, ApplyCoinBigWin));
 
 		// Queue order matters: the lock animation runs first, then the payout, then the normal or
 		// big win. Exactly one of the last two applies, split at a win of 8 times the total bet.
@@ -585,12 +585,12 @@ RespinCounter = -1;
 	{
 		// TotalWin is divided as a float, so a win of 7.9 times the bet still counts as a normal
 		// win.
-		return SpinResult.RespinWin > 0 && (float)(SlotManager.instance.SpinResult.TotalWin / (float)SlotBet.instance.TotalBet) < 8;
+		return SpinResult.RespinWin > 0 && (float)(BaseSlotManager.instance.SpinResult.TotalWin / (float)SlotBet.instance.TotalBet) < 8;
 	}
 
 	bool HasEndBigWin()
 	{
-		return SpinResult.RespinWin > 0 && (float)(SlotManager.instance.SpinResult.TotalWin / (float)SlotBet.instance.TotalBet) >= 8;
+		return SpinResult.RespinWin > 0 && (float)(BaseSlotManager.instance.SpinResult.TotalWin / (float)SlotBet.instance.TotalBet) >= 8;
 	}
 
 	IEnumerator RespinLock()
@@ -634,15 +634,15 @@ RespinCounter = -1;
 
 	protected void ApplyCoinNormalRespin()
 	{
-		if (SlotManager.instance.SpinResult.TotalWin > 0 && PrizeManager.instance.IsBigWin() == false)
+		if (BaseSlotManager.instance.SpinResult.TotalWin > 0 && BasePrizeManager.instance.IsBigWin() == false)
 		{
 			// A jackpot win pays through its own path, so it is taken out of the amount counted up
 			// here.
-			if (JackpotManager.instance.GetJackpotWin() <= 0)
+			if (BaseJackpotManager.instance.GetJackpotWin() <= 0)
 			{
 				UserInfoManager.Point.ApplyNewCoin(NormalWinCoinTime);
 			}
-			AddCoin(SlotManager.instance.SpinResult.TotalWin - JackpotManager.instance.GetJackpotWin(), 0.5f);
+			AddCoin(BaseSlotManager.instance.SpinResult.TotalWin - BaseJackpotManager.instance.GetJackpotWin(), 0.5f);
 		}
 	}
 	IEnumerator HitEventNormalRespin()
@@ -655,7 +655,7 @@ RespinCounter = -1;
 
 	protected IEnumerator HitEventBigWinRespin()
 	{
-		float bigwintime = GameManager.instance.GetBigWinTime(SlotManager.instance.SpinResult.TotalWin);
+		float bigwintime = GameManager.instance.GetBigWinTime(BaseSlotManager.instance.SpinResult.TotalWin);
 		yield return WaitOrSkip(bigwintime);
 		GameManager.instance.StopBigWin();
 		WinCoin.instance.Stop();
@@ -669,8 +669,8 @@ RespinCounter = -1;
 
 	void ApplyCoinBigWinRespin()
 	{
-		float bigwintime = GameManager.instance.GetBigWinTime(SlotManager.instance.SpinResult.TotalWin);
-		GameManager.instance.ShowBigWin(SlotManager.instance.SpinResult.TotalWin);
+		float bigwintime = GameManager.instance.GetBigWinTime(BaseSlotManager.instance.SpinResult.TotalWin);
+		GameManager.instance.ShowBigWin(BaseSlotManager.instance.SpinResult.TotalWin);
 
 		if (bigwintime >= 3)
 		{
@@ -684,7 +684,7 @@ RespinCounter = -1;
 
 		// The count-up time never drops below 0.5 seconds, even when the big win time is short.
 		UserInfoManager.Point.ApplyNewCoin(Mathf.Max(bigwintime - WinManager.instance.lastDelaytime, 0.5f));
-		AddCoin(SlotManager.instance.SpinResult.TotalWin, bigwintime - WinManager.instance.lastDelaytime);
+		AddCoin(BaseSlotManager.instance.SpinResult.TotalWin, bigwintime - WinManager.instance.lastDelaytime);
 		FortunePhoenixOverlayManager.instance.ShowBigwin(bigwintime - WinManager.instance.lastDelaytime);
 	}
 
@@ -705,7 +705,7 @@ RespinCounter = -1;
 
 	IEnumerator OnRespinWinPrizeEnter()
 	{
-		PrizeManager.instance.PlayPrizeSymbol();
+		BasePrizeManager.instance.PlayPrizeSymbol();
 		yield return WaitOrSkip(freeWinPrizeTime);
 	}
 
@@ -733,12 +733,12 @@ RespinCounter = -1;
 
 	protected override IEnumerator HitEventScatter()
 	{
-		PrizeManager.instance.StopPrizeSymbol();
-		JackpotManager.instance.StopJackpotSymbols();
+		BasePrizeManager.instance.StopPrizeSymbol();
+		BaseJackpotManager.instance.StopJackpotSymbols();
 
 		if (isRespinMode)
 		{
-			((FortunePhoenixSlotMachine)SlotMachine.instance).PlayRespinSymbols(FindRespinLine());
+			((FortunePhoenixSlotMachine)BaseSlotMachine.instance).PlayRespinSymbols(FindRespinLine());
 			FortunePhoenixOverlayManager.instance.SetGatherArray(MakeGatherArray());
 			DoRespinSetup();
 
@@ -748,7 +748,7 @@ RespinCounter = -1;
 			yield return new WaitForSeconds(1.1f);
 
 
-			((FortunePhoenixSlotMachine)SlotMachine.instance).StopRespinSymbols(FindRespinLine());
+			((FortunePhoenixSlotMachine)BaseSlotMachine.instance).StopRespinSymbols(FindRespinLine());
 			FortunePhoenixOverlayManager.instance.MoveLockOverlay();
 			OldLinkSymbol = SpinResult.Respin_IsRespinSymbol;
 			yield break;
@@ -759,15 +759,15 @@ RespinCounter = -1;
 			SelectedEnd = false;
 
 
-			PrizeManager.instance.WallSwitch(true);
-			SlotMachine.instance.PlayScatterSymbols();
+			BasePrizeManager.instance.WallSwitch(true);
+			BaseSlotMachine.instance.PlayScatterSymbols();
 
 			// This branch runs only outside respin mode, so the wait here is always
 			// scatterHitTime.
 			yield return WaitOrSkip(isRespinMode == false ? scatterHitTime : RespinHitTime);
 
-			PrizeManager.instance.WallSwitch(false);
-			SlotMachine.instance.StopSymbols();
+			BasePrizeManager.instance.WallSwitch(false);
+			BaseSlotMachine.instance.StopSymbols();
 			StartCoroutine(FadeBGM());
 
 			GameManager.SoundPlay(SOUND_FREESPINMODE_FIRE);
@@ -781,7 +781,7 @@ RespinCounter = -1;
 			Sound.Stop(SOUND_FREESPINMODE_ENTER);
 
 			// The free spin count comes from the pick screen and is written into both counters.
-			SlotManager.instance.SpinResult.FreeSpin = FortunePhoenixFreespinManager.instance.GetFreeSpins();
+			BaseSlotManager.instance.SpinResult.FreeSpin = FortunePhoenixFreespinManager.instance.GetFreeSpins();
 			SpinResult.RemainingRespinCount = FortunePhoenixFreespinManager.instance.GetFreeSpins();
 			if (!isRespinMode)
 				IsEnterFreespin = true;
@@ -796,8 +796,8 @@ RespinCounter = -1;
 
 			yield return new WaitUntil(() => { return SelectedEnd; });
 
-			if (Sound.GetBgName() != SlotMachine.instance.SOUND_BONUSREEL_BG)
-				GameManager.SoundBg(SlotMachine.instance.SOUND_BONUSREEL_BG);
+			if (Sound.GetBgName() != BaseSlotMachine.instance.SOUND_BONUSREEL_BG)
+				GameManager.SoundBg(BaseSlotMachine.instance.SOUND_BONUSREEL_BG);
 
 			yield break;
 		}
@@ -863,7 +863,7 @@ RespinCounter = -1;
 			OnChangeState((GameState)FPGameState.RESPIN_WIN);
 		}
 		else
-			OnChangeState(IsEnterFreespin == false ? GameState.CHECK_WIN_PRIZE : GameState.FREE_CHECK_WIN_PRIZE);
+			OnChangeState(IsEnterFreespin == false ? GameState.WIN : GameState.FREE_WIN);
 	}
 
 	protected override void OnCheckWinPrizeEnd()
@@ -887,18 +887,18 @@ RespinCounter = -1;
 			WinCoin.instance.Clear();
 		}
 
-		JackpotManager.instance.StopJackpotSymbols();
-		PrizeManager.instance.StopPrizeSymbol();
+		BaseJackpotManager.instance.StopJackpotSymbols();
+		BasePrizeManager.instance.StopPrizeSymbol();
 
-		if (Sound.GetBgName() != SlotMachine.instance.SOUND_BONUSREEL_BG)
-			GameManager.SoundBg(SlotMachine.instance.SOUND_BONUSREEL_BG);
+		if (Sound.GetBgName() != BaseSlotMachine.instance.SOUND_BONUSREEL_BG)
+			GameManager.SoundBg(BaseSlotMachine.instance.SOUND_BONUSREEL_BG);
 
 		FortunePhoenixFreespinManager.instance.ShowRespinMode(true);
 		yield return new WaitForSeconds(1f);
 
 		FortunePhoenixOverlayManager.instance.Gathering();
-		((FortunePhoenixSlotMachine)SlotMachine.instance).SwapReels(false);
-		((FortunePhoenixSlotMachine)SlotMachine.instance).SetRespinMode(true);
+		((FortunePhoenixSlotMachine)BaseSlotMachine.instance).SwapReels(false);
+		((FortunePhoenixSlotMachine)BaseSlotMachine.instance).SetRespinMode(true);
 		yield return new WaitForSeconds(1.0f);
 		GameManager.SoundPlay(SOUND_LINEDRAW);
 
@@ -917,9 +917,9 @@ RespinCounter = -1;
 	{
 
         IsSetBetDisable = false;
-		PrizeManager.instance.StopPrizeSymbol();
+		BasePrizeManager.instance.StopPrizeSymbol();
 		isRespinMode = false;
-		if (SlotUI.instance.autoSpin)
+		if (BaseSlotUI.instance.autoSpin)
 		{
 			SpinButton.instance.SetMode(SpinButtonMode.AUTO_SPIN);
 		}
@@ -936,9 +936,9 @@ RespinCounter = -1;
 
 		FortunePhoenixOverlayManager.instance.Clear();
 		FortunePhoenixLockLineManager.instance.Clear();
-		((FortunePhoenixSlotMachine)SlotMachine.instance).SwapReels(true);
-		((FortunePhoenixSlotMachine)SlotMachine.instance).SetRespinMode(false);
-        SlotMachine.instance.ChangeReelStrips(true, 1);
+		((FortunePhoenixSlotMachine)BaseSlotMachine.instance).SwapReels(true);
+		((FortunePhoenixSlotMachine)BaseSlotMachine.instance).SetRespinMode(false);
+        BaseSlotMachine.instance.ChangeReelStrips(true, 1);
 
 		yield return new WaitForSeconds(4.0f);
 		Profile.instance.UpdateExp(false);
@@ -983,11 +983,11 @@ RespinCounter = -1;
 
 		// If the last skipped reel gets a new lock, its animation is given one extra second before
 		// the symbols stop.
-		if (HasNewLockRespinLast(((FortunePhoenixSlotMachine)SlotMachine.instance).TheLastSkipReel))
+		if (HasNewLockRespinLast(((FortunePhoenixSlotMachine)BaseSlotMachine.instance).TheLastSkipReel))
 		{
 			yield return (new WaitForSeconds(1f));
 		}
-		SlotMachine.instance.StopSymbols();
+		BaseSlotMachine.instance.StopSymbols();
 		float timeLap = Time.time;
 
 		// ApplyCoin runs before the event coroutine, so the coin count-up starts together with the
@@ -1043,9 +1043,9 @@ RespinCounter = -1;
 		{
 			// Auto spin is turned off on entering respin mode, so each respin needs a press.
 			// OnRespinExitEnter restores the button mode.
-			if (SlotUI.instance.autoSpin && isRespinMode && IsBankruptMode == false)
+			if (BaseSlotUI.instance.autoSpin && isRespinMode && IsBankruptMode == false)
 			{
-				SlotUI.instance.autoSpin = false;
+				BaseSlotUI.instance.autoSpin = false;
 				SpinButton.instance.SetMode(SpinButtonMode.NORMAL);
 			}
 			
@@ -1069,10 +1069,10 @@ RespinCounter = -1;
 			if (IsFreeSpinMode)
 			{
 
-				if (SlotManager.instance.SpinResult.FreeSpin > 0)
+				if (BaseSlotManager.instance.SpinResult.FreeSpin > 0)
 				{
 
-					PrizeManager.instance.StopPrizeSymbol();
+					BasePrizeManager.instance.StopPrizeSymbol();
 					yield return new WaitForSeconds(0.4f);
 					OnChangeState(GameState.SPIN_START);
 				}
@@ -1087,7 +1087,7 @@ RespinCounter = -1;
 
 				SpinButton.instance.SetState(SpinButtonState.START_ENABLED);
 				// When the UI is busy, auto spin is not started. Only the inactivity warning runs.
-				if (SlotUI.instance.OnStateNone() == false)
+				if (BaseSlotUI.instance.OnStateNone() == false)
 				{
 					StartCoroutine("ShowInactivityWarning");
 					yield break;
@@ -1095,17 +1095,17 @@ RespinCounter = -1;
 
 
 
-				if (SlotUI.instance.autoSpin)
+				if (BaseSlotUI.instance.autoSpin)
 				{
-					PrizeManager.instance.StopPrizeSymbol();
+					BasePrizeManager.instance.StopPrizeSymbol();
 
 					yield return new WaitForSeconds(autoSpinTime);
 
-					SlotManager.instance.OnSpinButton();
+					BaseSlotManager.instance.OnSpinButton();
 				}
 				else if (IsBankruptMode)
 				{
-					PrizeManager.instance.StopPrizeSymbol();
+					BasePrizeManager.instance.StopPrizeSymbol();
 					yield return new WaitForSeconds(BankrutpAutoSpinTime);
 
 					if (!isRespinMode)
@@ -1113,7 +1113,7 @@ RespinCounter = -1;
 						SpinButton.instance.UpdateBankruptInfo(SpinResult.BankruptRemainingCount - 1);
 					}
 
-					SlotManager.instance.OnSpinButton();
+					BaseSlotManager.instance.OnSpinButton();
 				}
 				else
 				{
@@ -1135,7 +1135,7 @@ RespinCounter = -1;
 		float volume = 1;
 
 		//디폴트화면으로 돌아갈때...또는 잭팟나올때 멈추는게 우선.
-		while ((SlotMachine.instance.IsRun == false && volume > 0 && JackpotManager.instance.IsJackpot == false
+		while ((BaseSlotMachine.instance.IsRun == false && volume > 0 && BaseJackpotManager.instance.IsJackpot == false
 			   && GameManager.instance.CurrentState == GameManager.GameState.SLOT))
 		{
 			// The volume falls from 1 to 0 over FadeBGMdelaytime seconds. The fade stops early if
@@ -1145,7 +1145,7 @@ RespinCounter = -1;
 			yield return null;
 		}
 		// The background music is paused only when no spin or jackpot took over during the fade.
-		if (SlotMachine.instance.IsRun == false && JackpotManager.instance.IsJackpot == false)
+		if (BaseSlotMachine.instance.IsRun == false && BaseJackpotManager.instance.IsJackpot == false)
 			Sound.PauseBg();
 	}
 }

@@ -157,9 +157,9 @@ public class GameManager : MonoBehaviour
     public void Init()
     {
         string prefabTag;
-        if (EventManager.IsGameEvent && null != EventManager.a.SpecialBonus)
+        if (EventManager.IsGameEvent && null != EventManager.instance.SpecialBonus)
         {
-            specialBonus = Instantiate(EventManager.a.SpecialBonus, transform).GetComponent<SpecialBonus>();
+            specialBonus = Instantiate(EventManager.instance.SpecialBonus, transform).GetComponent<SpecialBonus>();
             specialBonus.transform.SetAsFirstSibling();
         }
         else
@@ -169,9 +169,9 @@ public class GameManager : MonoBehaviour
             specialBonus.transform.SetAsFirstSibling();
         }
 
-        if (EventManager.IsGameEvent && null != EventManager.a.Highlimitroom)
+        if (EventManager.IsGameEvent && null != EventManager.instance.Highlimitroom)
         {
-            highlimitroom = Instantiate(EventManager.a.Highlimitroom, transform).GetComponent<Highlimitroom>();
+            highlimitroom = Instantiate(EventManager.instance.Highlimitroom, transform).GetComponent<Highlimitroom>();
             highlimitroom.transform.SetAsFirstSibling();
         }
         else
@@ -181,9 +181,9 @@ public class GameManager : MonoBehaviour
             highlimitroom.transform.SetAsFirstSibling();
         }
 
-        if (EventManager.IsGameEvent && null != EventManager.a.MyProfile)
+        if (EventManager.IsGameEvent && null != EventManager.instance.MyProfile)
         {
-            var profile = Instantiate(EventManager.a.MyProfile, transform);
+            var profile = Instantiate(EventManager.instance.MyProfile, transform);
             profile.transform.SetAsFirstSibling();
         }
         else

@@ -504,7 +504,7 @@ public partial class GoldenDragonSlotManager : BaseSlotManager<Slot6.SpinRespons
 
 			OnEnterFreeSpin();
 
-			SpinButton.instance.SetMode(SpinButtonMode.FREE_SPIN, false);
+			SpinButton.instance.SetMode(SpinButtonMode.FREE_SPIN);
 			SpinButton.instance.UpdateInSlotInfo(BaseSlotManager.instance.SpinResult.FreeSpin);
 			// Free-spin mode is set before SPIN_START so the first bonus spin already runs with
 			// the free-spin rules.

@@ -280,7 +280,7 @@ public class GoldenTreeSlotManager : BaseSlotManager<Slot15.SpinResponse>
         if (!Singleton<BasePrizeManager>.a.IsBigWin())
         {
             UserInfoManager.Point.ApplyNewCoin(NormalWinCoinTime);
-            AddCoin(SpinResult.TotalWin, 0.01f, bGameSpeedReflection: false);
+            AddCoin(SpinResult.TotalWin, 0.01f, false);
         }
     }
 
@@ -332,7 +332,7 @@ public class GoldenTreeSlotManager : BaseSlotManager<Slot15.SpinResponse>
         {
             if (SpinResult.NormalWin > 0 && SpinResult.NormalWin != BaseSlotManager.a.SpinResult.TotalWin)
             {
-                AddCoin(SpinResult.NormalWin, 0.5f, bGameSpeedReflection: false);
+                AddCoin(SpinResult.NormalWin, 0.5f, false);
                 return;
             }
             if (BaseSlotManager.a.SpinResult.JackpotWin == 0L)
@@ -340,11 +340,11 @@ public class GoldenTreeSlotManager : BaseSlotManager<Slot15.SpinResponse>
                 UserInfoManager.Point.ApplyNewCoin(NormalWinCoinTime);
             }
             // Jackpot money is left out here because ApplyFinalWin adds it in the big win step.
-            AddCoin(BaseSlotManager.a.SpinResult.TotalWin - Singleton<BaseJackpotManager>.a.GetJackpotWin(), 0.5f, bGameSpeedReflection: false);
+            AddCoin(BaseSlotManager.a.SpinResult.TotalWin - Singleton<BaseJackpotManager>.a.GetJackpotWin(), 0.5f, false);
         }
         else if (SpinResult.NormalWin > 0 && SpinResult.NormalWin != BaseSlotManager.a.SpinResult.TotalWin)
         {
-            AddCoin(SpinResult.NormalWin, 0.5f, bGameSpeedReflection: false);
+            AddCoin(SpinResult.NormalWin, 0.5f, false);
         }
     }
 
@@ -372,7 +372,7 @@ public class GoldenTreeSlotManager : BaseSlotManager<Slot15.SpinResponse>
         }
         // Coin count-up time is the big win time less the last delay, never below 0.5 seconds.
         UserInfoManager.Point.ApplyNewCoin(Mathf.Max(bigwintime - WinManager.instance.lastDelaytime, 0.5f));
-        AddCoin(finalwin, bigwintime - WinManager.instance.lastDelaytime, bGameSpeedReflection: false);
+        AddCoin(finalwin, bigwintime - WinManager.instance.lastDelaytime, false);
     }
 
     protected override IEnumerator HitEventJackpot()
@@ -434,11 +434,11 @@ public class GoldenTreeSlotManager : BaseSlotManager<Slot15.SpinResponse>
         // Speed mode 1 uses reel strip set 1; every other mode uses set 2.
         if (Singleton<BaseSlotMachine>.a.isSpeedMode == 1)
         {
-            Singleton<BaseSlotMachine>.a.ChangeReelStrips(bLogic: false, 1);
+            Singleton<BaseSlotMachine>.a.ChangeReelStrips(false, 1);
         }
         else
         {
-            Singleton<BaseSlotMachine>.a.ChangeReelStrips(bLogic: false, 2);
+            Singleton<BaseSlotMachine>.a.ChangeReelStrips(false, 2);
         }
         GameManager.SoundBg(Singleton<BaseSlotMachine>.a.SOUND_BONUSREEL_BG, true);
         OnEnterFreeSpin();

@@ -344,7 +344,7 @@ public class LionDancingSlotManager : BaseSlotManager<Slot4.SpinResponse>
 
         GameManager.SoundPlay(SOUND_BONUS_ENTER);
         Singleton<LionDancingFreeSpinManager>.a.ShowSpinPopup(true);
-        LDRedLight.instance.HideRedLightOnly();
+        LDRedLight.instance.HideRedLightOnly(false);
         LDEffectManager.instance.PlayBonusModeBG();
 
         yield return new WaitForSeconds(1f);

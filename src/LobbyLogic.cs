@@ -504,10 +504,10 @@ public class LobbyLogic : MonoBehaviour
 
 
         // An event lobby track is stored only when a game event is active and supplies one.
-        if(EventManager.IsGameEvent && (EventManager.a.LobbyBGM !=null))
+        if(EventManager.IsGameEvent && (EventManager.instance.LobbyBGM !=null))
         {
 
-            EventLobbyBGM = EventManager.a.LobbyBGM;
+            EventLobbyBGM = EventManager.instance.LobbyBGM;
         }
 
         SetLobbyBg();
@@ -739,9 +739,9 @@ public class LobbyLogic : MonoBehaviour
         if (bg == null)
         {
             // An active event's background takes precedence over the room's default prefab.
-            if ((EventManager.IsGameEvent) && (null != EventManager.a.LobbyBg))
+            if ((EventManager.IsGameEvent) && (null != EventManager.instance.LobbyBg))
             {
-                Instantiate(EventManager.a.LobbyBg, tmLobbyBG);
+                Instantiate(EventManager.instance.LobbyBg, tmLobbyBG);
             }
             else
             {

@@ -55,7 +55,7 @@ public class Login : MonoBehaviour, UniRx.IProgress<float>
 
         Application.targetFrameRate = 60;
         // Logging stays on for every URL type except Live.
-        Debug.unityLogger.logEnabled = Config.instance.urlType != Config.UrlType.Live;
+        Debug.unityLogger.logEnabled = Config.a.urlType != Config.UrlType.Live;
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         InitPlugin();
@@ -83,9 +83,9 @@ public class Login : MonoBehaviour, UniRx.IProgress<float>
 
     void OnConnected()
     {
-        if(!string.IsNullOrEmpty(Config.instance.DeepLinkTest))
+        if(!string.IsNullOrEmpty(Config.a.DeepLinkTest))
         {
-            Singleton<NativeManager>.instance.AF_DeepLink = Config.instance.DeepLinkTest;
+            Singleton<NativeManager>.instance.AF_DeepLink = Config.a.DeepLinkTest;
         }
         NetworkManager.Log(ActionLog.CATEGORY.INIT, ActionLog.ACTION.INIT_CONNECTING, Singleton<NativeManager>.instance.AF_DeepLink);
         // Each call is one attempt; a failure schedules another through TryToConnect.

@@ -28,7 +28,7 @@ public class MKMultiHitManager : MonoBehaviour
     /// <summary>
     /// A target of zero skips the roll-up entirely, leaving the text as it was.
     /// </summary>
-    public void ShowNormalHit(long StartCoin, long TargetCoin, float Duration)
+    public void ShowNormalHit(long StartCoin, long TargetCoin, float Duration = 0f)
     {
         if(TargetCoin == 0)
         {

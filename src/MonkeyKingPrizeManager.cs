@@ -11,7 +11,7 @@ public class MonkeyKingPrizeManager : BasePrizeManager
     {
         // Scatter handling also runs for the CONTINUE and RETURN extra modes and in free spins,
         // not only on a real scatter hit.
-        return BaseSlotManager.instance.IsFreeSpinMode || base.IsPrizeScatter() || MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.CONTINUE || MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.RETURN;
+        return BaseSlotManager.instance.IsFreeSpinMode || base.IsPrizeScatter() || MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.DIRECT || MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.RETURN;
     }
 
     public override void PlayPrizeSymbol()

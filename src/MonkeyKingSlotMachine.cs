@@ -22,7 +22,7 @@ public class MonkeyKingSlotMachine : BaseSlotMachine
     {
         // In extra mode the spin cannot be skipped and the stop button stays disabled until the
         // reels have finished.
-        bIsExtra = MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.CONTINUE || MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.RETURN;
+        bIsExtra = MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.DIRECT || MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.RETURN;
 
         if (bIsExtra)
         {

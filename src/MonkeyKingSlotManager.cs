@@ -285,7 +285,7 @@ public class MonkeyKingSlotManager : BaseSlotManager<Slot3.SpinResponse>
             return;
         }
 
-        bool bIsExtra = MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.CONTINUE;
+        bool bIsExtra = MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.DIRECT;
 
         StartCoroutine(DirectReelDelay(bIsExtra));
 

@@ -67,7 +67,7 @@ public class UserInfoManager : MonoBehaviour
         {
             if(_c_currentSlotIndex != value || _c_slotInfo == null)
             {
-                _c_slotInfo = PRIVORA.Data.SlotInfoData.Instance.Get(value);
+                _c_slotInfo = SlotInfoData.a.Get(value);
             }
             
             _c_currentSlotIndex = value;
@@ -79,7 +79,7 @@ public class UserInfoManager : MonoBehaviour
         {
             if (_c_slotInfo == null)
             {
-                _c_slotInfo = PRIVORA.Data.SlotInfoData.Instance.Get(_c_currentSlotIndex);
+                _c_slotInfo = SlotInfoData.a.Get(_c_currentSlotIndex);
             }
             return _c_slotInfo;
         }
@@ -263,7 +263,7 @@ public class UserInfoManager : MonoBehaviour
 		else if ((playerProfile == null && (pictureType > 0 && pictureType < 39 )) ||
 			(playerProfile != null && (pictureType >= 1 && pictureType <= 39)))
 		{
-			Texture image = GlobalResource.GetImgProfile(pictureType);
+			Texture2D image = GlobalResource.GetImgProfile(pictureType);
 			action (image);
 		}
 		else
@@ -623,7 +623,7 @@ public class UserInfoManager : MonoBehaviour
 
     public static string GetVersionString()
     {
-        return string.Format("{0}({1})", CurrentBundleVersion.Version, Config.instance.urlType.ToString().Substring(0,1));
+        return string.Format("{0}({1})", CurrentBundleVersion.Version, Config.a.urlType.ToString().Substring(0,1));
     }
 
     static bool isLoadAlarmNewsCount = false;
