@@ -21,9 +21,13 @@ public static class Extension
         component.gameObject.SetActive(true);
     }
 
+    /// <summary>
+    /// A missing component is left alone: UICommon_Profile.Awake hides its friend buttons before
+    /// LoadFriendBtn has made them.
+    /// </summary>
     public static void Hide(this Component component)
     {
-        component.gameObject.SetActive(false);
+        if (component != null) component.gameObject.SetActive(false);
     }
 
     public static bool GetActive(this Component component)

@@ -129,6 +129,9 @@ public class GreatFortunePondSlotManager : BaseSlotManager<Slot10.SpinResponse>
         yield return WaitOrSkip(Mathf.Max(GreatFortunePondMultiSlot.a.PrizeTime, MultiHitTimer));
     }
 
+    /// <summary>
+    /// The enter popup is the intro: the first free spin starts as soon as it closes.
+    /// </summary>
     protected override IEnumerator OnFreeEnterEnter()
     {
         FreeModeEnterEnd = false;
@@ -136,11 +139,25 @@ public class GreatFortunePondSlotManager : BaseSlotManager<Slot10.SpinResponse>
         Singleton<GreatFortunePondFreeSpinManager>.a.Show();
         yield return new WaitUntil(() => FreeModeEnterEnd);
 
-        Singleton<GreatFortunePondFreeSpinManager>.a.Flower(true);
+        m_FreespinWins = 0;
+        IsFreeSpinMode = true;
+        SpinButton.instance.SetMode(SpinButtonMode.FREE_SPIN);
+        if (!IsBankruptMode)
+        {
+            WinCoin.instance.Clear();
+        }
+        Singleton<BaseJackpotManager>.a.StopJackpotSymbols();
+        Singleton<BasePrizeManager>.a.StopPrizeSymbol();
+        Singleton<BaseSlotMachine>.a.ChangeReelStrips(false, Singleton<BaseSlotMachine>.a.isSpeedMode == 1 ? 1 : 2);
         GreatFortunePondMultiSlot.a.ChangeReelStrips(false);
+
+        Singleton<GreatFortunePondFreeSpinManager>.a.Flower(true);
         GameManager.SoundBg(Singleton<BaseSlotMachine>.a.SOUND_BONUSREEL_BG);
 
-        yield return base.OnFreeEnterEnter();
+        OnEnterFreeSpin();
+        SpinButton.instance.UpdateInSlotInfo(SpinResult.FreeSpin);
+
+        OnChangeState(GameState.SPIN_START);
     }
 
     public override void OnEndFreeSpin()

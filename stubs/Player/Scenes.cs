@@ -56,6 +56,14 @@ namespace Player
             }).ToArray();
             Add<Text>(Make("Text", manager.MessageCount = Make("MessageCount", game, false)));
 
+            var piggy = Make("PiggybankState", game);
+            Add<Animator>(piggy);
+            manager.PiggybankState = Add<PiggybankState>(piggy);
+            Set(manager.PiggybankState, "Piggy", Add<Image>(Make("piggyimg", piggy)));
+            Set(manager.PiggybankState, "GuageText", Add<Text>(Make("GuageText", piggy)));
+            Set(manager.PiggybankState, "GuageBar", Add<Image>(Make("GuageBar", piggy)));
+            Set(manager.PiggybankState, "piggyimg", new[] { "piggy_normal", "piggy_gold" }.Select(name => Resources.Load<Sprite>(name)).ToArray());
+
             var profilePanel = Make("Profile", game, false);
             var profile = Add<Profile>(profilePanel);
             profile.TextCoin = Add<Text>(Make("Coin", profilePanel));
