@@ -125,6 +125,7 @@ namespace DG.Tweening
     public static class DOTween
     {
         static readonly List<Tween> tweens = new List<Tween>();
+        static DOTween() { StandIn.Resetting += () => tweens.Clear(); }
 
         // Subscribes again on each new tween: StandIn.Reset drops the Frame subscribers.
         internal static void Add(Tween tween)

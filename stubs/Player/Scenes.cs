@@ -76,8 +76,8 @@ namespace Player
             var saleTexts = Make("SaleEffect", profilePanel);
             foreach (var language in new[] { "EN", "TW", "CN" }) Make("TEXT_" + language, saleTexts);
             Set(profile, "profileSaleEff", saleTexts.transform);
-            profile.tmLobby = Make("Lobby", profilePanel).transform;
-            profile.btnLobby = Add<Button>(Make("LobbyButton", profile.tmLobby.gameObject));
+            profile.tmLobby = Make("LobbyButton", profilePanel).transform;
+            profile.btnLobby = Add<Button>(profile.tmLobby.gameObject);
 
             var social = Make("Social", game, false);
             Add<Social>(social);

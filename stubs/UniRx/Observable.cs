@@ -152,6 +152,7 @@ namespace UniRx
         static readonly List<Step> steps = new List<Step>();
         static readonly List<KeyValuePair<GameObject, IDisposable>> owned = new List<KeyValuePair<GameObject, IDisposable>>();
         internal static readonly IDisposable Done = new Step { disposed = true };
+        static FrameLoop() { StandIn.Resetting += () => { steps.Clear(); owned.Clear(); }; }
 
         // Subscribes again on each new step: StandIn.Reset drops the Frame subscribers.
         internal static IDisposable Add(Func<bool> run)

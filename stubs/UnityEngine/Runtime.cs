@@ -30,8 +30,11 @@ namespace UnityEngine
             for (int i = 0; i < maxFrames; i++) { if (condition()) return true; Runtime.Frame(); }
             return condition();
         }
+        /// <summary>Lets the other stand-ins drop what they keep between frames.</summary>
+        internal static event Action Resetting;
         public static void Reset()
         {
+            Resetting?.Invoke();
             Runtime.Reset();
             Frame = null;
             Exceptions.Clear();
