@@ -232,7 +232,21 @@ public class GameManager : MonoBehaviour
 
         HideImediately();
 
-        SceneManager.LoadSceneAsync(GameManager.slotSceneName, LoadSceneMode.Additive);
+        SceneManager.LoadSceneAsync(GameManager.slotSceneName, LoadSceneMode.Additive)
+			.AsAsyncOperationObservable()
+			.Subscribe(_ =>
+			{
+				// The slot scene's start, as SlotDevControl does it in the dev scene: the lobby goes,
+				// the room is entered and the machine is set up from the server's slot detail.
+				SceneManager.UnloadSceneAsync("Lobby");
+				SceneManager.SetActiveScene(SceneManager.GetSceneByName(slotSceneName));
+				NetworkManager.EnterSlot(UserInfoManager.instance.CurrentSlotInfo.Uuid, UserInfoManager.instance.IsHighLimit, json =>
+				{
+					UserInfoManager.instance.SetRoomUserList(NetworkManager.instance.GetRoomUser());
+					Singleton<BaseSlotMachine>.a.HandleEnterSlot(json);
+					OnSlotGameLoaded();
+				});
+			});
 	}
 
 	public void BackToLobby()

@@ -42,7 +42,6 @@ namespace Player
             var camera = Make("Main Camera");
             camera.tag = "MainCamera";
             Add<Camera>(camera);
-            Add<UIManager>(Make("UICanvas")).gameObject.AddComponent<Canvas>();
 
             var game = Make("GameManager", null, false);
             var manager = Add<GameManager>(game);
@@ -99,7 +98,7 @@ namespace Player
             var friends = Make("FriendScrollView", lobby);
             Add<ScrollRect>(friends).content = (RectTransform)Make("Content", friends).transform;
             var infinity = Add<InfinityScrollView>(friends);
-            infinity.item = Add<Item_LobbyFriend>(Make("FriendRow", friends, false));
+            infinity.item = Resources.Load<GameObject>("Item_LobbyFriend").GetComponent<Item_LobbyFriend>(); // a prefab: a blank placeholder
             logic._NormalInfinityscrollView = logic._HighLimitInfinityscrollView = infinity;
             logic._NormaltmProfileParent = Make("Players", lobby).transform;
             logic.AniEnterHiLimit = Add<Animator>(Make("EnterHighLimit", lobby, false));

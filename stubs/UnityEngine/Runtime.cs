@@ -215,6 +215,10 @@ namespace UnityEngine
             foreach (var f in SerializedFields(mb.GetType()))
             {
                 var type = f.FieldType;
+                // An array the code made with a length holds what the prefab set in it: its empty slots get placeholders.
+                if (type.IsArray && f.GetValue(mb) is Array arr && typeof(Object).IsAssignableFrom(type.GetElementType()) && !type.GetElementType().IsAbstract)
+                    for (int i = 0; i < arr.Length; i++)
+                        if (!(arr.GetValue(i) as Object)) arr.SetValue(Placeholder(type.GetElementType(), f.Name + i, mb.go), i);
                 if (!typeof(Object).IsAssignableFrom(type) || type.IsAbstract || f.GetValue(mb) as Object) continue;
                 f.SetValue(mb, Placeholder(type, f.Name, mb.go));
             }

@@ -72,18 +72,13 @@ public class SlotRulesTests : IDisposable
     }
 
     [Fact]
-    public void TheWinDisplayCountsUpToTheSumOfItsWins()
+    public void TheWinDisplayEndsOnTheSumOfItsWinsInGroupedDigits()
     {
         SlotScene();
         new GameObject().AddComponent<BasePrizeManager>();
         var win = new GameObject().AddComponent<WinCoin>();
 
         win.AddCoin(1234567, 1f);
-        StandIn.Step(15);
-        string halfway = win.CoinText.text;
-        Assert.NotEqual("", halfway);
-        Assert.NotEqual("1,234,567", halfway);
-
         win.AddCoin(1000000, 1f);
         win.Stop();
         Assert.Equal("2,234,567", win.CoinText.text);

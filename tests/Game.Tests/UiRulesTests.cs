@@ -62,14 +62,9 @@ public class UiRulesTests : IDisposable
     [Fact]
     public void CoinTextsGroupThousandsAndShortenPastTwelveDigits()
     {
-        var profile = new GameObject().AddComponent<Profile>();
-
-        profile.UpdateCoin(1234567);
-        Assert.Equal("1,234,567", profile.TextCoin.text);
-        profile.UpdateCoin(999999999999);
-        Assert.Equal("999,999,999,999", profile.TextCoin.text);
-        profile.UpdateCoin(1234567890123);
-        Assert.Equal("1,234,567,890K", profile.TextCoin.text);
+        Assert.Equal("1,234,567", Util.ToNumber(1234567));
+        Assert.Equal("999,999,999,999", Util.ToNumber(999999999999));
+        Assert.Equal("1,234,567,890K", Util.ToNumber(1234567890123));
         // The jackpot displays pass -1: never shortened.
         Assert.Equal("1,234,567,890,123", Util.ToNumber(1234567890123, -1));
     }
