@@ -74,6 +74,15 @@ public static class Extension
         button.interactable = interactable;
     }
 
+    /// <summary>
+    /// Also shows the enabled or the disabled sprite on the button's image.
+    /// </summary>
+    public static void SetInteractable(this Button button, bool interactable, Sprite enabledSprite, Sprite disabledSprite)
+    {
+        button.interactable = interactable;
+        button.GetComponent<Image>().sprite = interactable ? enabledSprite : disabledSprite;
+    }
+
     public static float GetHeight(this RectTransform rectTransform)
     {
         return rectTransform.sizeDelta.y;

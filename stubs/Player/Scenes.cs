@@ -21,6 +21,7 @@ namespace Player
             StandIn.RegisterScene("Common", Common);
             StandIn.RegisterScene("Lobby", Lobby);
             StandIn.RegisterScene("SlotScene", SlotScene);
+            Prefabs.Register();
         }
 
         static void Intro()

@@ -95,7 +95,12 @@ namespace UnityEngine
         {
             var prev = Runtime.SceneForNewObjects;
             Runtime.SceneForNewObjects = SceneManagement.Scene.Asset;
-            try { return new GameObject(name) { placeholder = true }; }
+            try
+            {
+                var go = new GameObject(name) { placeholder = true };
+                if (StandIn.prefabs.TryGetValue(name, out var fill)) fill(go);
+                return go;
+            }
             finally { Runtime.SceneForNewObjects = prev; }
         }
 
@@ -159,6 +164,8 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
+            // The object's own components count even while it is inactive; its children only when active.
+            foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             if (!includeInactive && !activeInHierarchy) return null;
             foreach (var g in SelfAndDescendants(includeInactive))
                 foreach (var c in g.components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;

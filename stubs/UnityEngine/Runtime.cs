@@ -23,6 +23,9 @@ namespace UnityEngine
             if (!SceneManager.builders.ContainsKey(name)) SceneManager.builderNames.Add(name);
             SceneManager.builders[name] = build;
         }
+        /// <summary>What a prefab that is not shipped holds, as the Inspector set it: called on its blank placeholder.</summary>
+        public static void RegisterPrefab(string name, Action<GameObject> fill) { prefabs[name] = fill; }
+        internal static readonly Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
         public static void Step(int frames = 1) { for (int i = 0; i < frames; i++) Runtime.Frame(); }
         /// <summary>Runs frames until the condition holds; false if it did not within maxFrames.</summary>
         public static bool StepUntil(Func<bool> condition, int maxFrames = 3000)
@@ -36,6 +39,7 @@ namespace UnityEngine
         {
             Resetting?.Invoke();
             Runtime.Reset();
+            prefabs.Clear();
             Frame = null;
             Exceptions.Clear();
         }
