@@ -429,6 +429,9 @@ public class UserInfoManager : MonoBehaviour
 #endif
         }
 
+        if (aResult["bankrupt_offer"] != null)
+            bankruptOffer = aResult["bankrupt_offer"].ToObject<List<BankruptOffer>>();
+
         if (aResult["is_unread_qna"] != null)
             _qnaAlarmCount = (bool)aResult["is_unread_qna"] ? 1 : 0;
 

@@ -193,8 +193,24 @@ namespace GameServer
                 ["license_agreement_required"] = !user.AgreedLicense,
                 ["slot_jackpot_info_list"] = JArray.FromObject(JackpotInfoList()),
                 ["asset_info"] = new JObject { ["base_url"] = "file:///bundles/", ["normal_slot_list"] = slotList, ["hilimit_slot_list"] = slotList },
+                // The store's products: the shop's coin packs and the piggy bank's offer.
+                ["iap_info"] = new JArray(Products.Select(p => new JObject { ["gp_name"] = p.Name, ["type"] = 1, ["cosumable"] = 1 }))
+                {
+                    new JObject { ["gp_name"] = PiggyOffer.Name, ["type"] = 8, ["cosumable"] = 1 },
+                },
+                ["bankrupt_offer"] = JArray.FromObject(BankruptOffers),
+                // The daily bonus wheel, once a day.
+                ["wheel_info"] = user.LastWheel.Date == DateTime.UtcNow.Date ? null : new JObject { ["Price"] = JArray.FromObject(WheelPrices) },
             };
         }
+
+        public static readonly long[] WheelPrices = Enumerable.Range(1, 12).Select(i => i * 10000L).ToArray();
+        public static readonly PRIVORA.Data.PiggyBank PiggyOffer = new PRIVORA.Data.PiggyBank(1, "piggy", "", 0, 0.01f, 1, 4.99f);
+        public static readonly BankruptOffer[] BankruptOffers =
+        {
+            new BankruptOffer(1, BankruptOffer.OfferType.WATCH_AD, 0f, 0, 0, 1f, "bankrupt_ad"),
+            new BankruptOffer(2, BankruptOffer.OfferType.FREE_SPIN, 0f, 50000, 10, 0f, "bankrupt_spin"),
+        };
 
         private void EnterSlotRoom(PhotonClientStandIn client, User user, Request request)
         {
@@ -322,7 +338,7 @@ namespace GameServer
                 case OperationCode.GET_PIGGY_BANK_INFO:
                     return Ok(code, MessageCode.USER_PIGGY_BANK, Json(PiggyBank(user)));
                 case OperationCode.GET_PIGGY_BANK_LIST:
-                    return Ok(code, MessageCode.PIGGY_BANK_LIST, Json(new[] { new PRIVORA.Data.PiggyBank(1, "piggy", "", 0, 0.01f, 1, 4.99f) }));
+                    return Ok(code, MessageCode.PIGGY_BANK_LIST, Json(new[] { PiggyOffer }));
                 case OperationCode.BREAK_THE_PIGGY_BANK:
                     return null;
 
@@ -351,8 +367,10 @@ namespace GameServer
                     return Ok(code, MessageCode.DAILY_BONUS, new JObject { ["coin"] = user.Coin.ToString() }.ToString(Formatting.None));
                 case OperationCode.CollectWheel:
                     {
-                        int hit = random.Next(8);
-                        long win = (hit + 1) * 10000L;
+                        if (user.LastWheel.Date == DateTime.UtcNow.Date) return null;
+                        user.LastWheel = DateTime.UtcNow;
+                        int hit = random.Next(WheelPrices.Length);
+                        long win = WheelPrices[hit];
                         user.Coin += win;
                         return Ok(code, MessageCode.WHEEL_RESULT, Json(new WheelResult(win, hit, user.Coin)));
                     }

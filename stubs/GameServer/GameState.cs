@@ -32,6 +32,7 @@ namespace GameServer
         public DateTime LastSpecialBonus = DateTime.MinValue;
         public DateTime LastShopBonus = DateTime.MinValue;
         public DateTime LastDailyBonus = DateTime.MinValue;
+        public DateTime LastWheel = DateTime.MinValue;
         public bool PushOn = true;
         public bool AgreedLicense;
         public bool RatedUs;

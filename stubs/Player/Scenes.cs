@@ -21,6 +21,8 @@ namespace Player
             StandIn.RegisterScene("Common", Common);
             StandIn.RegisterScene("Lobby", Lobby);
             StandIn.RegisterScene("SlotScene", SlotScene);
+            // Prefabs not shipped, with the Inspector values their code needs.
+            StandIn.RegisterPrefab("SpecialBonus", go => Set(Add<SpecialBonus>(go), "_specialbtnImg", new Sprite[2]));
             Prefabs.Register();
         }
 
