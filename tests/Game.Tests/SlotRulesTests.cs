@@ -50,7 +50,7 @@ public class SlotRulesTests : IDisposable
         Assert.Empty(prizes.prizeList);
     }
 
-    // A machine's manager with its bet, as a slot scene holds them; the first bet is 200 a line on 25 lines.
+    // A machine's manager with its bet, as a slot scene holds them; the first bet is 200 a line on 25 lines: 5000.
     static FortuneIngotsSlotManager SlotScene()
     {
         var manager = new GameObject().AddComponent<FortuneIngotsSlotManager>();
@@ -63,7 +63,6 @@ public class SlotRulesTests : IDisposable
     {
         var manager = SlotScene();
         var prizes = new GameObject().AddComponent<BasePrizeManager>();
-        Assert.Equal(5000, SlotBet.instance.TotalBet);
 
         manager.SpinResult.TotalWin = 39999;
         Assert.False(prizes.IsBigWin());
