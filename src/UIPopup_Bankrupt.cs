@@ -54,14 +54,15 @@ public class UIPopup_Bankrupt : UIPopup
     }
 
     /// <summary>
-    /// The server answers with the player's coins after the grant.
+    /// The server answers with the player's coins after the grant, or nothing (0) when it refuses.
     /// </summary>
     private void OnClick_BtnWatchAd()
     {
         Sound.Play("Meta_se_button_1");
         NetworkManager.instance.GetFreeBankruptOffer(_coinOffer.ProductId, coin =>
         {
-            Profile.instance.UpdateCoinAnimation(coin, Profile.AniType.SPREAD, transform.parent);
+            if (coin > 0)
+                Profile.instance.UpdateCoinAnimation(coin, Profile.AniType.SPREAD, transform.parent);
             Close();
         });
     }

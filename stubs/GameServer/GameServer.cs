@@ -28,6 +28,7 @@ namespace GameServer
         public readonly List<Product> Products = new List<Product>();
         private readonly Random random;
         private readonly Dictionary<PhotonClientStandIn, User> signedIn = new Dictionary<PhotonClientStandIn, User>();
+        private readonly Dictionary<PhotonPlayer, User> dropped = new Dictionary<PhotonPlayer, User>();
         private readonly Dictionary<PhotonClientStandIn, string> slotOf = new Dictionary<PhotonClientStandIn, string>();
         private readonly List<Room> rooms = new List<Room>();
         private readonly Dictionary<Room, byte> roomCapacity = new Dictionary<Room, byte>();
@@ -41,6 +42,9 @@ namespace GameServer
             "GoldenTree", "FortunePhoenix", "GreatFortuneFirecracker", "FortuneLanternFestival", "Slot19", "GoldenFrog",
             "Slot21", "FortuneFullmoonBridge",
         };
+
+        /// <summary>Where the slots' asset bundles are served from: the folder "bundles" shipped next to the program.</summary>
+        public static readonly string BundleUrl = new Uri(System.IO.Path.Combine(AppContext.BaseDirectory, "bundles")).AbsoluteUri;
 
         public GameServer(int seed = 1)
         {
@@ -63,8 +67,22 @@ namespace GameServer
 
         // ---- connection, lobby and rooms
 
+        /// <summary>While set, connections are refused (the network is down).</summary>
+        public bool Unreachable;
+        /// <summary>While set, sign-in answers that the server is under maintenance.</summary>
+        public bool Maintenance;
+
         public bool Connect(PhotonClientStandIn client, string gameVersion)
         {
+            if (Unreachable) return false;
+            // A player reconnecting after a dropped connection is still signed in (the client does not sign in again).
+            User user;
+            if (dropped.TryGetValue(client.Player, out user) && !user.Online)
+            {
+                signedIn[client] = user;
+                user.Online = true;
+            }
+            dropped.Remove(client.Player);
             return true;
         }
 
@@ -72,7 +90,7 @@ namespace GameServer
         {
             LeaveRoom(client);
             User user;
-            if (signedIn.TryGetValue(client, out user)) user.Online = false;
+            if (signedIn.TryGetValue(client, out user)) { user.Online = false; dropped[client.Player] = user; }
             signedIn.Remove(client);
         }
 
@@ -143,6 +161,9 @@ namespace GameServer
                 Refuse(client, code, "not signed in");
                 return;
             }
+            // Every request carries the client's queued action log; the server keeps it.
+            string log = request.String(MessageCode.ACTION_LOG);
+            if (!string.IsNullOrEmpty(log)) user.ActionLogs.AddRange(JsonConvert.DeserializeObject<List<ActionLog>>(log));
             if (code == OperationCode.GetSlotDetail)
             {
                 EnterSlotRoom(client, user, request);
@@ -160,15 +181,26 @@ namespace GameServer
 
         private void Login(PhotonClientStandIn client, Request request)
         {
+            if (Maintenance)
+            {
+                client.SendMonoMessage("OnLoginResult", ReturnCode.MAINTENANCE, "");
+                return;
+            }
             string deviceId = request.String(MessageCode.DEVICE) ?? "device";
-            var user = Users.FirstOrDefault(u => u.DeviceId == deviceId) ?? NewUser(deviceId, "Guest" + (Users.Count + 1));
-            if (user.Online && !request.Bool(MessageCode.DO_FORCE_LOGIN))
+            string facebookId = request.String(MessageCode.FACEBOOK_ID);
+            // Signing in with a Facebook account signs in the game account that holds it.
+            var user = Users.FirstOrDefault(u => !string.IsNullOrEmpty(facebookId) && u.FacebookId == facebookId)
+                ?? Users.FirstOrDefault(u => u.DeviceId == deviceId) ?? NewUser(deviceId, "Guest" + (Users.Count + 1));
+            // A connection resumed on reconnect (see Connect) signs in afresh.
+            User resumed;
+            signedIn.TryGetValue(client, out resumed);
+            if (resumed != null && resumed != user) resumed.Online = false;
+            if (user.Online && resumed != user && !request.Bool(MessageCode.DO_FORCE_LOGIN))
             {
                 client.SendMonoMessage("OnLoginResult", ReturnCode.ALREADY_ONLINE, "");
                 return;
             }
             foreach (var other in signedIn.Where(pair => pair.Value == user).Select(pair => pair.Key).ToArray()) signedIn.Remove(other);
-            string facebookId = request.String(MessageCode.FACEBOOK_ID);
             if (!string.IsNullOrEmpty(facebookId)) user.FacebookId = facebookId;
             user.Online = true;
             signedIn[client] = user;
@@ -192,7 +224,7 @@ namespace GameServer
                 ["is_unread_qna"] = false,
                 ["license_agreement_required"] = !user.AgreedLicense,
                 ["slot_jackpot_info_list"] = JArray.FromObject(JackpotInfoList()),
-                ["asset_info"] = new JObject { ["base_url"] = "file:///bundles/", ["normal_slot_list"] = slotList, ["hilimit_slot_list"] = slotList },
+                ["asset_info"] = new JObject { ["base_url"] = BundleUrl, ["normal_slot_list"] = slotList, ["hilimit_slot_list"] = slotList },
                 // The store's products: the shop's coin packs and the piggy bank's offer.
                 ["iap_info"] = new JArray(Products.Select(p => new JObject { ["gp_name"] = p.Name, ["type"] = 1, ["cosumable"] = 1 }))
                 {
@@ -288,7 +320,13 @@ namespace GameServer
                         return Ok(code, MessageCode.LIKE_USER_DATETIME, new JObject { ["date_time"] = DateTime.UtcNow.ToString("o") }.ToString(Formatting.None));
                     });
                 case OperationCode.UpdateFacebookUserInfo:
-                    return Ok(code, MessageCode.FACEBOOK_PROFILE, Json(new FacebookResponse(!string.IsNullOrEmpty(user.FacebookId), user.Coin, 0, 0)));
+                    {
+                        // A Facebook account another game account holds is offered back (level and coins); a free one is linked.
+                        string facebookId = (string)JObject.Parse(request.String(MessageCode.FACEBOOK))["id"];
+                        var owner = Users.FirstOrDefault(u => u != user && !string.IsNullOrEmpty(facebookId) && u.FacebookId == facebookId);
+                        if (owner == null) user.FacebookId = facebookId;
+                        return Ok(code, MessageCode.FACEBOOK_PROFILE, Json(new FacebookResponse(owner != null, user.Coin, owner?.Level ?? 0, owner?.Coin ?? 0)));
+                    }
 
                 // Shop and billing: nothing bought is ever paid for.
                 case OperationCode.GetProductList:
@@ -334,13 +372,19 @@ namespace GameServer
                     user.LastShopBonus = DateTime.UtcNow;
                     return Ok(code, MessageCode.SHOP_BONUS_INFO, Json(ShopBonus(user)));
 
-                // Piggy bank: breaking it is bought, so it never breaks.
+                // Piggy bank: a free bank (type 0) breaks into coins; the gold bank it offers next is bought.
                 case OperationCode.GET_PIGGY_BANK_INFO:
                     return Ok(code, MessageCode.USER_PIGGY_BANK, Json(PiggyBank(user)));
                 case OperationCode.GET_PIGGY_BANK_LIST:
                     return Ok(code, MessageCode.PIGGY_BANK_LIST, Json(new[] { PiggyOffer }));
                 case OperationCode.BREAK_THE_PIGGY_BANK:
-                    return null;
+                    {
+                        var bank = PiggyBank(user);
+                        if (bank.Type != 0 || bank.Balance == 0) return null;
+                        user.Coin += bank.BonusBalance;
+                        user.PiggyBalance = 0;
+                        return Ok(code, MessageCode.BREAK_THE_PIGGY_BANK_RESPONSE, Json(new BreakThePiggyBankResponse(user.Coin, PiggyBank(user), PiggyOffer)));
+                    }
 
                 // Bankrupt offers.
                 case OperationCode.GetBankruptOffer:
@@ -348,7 +392,7 @@ namespace GameServer
                 case OperationCode.GetFreeBankruptOffer:
                     if (user.Coin >= Slots[0].BetTable[0]) return null;
                     user.Coin += FreeBankruptCoin;
-                    return Ok(code, MessageCode.LAST_BUY_THE_COIN, FreeBankruptCoin);
+                    return Ok(code, MessageCode.LAST_BUY_THE_COIN, user.Coin);
                 case OperationCode.SelectBankruptOffer:
                     return Ok(code);
 
@@ -359,7 +403,8 @@ namespace GameServer
                     if (!SpecialBonus(user).IsAvailable) return null;
                     user.Coin += SpecialBonusCoin;
                     user.LastSpecialBonus = DateTime.UtcNow;
-                    return Ok(code, MessageCode.SPECIAL_BONUS_RESULT, new JObject { ["coin"] = user.Coin.ToString(), ["special_bonus"] = JObject.FromObject(SpecialBonus(user)) }.ToString(Formatting.None));
+                    // The client reads the answer as the bonus's new state and adds the coins itself.
+                    return Ok(code, MessageCode.SPECIAL_BONUS_RESULT, Json(SpecialBonus(user)));
                 case OperationCode.CollectDailyBonus:
                     if (user.LastDailyBonus.Date == DateTime.UtcNow.Date) return null;
                     user.Coin += DailyBonusCoin;
@@ -409,7 +454,11 @@ namespace GameServer
                 case OperationCode.CREATE_QNA:
                     {
                         var asked = JObject.Parse(request.String(MessageCode.CREATE_QNA));
-                        user.Questions.Add(new QnATopic(user.Questions.Count + 1, (int?)asked["category"] ?? 0, (string)asked["email"] ?? "", (int?)asked["reply_id"] ?? 0));
+                        var topic = new QnATopic(user.Questions.Count + 1, (int?)asked["category"] ?? 0, (string)asked["email"] ?? "", (int?)asked["reply_topic_id"] ?? 0);
+                        topic.SetStatus((int)QnATopic.QNAStatus.QNA_STATUS_ONLY_QUESTION);
+                        topic.SetQuestionMessage(new QnAMessage(1, (int)QnAMessage.QNAMessageType.QNA_TYPE_QUESTION, (string)asked["message"] ?? "", 0, false, true, DateTime.UtcNow));
+                        topic.SetAnswerMessage(new QnAMessage[0]);
+                        user.Questions.Add(topic);
                         return Ok(code);
                     }
                 case OperationCode.GET_QNA_LIST:
@@ -452,8 +501,10 @@ namespace GameServer
         private OperationResponse Spin(PhotonClientStandIn client, User user, Request request)
         {
             var slot = Slots.FirstOrDefault(s => s.Uuid == request.String(MessageCode.UUID));
-            long bet = request.Int(MessageCode.BET);
-            if (slot == null || bet <= 0) return null;
+            if (slot == null) return null;
+            // The client sends the bet of one line (SlotBet.Bet); the spin costs it on every line.
+            long bet = request.Int(MessageCode.BET) * slot.Lines.Length;
+            if (bet <= 0) return null;
             int freeSpins = FreeSpinsOf(user, slot);
             bool freeSpin = freeSpins > 0;
             if (!freeSpin && bet > user.Coin) return null;
@@ -477,6 +528,7 @@ namespace GameServer
                 ["exp"] = user.Exp,
                 ["exp_2x"] = false,
                 ["level"] = user.Level,
+                ["levelup_rewards"] = new JArray(),
                 ["coin"] = user.Coin,
                 ["total_win"] = outcome.TotalWin,
                 ["normal_win"] = outcome.TotalWin,
@@ -490,6 +542,7 @@ namespace GameServer
                 ["progressive_delta"] = 0,
                 ["user_piggy_bank"] = JObject.FromObject(PiggyBank(user)),
             };
+            slot.AddOwnFields(result);
             var answer = Ok(OperationCode.Spin, MessageCode.SPIN, result.ToString(Formatting.None));
             answer[(byte)MessageCode.ASSETS] = new JObject { ["coin"] = user.Coin }.ToString(Formatting.None);
             if (slotOf.ContainsKey(client))

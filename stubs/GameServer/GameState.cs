@@ -29,6 +29,8 @@ namespace GameServer
         public readonly HashSet<int> SentRequests = new HashSet<int>();
         public readonly List<UserMail> Mails = new List<UserMail>();
         public readonly List<QnATopic> Questions = new List<QnATopic>();
+        /// <summary>The action log the client sent, oldest first.</summary>
+        public readonly List<ActionLog> ActionLogs = new List<ActionLog>();
         public DateTime LastSpecialBonus = DateTime.MinValue;
         public DateTime LastShopBonus = DateTime.MinValue;
         public DateTime LastDailyBonus = DateTime.MinValue;
@@ -64,6 +66,7 @@ namespace GameServer
                 : SentRequests.Contains(viewer.Id) ? PRIVORA.Data.PlayerProfile.RequestStatus.ReceivedRequest
                 : PRIVORA.Data.PlayerProfile.RequestStatus.None;
             profile.LastOnline = DateTime.UtcNow;
+            profile.IsOnline = Online;
             return profile;
         }
     }

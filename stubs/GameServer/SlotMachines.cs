@@ -41,11 +41,14 @@ namespace GameServer
             Lines = lines.ToArray();
         }
 
-        /// <summary>The symbol at a row of a reel stopped at stop: the strip entry row places past the stop.</summary>
+        /// <summary>
+        /// The symbol at a row of a reel stopped at stop. The client's reel shows the strip from the stop
+        /// down with one hidden symbol above the rows (BaseReel), so row 0 is the entry one past the stop.
+        /// </summary>
         public int SymbolAt(int reel, int stop, int row)
         {
             int[] strip = Strips[reel];
-            return strip[(stop + row) % strip.Length];
+            return strip[(stop + 1 + row) % strip.Length];
         }
 
         /// <summary>Each line as the [reel][row] map the client's BasePrizeManager keeps ("bitmap" of the slot detail).</summary>
@@ -58,7 +61,7 @@ namespace GameServer
         /// <summary>The answer to entering the machine (OnSlotDetail), as BaseSlotMachine.HandleEnterSlot reads it.</summary>
         public JObject Detail(int freeSpins)
         {
-            return new JObject
+            var detail = new JObject
             {
                 ["uuid"] = Uuid,
                 ["reel"] = JArray.FromObject(Strips),
@@ -67,9 +70,27 @@ namespace GameServer
                 ["bet_table"] = JArray.FromObject(BetTable),
                 ["line_num"] = Lines.Length,
                 ["linked_p_jackpot"] = 0,
+                // The shares of the pot the machines with several jackpots show, and each one's least worth in bets.
+                ["multi_pot_ratio"] = JArray.FromObject(new[] { 1f, 0.5f, 0.2f, 0.1f, 0.05f }),
+                ["multi_pot_min"] = JArray.FromObject(new[] { 100, 50, 20, 10, 5 }),
                 ["free_spin"] = freeSpins,
             };
+            switch (Id)
+            {
+                case 13:
+                    // FortuneDragonJackpot shows its pot plus this many total bets.
+                    detail["jackpot_seed"] = 100;
+                    break;
+                case 22:
+                    // FortuneFullmoonBridge's roulettes: the multiplier on each of its symbols.
+                    detail["bonus_multipliers"] = JArray.FromObject(FullmoonBridgeMultipliers);
+                    detail["fullmoon_bonus_multipliers"] = JArray.FromObject(FullmoonBridgeMultipliers.Select(multiplier => multiplier * 2));
+                    break;
+            }
+            return detail;
         }
+
+        public static readonly int[] FullmoonBridgeMultipliers = { 2, 3, 5, 2, 3, 10, 2, 3, 5, 8 };
 
         /// <summary>
         /// Stops the reels (at debugStops when given, else at random) and pays each line whose first
@@ -102,6 +123,36 @@ namespace GameServer
                     if (SymbolAt(reel, outcome.ReelStop[reel], row) == Scatter) outcome.ScatterCount++;
             if (outcome.ScatterCount >= 3 || (debug & 1) != 0) outcome.NewFreeSpins = FreeSpinsWon;
             return outcome;
+        }
+
+        /// <summary>
+        /// The fields of the spin answer every machine reads beside the common ones, and each
+        /// machine's own (its src/SlotN/SpinResponse.cs), with nothing of the feature triggered.
+        /// </summary>
+        public void AddOwnFields(JObject result)
+        {
+            var none = new int[ReelCount];
+            result["speed_reel"] = JArray.FromObject(none);
+            switch (Id)
+            {
+                case 5:
+                    result["wild_exp"] = JArray.FromObject(none);
+                    result["extra"] = 0;
+                    result["extra_reel"] = JArray.FromObject(none);
+                    result["bonus_reel"] = 0;
+                    result["bonus_exp"] = JArray.FromObject(none);
+                    result["bonus_symbol"] = 0;
+                    break;
+                case 9:
+                    result["overlay"] = JArray.FromObject(new int[RowCount, ReelCount]);
+                    break;
+                case 20:
+                    result["StackReel"] = JArray.FromObject(none);
+                    result["ActionReel"] = JArray.FromObject(none);
+                    result["JackpotWinList"] = new JArray();
+                    result["JackpotMark"] = JArray.FromObject(new int[RowCount, ReelCount]);
+                    break;
+            }
         }
     }
 

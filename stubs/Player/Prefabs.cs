@@ -10,9 +10,34 @@ namespace Player
         {
             // ---- h14: jobs 17-26
             StandIn.RegisterPrefab("SpecialBonus", go => SetField(go.GetComponent<SpecialBonus>(), "_specialbtnImg", new Sprite[2]));
+            StandIn.RegisterPrefab("UIPopup_News", go =>
+            {
+                var news = go.GetComponent<UIPopup_News>();
+                SetField(news, "imgPicture", Parts<UnityEngine.UI.RawImage>(go, "Dialog/Picture", 5));
+                SetField(news, "ImgPageCount", Parts<UnityEngine.UI.Image>(go, "Dialog/Page", 5));
+                SetField(news, "btnPage", Parts<UnityEngine.UI.Button>(go, "Dialog/PageButton", 5));
+            });
+            StandIn.RegisterPrefab("UIPopup_LocalSetting", go => go.transform.Find("Dialog/SelectLanguage"));
+            StandIn.RegisterPrefab("UIPopup_Coupon", go =>
+            {
+                // Its animator's controller holds three clips, the apply clip third (UIPopup_Coupon waits for clip 2).
+                var animator = go.transform.Find("_aniPopupCoupon").GetComponent<Animator>();
+                SetField(go.GetComponent<UIPopup_Coupon>(), "_aniPopupCoupon", animator);
+                foreach (var clip in new[] { "UIPopup_Coupon_open", "UIPopup_Coupon_idle", "UIPopup_Coupon_apply" }) { animator.Play(clip); animator.GetCurrentAnimatorClipInfo(0); }
+            });
             // ---- end h14
             // ---- h13: jobs 8-16
             StandIn.RegisterPrefab("UIPopup_Piggybank", go => go.GetComponent<UIPopup_Piggybank>().Piggy = new Sprite[2]);
+            // The shop's product template holds its bonus-percent text inside a badge (UIPopup_Buy hides slot 0's badge).
+            StandIn.RegisterPrefab("UIPopup_Buy", go =>
+            {
+                var item = go.transform.Find("item").GetComponent<Products>();
+                item.m_extraText = item.transform.Find("extra/m_extraText").GetComponent<UnityEngine.UI.Text>();
+                SetField(go.GetComponent<UIPopup_Buy>(), "item", item);
+            });
+            // The picture list's row prefab is a row of five pictures.
+            StandIn.RegisterPrefab("UIPopup_ProfileSelectPicture", go =>
+                go.transform.Find("Dialog/ScrollRect").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>().item = go.transform.Find("Dialog/ScrollRect/item").GetComponent<Item_SelectPicture>());
             // ---- end h13
         }
 
@@ -20,6 +45,14 @@ namespace Player
         static void SetField(object target, string field, object value)
         {
             target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+        }
+
+        // h14: count children path0, path1, ... of a prefab, each holding a T
+        static T[] Parts<T>(GameObject go, string path, int count) where T : Component
+        {
+            var parts = new T[count];
+            for (int i = 0; i < count; i++) parts[i] = go.transform.Find(path + i).GetComponent<T>();
+            return parts;
         }
     }
 }

@@ -21,8 +21,6 @@ namespace Player
             StandIn.RegisterScene("Common", Common);
             StandIn.RegisterScene("Lobby", Lobby);
             StandIn.RegisterScene("SlotScene", SlotScene);
-            // Prefabs not shipped, with the Inspector values their code needs.
-            StandIn.RegisterPrefab("SpecialBonus", go => Set(Add<SpecialBonus>(go), "_specialbtnImg", new Sprite[2]));
             Prefabs.Register();
         }
 
@@ -148,6 +146,42 @@ namespace Player
         };
         const int ReelCount = 5, RowCount = 3, HiddenRows = 1, SymbolCount = 10;
 
+        /// <summary>What a machine's prefab holds beside the table's parts: its templates' children.</summary>
+        static readonly Dictionary<int, Action<GameObject>> MachineParts = new Dictionary<int, Action<GameObject>>
+        {
+            // Panda: the extra-reel effect (one a reel) holds its red and green delay and no-prize animations.
+            [5] = slot =>
+            {
+                var effect = slot.GetComponent<PandaSlotMachine>().extraEffect = Add<PandaExtraEffect>(Make("extraEffect", slot, false));
+                effect.ExtraDelayAni = Children(effect.gameObject, "ExtraDelayAni", 2);
+                effect.ExtraNonPrize = Children(effect.gameObject, "ExtraNonPrize", 2);
+            },
+            // FortuneIngots: the five jackpot counters.
+            [1] = slot => slot.GetComponent<FortuneIngotsSlotManager>().JackpotText = Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray(),
+            // DragonBall: the reel's four background animations, used in turn by reel.
+            [7] = slot => Set(slot.GetComponent<BaseSlotMachine>().reelObject, "m_AnimController", Enumerable.Range(0, 4).Select(i => Resources.Load<RuntimeAnimatorController>("ReelAnim" + i)).ToArray()),
+            // GoldenTree: the wild reel effects of the inner reels.
+            [15] = slot =>
+            {
+                var freeSpins = slot.GetComponentInChildren<GoldenTreeFreespinManager>(true);
+                Set(freeSpins, "WildReelEffects", Children(freeSpins.gameObject, "WildReelEffect", ReelCount - 2));
+                Set(freeSpins, "BonusPopups", Children(freeSpins.gameObject, "BonusPopup", ReelCount - 2));
+            },
+            // CutieCat: the popups draw on their own canvas.
+            [9] = slot => Add<Canvas>(slot.GetComponentInChildren<CutieCatPopupManager>(true).gameObject),
+            // GreatFortuneFirecracker: the five jackpot counters.
+            [17] = slot => Set(slot.GetComponent<GreatFortuneFirecrackerSlotManager>(), "JackpotTexts", Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray()),
+            // LionDancing: five firecrackers, one a reel, each done until a spin lights it.
+            [4] = slot =>
+            {
+                var crackers = slot.GetComponentInChildren<LDFireworkCrackerManager>(true);
+                Set(crackers, "firework", Children(crackers.gameObject, "Firework", ReelCount).Select(Add<LDFirework>).ToArray());
+                Set(crackers, "fireworkDuration", Enumerable.Repeat(1f, ReelCount).ToArray());
+                Set(crackers, "fireworkTime", new float[ReelCount]);
+                Set(crackers, "fireworkDone", Enumerable.Repeat(true, ReelCount).ToArray());
+            },
+        };
+
         static void SlotScene()
         {
             int id = UserInfoManager.instance.CurrentSlotIndex;
@@ -169,8 +203,9 @@ namespace Player
             machine.loopSpeed = 30f;
             machine.reelStopTimeTerm = 0.2f;
             machine.addStopTime = 1f;
-            machine.startCurve = new AnimationCurve();
-            machine.endCurve = new AnimationCurve();
+            // The reel eases up to speed and down to its stop in 0.3 s.
+            machine.startCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.3f, 1f));
+            machine.endCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.3f, 0f));
             machine.reelObject = (BaseReel)Add(Make("Reel", slot, false), main[3]);
             var symbol = Make("Symbol", slot, false);
             machine.symbolObject = (BaseSymbol)Add(symbol, main[4]);
@@ -185,9 +220,18 @@ namespace Player
             foreach (var name in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
                 Add(Make(name, slot), name);
 
+            Action<GameObject> ownParts;
+            if (MachineParts.TryGetValue(id, out ownParts)) ownParts(slot);
+
             var slotUI = Make("SlotUI", null, false);
             Add(slotUI, ui[0]);
             foreach (var name in ui.Skip(1)) Add(Make(name, slotUI), name);
+            // The bet stepper's buttons, wired in the Inspector.
+            var bet = slotUI.GetComponentInChildren<SlotBet>(true);
+            bet.BtnBetUp = Add<Button>(Make("BtnBetUp", bet.gameObject));
+            bet.BtnBetUp.onClick.AddListener(bet.OnBetUp);
+            bet.BtnBetDown = Add<Button>(Make("BtnBetDown", bet.gameObject));
+            bet.BtnBetDown.onClick.AddListener(bet.OnBetDown);
             slot.SetActive(true);
             slotUI.SetActive(true);
         }

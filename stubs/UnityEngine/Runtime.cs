@@ -220,7 +220,7 @@ namespace UnityEngine
             {
                 var type = f.FieldType;
                 // An array the code made with a length holds what the prefab set in it: its empty slots get placeholders.
-                if (type.IsArray && f.GetValue(mb) is Array arr && typeof(Object).IsAssignableFrom(type.GetElementType()) && !type.GetElementType().IsAbstract)
+                if (type.IsArray && type.GetArrayRank() == 1 && f.GetValue(mb) is Array arr && typeof(Object).IsAssignableFrom(type.GetElementType()) && !type.GetElementType().IsAbstract)
                     for (int i = 0; i < arr.Length; i++)
                         if (!(arr.GetValue(i) as Object)) arr.SetValue(Placeholder(type.GetElementType(), f.Name + i, mb.go), i);
                 if (!typeof(Object).IsAssignableFrom(type) || type.IsAbstract || f.GetValue(mb) as Object) continue;
@@ -353,6 +353,7 @@ namespace UnityEngine
             if (value == null || value is string || type.IsPrimitive || type.IsEnum) return true;
             if (value is Object o) { result = map.TryGetValue(o, out var m) ? m : o; return true; }
             if (depth > 7) return false;
+            if (value is Array multi && multi.Rank > 1) { result = multi.Clone(); return true; }
             if (value is Array arr)
             {
                 var et = arr.GetType().GetElementType();

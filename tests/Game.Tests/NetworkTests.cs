@@ -83,9 +83,9 @@ public class NetworkTests : IDisposable
         Assert.Equal(NetworkManager.Status.IN_SLOT, NetworkManager.instance.State);
         Assert.Equal(slot.Uuid, (string)detail["uuid"]);
 
-        // Stops that put symbol 0 on the top row of every reel of the strips the slot detail gave.
+        // Stops that put symbol 0 on the top row of every reel of the strips the slot detail gave (one past the stop).
         long bet = (long)detail["bet_table"][0];
-        int[] stops = detail["reel"].Select(strip => strip.Values<int>().ToList().IndexOf(0)).ToArray();
+        int[] stops = detail["reel"].Select(strip => (strip.Values<int>().ToList().IndexOf(0) + strip.Count() - 1) % strip.Count()).ToArray();
         Slot1.SpinResponse result = null;
         NetworkManager.instance.Spin<Slot1.SpinResponse>(slot.Uuid, bet, 0, null, 0, response => result = response, stops);
         Answered(() => result != null);
@@ -94,7 +94,7 @@ public class NetworkTests : IDisposable
         var topLine = result.Paylines.Single(line => line.Line == 0);
         Assert.Equal((0, 5, 1), (topLine.Symbol, topLine.Count, topLine.Bitmap[0, 4]));
         Assert.Equal(result.Paylines.Sum(line => line.Win), result.TotalWin);
-        Assert.Equal(UserInfoManager.Point.Coin - bet + result.TotalWin, result.Coin);
+        Assert.Equal(UserInfoManager.Point.Coin - bet * (int)detail["line_num"] + result.TotalWin, result.Coin);
         Assert.Equal(result.MaxBet, UserInfoManager.instance.MaxBet);
         Assert.Empty(StandIn.Exceptions);
     }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.AssetBundle, AssetBundleRequest and Caching. A bundle is what a download
 // delivered, under the name of the file; its assets are not shipped, so LoadAsset gives blank
 // placeholders as Resources does (the same asset for the same name and type). Caching knows the bundles
-// downloaded with a version in this run.
+// downloaded with a version in this run (StandIn.Reset starts a new run).
 using System;
 using System.Collections.Generic;
 
@@ -35,6 +35,7 @@ namespace UnityEngine
     public static class Caching
     {
         static readonly HashSet<(string, int)> cached = new HashSet<(string, int)>();
+        static Caching() { StandIn.Resetting += cached.Clear; }
         internal static void Add(string url, int version) { cached.Add((url, version)); }
         public static bool IsVersionCached(string url, int version) { return cached.Contains((url, version)); }
     }

@@ -1,0 +1,92 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Each machine played from the program's start: the Player's scenes on the game server stand-in.</summary>
+public class MachineTests : IDisposable
+{
+    readonly GameServer.GameServer server = new GameServer.GameServer();
+
+    public MachineTests() { StandIn.Reset(); }
+
+    public void Dispose() { StandIn.Reset(); }
+
+    static void Until(Func<bool> condition)
+    {
+        Assert.True(StandIn.StepUntil(condition), string.Join("\n", StandIn.Exceptions));
+    }
+
+    static void Tap(string path)
+    {
+        var go = GameObject.Find(path);
+        var toggle = go.GetComponents<Toggle>().FirstOrDefault();
+        if (toggle != null) toggle.isOn = !toggle.isOn; else go.GetComponents<Button>().First().onClick.Invoke();
+    }
+
+    static bool Ready { get { return BaseSlotManager.instance != null && BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.READY; } }
+
+    /// <summary>
+    /// Starts the program, consents, enters machine id from the lobby, steps the bet up and clicks the spin
+    /// button with the slot debug's stop indexes that put symbol on the top row of every reel (the row below
+    /// the hidden one). Returns the server's answer once the reels stopped and the win was paid, after checking
+    /// that the reels show the server's strips at its stops, the win display shows its win and the profile
+    /// its coins.
+    /// </summary>
+    SlotCommon.SpinResponse EnterAndSpin(int id, int symbol = 3)
+    {
+        Player.Scenes.Register();
+        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
+        SceneManager.LoadScene(0);
+        Until(() => GameObject.Find("UIManager/UIPopup_GDPR") != null || LobbyLogic.instance != null);
+        if (GameObject.Find("UIManager/UIPopup_GDPR") != null)
+        {
+            Tap("UIManager/UIPopup_GDPR/toggles0");
+            Tap("UIManager/UIPopup_GDPR/button");
+        }
+        Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY
+            && LobbyLogic.instance != null && LobbyLogic.instance.Thumbnails.Count > 0);
+        // A tap on the slot's thumbnail downloads its bundle first.
+        LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == id).ImageButton.onClick.Invoke();
+        Until(() => AssetBundleManager.instance.IsCachedAsset(id.ToString("slot000"), 0));
+
+        GameManager.instance.EnterSlotScene(id);
+        Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT && Ready);
+        long betBefore = SlotBet.instance.TotalBet;
+        SlotBet.instance.BtnBetUp.onClick.Invoke();
+        Assert.NotEqual(betBefore, SlotBet.instance.TotalBet);
+        Assert.Equal(SlotBet.instance.TotalBet.ToString("#,0"), SlotBet.instance.TextBet.text);
+
+        var machine = server.Slots.Single(slot => slot.Id == id);
+        int[] stops = machine.Strips.Select(strip => (Array.IndexOf(strip, symbol) + strip.Length - 1) % strip.Length).ToArray();
+        BaseSlotManager.instance.SetDebug_StopIndexs(stops);
+        long coinBefore = UserInfoManager.Point.Coin;
+        SpinButton.instance.OnPointerClick(null);
+        Until(() => BaseSlotManager.instance.SpinResult != null && Ready);
+        StandIn.Step(60);
+        var answer = BaseSlotManager.instance.SpinResult;
+
+        Assert.Equal(stops, answer.ReelStop);
+        var reels = BaseSlotMachine.instance.reels;
+        for (int reel = 0; reel < machine.ReelCount; reel++)
+            for (int row = 0; row < machine.RowCount; row++)
+                Assert.Equal(machine.SymbolAt(reel, stops[reel], row), reels[reel].symbols[row + 1].GetCurrentIndex());
+        Assert.True(answer.TotalWin > 0);
+        Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
+        Assert.Equal(coinBefore - SlotBet.instance.TotalBet + answer.TotalWin, answer.Coin);
+        Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(Util.ToNumber(answer.Coin), Profile.instance.TextCoin.text);
+        Assert.Empty(StandIn.Exceptions);
+        return answer;
+    }
+
+    [Fact]
+    public void PandaSpinsAndPays()
+    {
+        var answer = (Slot5.SpinResponse)EnterAndSpin(5);
+        Assert.Equal(3, answer.Paylines.Single(line => line.Line == 0).Symbol);
+        Assert.All(PandaExpWildManager.a.WildExpBitmap, wild => Assert.Equal(0, wild));
+    }
+}

@@ -1,0 +1,336 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using PRIVORA.Data;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Jobs 8 to 16 (popups and meta features), from the program's start as the Player joins it: the scenes,
+/// the server stand-in, the consent taps, then each job opened by the method its button calls.
+/// </summary>
+public class MetaJobsTests : IDisposable
+{
+    readonly GameServer.GameServer server = new GameServer.GameServer();
+
+    public MetaJobsTests() { StandIn.Reset(); }
+
+    public void Dispose() { StandIn.Reset(); }
+
+    // ---- start and sign in
+
+    /// <summary>Starts the program, accepts the consent popup and waits for the lobby; the daily bonus
+    /// wheel that opens on the first lobby entry spins by itself and closes.</summary>
+    GameServer.User StartAndSignIn(bool waitForWheel = true)
+    {
+        Player.Scenes.Register();
+        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
+        SceneManager.LoadScene(0);
+        Until(() => GameObject.Find("UIManager/UIPopup_GDPR/toggles0") != null);
+        Tap("UIManager/UIPopup_GDPR/toggles0");
+        Tap("UIManager/UIPopup_GDPR/button");
+        Until(() => Object.FindObjectOfType<LobbyLogic>() != null && Popup<UIPopup_DailyBonusWheel>() != null);
+        if (waitForWheel) Until(() => Popup<UIPopup_DailyBonusWheel>() == null);
+        return server.Users.Single(u => u.Id == UserInfoManager.LoginInfo.Id);
+    }
+
+    static void Until(Func<bool> condition)
+    {
+        Assert.True(StandIn.StepUntil(condition), string.Join("\n", StandIn.Exceptions));
+    }
+
+    static T Popup<T>() where T : UIPopup { return UIManager.instance.GetPopupInst<T>(); }
+
+    static GameObject Find(string path)
+    {
+        var go = GameObject.Find(path);
+        Assert.True(go != null, "no active object " + path);
+        return go;
+    }
+
+    /// <summary>What the Player's tap does: click a Button, flip a Toggle, or type into an InputField.</summary>
+    static void Tap(string path, string text = null)
+    {
+        var go = Find(path);
+        var input = go.GetComponents<InputField>().FirstOrDefault();
+        var toggle = go.GetComponents<Toggle>().FirstOrDefault();
+        if (input != null) { input.text = text ?? ""; input.onEndEdit.Invoke(input.text); }
+        else if (toggle != null) toggle.isOn = !toggle.isOn;
+        else go.GetComponents<Button>().Single().onClick.Invoke();
+        StandIn.Step(10);
+    }
+
+    static string TextOf(string path) { return Find(path).GetComponents<Text>().Single().text; }
+
+    static T Ask<T>(Action<Action<T>> request) where T : class
+    {
+        T answer = null;
+        request(value => answer = value);
+        Until(() => answer != null);
+        return answer;
+    }
+
+    static void Run(int frames) { StandIn.Step(frames); }
+
+    // ---- job 8: shop
+
+    [Fact]
+    public void ShopShowsTheProductsAndABuyIsAnsweredUnpaid()
+    {
+        var user = StartAndSignIn();
+        long coin = user.Coin;
+        GameManager.instance.ShowBuyDialog();
+        Until(() => Popup<UIPopup_Buy>() != null);
+        Run(90);
+        Assert.Equal("US$0.99", TextOf("UIManager/UIPopup_Buy/bg/item0/m_priceText"));
+        Assert.Equal("US$4.99", TextOf("UIManager/UIPopup_Buy/bg/item1/m_priceText"));
+        Assert.Equal("20%", TextOf("UIManager/UIPopup_Buy/bg/item1/extra/m_extraText"));
+        Assert.Equal("6,000,000", TextOf("UIManager/UIPopup_Buy/bg/item1/m_coinsText"));
+
+        Popup<UIPopup_Buy>().OnClick(1);
+        string failure = null;
+        InAppPurchaseManager.instance.Buy("coin_2", response => failure = "paid", reason => failure = reason);
+        Until(() => failure != null);
+        Run(30);
+
+        Assert.Equal("PaymentDeclined", failure);
+        Assert.Equal(coin, user.Coin);
+        Assert.Equal(coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void ShopBonusIsCollectedOnce()
+    {
+        var user = StartAndSignIn();
+        long coin = user.Coin;
+        GameManager.instance.ShowBuyDialog();
+        Until(() => Popup<UIPopup_Buy>() != null && UserInfoManager.instance.shopBonus != null);
+        Popup<UIPopup_Buy>().OnCollectBonus();
+        Until(() => !UserInfoManager.instance.shopBonus.IsAvailable);
+        Run(30);
+
+        Assert.Equal(coin + GameServer.GameServer.ShopBonusCoin, user.Coin);
+        Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // ---- job 9: piggy bank
+
+    [Fact]
+    public void PiggyBankShowsItsSavingsBreaksForFreeAndItsOfferIsAnsweredUnpaid()
+    {
+        var user = StartAndSignIn();
+        long coin = user.Coin;
+        GameManager.instance.ShowPiggybank();
+        Until(() => Popup<UIPopup_Piggybank>() != null);
+        Assert.Equal("BREAK NOW FOR FREE", TextOf("UIManager/UIPopup_Piggybank/Dialog/useButton/Text"));
+        // An empty bank does not break.
+        Tap("UIManager/UIPopup_Piggybank/Dialog/useButton");
+        Run(30);
+        Assert.Equal(coin, user.Coin);
+        Tap("UIManager/UIPopup_Piggybank/Dialog/CloseButton");
+        Until(() => Popup<UIPopup_Piggybank>() == null);
+
+        // Spins fill it.
+        user.PiggyBalance = 200000;
+        Ask<object>(done => NetworkManager.instance.GetPiggyBankInfo(ok => done(ok)));
+        GameManager.instance.ShowPiggybank();
+        Until(() => Popup<UIPopup_Piggybank>() != null);
+        Assert.Equal("200,000 + 100% Extra", TextOf("UIManager/UIPopup_Piggybank/Dialog/Bg/Text/txt2/Text_saved2"));
+        long saved = UserInfoManager.Piggy.BonusBalance;
+        Tap("UIManager/UIPopup_Piggybank/Dialog/useButton");
+        Until(() => UserInfoManager.Piggy.Balance == 0);
+        Assert.Equal(coin + saved, user.Coin);
+
+        // The gold bank it offers next goes to billing.
+        UIManager.instance.OpenPopup<UIPopup_Piggybanksubs>(GameServer.GameServer.PiggyOffer);
+        Tap("UIManager/UIPopup_Piggybanksubs/Dialog/BuyButton");
+        Run(30);
+        Assert.NotNull(Popup<UIPopup_Piggybanksubs>());
+        Assert.Equal(coin + saved, user.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // ---- job 10: bankrupt
+
+    [Fact]
+    public void BankruptOfferGrantsCoinsOnlyToABankruptPlayer()
+    {
+        var user = StartAndSignIn();
+        long coin = user.Coin;
+        GameManager.instance.ShowBankrupt();
+        Until(() => Popup<UIPopup_Bankrupt>() != null);
+        Assert.Equal("10 SPINS OF 50,000", TextOf("UIManager/UIPopup_Bankrupt/Dialog/Btn_FreeSpin/Text"));
+        // Not bankrupt: refused, nothing granted.
+        Tap("UIManager/UIPopup_Bankrupt/Dialog/Btn_WatchAd");
+        Until(() => Popup<UIPopup_Bankrupt>() == null);
+        Assert.Equal(coin, user.Coin);
+        Assert.Equal(coin, UserInfoManager.Point.Coin);
+
+        user.Coin = 0;
+        GameManager.instance.ShowBankrupt();
+        Until(() => Popup<UIPopup_Bankrupt>() != null);
+        Tap("UIManager/UIPopup_Bankrupt/Dialog/Btn_WatchAd");
+        Until(() => Popup<UIPopup_Bankrupt>() == null);
+        Assert.Equal(GameServer.GameServer.FreeBankruptCoin, user.Coin);
+        Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // ---- job 11: daily bonus wheel
+
+    [Fact]
+    public void DailyBonusWheelSpinsOnceADay()
+    {
+        var user = StartAndSignIn(waitForWheel: false);
+        long coin = user.Coin;
+        Assert.Equal("120,000", TextOf("UIManager/UIPopup_DailyBonusWheel/Dialog/BonusWheel/images/Text/Number12"));
+        Until(() => Popup<UIPopup_DailyBonusWheel>() == null);
+        long win = user.Coin - coin;
+        Assert.Contains(win, GameServer.GameServer.WheelPrices);
+        Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
+
+        // A second spin the same day is refused: the wheel closes and pays nothing.
+        UIManager.instance.OpenPopup<UIPopup_DailyBonusWheel>();
+        Until(() => Popup<UIPopup_DailyBonusWheel>() == null);
+        Assert.Equal(coin + win, user.Coin);
+        Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // ---- job 12: inbox
+
+    [Fact]
+    public void InboxListsTheMailsAndAMailIsCollectedOnce()
+    {
+        var user = StartAndSignIn();
+        long coin = user.Coin;
+        var inbox = UIManager.instance.OpenPopup<UIPopup_Inbox>();
+        inbox.SetUp();
+        Assert.True(Find("UIManager/UIPopup_Inbox/_txtEmpty").activeSelf);
+
+        // What the missing mail list item would do: the list from the server, then a mail's collect popup.
+        UserInfoManager.instance.UserMailList = Ask<UserMail[]>(done => NetworkManager.instance.GetUserMailList(done)).ToList();
+        inbox.SetUp();
+        Assert.Null(GameObject.Find("UIManager/UIPopup_Inbox/_txtEmpty"));
+        var mail = UserInfoManager.instance.UserMailList.Single();
+        bool collected = false;
+        UIManager.instance.OpenPopup<UIPopup_InboxCollect>(mail, (Action)(() => collected = true));
+        Assert.Equal("Welcome!", TextOf("UIManager/UIPopup_InboxCollect/txtContent"));
+        Popup<UIPopup_InboxCollect>().OnClick_BtnCollect();
+        Until(() => collected);
+        Assert.Equal(coin + mail.Data, user.Coin);
+        Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
+
+        // Collecting it again is refused and pays nothing.
+        collected = false;
+        UIManager.instance.OpenPopup<UIPopup_InboxCollect>(mail, (Action)(() => collected = true));
+        Popup<UIPopup_InboxCollect>().OnClick_BtnCollect();
+        Until(() => Popup<UIPopup_OneBtn>() != null);
+        Assert.Equal(coin + mail.Data, user.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // ---- job 13: profile
+
+    [Fact]
+    public void ProfilePictureAndNameAreEditedAndAnUnreadableAgeKeepsTheOldOne()
+    {
+        var user = StartAndSignIn();
+        GameManager.instance.OnProfileClicked();
+        Until(() => Popup<UIPopup_Profile>() != null);
+        Run(10);
+        Assert.Equal(user.Nickname, TextOf("UIManager/UIPopup_Profile/Dialog/Profile/Profile/UICommon_Profile(Clone)/Name/Name/Mask/NameText"));
+        Tap("UIManager/UIPopup_Profile/Dialog/EditButton");
+        Until(() => Popup<UIPopup_ProfileEdit>() != null);
+        Popup<UIPopup_ProfileEdit>().OpenSelectPictureDialog();
+        Tap("UIManager/UIPopup_ProfileSelectPicture/Dialog/ScrollRect/Viewport/Content/item(Clone)/Image3");
+        Tap("UIManager/UIPopup_ProfileSelectPicture/Dialog/CloseButton");
+        Run(30);
+        Assert.Equal(2, user.Picture);
+        Assert.Equal(2, UserInfoManager.Profile.Picture);
+        Tap("UIManager/UIPopup_ProfileEdit/Dialog/InputName", "Tester");
+        Tap("UIManager/UIPopup_ProfileEdit/Dialog/InputAge", "abc");
+        Popup<UIPopup_ProfileEdit>().ClosePopup();
+        Run(30);
+
+        Assert.Equal("Tester", user.Nickname);
+        Assert.Equal(0, user.Age);
+        Assert.Equal("Tester", TextOf("UIManager/UIPopup_Profile/Dialog/Profile/Profile/UICommon_Profile(Clone)/Name/Name/Mask/NameText"));
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // ---- job 14: friends
+
+    [Fact]
+    public void FriendsAreListedAddedAcceptedAndRemoved()
+    {
+        var user = StartAndSignIn();
+        var lobby = Object.FindObjectOfType<LobbyLogic>();
+        lobby.OnViewAllPlayer();
+        Run(30);
+        Assert.Equal("Mei", TextOf("Lobby/FriendScrollView/Content/Item_LobbyFriend(Clone)/UICommon_Profile1/Name/Name/Mask/NameText"));
+
+        // A player met in a slot room: their picture opens the profile with the friend buttons.
+        var mei = server.Users.Single(u => u.Nickname == "Mei");
+        mei.Online = true;
+        UIManager.instance.OpenPopup<UIPopup_Profile>(Ask<PlayerProfile>(done => NetworkManager.instance.GetPlayerProfile(mei.Id, done)), true);
+        Tap("UIManager/UIPopup_Profile/Dialog/FriendOption/MyFriend (Not Invite Me)/AddFriendButton");
+        Run(30);
+        Assert.Contains(mei.Id, user.SentRequests);
+
+        // Requests received in the lobby: one declined, one accepted.
+        var lin = server.Users.Single(u => u.Nickname == "Lin");
+        lin.SentRequests.Add(user.Id);
+        lobby.OnCancelFriendButton(Ask<PlayerProfile>(done => NetworkManager.instance.GetPlayerProfile(lin.Id, done)));
+        Run(30);
+        Assert.DoesNotContain(user.Id, lin.SentRequests);
+        Assert.DoesNotContain(lin.Id, user.Friends);
+
+        var jun = server.Users.Single(u => u.Nickname == "Jun");
+        jun.SentRequests.Add(user.Id);
+        lobby.OnAcceptFriendButton(Ask<PlayerProfile>(done => NetworkManager.instance.GetPlayerProfile(jun.Id, done)));
+        Run(30);
+        Assert.Contains(jun.Id, user.Friends);
+        Assert.Contains(user.Id, jun.Friends);
+
+        lobby.OnViewFriend();
+        Run(30);
+        Assert.Contains("Jun", UserInfoManager.Friends.Select(f => f.Nickname));
+
+        lobby.OnRemoveButtonClicked(Ask<PlayerProfile>(done => NetworkManager.instance.GetPlayerProfile(jun.Id, done)));
+        Run(30);
+        Assert.DoesNotContain(jun.Id, user.Friends);
+        Assert.DoesNotContain("Jun", UserInfoManager.Friends.Select(f => f.Nickname));
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    // ---- job 15: chat
+
+    [Fact]
+    public void ChatSendsALineAndIgnoresABlankOne()
+    {
+        StartAndSignIn();
+        GameManager.instance.OnMessageButton();
+        Until(() => Popup<UIPopup_Chat>() != null);
+        // The window's channel, read as its rows read it.
+        Func<int> count = () => Enumerable.Range(0, 1000).First(i => UIPopup_Chat.GetCurrentChannelMessage(i) == null);
+        int before = count();
+
+        Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/InputField", "hello all");
+        Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/Send");
+        Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/InputField", "   ");
+        Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/Send");
+
+        Assert.Equal(before + 1, count());
+        var line = UIPopup_Chat.GetCurrentChannelMessage(before).Content;
+        Assert.Equal("hello all", line.text_message);
+        Assert.Equal(UserInfoManager.Profile.Nickname, line.nickname);
+        Assert.Empty(StandIn.Exceptions);
+    }
+}

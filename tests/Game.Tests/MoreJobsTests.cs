@@ -1,0 +1,327 @@
+using System;
+using System.Linq;
+using PRIVORA.Data;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 17 to 26 (the popups and meta features), from the program's start as the Player runs it.</summary>
+public class MoreJobsTests : IDisposable
+{
+    private GameServer.GameServer server;
+
+    public MoreJobsTests() { StandIn.Reset(); }
+
+    public void Dispose()
+    {
+        SPFacebook.StandInSignIn(null); // nobody signed in to Facebook, as the other tests expect
+        PlayerPrefs.DeleteKey("FacebookId");
+        PlayerPrefs.Save();
+        StandIn.Reset();
+    }
+
+    /// <summary>Starts as the Player does, agrees to the consent popup and waits for the lobby; the login popups are closed.</summary>
+    private GameServer.User StartAndSignIn()
+    {
+        Player.Scenes.Register();
+        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server = new GameServer.GameServer());
+        SceneManager.LoadScene(0);
+        return AgreeAndEnterTheLobby();
+    }
+
+    /// <summary>Ticks and confirms the consent popup and waits for the lobby; the login popups are closed.</summary>
+    private GameServer.User AgreeAndEnterTheLobby()
+    {
+        Until(() => GameObject.Find("UIManager/UIPopup_GDPR/button") != null);
+        Tap("UIManager/UIPopup_GDPR/toggles0");
+        Tap("UIManager/UIPopup_GDPR/button");
+        Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY && SpecialBonus.instance != null);
+        StandIn.Step(30);
+        UIManager.instance.ClearPopupAll();
+        StandIn.Step(10);
+        return server.Users.Single(u => u.Online);
+    }
+
+    private static void Until(Func<bool> condition)
+    {
+        Assert.True(StandIn.StepUntil(condition), string.Join("\n", StandIn.Exceptions));
+    }
+
+    /// <summary>Runs frames as the Player does after a command, and checks the game's code threw nothing.</summary>
+    private static void Frames(int count = 30)
+    {
+        StandIn.Step(count);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    /// <summary>A tap as the Player's: flips a Toggle, or clicks a Button if it is interactable.</summary>
+    private static void Tap(string path)
+    {
+        var go = GameObject.Find(path);
+        Assert.NotNull(go);
+        var toggle = go.GetComponents<Toggle>().FirstOrDefault();
+        if (toggle != null) toggle.isOn = !toggle.isOn;
+        else { var button = go.GetComponents<Button>().Single(); if (button.interactable) button.onClick.Invoke(); }
+    }
+
+    private static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
+    }
+
+    [Fact]
+    public void DragonOrbOpensAndAnEmptyOrbIsNotBroken()
+    {
+        var user = StartAndSignIn();
+        long coin = user.Coin;
+        var orb = UIManager.instance.OpenPopup<UIPopup_DragonOrb>();
+        Frames();
+        orb.OnClick_BtnBuy();
+        Frames();
+        Assert.Equal(coin, user.Coin);
+        Assert.Equal(coin, UserInfoManager.Point.Coin);
+        orb.OnClick_BtnClose();
+        Frames();
+        Assert.Null(UIManager.instance.GetPopupInst<UIPopup_DragonOrb>());
+    }
+
+    [Fact]
+    public void CouponGiftClaimIsRefusedWhileNoCouponEventRuns()
+    {
+        StartAndSignIn();
+        var coupon = UIManager.instance.OpenPopup<UIPopup_Coupon>(true);
+        Frames();
+        Assert.Equal("Coupon Apply", Field<Text>(coupon, "_txtUseCoupon").text);
+        coupon.OnClick_BtnUseCoupon();
+        Frames();
+        Assert.Null(UserInfoManager.instance.UserCouponData); // the server refused: no coupon
+        Assert.Null(UIManager.instance.GetPopupInst<UIPopup_Coupon>());
+    }
+
+    [Fact]
+    public void AQuestionAskedIsInTheHistoryAndItsDetail()
+    {
+        var user = StartAndSignIn();
+        var faq = UIManager.instance.OpenPopup<UIPopup_FAQ>();
+        faq.OnClick_BtnQnA();
+        var qna = UIManager.instance.GetPopupInst<UIPopup_QnA>();
+        Frames();
+        var send = Field<Button>(qna, "_btnSend");
+        Assert.False(send.interactable); // nothing typed yet
+        Field<InputField>(qna, "_inputMessage").text = "How do I spin?";
+        qna.OnEndEdit_Message();
+        Assert.True(send.interactable);
+        qna.OnClick_BtnSend();
+        Frames();
+        Assert.Equal("How do I spin?", user.Questions.Single().QuestionMessage.Message);
+        Tap("UIManager/UIPopup_OneBtn/Dialog/Btn_OK");
+        Frames();
+
+        faq.OnClick_BtnHistory();
+        Frames();
+        var topic = UserInfoManager.instance.QnATopicList.Single();
+        var detail = UIManager.instance.OpenPopup<UIPopup_ViewHistory_Detail>(topic);
+        Frames();
+        Assert.Contains(detail.GetComponentsInChildren<Text>(), t => t.text == "How do I spin?");
+    }
+
+    [Fact]
+    public void FacebookConnectLinksTheAccountOrOffersTheOneThatHoldsIt()
+    {
+        var user = StartAndSignIn();
+        var social = UnityEngine.Object.FindObjectOfType<Social>();
+        social.OnFacebook(); // nobody signed in to Facebook: nothing happens
+        Frames();
+        Assert.Equal("", user.FacebookId);
+
+        SPFacebook.StandInSignIn(new FB_UserInfo("fb-1"));
+        social.OnFacebook();
+        Frames();
+        Assert.Equal("fb-1", user.FacebookId);
+        FacebookManager.instance.FBLogOut();
+
+        var other = server.NewUser("other-device", "Ann");
+        other.FacebookId = "fb-2";
+        other.Level = 7;
+        SPFacebook.StandInSignIn(new FB_UserInfo("fb-2"));
+        social.OnFacebook();
+        Frames();
+        var account = UIManager.instance.GetPopupInst<UIPopup_FacebookAccount>();
+        Assert.Equal(7.ToString("Level #"), account.preLevel.text);
+        account.OnClickPrevious();
+        Frames();
+        var confirm = UIManager.instance.GetPopupInst<UIPopup_FacebookConfirm>();
+        Assert.Equal(7.ToString("Level #"), confirm.preLevel.text);
+        confirm.OnClickNo();
+        Frames();
+        Assert.Equal("fb-1", user.FacebookId);
+
+        var invite = UIManager.instance.OpenPopup<UIPopup_InviteFriend>(); // no game friends yet: an empty list
+        Frames();
+        Assert.True(invite.FriendList == null || invite.FriendList.Count == 0);
+        Tap("UIManager/UIPopup_InviteFriend/Dialog/SelectAllButton");
+        Tap("UIManager/UIPopup_InviteFriend/Dialog/CloseButton");
+        Frames();
+        Assert.Null(UIManager.instance.GetPopupInst<UIPopup_InviteFriend>());
+    }
+
+    [Fact]
+    public void ConfirmingTheFacebookAccountsOwnerRestartsSignedInAsIt()
+    {
+        StartAndSignIn();
+        var other = server.NewUser("other-device", "Ann");
+        other.FacebookId = "fb-2";
+        other.Level = 7;
+        SPFacebook.StandInSignIn(new FB_UserInfo("fb-2"));
+        UnityEngine.Object.FindObjectOfType<Social>().OnFacebook();
+        Frames();
+        UIManager.instance.GetPopupInst<UIPopup_FacebookAccount>().OnClickPrevious();
+        Frames();
+        UIManager.instance.GetPopupInst<UIPopup_FacebookConfirm>().OnClickYes(); // the game restarts
+        var signedIn = AgreeAndEnterTheLobby();
+        Assert.Same(other, signedIn);
+        Assert.Equal(7, UserInfoManager.Point.Level);
+        Assert.Equal("Ann", UserInfoManager.instance.userProfile.Nickname);
+    }
+
+    [Fact]
+    public void SettingsMenuNewsAndGameSettings()
+    {
+        StartAndSignIn();
+        GameManager.instance.OnSettingButton();
+        Frames();
+        UIManager.instance.GetPopupInst<UIPopup_LobbyMenu>().OnClick_BtnNews();
+        Frames();
+        var news = UIManager.instance.GetPopupInst<UIPopup_News>();
+        Assert.True(Field<Image>(news, "imgEmpty").gameObject.activeSelf); // the server sends no event banners
+        news.Close();
+        Frames();
+
+        var setting = UIManager.instance.OpenPopup<UIPopup_GameSetting>();
+        Frames();
+        setting.SoundEffectSlider.value = 0.25f;
+        setting.OnSoundEffectChanged();
+        Assert.Equal(0.25f, Sound.Volume);
+        bool push = Singleton<NativeManager>.a.ISPUSH;
+        setting.OnClick_BtnPush(!push);
+        Assert.Equal(!push, Singleton<NativeManager>.a.ISPUSH);
+        setting.OnClick_BtnClose();
+        Frames();
+    }
+
+    [Fact]
+    public void NoticeBarAndWelcomeShow()
+    {
+        StartAndSignIn();
+        GameManager.instance.ShowNoticeBar("Server maintenance at noon");
+        Frames();
+        Assert.Equal("Server maintenance at noon", Field<Text>(GameManager.instance, "noticeText").text);
+        Assert.True(Field<GameObject>(GameManager.instance, "noticeBar").activeSelf);
+
+        UIManager.instance.OpenPopup<UIPopup_Welcome>(); // the server gives no welcome coins: it shows 0
+        Frames(60);
+        Assert.Equal("0", GameObject.Find("UIManager/UIPopup_Welcome/_txtCoin").GetComponent<TMPro.TextMeshProUGUI>().text);
+    }
+
+    [Fact]
+    public void VersionInactivityRateUsAndConnectionLostPopups()
+    {
+        var user = StartAndSignIn();
+        bool later = false;
+        UIManager.instance.OpenPopup<UIPopup_UpdateVersion>(new Action(() => later = true));
+        Frames();
+        Tap("UIManager/UIPopup_UpdateVersion/Dialog/Btn_NO");
+        Frames();
+        Assert.True(later);
+        Assert.Null(UIManager.instance.GetPopupInst<UIPopup_UpdateVersion>());
+
+        UIManager.instance.OpenPopup<UIPopup_Inactivity>();
+        Frames();
+        Tap("UIManager/UIPopup_Inactivity/Dialog/GameObject/OKButton");
+        Frames();
+        Assert.Null(UIManager.instance.GetPopupInst<UIPopup_Inactivity>());
+
+        bool agreed = false;
+        UIPopup_GDPR.Create(() => agreed = true);
+        Frames();
+        Tap("UIManager/UIPopup_GDPR/button"); // nothing ticked: the button does nothing
+        Frames();
+        Assert.False(agreed);
+        Tap("UIManager/UIPopup_GDPR/toggles0");
+        Frames();
+        Tap("UIManager/UIPopup_GDPR/button");
+        Frames();
+        Assert.True(agreed);
+        Assert.Null(UIManager.instance.GetPopupInst<UIPopup_GDPR>());
+
+        UIManager.instance.OpenPopup<UIPopup_Rateus>().OnRateNew();
+        Frames();
+        Assert.True(user.RatedUs);
+
+        server.Unreachable = true;
+        PhotonNetwork.Disconnect();
+        Until(() => UnityEngine.Object.FindObjectOfType<UIPopup_ConnectFailed>() != null);
+        server.Unreachable = false;
+        Until(() => UnityEngine.Object.FindObjectOfType<UIPopup_ConnectFailed>() == null && user.Online);
+    }
+
+    [Fact]
+    public void MaintenanceAtSignInShowsTheMaintenancePopup()
+    {
+        Player.Scenes.Register();
+        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server = new GameServer.GameServer { Maintenance = true });
+        SceneManager.LoadScene(0);
+        Until(() => UIManager.instance != null && UIManager.instance.GetPopupInst<UIPopup_Maintenance>() != null);
+        Assert.DoesNotContain(server.Users, u => u.Online);
+    }
+
+    [Fact]
+    public void SpecialBonusIsCollectedOnceAndTheHighLimitRoomStaysLocked()
+    {
+        var user = StartAndSignIn();
+        long coin = user.Coin;
+        Assert.True(UserInfoManager.SpecialBonus.IsAvailable);
+        SpecialBonus.instance.OnSpecialBonusCollect();
+        Frames();
+        Assert.Equal(coin + GameServer.GameServer.SpecialBonusCoin, user.Coin);
+        Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
+        Assert.False(UserInfoManager.SpecialBonus.IsAvailable);
+        SpecialBonus.instance.OnSpecialBonusCollect(); // too early: nothing is sent
+        Frames(60);
+        Assert.Equal(coin + GameServer.GameServer.SpecialBonusCoin, user.Coin);
+        Assert.NotEqual("- : - : -", SpecialBonus.instance.SpecialBonusTimerText.text);
+
+        GameManager.instance.highlimitroom.OnHighlimitroomClick();
+        Frames();
+        Assert.Equal(UserInfoManager.instance.userProfile.Level >= UserInfoManager.instance.HighLimit_RequiredLevel, UserInfoManager.instance.IsHighLimit);
+    }
+
+    [Fact]
+    public void PlayHistoryListsTheQuestionsAsked()
+    {
+        var user = StartAndSignIn();
+        NetworkManager.instance.CreateQnA(1, "me@example.com", 0, "Where are my coins?", () => { });
+        Frames();
+        UIManager.instance.OpenPopup<UIPopup_FAQ>().OnClick_BtnHistory();
+        Frames();
+        Assert.NotNull(UIManager.instance.GetPopupInst<UIPopup_ViewHistory>());
+        Assert.Equal("Where are my coins?", UserInfoManager.instance.QnATopicList.Single().QuestionMessage.Message);
+        UIManager.instance.GetPopupInst<UIPopup_ViewHistory>().OnClick_BtnClose();
+        Frames();
+        UIManager.instance.OpenPopup<UIPopup_ViewHistory_Detail>(new object[] { null }); // no topic: nothing to show
+        Frames();
+    }
+
+    [Fact]
+    public void TheActionLogReachesTheServer()
+    {
+        var user = StartAndSignIn();
+        GameManager.instance.OnSettingButton();
+        Frames();
+        NetworkManager.instance.GetSpecialBonusInfo(_ => { });
+        Frames();
+        int settingButton = ((short)ActionLog.ACTION.LOBBY_SETTING_BUTTON << 8) | (byte)ActionLog.CATEGORY.LOBBY; // as NetworkManager.Log packs it
+        Assert.Contains(user.ActionLogs, log => log.type == settingButton);
+    }
+}
