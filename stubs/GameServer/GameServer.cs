@@ -224,6 +224,7 @@ namespace GameServer
                 ["is_unread_qna"] = false,
                 ["license_agreement_required"] = !user.AgreedLicense,
                 ["slot_jackpot_info_list"] = JArray.FromObject(JackpotInfoList()),
+                ["lobby_slot_betting"] = JArray.FromObject(Slots.Select(slot => slot.Betting())),
                 ["asset_info"] = new JObject { ["base_url"] = BundleUrl, ["normal_slot_list"] = slotList, ["hilimit_slot_list"] = slotList },
                 // The store's products: the shop's coin packs and the piggy bank's offer.
                 ["iap_info"] = new JArray(Products.Select(p => new JObject { ["gp_name"] = p.Name, ["type"] = 1, ["cosumable"] = 1 }))
@@ -236,6 +237,12 @@ namespace GameServer
             };
         }
 
+        /// <summary>The FAQ list, in English only.</summary>
+        public static readonly FAQ[] Faqs =
+        {
+            new FAQ(1, 0, "I was disconnected.", "", "", "Check your network connection; the game reconnects by itself.", "", ""),
+            new FAQ(2, 2, "How do I change my bet?", "", "", "Use the bet buttons under the reels before you spin.", "", ""),
+        };
         public static readonly long[] WheelPrices = Enumerable.Range(1, 12).Select(i => i * 10000L).ToArray();
         public static readonly PRIVORA.Data.PiggyBank PiggyOffer = new PRIVORA.Data.PiggyBank(1, "piggy", "", 0, 0.01f, 1, 4.99f);
         public static readonly BankruptOffer[] BankruptOffers =
@@ -394,7 +401,14 @@ namespace GameServer
                     user.Coin += FreeBankruptCoin;
                     return Ok(code, MessageCode.LAST_BUY_THE_COIN, user.Coin);
                 case OperationCode.SelectBankruptOffer:
-                    return Ok(code);
+                    {
+                        var offer = BankruptOffers.FirstOrDefault(o => o.ProductId == request.Int(MessageCode.PRODUCT_ID) && o.Type == BankruptOffer.OfferType.FREE_SPIN);
+                        if (offer == null || user.Coin >= Slots[0].BetTable[0]) return null;
+                        user.BankruptSpins = offer.Spin;
+                        user.BankruptBet = offer.Bet;
+                        user.BankruptAccCoin = 0;
+                        return Ok(code);
+                    }
 
                 // Bonuses.
                 case OperationCode.GetSpecialBonusInfo:
@@ -464,7 +478,7 @@ namespace GameServer
                 case OperationCode.GET_QNA_LIST:
                     return Ok(code, MessageCode.QNA_LIST, Json(user.Questions));
                 case OperationCode.GET_FAQ_LIST:
-                    return Ok(code, MessageCode.FAQ_LIST, Json(new GetFAQListResponse(new FAQ[0], user.Questions.Count > 0)));
+                    return Ok(code, MessageCode.FAQ_LIST, Json(new GetFAQListResponse(Faqs, user.Questions.Count > 0)));
                 case OperationCode.COLLECT_QNA_REWARD_COIN:
                     return Ok(code, MessageCode.LAST_BUY_THE_COIN, 0L);
                 case OperationCode.DELETE_QNA:
@@ -507,10 +521,14 @@ namespace GameServer
             if (bet <= 0) return null;
             int freeSpins = FreeSpinsOf(user, slot);
             bool freeSpin = freeSpins > 0;
-            if (!freeSpin && bet > user.Coin) return null;
+            // A bankrupt offer's spins (spin type 1) are free, at the offer's bet.
+            bool bankruptSpin = !freeSpin && request.Int(MessageCode.SPIN_TYPE) == 1 && user.BankruptSpins > 0;
+            if (bankruptSpin) bet = user.BankruptBet;
+            if (!freeSpin && !bankruptSpin && bet > user.Coin) return null;
 
             var outcome = slot.Spin(bet, request.Int(MessageCode.DEBUG), request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random);
             if (freeSpin) freeSpins--;
+            else if (bankruptSpin) { user.BankruptSpins--; user.BankruptAccCoin += outcome.TotalWin; }
             else user.Coin -= bet;
             freeSpins += outcome.NewFreeSpins;
             user.FreeSpins[slot.Uuid] = freeSpins;
@@ -541,6 +559,8 @@ namespace GameServer
                 ["pot"] = slot.Pot,
                 ["progressive_delta"] = 0,
                 ["user_piggy_bank"] = JObject.FromObject(PiggyBank(user)),
+                ["bankrupt_remaining_count"] = user.BankruptSpins,
+                ["bankrupt_acc_coin"] = user.BankruptAccCoin,
             };
             slot.AddOwnFields(result);
             var answer = Ok(OperationCode.Spin, MessageCode.SPIN, result.ToString(Formatting.None));

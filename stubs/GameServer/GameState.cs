@@ -35,6 +35,10 @@ namespace GameServer
         public DateTime LastShopBonus = DateTime.MinValue;
         public DateTime LastDailyBonus = DateTime.MinValue;
         public DateTime LastWheel = DateTime.MinValue;
+        /// <summary>The bankrupt offer taken: its free spins left, their bet, and what they won so far.</summary>
+        public int BankruptSpins;
+        public long BankruptBet;
+        public long BankruptAccCoin;
         public bool PushOn = true;
         public bool AgreedLicense;
         public bool RatedUs;

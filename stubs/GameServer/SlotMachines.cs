@@ -85,9 +85,29 @@ namespace GameServer
                     // FortuneFullmoonBridge's roulettes: the multiplier on each of its symbols.
                     detail["bonus_multipliers"] = JArray.FromObject(FullmoonBridgeMultipliers);
                     detail["fullmoon_bonus_multipliers"] = JArray.FromObject(FullmoonBridgeMultipliers.Select(multiplier => multiplier * 2));
+                    // It lights a win from the line's own bitmap in the spin answer (FortuneFullmoonBridgePrizeManager).
+                    detail.Remove("bitmap");
                     break;
             }
             return detail;
+        }
+
+        /// <summary>
+        /// The four bets offered before entering (UIPopup_Slotbetting), the same in both rooms, open from level 1:
+        /// the total of the bet table's first four entries, with one credit a symbol. SweetieGangxi's total is
+        /// its nine symbols' credits (SweetieGangxiSlotManager.LoadPlayProperty), the others' their lines'.
+        /// </summary>
+        public PRIVORA.Data.LobbySlotBetting Betting()
+        {
+            var betting = new PRIVORA.Data.LobbySlotBetting { Slot_Uuid = Uuid };
+            long multiple = Id == 12 ? 9 : Lines.Length;
+            foreach (var room in new[] { PRIVORA.Data.LobbyRoom.Normal, PRIVORA.Data.LobbyRoom.High_Limit })
+            {
+                betting.Bet_Coin[room] = BetTable.Take(4).Select(bet => bet * multiple).ToArray();
+                betting.Bet_OpenLevel[room] = new[] { 1, 1, 1, 1 };
+                betting.Bet_Symbol[room] = new[] { 1, 1, 1, 1 };
+            }
+            return betting;
         }
 
         public static readonly int[] FullmoonBridgeMultipliers = { 2, 3, 5, 2, 3, 10, 2, 3, 5, 8 };
@@ -143,8 +163,33 @@ namespace GameServer
                     result["bonus_exp"] = JArray.FromObject(none);
                     result["bonus_symbol"] = 0;
                     break;
+                case 4:
+                    result["trigger_bitmap"] = JArray.FromObject(new int[ReelCount, RowCount]);
+                    result["fire_cracker"] = JArray.FromObject(none);
+                    result["charge_level"] = 0;
+                    result["pick_mode"] = new JObject { ["type"] = 0, ["coin"] = 0, ["map"] = new JArray() };
+                    break;
                 case 9:
                     result["overlay"] = JArray.FromObject(new int[RowCount, ReelCount]);
+                    break;
+                case 16:
+                    // FortunePhoenix: each map is [row, reel]; no respin symbols, links, jackpots or extended wilds.
+                    foreach (var map in new[] { "Normal_IsRespinSymbol", "Normal_JackpotType", "Normal_ratio", "Respin_IsRespinSymbol", "Respin_IsLink", "Respin_IsNewLink", "Respin_JackpotType", "Respin_JackpotWin", "Respin_ratio", "Respin_FillRatio" })
+                        result[map] = JArray.FromObject(new int[RowCount, ReelCount]);
+                    result["RespinSpeedReel"] = JArray.FromObject(none);
+                    result["Bonus_ExtensionWild"] = JArray.FromObject(none);
+                    result["RemainingRespinCount"] = 0;
+                    result["RespinWin"] = 0;
+                    result["Respin_Fill"] = false;
+                    break;
+                case 22:
+                    // FortuneFullmoonBridge: no stacked wilds, no roulette, no full moon.
+                    result["StackReel"] = JArray.FromObject(none);
+                    result["BonusMultiplierList"] = new JArray();
+                    result["BonusMultiplier"] = 0;
+                    result["ShowFullMoon"] = false;
+                    result["EndFullMoon"] = false;
+                    result["FullMoonQueueRemaingCount"] = 0;
                     break;
                 case 20:
                     result["StackReel"] = JArray.FromObject(none);

@@ -25,6 +25,12 @@ namespace Player
                 SetField(go.GetComponent<UIPopup_Coupon>(), "_aniPopupCoupon", animator);
                 foreach (var clip in new[] { "UIPopup_Coupon_open", "UIPopup_Coupon_idle", "UIPopup_Coupon_apply" }) { animator.Play(clip); animator.GetCurrentAnimatorClipInfo(0); }
             });
+            StandIn.RegisterPrefab("UIPopup_FAQ", go =>
+            {
+                var scroll = go.transform.Find("_scroll").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>();
+                scroll.item = Resources.Load<GameObject>("Item_FAQ").GetComponent<Item_FAQ>(); // a prefab: a blank placeholder
+                SetField(go.GetComponent<UIPopup_FAQ>(), "_scroll", scroll);
+            });
             // ---- end h14
             // ---- h13: jobs 8-16
             StandIn.RegisterPrefab("UIPopup_Piggybank", go => go.GetComponent<UIPopup_Piggybank>().Piggy = new Sprite[2]);

@@ -136,7 +136,7 @@ namespace Player
             "10 GreatFortunePondSlotManager GreatFortunePondSlotMachine GreatFortunePondReels GreatFortunePondMultiSymbol; GreatFortunePondPrizeManager GreatFortunePondJackpotManager GreatFortunePondFreeSpinManager GreatFortunePondMultitextManager GreatFortunePondPayLineManager",
             "11 BeautifulGoddessSlotManager BeautifulGoddessSlotMachine BeautifulGoddessReelsFast BeautifulGoddessSymbol; BeautifulGoddessPrizeManager BeautifulGoddessJackpotManager BeautifulGoddessFreeSpinManager BeartifulGoddessOverlayManager",
             "12 SweetieGangxiSlotManager SweetieGangxiSlotMachine SweetieGangxiReels SweetieGangxiSymbols; SweetieGangxiPrizeManager SweetieGangxiJackpotManager SweetieGangxiCreditsManager SweetieGangxiCreditSlotManager; MultipleSlotUI GangXiSlotBet GangxiSpinButton GangXiWinCoin",
-            "13 FortuneDragonJackpotSlotManager FortuneDragonJackpotSlotMachine FortuneDragonJackpotReels FortuneDragonJackpotSymbol; FortuneDragonJackpotPrizeManager FortuneDragonJackpotJackpotManager; FortuneDragonJackpotSlotUI FortuneDragonJackpotSlotBet FortuneDragonJackpotSpinButton FortuneDragonJackpotWinCoin",
+            "13 FortuneDragonJackpotSlotManager FortuneDragonJackpotSlotMachine FortuneDragonJackpotReels FortuneDragonJackpotSymbol; FortuneDragonJackpotPrizeManager FortuneDragonJackpotJackpotManager JackpotManager; FortuneDragonJackpotSlotUI FortuneDragonJackpotSlotBet FortuneDragonJackpotSpinButton FortuneDragonJackpotWinCoin",
             "15 GoldenTreeSlotManager GoldenTreeSlotMachine GoldenTreeReel GoldenTreeSymbol; GoldenTreePrizeManager GoldenTreeJackpotManager GoldenTreeFreespinManager",
             "16 FortunePhoenixSlotManager FortunePhoenixSlotMachine FortunePhoenixReels FortunePhoenixSymbols; FortunePhoenixPrizeManager FortunePhoenixJackpotManager FortunePhoenixFreespinManager FortunePhoenixRespinManager FortunePhoenixWildManager FortunePhoenixOverlayManager FortunePhoenixLockLineManager FortunePhoenixJackpotPopupManager",
             "17 GreatFortuneFirecrackerSlotManager GreatFortuneFirecrackerSlotMachine GreatFortuneFirecrackerReel GreatFortuneFirecrackerSymbol; GreatFortuneFirecrackerPrizeManager GreatFortuneFirecrackerJackpotManager GreatFortuneFirecrackerFreeSpinManager",
@@ -169,6 +169,8 @@ namespace Player
             },
             // CutieCat: the popups draw on their own canvas.
             [9] = slot => Add<Canvas>(slot.GetComponentInChildren<CutieCatPopupManager>(true).gameObject),
+            // FortunePhoenix: the free-spin popups draw on their own canvas.
+            [16] = slot => Add<Canvas>(slot.GetComponentInChildren<FortunePhoenixFreespinManager>(true).gameObject),
             // GreatFortuneFirecracker: the five jackpot counters.
             [17] = slot => Set(slot.GetComponent<GreatFortuneFirecrackerSlotManager>(), "JackpotTexts", Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray()),
             // LionDancing: five firecrackers, one a reel, each done until a spin lights it.

@@ -218,18 +218,17 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
+            // A path starting with '/' starts at a root; any other path may start at any active object.
+            bool fromRoot = name.StartsWith("/");
             string[] parts = name.TrimStart('/').Split('/');
             foreach (var root in Runtime.SceneRoots())
             {
                 if (!root.activeSelf) continue;
-                if (parts.Length == 1)
+                foreach (var start in fromRoot ? new[] { root } : root.SelfAndDescendants(false))
                 {
-                    var hit = root.SelfAndDescendants(false).FirstOrDefault(g => g.name == name);
-                    if (hit != null) return hit;
-                }
-                else if (root.name == parts[0])
-                {
-                    var t = root.transform.Find(string.Join("/", parts.Skip(1)));
+                    if (start.name != parts[0]) continue;
+                    if (parts.Length == 1) return start;
+                    var t = start.transform.Find(string.Join("/", parts.Skip(1)));
                     if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                 }
             }

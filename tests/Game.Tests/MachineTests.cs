@@ -35,7 +35,7 @@ public class MachineTests : IDisposable
     /// that the reels show the server's strips at its stops, the win display shows its win and the profile
     /// its coins.
     /// </summary>
-    SlotCommon.SpinResponse EnterAndSpin(int id, int symbol = 3)
+    SlotCommon.SpinResponse EnterAndSpin(int id, int symbol = 0)
     {
         Player.Scenes.Register();
         PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
@@ -51,8 +51,10 @@ public class MachineTests : IDisposable
         // A tap on the slot's thumbnail downloads its bundle first.
         LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == id).ImageButton.onClick.Invoke();
         Until(() => AssetBundleManager.instance.IsCachedAsset(id.ToString("slot000"), 0));
-
-        GameManager.instance.EnterSlotScene(id);
+        // Once present, a tap opens the bet choice; its first bet enters the machine.
+        LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == id).ImageButton.onClick.Invoke();
+        Until(() => GameObject.Find("UIManager/UIPopup_Slotbetting/Dialog/Bet0") != null);
+        Tap("UIManager/UIPopup_Slotbetting/Dialog/Bet0");
         Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT && Ready);
         long betBefore = SlotBet.instance.TotalBet;
         SlotBet.instance.BtnBetUp.onClick.Invoke();
@@ -60,12 +62,16 @@ public class MachineTests : IDisposable
         Assert.Equal(SlotBet.instance.TotalBet.ToString("#,0"), SlotBet.instance.TextBet.text);
 
         var machine = server.Slots.Single(slot => slot.Id == id);
-        int[] stops = machine.Strips.Select(strip => (Array.IndexOf(strip, symbol) + strip.Length - 1) % strip.Length).ToArray();
+        // Of the strip's places of symbol, the first with no scatter below it on the shown rows: no free spins.
+        int[] stops = Enumerable.Range(0, machine.ReelCount).Select(reel => Enumerable.Range(0, machine.Strips[reel].Length)
+            .First(stop => machine.SymbolAt(reel, stop, 0) == symbol
+                && Enumerable.Range(1, machine.RowCount - 1).All(row => machine.SymbolAt(reel, stop, row) != GameServer.SlotMachine.Scatter))).ToArray();
         BaseSlotManager.instance.SetDebug_StopIndexs(stops);
         long coinBefore = UserInfoManager.Point.Coin;
         SpinButton.instance.OnPointerClick(null);
         Until(() => BaseSlotManager.instance.SpinResult != null && Ready);
         StandIn.Step(60);
+        Assert.Empty(StandIn.Exceptions);
         var answer = BaseSlotManager.instance.SpinResult;
 
         Assert.Equal(stops, answer.ReelStop);
@@ -78,15 +84,31 @@ public class MachineTests : IDisposable
         Assert.Equal(coinBefore - SlotBet.instance.TotalBet + answer.TotalWin, answer.Coin);
         Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
         Assert.Equal(Util.ToNumber(answer.Coin), Profile.instance.TextCoin.text);
-        Assert.Empty(StandIn.Exceptions);
+        Assert.Equal((0, 5), (answer.Paylines.Single(line => line.Line == 0).Symbol, answer.Paylines.Single(line => line.Line == 0).Count));
         return answer;
+    }
+
+    [Fact]
+    public void FortuneIngotsSpinsAndShowsItsFiveJackpots()
+    {
+        var answer = (Slot1.SpinResponse)EnterAndSpin(1);
+        long[] pots = UserInfoManager.instance.GetMultiPot(SlotBet.instance.TotalBet, answer.Progressive);
+        Assert.Equal(pots.Select(pot => Util.ToNumber(pot)), ((FortuneIngotsSlotManager)BaseSlotManager.instance).JackpotText.Select(text => text.text));
     }
 
     [Fact]
     public void PandaSpinsAndPays()
     {
         var answer = (Slot5.SpinResponse)EnterAndSpin(5);
-        Assert.Equal(3, answer.Paylines.Single(line => line.Line == 0).Symbol);
-        Assert.All(PandaExpWildManager.a.WildExpBitmap, wild => Assert.Equal(0, wild));
+        Assert.Equal(answer.wild_exp, PandaExpWildManager.a.WildExpBitmap);
+        Assert.Equal(PandaGameMode.EXTRA_BONUS_MODE.NONE, PandaGameMode.instance.gameMode);
+    }
+
+    [Fact]
+    public void CutieCatSpinsWithoutAnOverlay()
+    {
+        var answer = EnterAndSpin(9);
+        Assert.Equal(answer.Overlay, ((CutieCatPrizeManager)BasePrizeManager.instance).WildOverlay);
+        Assert.False(((CutieCatPrizeManager)BasePrizeManager.instance).HasOverlay());
     }
 }

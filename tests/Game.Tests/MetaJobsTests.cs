@@ -182,6 +182,38 @@ public class MetaJobsTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
+    [Fact]
+    public void BankruptFreeSpinsPlayOutInASlotAndTheirWinningsAreShown()
+    {
+        var user = StartAndSignIn();
+        // Panda, entered from its lobby thumbnail (which first downloads its bundle).
+        LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == 5).ImageButton.onClick.Invoke();
+        Until(() => AssetBundleManager.instance.IsCachedAsset("slot005", 0));
+        GameManager.instance.EnterSlotScene(5);
+        Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT && BaseSlotManager.instance != null
+            && BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.READY);
+
+        // Stops that put symbol 3 on the top row of every reel: a win, and no feature.
+        var machine = server.Slots.Single(slot => slot.Id == 5);
+        BaseSlotManager.instance.SetDebug_StopIndexs(machine.Strips.Select(strip => (Array.IndexOf(strip, 3) + strip.Length - 1) % strip.Length).ToArray());
+
+        user.Coin = 0;
+        GameManager.instance.ShowBankrupt();
+        Until(() => Popup<UIPopup_Bankrupt>() != null);
+        Tap("UIManager/UIPopup_Bankrupt/Dialog/Btn_FreeSpin");
+        Until(() => BaseSlotManager.instance.IsBankruptMode);
+        Until(() => Popup<UIPopup_BankruptResult>() != null);
+
+        Assert.Equal(0, user.BankruptSpins);
+        Assert.True(user.BankruptAccCoin > 0);
+        Assert.Equal(user.BankruptAccCoin, user.Coin);
+        Assert.Equal(user.BankruptAccCoin.ToString("#,0"), TextOf("UIManager/UIPopup_BankruptResult/Dialog/Coin"));
+        Tap("UIManager/UIPopup_BankruptResult/Dialog/Btn_OK");
+        Until(() => Popup<UIPopup_BankruptResult>() == null);
+        Assert.False(BaseSlotManager.instance.IsBankruptMode);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
     // ---- job 11: daily bonus wheel
 
     [Fact]

@@ -100,10 +100,23 @@ public class MoreJobsTests : IDisposable
     }
 
     [Fact]
-    public void AQuestionAskedIsInTheHistoryAndItsDetail()
+    public void FaqListAndDetailAndAQuestionAskedIsInTheHistory()
     {
         var user = StartAndSignIn();
         var faq = UIManager.instance.OpenPopup<UIPopup_FAQ>();
+        NetworkManager.instance.GetFAQList(faq.SetUp); // no code of the project asks for the list: done as its opener would
+        Frames();
+        var rows = faq.GetComponentsInChildren<Item_FAQ>();
+        Assert.Equal(GameServer.GameServer.Faqs.Length, rows.Length);
+        Assert.Equal("How do I change my bet?", Field<Text>(rows[1], "_txtText").text);
+        Assert.Equal("Game Features", Field<Text>(rows[1], "_txtCategory").text);
+        rows[1].OnClick_BtnItem();
+        Frames();
+        var answer = UIManager.instance.GetPopupInst<UIPopup_FAQ_Detail>();
+        Assert.Contains(answer.GetComponentsInChildren<Text>(), t => t.text == "Use the bet buttons under the reels before you spin.");
+        answer.OnClick_BtnClose();
+        Frames();
+
         faq.OnClick_BtnQnA();
         var qna = UIManager.instance.GetPopupInst<UIPopup_QnA>();
         Frames();
