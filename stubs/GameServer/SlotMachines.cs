@@ -30,14 +30,16 @@ namespace GameServer
             Id = id;
             Uuid = "slot-" + id.ToString("00");
             Name = name;
+            // FortuneDragonJackpot is a three-reel machine.
+            if (id == 13) ReelCount = 3;
             // Each strip holds every symbol three times, shuffled.
             Strips = Enumerable.Range(0, ReelCount)
                 .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
                 .ToArray();
             var lines = new List<int[]>();
             for (int row = 0; row < RowCount; row++) lines.Add(Enumerable.Repeat(row, ReelCount).ToArray());
-            lines.Add(new[] { 0, 1, 2, 1, 0 });
-            lines.Add(new[] { 2, 1, 0, 1, 2 });
+            lines.Add(new[] { 0, 1, 2, 1, 0 }.Take(ReelCount).ToArray());
+            lines.Add(new[] { 2, 1, 0, 1, 2 }.Take(ReelCount).ToArray());
             Lines = lines.ToArray();
         }
 
@@ -162,6 +164,14 @@ namespace GameServer
                     result["bonus_reel"] = 0;
                     result["bonus_exp"] = JArray.FromObject(none);
                     result["bonus_symbol"] = 0;
+                    break;
+                case 3:
+                    result["extra_type"] = 0;
+                    result["peach_tree"] = JArray.FromObject(none);
+                    result["peach_drop"] = JArray.FromObject(none);
+                    result["peach_hit_map"] = JArray.FromObject(new int[RowCount, ReelCount]);
+                    result["wild_exp_map"] = JArray.FromObject(new int[RowCount, ReelCount]);
+                    result["reel_stop2"] = 0;
                     break;
                 case 4:
                     result["trigger_bitmap"] = JArray.FromObject(new int[ReelCount, RowCount]);

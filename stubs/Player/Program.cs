@@ -59,11 +59,12 @@ namespace Player
             if (type == null) { Console.WriteLine("no component class " + typeName); return; }
             var component = Object.FindObjectOfType(type);
             if (component == null) { Console.WriteLine("no active " + typeName); return; }
-            var method = type.GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length >= args.Length
-                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+            var method = type.GetMethods().FirstOrDefault(m => m.Name == methodName && !m.IsGenericMethodDefinition && m.GetParameters().Length >= args.Length
+                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional || p.IsDefined(typeof(ParamArrayAttribute), false)));
             if (method == null) { Console.WriteLine("no public " + typeName + "." + methodName + " taking " + args.Length + " arguments"); return; }
             var parameters = method.GetParameters();
-            var values = parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+            var values = parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType)
+                : p.IsOptional ? p.DefaultValue : Array.CreateInstance(p.ParameterType.GetElementType(), 0)).ToArray();
             method.Invoke(method.IsStatic ? null : component, values);
         }
 

@@ -169,13 +169,28 @@ namespace Player
             },
             // CutieCat: the popups draw on their own canvas.
             [9] = slot => Add<Canvas>(slot.GetComponentInChildren<CutieCatPopupManager>(true).gameObject),
+            // FortuneDragonJackpot: three reels.
+            [13] = slot => slot.GetComponent<BaseSlotMachine>().rowNum = 3,
             // FortunePhoenix: the free-spin popups draw on their own canvas.
             [16] = slot => Add<Canvas>(slot.GetComponentInChildren<FortunePhoenixFreespinManager>(true).gameObject),
             // GreatFortuneFirecracker: the five jackpot counters.
             [17] = slot => Set(slot.GetComponent<GreatFortuneFirecrackerSlotManager>(), "JackpotTexts", Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray()),
+            // MonkeyKing: the bonus choice opens on a bonus, with its three buttons and their normal and dimmed faces.
+            [3] = slot =>
+            {
+                var choice = slot.GetComponentInChildren<MonkeyKingBonusSelectManager>(true);
+                choice.gameObject.SetActive(false);
+                Set(choice, "BonusButton", Children(choice.gameObject, "BonusButton", 3).Select(button => { Add<Image>(button); return Add<Button>(button); }).ToArray());
+                Set(choice, "BonusButtonSprite", Enumerable.Range(0, 6).Select(i => Resources.Load<Sprite>("BonusButton" + i)).ToArray());
+            },
             // LionDancing: five firecrackers, one a reel, each done until a spin lights it.
             [4] = slot =>
             {
+                // The symbol's jackpot trigger effect holds its particles on its first child.
+                var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
+                var trigger = Make("JackpotTrigger", symbol.gameObject);
+                Add<ParticleSystem>(Make("Particle", trigger));
+                Set(symbol, "jackpotTriggerPrefab", trigger);
                 var crackers = slot.GetComponentInChildren<LDFireworkCrackerManager>(true);
                 Set(crackers, "firework", Children(crackers.gameObject, "Firework", ReelCount).Select(Add<LDFirework>).ToArray());
                 Set(crackers, "fireworkDuration", Enumerable.Repeat(1f, ReelCount).ToArray());
