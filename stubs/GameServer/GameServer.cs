@@ -13,7 +13,7 @@ using SlotCommon;
 
 namespace GameServer
 {
-    public class GameServer : IPhotonServerStandIn
+    public partial class GameServer : IPhotonServerStandIn
     {
         public const long StartCoin = 10000000;
         public const long FreeBankruptCoin = 1000000;
@@ -232,6 +232,8 @@ namespace GameServer
                     new JObject { ["gp_name"] = PiggyOffer.Name, ["type"] = 8, ["cosumable"] = 1 },
                 },
                 ["bankrupt_offer"] = JArray.FromObject(BankruptOffers),
+                // h17: the tickets bought since the last status are drawn; the drawn ones not yet collected.
+                ["lottery_draw_result"] = JArray.FromObject(DrawLottery(user)),
                 // The daily bonus wheel, once a day.
                 ["wheel_info"] = user.LastWheel.Date == DateTime.UtcNow.Date ? null : new JObject { ["Price"] = JArray.FromObject(WheelPrices) },
             };
@@ -436,10 +438,11 @@ namespace GameServer
 
                 // Lottery.
                 case OperationCode.Lottery:
-                    return Ok(code, MessageCode.LOTTERY_RESULT, request.String(MessageCode.BET_LOTTERY));
+                    return BetLottery(user, request);
                 case OperationCode.GetWinLotteryInfo:
-                case OperationCode.CollectLottery:
                     return Ok(code);
+                case OperationCode.CollectLottery:
+                    return CollectLottery(user, request);
 
                 // Mail.
                 case OperationCode.GET_USER_MAIL_LIST:
@@ -517,7 +520,9 @@ namespace GameServer
             var slot = Slots.FirstOrDefault(s => s.Uuid == request.String(MessageCode.UUID));
             if (slot == null) return null;
             // The client sends the bet of one line (SlotBet.Bet); the spin costs it on every line.
-            long bet = request.Int(MessageCode.BET) * slot.Lines.Length;
+            // Machines bet by symbol send each symbol's credits: the bet is then one credit's.
+            var symbolBet = request.Value(MessageCode.SYMBOL_BET) as int[];
+            long bet = request.Int(MessageCode.BET) * (symbolBet != null ? symbolBet.Sum() : slot.Lines.Length);
             if (bet <= 0) return null;
             int freeSpins = FreeSpinsOf(user, slot);
             bool freeSpin = freeSpins > 0;
@@ -526,7 +531,7 @@ namespace GameServer
             if (bankruptSpin) bet = user.BankruptBet;
             if (!freeSpin && !bankruptSpin && bet > user.Coin) return null;
 
-            var outcome = slot.Spin(bet, request.Int(MessageCode.DEBUG), request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random);
+            var outcome = slot.Spin(bet, request.Int(MessageCode.DEBUG), request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random, symbolBet);
             if (freeSpin) freeSpins--;
             else if (bankruptSpin) { user.BankruptSpins--; user.BankruptAccCoin += outcome.TotalWin; }
             else user.Coin -= bet;
@@ -563,6 +568,7 @@ namespace GameServer
                 ["bankrupt_acc_coin"] = user.BankruptAccCoin,
             };
             slot.AddOwnFields(result);
+            foreach (var field in outcome.Own) result[field.Key] = field.Value;
             var answer = Ok(OperationCode.Spin, MessageCode.SPIN, result.ToString(Formatting.None));
             answer[(byte)MessageCode.ASSETS] = new JObject { ["coin"] = user.Coin }.ToString(Formatting.None);
             if (slotOf.ContainsKey(client))

@@ -39,6 +39,9 @@ namespace GameServer
         public int BankruptSpins;
         public long BankruptBet;
         public long BankruptAccCoin;
+        /// <summary>h17: lottery tickets bought and not yet drawn; drawn tickets not yet collected.</summary>
+        public readonly List<LotteryReceipt> LotteryTickets = new List<LotteryReceipt>();
+        public readonly List<LotteryDrawResult> LotteryResults = new List<LotteryDrawResult>();
         public bool PushOn = true;
         public bool AgreedLicense;
         public bool RatedUs;

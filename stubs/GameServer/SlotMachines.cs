@@ -19,6 +19,8 @@ namespace GameServer
         public string Name;
         public int ReelCount = 5;
         public int RowCount = 3;
+        /// <summary>The symbols the client's reel holds above the rows, hidden (BaseSlotMachine.hideColNum).</summary>
+        public int HiddenRows = 1;
         public int[][] Strips;
         /// <summary>Each payline as the row it crosses on each reel.</summary>
         public int[][] Lines;
@@ -32,6 +34,8 @@ namespace GameServer
             Name = name;
             // FortuneDragonJackpot is a three-reel machine.
             if (id == 13) ReelCount = 3;
+            // DragonBall: nine reels of one symbol each (a three by three grid), none hidden.
+            if (id == 7) { ReelCount = 9; RowCount = 1; HiddenRows = 0; }
             // Each strip holds every symbol three times, shuffled.
             Strips = Enumerable.Range(0, ReelCount)
                 .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
@@ -40,17 +44,27 @@ namespace GameServer
             for (int row = 0; row < RowCount; row++) lines.Add(Enumerable.Repeat(row, ReelCount).ToArray());
             lines.Add(new[] { 0, 1, 2, 1, 0 }.Take(ReelCount).ToArray());
             lines.Add(new[] { 2, 1, 0, 1, 2 }.Take(ReelCount).ToArray());
-            Lines = lines.ToArray();
+            // DragonBall's one line runs through its nine reels in order.
+            Lines = id == 7 ? lines.Take(1).ToArray() : lines.ToArray();
+            if (id == 12)
+            {
+                // SweetieGangxi: one ring of 24 marbles, each one of the nine symbols, and one line: the marble it stops on.
+                ReelCount = RowCount = 1;
+                Strips = new[] { Enumerable.Range(0, GangxiMarbles).Select(i => i % 9).ToArray() };
+                Lines = new[] { new[] { 0 } };
+            }
         }
+
+        public const int GangxiMarbles = 24;
 
         /// <summary>
         /// The symbol at a row of a reel stopped at stop. The client's reel shows the strip from the stop
-        /// down with one hidden symbol above the rows (BaseReel), so row 0 is the entry one past the stop.
+        /// down with the hidden symbols above the rows (BaseReel), so row 0 is the entry HiddenRows past the stop.
         /// </summary>
         public int SymbolAt(int reel, int stop, int row)
         {
             int[] strip = Strips[reel];
-            return strip[(stop + 1 + row) % strip.Length];
+            return strip[(stop + HiddenRows + row) % strip.Length];
         }
 
         /// <summary>Each line as the [reel][row] map the client's BasePrizeManager keeps ("bitmap" of the slot detail).</summary>
@@ -67,6 +81,9 @@ namespace GameServer
             {
                 ["uuid"] = Uuid,
                 ["reel"] = JArray.FromObject(Strips),
+                // The strips free spins change to (BaseSlotMachine.ChangeReelStrips): the same ones, as the spin stops on them.
+                ["bonus_reel"] = JArray.FromObject(Strips),
+                ["bonus_reel2"] = JArray.FromObject(Strips),
                 ["pot"] = Pot,
                 ["bitmap"] = JArray.FromObject(LineBitmaps()),
                 ["bet_table"] = JArray.FromObject(BetTable),
@@ -79,9 +96,20 @@ namespace GameServer
             };
             switch (Id)
             {
+                case 8:
+                    // FortuneCash: each symbol's number at each symbol bet (0 to 5), by symbol index then bet: the bet.
+                    detail["symbol_ratio"] = JObject.FromObject(Enumerable.Range(0, SymbolCount).ToDictionary(symbol => symbol.ToString(),
+                        symbol => Enumerable.Range(0, 6).ToDictionary(bet => bet.ToString(), bet => bet)));
+                    break;
+                case 10:
+                    // GreatFortunePond's multiplier reel: its strips of the multipliers 300 to 303.
+                    detail["multi_reel"] = detail["multi_reel_bonus"] = JArray.FromObject(new[] { 300, 301, 302, 303, 300, 301, 302, 303 });
+                    break;
                 case 13:
                     // FortuneDragonJackpot shows its pot plus this many total bets.
                     detail["jackpot_seed"] = 100;
+                    // Its lines' cells count the hidden symbol above and below the rows (FortuneDragonJackpotPrizeManager.GetBitMapIndexValue).
+                    detail["bitmap"] = JArray.FromObject(LineBitmaps().Select(line => line.Select(reel => new[] { 0 }.Concat(reel).Concat(new[] { 0 }))));
                     break;
                 case 22:
                     // FortuneFullmoonBridge's roulettes: the multiplier on each of its symbols.
@@ -119,7 +147,7 @@ namespace GameServer
         /// symbols from the left are the same, three or more, bet / lines x the count; three or more
         /// scatters anywhere (or a debug spin type with its lowest bit set) give free spins.
         /// </summary>
-        public SpinOutcome Spin(long bet, int debug, int[] debugStops, Random random)
+        public SpinOutcome Spin(long bet, int debug, int[] debugStops, Random random, int[] symbolBet = null)
         {
             var outcome = new SpinOutcome();
             outcome.ReelStop = Enumerable.Range(0, ReelCount)
@@ -127,6 +155,17 @@ namespace GameServer
                     ? ((debugStops[reel] % Strips[reel].Length) + Strips[reel].Length) % Strips[reel].Length
                     : random.Next(Strips[reel].Length))
                 .ToArray();
+            if (Id == 12)
+            {
+                // The ring's head lands on the marble at the stop, which pays its symbol's credits x (symbol + 1).
+                int marble = Strips[0][outcome.ReelStop[0]];
+                int credits = symbolBet != null && marble < symbolBet.Length ? symbolBet[marble] : 1;
+                long creditBet = Math.Max(1, bet / Math.Max(1, symbolBet != null ? symbolBet.Sum() : 9));
+                long marbleWin = creditBet * credits * (marble + 1);
+                outcome.Paylines.Add(new JObject { ["line"] = 0, ["bitmap"] = JArray.FromObject(new int[1, 1] { { 1 } }), ["win"] = marbleWin, ["symbol"] = marble, ["count"] = 1 });
+                outcome.TotalWin = marbleWin;
+                return outcome;
+            }
             long lineBet = Math.Max(1, bet / Lines.Length);
             for (int line = 0; line < Lines.Length; line++)
             {
@@ -143,8 +182,61 @@ namespace GameServer
             for (int reel = 0; reel < ReelCount; reel++)
                 for (int row = 0; row < RowCount; row++)
                     if (SymbolAt(reel, outcome.ReelStop[reel], row) == Scatter) outcome.ScatterCount++;
-            if (outcome.ScatterCount >= 3 || (debug & 1) != 0) outcome.NewFreeSpins = FreeSpinsWon;
+            if (outcome.ScatterCount >= 3 || DebugFreeSpins(debug)) outcome.NewFreeSpins = FreeSpinsWon;
+            switch (Id)
+            {
+                case 11:
+                    // BeautifulGoddess's debug "Goddess" (1): the goddess's big win, bet x 20, paid beside the lines.
+                    bool goddess = debug == 1;
+                    outcome.Own["goddess_bigwin"] = goddess;
+                    outcome.Own["goddess_win"] = goddess ? bet * 20 : 0;
+                    if (goddess) outcome.TotalWin += bet * 20;
+                    break;
+                case 13:
+                    // FortuneDragonJackpot's debug "Extra" (1): the reels' extra show.
+                    outcome.Own["next_extra_show"] = debug == 1;
+                    break;
+                case 22:
+                    // FortuneFullmoonBridge: free spins won spin the roulette (its scatters, three or more), which stops on the free spins' multiplier.
+                    if (outcome.NewFreeSpins == 0) break;
+                    int stop = random.Next(FullmoonBridgeMultipliers.Length);
+                    outcome.ScatterCount = Math.Max(3, outcome.ScatterCount);
+                    outcome.Own["BonusMultiplierList"] = new JArray { stop };
+                    outcome.Own["BonusMultiplier"] = FullmoonBridgeMultipliers[stop];
+                    break;
+                case 20:
+                    // GoldenFrog's debug Mini to Mega (2 to 6 in the lowest four bits): that jackpot (0 to 4) on line 0, marked on its cells.
+                    int jackpot = (debug & 0xF) - 2;
+                    if (jackpot < 0 || jackpot > 4) break;
+                    long jackpotWin = bet * 10 * (jackpot + 1);
+                    outcome.Own["JackpotWinList"] = new JArray { new JObject { ["lineId"] = 0, ["type"] = jackpot, ["win"] = jackpotWin } };
+                    var mark = new int[RowCount, ReelCount];
+                    for (int reel = 0; reel < ReelCount; reel++) mark[Lines[0][reel], reel] = 1;
+                    outcome.Own["JackpotMark"] = JArray.FromObject(mark);
+                    outcome.Own["jackpot_count"] = 1;
+                    outcome.Own["jackpot_win"] = jackpotWin;
+                    outcome.TotalWin += jackpotWin;
+                    break;
+            }
             return outcome;
+        }
+
+        /// <summary>
+        /// Whether the slot debug panel's spin type asks for free spins: its lowest bit, or the machine's
+        /// own scatter choices (BeautifulGoddess's Scatter3 to 5, FortuneLanternFestival's Scatter3 to 5, GoldenFrog's Scatter);
+        /// SweetieGangxi's and FortuneDragonJackpot's choices are other features.
+        /// </summary>
+        bool DebugFreeSpins(int debug)
+        {
+            switch (Id)
+            {
+                case 11: return debug >= 3 && debug <= 5;
+                case 18: return (debug & 3) != 0;
+                case 20: return (debug & 0xF) == 1;
+                case 12:
+                case 13: return false;
+                default: return (debug & 1) != 0;
+            }
         }
 
         /// <summary>
@@ -166,7 +258,7 @@ namespace GameServer
                     result["bonus_symbol"] = 0;
                     break;
                 case 3:
-                    result["extra_type"] = 0;
+                    result["extra_type"] = -1; // MKGameMode.EXTRA_BONUS_MODE.NONE
                     result["peach_tree"] = JArray.FromObject(none);
                     result["peach_drop"] = JArray.FromObject(none);
                     result["peach_hit_map"] = JArray.FromObject(new int[RowCount, ReelCount]);
@@ -179,8 +271,21 @@ namespace GameServer
                     result["charge_level"] = 0;
                     result["pick_mode"] = new JObject { ["type"] = 0, ["coin"] = 0, ["map"] = new JArray() };
                     break;
+                case 7:
+                    // DragonBall reads the first row of the overlay, one entry a reel.
+                    result["overlay"] = JArray.FromObject(new int[RowCount, ReelCount]);
+                    break;
                 case 9:
                     result["overlay"] = JArray.FromObject(new int[RowCount, ReelCount]);
+                    break;
+                case 11:
+                    // BeautifulGoddess: no wild overlay ([row, reel]), which its free spins read.
+                    result["overlay"] = JArray.FromObject(new int[RowCount, ReelCount]);
+                    break;
+                case 12:
+                    // SweetieGangxi: both credit wheels stop on their first ratio (the Player's SlotScene holds 1, 2, 5).
+                    result["group_left"] = 1;
+                    result["group_right"] = 1;
                     break;
                 case 16:
                     // FortunePhoenix: each map is [row, reel]; no respin symbols, links, jackpots or extended wilds.
@@ -201,6 +306,11 @@ namespace GameServer
                     result["EndFullMoon"] = false;
                     result["FullMoonQueueRemaingCount"] = 0;
                     break;
+                case 10:
+                    result["multi_reel"] = false;
+                    result["multi_reel_index"] = 0;
+                    result["multi_reel_bitmap"] = JArray.FromObject(new int[RowCount]);
+                    break;
                 case 20:
                     result["StackReel"] = JArray.FromObject(none);
                     result["ActionReel"] = JArray.FromObject(none);
@@ -218,5 +328,7 @@ namespace GameServer
         public long TotalWin;
         public int ScatterCount;
         public int NewFreeSpins;
+        /// <summary>The machine's own fields of a feature the spin triggered.</summary>
+        public JObject Own = new JObject();
     }
 }

@@ -45,6 +45,23 @@ namespace Player
             StandIn.RegisterPrefab("UIPopup_ProfileSelectPicture", go =>
                 go.transform.Find("Dialog/ScrollRect").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>().item = go.transform.Find("Dialog/ScrollRect/item").GetComponent<Item_SelectPicture>());
             // ---- end h13
+            // ---- h17: job 16
+            // The number buttons' check marks start hidden.
+            StandIn.RegisterPrefab("UIPopup_Lottery", go =>
+            {
+                for (int i = 1; i <= 38; i++) go.transform.Find("Dialog/Button" + i + "/Image").gameObject.SetActive(false);
+            });
+            // The draw view tells its own popup when the balls are shown; the ticket lines and their hit marks start hidden.
+            StandIn.RegisterPrefab("UIPopup_LotteryResult", go =>
+            {
+                go.transform.Find("Dialog/Result/Gacha").GetComponent<LotteryResultView>().resultPopup = go.GetComponent<UIPopup_LotteryResult>();
+                for (int line = 1; line <= 5; line++)
+                {
+                    go.transform.Find("Dialog/paper/Numbers_" + line).gameObject.SetActive(false);
+                    for (int mark = 1; mark <= 6; mark++) go.transform.Find("Dialog/paper/sel_line_" + line + "/sel_red0" + mark).gameObject.SetActive(false);
+                }
+            });
+            // ---- end h17
         }
 
         // h14: an Inspector value of a private [SerializeField] field

@@ -85,7 +85,7 @@ namespace Player
             var button = go.GetComponents<Button>().FirstOrDefault();
             if (input != null) { input.text = text ?? ""; input.onEndEdit.Invoke(input.text); }
             else if (toggle != null) { if (toggle.interactable) toggle.isOn = !toggle.isOn; }
-            else if (button != null) { if (button.interactable) button.onClick.Invoke(); else Console.WriteLine(path + " is not interactable"); }
+            else if (button != null) { if (button.interactable) { button.Select(); button.onClick.Invoke(); } else Console.WriteLine(path + " is not interactable"); }
             else Console.WriteLine(path + " has no Button, Toggle or InputField");
         }
 

@@ -87,6 +87,8 @@ namespace Player
             Add<Animator>(win);
             Add<WinManager>(win);
             foreach (var panel in new[] { profilePanel, social, messageButton, game, win }) panel.SetActive(true);
+            // h17: the EventSystem a UI scene holds; a click selects the clicked object in it (UIPopup_Lottery reads it).
+            Add<UnityEngine.EventSystems.EventSystem>(Make("EventSystem"));
         }
 
         static void Lobby()
@@ -127,7 +129,7 @@ namespace Player
             "1 FortuneIngotsSlotManager FortuneIngotsSlotMachine FortuneIngotsReel FortuneIngotsSymbol; FortuneIngotsPrizeManager FortuneIngotsJackpotManager FortuneIngotsFreeSpinManager",
             "2 RedWallSlotManager RedWallSlotMachine RedWallReel RedWallSymbols; RedWallPrizeManager RedWallFreeSpinManager RedWallMultiHitManager RWWildLayerManager RWOverlayPrizeManager RWDisplaySymbolManager",
             "3 MonkeyKingSlotManager MonkeyKingSlotMachine MonkeyKingReel MonkeyKingSymbols; MonkeyKingPrizeManager MonkeyKingFreeSpinManager MonkeyKingBonusSelectManager MonkeyKingExpWildManager MonkeyKingPeachManager MKMultiHitManager MKPeachManager MKGameMode",
-            "4 LionDancingSlotManager LionDancingSlotMachine LionDancingReels LionDancingSymbols; LDJackpotManager LionDancingFreeSpinManager LionDancingFreeFireManager LDEffectManager LDFireworkCrackerManager LDJackpotTriggerManager LDPickModeManager",
+            "4 LionDancingSlotManager LionDancingSlotMachine LionDancingReels LionDancingSymbols; BasePrizeManager LDJackpotManager LionDancingFreeSpinManager LionDancingFreeFireManager LDEffectManager LDFireworkCrackerManager LDJackpotTriggerManager LDPickModeManager",
             "5 PandaSlotManager PandaSlotMachine PandaReel PandaSymbols; PandaPrizeManager PandaFreeSpinManager PandaExpWildManager PandaExtraManager PandaGameMode",
             "6 GoldenDragonSlotManager GoldenDragonSlotMachine GoldenDragonReels GoldenDragonSymbols; GoldenDragonPrizeManager GoldenDragonFreespinManager GDMultiHitManager",
             "7 DragonBallSlotManager DragonBallSlotMachine DragonBallReels DragonBallSymbols; DragonBallPrizeManager DragonBallJackPotManager DragonBallRespinManager DBFreeSpinManager DBJackpotManager",
@@ -158,8 +160,67 @@ namespace Player
             },
             // FortuneIngots: the five jackpot counters.
             [1] = slot => slot.GetComponent<FortuneIngotsSlotManager>().JackpotText = Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray(),
+            // GoldenDragon: the dragon balls counting scatters (one a reel), and the two-reel bonus slot of free spins and multiplier.
+            [6] = slot =>
+            {
+                var machine = slot.GetComponent<BaseSlotMachine>();
+                var balls = Add<GoldenDragonBalls>(Make("GoldenDragonBalls", slot));
+                balls.MyBalls = Children(balls.gameObject, "Ball", ReelCount).Select(ball => new GoldenDragonBalls.BallInfo
+                {
+                    IdleBall = Make("Idle", ball),
+                    AniBall = Make("Ani", ball, false),
+                    HoldBall = Make("Hold", ball, false),
+                }).ToArray();
+                var bonus = Add<GoldenDragonBonusSlot>(Make("GoldenDragonBonusSlot", slot));
+                Set(slot.GetComponent<GoldenDragonSlotManager>(), "m_BonusSlot", bonus);
+                bonus.colsNum = machine.colsNum;
+                bonus.symbolObject = new[] { machine.symbolObject, machine.symbolObject };
+                bonus.startCurve = machine.startCurve;
+                bonus.endCurve = machine.endCurve;
+                bonus.loopSpeed = machine.loopSpeed;
+                bonus.reelStopTimeTerm = machine.reelStopTimeTerm;
+                Set(bonus, "HeightTerm", machine.heightInterval);
+                bonus.reels = Children(bonus.gameObject, "BonusReel", 2).Select(Add<GoldenDragonBonusReel>).ToArray();
+                bonus.BonusSlotMachine = Make("BonusSlotMachine", bonus.gameObject);
+                bonus.ShowObj = Add<Animator>(Make("Show", bonus.gameObject, false)).gameObject;
+                bonus.ResultObj = Add<Animator>(Make("Result", bonus.gameObject, false)).gameObject;
+                Set(bonus, "ResultScore", Add<TMPro.TextMeshPro>(Make("ResultScore", bonus.gameObject)));
+                // A drawn line for each of the server's paylines (its rows and two diagonals).
+                var lines = Make("GDPayLineRenderer", slot, false);
+                foreach (var line in Children(lines, "PayLine", RowCount + 2)) { Add<LineRenderer>(line); line.SetActive(false); }
+                Add<GDPayLineRenderer>(lines);
+                lines.SetActive(true);
+            },
             // DragonBall: the reel's four background animations, used in turn by reel.
-            [7] = slot => Set(slot.GetComponent<BaseSlotMachine>().reelObject, "m_AnimController", Enumerable.Range(0, 4).Select(i => Resources.Load<RuntimeAnimatorController>("ReelAnim" + i)).ToArray()),
+            // DragonBall: nine reels of one symbol each in a three by three grid (DragonBallSlotMachine.InitSlotMachine).
+            [7] = slot =>
+            {
+                var machine = slot.GetComponent<BaseSlotMachine>();
+                machine.rowNum = 9;
+                machine.colsNum = 1;
+                Set(machine.reelObject, "m_AnimController", Enumerable.Range(0, 4).Select(i => Resources.Load<RuntimeAnimatorController>("ReelAnim" + i)).ToArray());
+                // A drawn line for the server's one payline through the grid.
+                var lines = Make("DBPayLineRenderer", slot, false);
+                Add<LineRenderer>(Make("PayLine", lines, false));
+                Add<DBPayLineRenderer>(lines);
+                lines.SetActive(true);
+            },
+            // GreatFortunePond: the multiplier reel beside the reels, of the machine's symbols and curves.
+            [10] = slot =>
+            {
+                var machine = slot.GetComponent<BaseSlotMachine>();
+                var multi = Add<GreatFortunePondMultiSlot>(Make("MultiSlot", slot));
+                multi.colsNum = machine.colsNum;
+                multi.symbolObject = machine.symbolObject;
+                multi.startCurve = machine.startCurve;
+                multi.endCurve = machine.endCurve;
+                multi.loopSpeed = machine.loopSpeed;
+                multi.reelStopTimeTerm = machine.addStopTime;
+                multi.reels = Add<GreatFortunePondMultiReels>(Make("MultiReel", multi.gameObject));
+                // A drawn payline ends in a bamboo piece at its left and right.
+                var payLines = slot.GetComponentInChildren<GreatFortunePondPayLineManager>(true);
+                Set(payLines, "BambooEdges", Children(payLines.gameObject, "BambooEdge", 2));
+            },
             // GoldenTree: the wild reel effects of the inner reels.
             [15] = slot =>
             {
@@ -167,14 +228,86 @@ namespace Player
                 Set(freeSpins, "WildReelEffects", Children(freeSpins.gameObject, "WildReelEffect", ReelCount - 2));
                 Set(freeSpins, "BonusPopups", Children(freeSpins.gameObject, "BonusPopup", ReelCount - 2));
             },
-            // CutieCat: the popups draw on their own canvas.
+            // CutieCat and FortuneCash: the popups draw on their own canvas.
             [9] = slot => Add<Canvas>(slot.GetComponentInChildren<CutieCatPopupManager>(true).gameObject),
-            // FortuneDragonJackpot: three reels.
-            [13] = slot => slot.GetComponent<BaseSlotMachine>().rowNum = 3,
+            [8] = slot =>
+            {
+                Add<Canvas>(slot.GetComponentInChildren<FortuneCashPopupManager>(true).gameObject);
+                // The symbol's number art, one for each number it can show (0 to 5).
+                var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
+                Set(symbol, "Numbers", Enumerable.Range(0, 6).Select(number => new FortuneCashSymbol.NumberInfo
+                {
+                    symbolIndex = number,
+                    SymbolNumber = Add<Animator>(Make("Number" + number, symbol.gameObject, false)).gameObject,
+                }).ToArray());
+            },
+            // SweetieGangxi: its prefab's ring of 24 marbles (the machine lays out no reels of its own), the nine symbols'
+            // credit buttons and the two credit wheels of three lights, each light a ratio.
+            [12] = slot =>
+            {
+                var machine = slot.GetComponent<BaseSlotMachine>();
+                machine.rowNum = 1;
+                var ring = Add<SweetieGangxiReels>(Make("Ring", slot));
+                ring.symbols = Children(ring.gameObject, "Marble", 24).Select(marble => (BaseSymbol)Add<SweetieGangxiSymbols>(marble)).ToArray();
+                machine.reels = new BaseReel[] { ring };
+                var credits = slot.GetComponentInChildren<SweetieGangxiCreditsManager>(true);
+                Set(credits, "m_Credits", Children(credits.gameObject, "Credit", 9).Select((button, symbolIndex) =>
+                {
+                    var credit = Add<SweetieGangxiSymbolCredits>(button);
+                    credit.m_MySymbolIndex = symbolIndex;
+                    Set(credit, "m_MyId", symbolIndex);
+                    return credit;
+                }).ToArray());
+                var wheels = slot.GetComponentInChildren<SweetieGangxiCreditSlotManager>(true);
+                Set(wheels, "m_CreditSlot", Children(wheels.gameObject, "CreditSlot", 2).Select(wheel =>
+                {
+                    var creditSlot = Add<SweetieGangxiCreditSlot>(wheel);
+                    creditSlot.CreditIndex = new[] { 1, 2, 5 };
+                    Set(creditSlot, "CreditLight", Children(wheel, "Light", 3));
+                    return creditSlot;
+                }).ToArray());
+            },
+            // FortuneDragonJackpot: three reels, two hidden symbols above and below the rows (FortuneDragonJackpotReels.reelSoundSet).
+            [13] = slot =>
+            {
+                var machine = slot.GetComponent<BaseSlotMachine>();
+                machine.rowNum = 3;
+                machine.hideColNum = 2;
+                machine.colsNum = RowCount + 2 * machine.hideColNum;
+                // Its reels' stop bounce, the extra show's start and the third reel's tick-tock, as eased as the others.
+                var dragon = (FortuneDragonJackpotSlotMachine)machine;
+                dragon.AfterCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.1f, 0.2f), new Keyframe(0.2f, 0f));
+                dragon.ExtraCurve = machine.startCurve;
+                dragon.ThirdTickTokCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.3f, 1f));
+            },
             // FortunePhoenix: the free-spin popups draw on their own canvas.
             [16] = slot => Add<Canvas>(slot.GetComponentInChildren<FortunePhoenixFreespinManager>(true).gameObject),
-            // GreatFortuneFirecracker: the five jackpot counters.
-            [17] = slot => Set(slot.GetComponent<GreatFortuneFirecrackerSlotManager>(), "JackpotTexts", Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray()),
+            // BeautifulGoddess: the free spins' "plus" popup's numbers of spins added, 2 to 25.
+            [11] = slot => Set(slot.GetComponentInChildren<BeautifulGoddessFreeSpinManager>(true), "m_Numbers", Enumerable.Range(2, 24).Select(count => Resources.Load<Sprite>("Plus" + count)).ToArray()),
+            // FortuneFullmoonBridge: the roulette's ten multiplier symbols.
+            [22] = slot =>
+            {
+                var roulette = slot.GetComponentInChildren<FortuneFullmoonBridgeRouletteManager>(true);
+                roulette.RouletteSymbols = Children(roulette.gameObject, "RouletteSymbol", 10).Select(Add<FortuneFullmoonBridgeRouletteSymbols>).ToArray();
+            },
+            // GoldenFrog: the jackpot popup's winner banner of each of the five jackpots, each shown 2 s.
+            [20] = slot =>
+            {
+                var jackpots = slot.GetComponentInChildren<GoldenFrogJackpotManager>(true);
+                Set(jackpots, "JackpotWinnerObj", Children(jackpots.gameObject, "JackpotWinner", 5));
+                jackpots.JackpotWaiter = Enumerable.Repeat(2f, 5).ToArray();
+                // The free-spin popup's numbers of spins won (8, 15, 25) and added.
+                var freeSpins = slot.GetComponentInChildren<GoldenFrogFreeSpinManager>(true);
+                Set(freeSpins, "FreeSpinsNum", new[] { 8, 15, 25 }.Select(count => Resources.Load<Sprite>("FreeSpins" + count)).ToArray());
+                Set(freeSpins, "AddFreeSpinsNum", new[] { 8, 15, 25 }.Select(count => Resources.Load<Sprite>("AddFreeSpins" + count)).ToArray());
+            },
+            // GreatFortuneFirecracker: the five jackpot counters, and the free spins' bet box effect of each level (0 to 3).
+            [17] = slot =>
+            {
+                Set(slot.GetComponent<GreatFortuneFirecrackerSlotManager>(), "JackpotTexts", Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray());
+                var freeSpins = slot.GetComponentInChildren<GreatFortuneFirecrackerFreeSpinManager>(true);
+                Set(freeSpins, "m_BetBoxEffect", Children(freeSpins.gameObject, "BetBoxEffect", 4));
+            },
             // MonkeyKing: the bonus choice opens on a bonus, with its three buttons and their normal and dimmed faces.
             [3] = slot =>
             {

@@ -31,7 +31,7 @@ public class MachineTests : IDisposable
     /// <summary>
     /// Starts the program, consents, enters machine id from the lobby, steps the bet up and clicks the spin
     /// button with the slot debug's stop indexes that put symbol on the top row of every reel (the row below
-    /// the hidden one). Returns the server's answer once the reels stopped and the win was paid, after checking
+    /// the hidden ones). Returns the server's answer once the reels stopped and the win was paid, after checking
     /// that the reels show the server's strips at its stops, the win display shows its win and the profile
     /// its coins.
     /// </summary>
@@ -48,11 +48,12 @@ public class MachineTests : IDisposable
         }
         Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY
             && LobbyLogic.instance != null && LobbyLogic.instance.Thumbnails.Count > 0);
-        // A tap on the slot's thumbnail downloads its bundle first.
-        LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == id).ImageButton.onClick.Invoke();
-        Until(() => AssetBundleManager.instance.IsCachedAsset(id.ToString("slot000"), 0));
+        // A tap on the slot's thumbnail downloads its bundle first; the download mark goes once it is loaded.
+        var thumbnail = LobbyLogic.instance.Thumbnails.Single(t => t.GetInfo.Id == id);
+        thumbnail.ImageButton.onClick.Invoke();
+        Until(() => AssetBundleManager.instance.IsCachedAsset(id.ToString("slot000"), 0) && !thumbnail.Download.activeSelf);
         // Once present, a tap opens the bet choice; its first bet enters the machine.
-        LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == id).ImageButton.onClick.Invoke();
+        thumbnail.ImageButton.onClick.Invoke();
         Until(() => GameObject.Find("UIManager/UIPopup_Slotbetting/Dialog/Bet0") != null);
         Tap("UIManager/UIPopup_Slotbetting/Dialog/Bet0");
         Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT && Ready);
@@ -78,13 +79,13 @@ public class MachineTests : IDisposable
         var reels = BaseSlotMachine.instance.reels;
         for (int reel = 0; reel < machine.ReelCount; reel++)
             for (int row = 0; row < machine.RowCount; row++)
-                Assert.Equal(machine.SymbolAt(reel, stops[reel], row), reels[reel].symbols[row + 1].GetCurrentIndex());
+                Assert.Equal(machine.SymbolAt(reel, stops[reel], row), reels[reel].symbols[row + machine.HiddenRows].GetCurrentIndex());
         Assert.True(answer.TotalWin > 0);
         Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
         Assert.Equal(coinBefore - SlotBet.instance.TotalBet + answer.TotalWin, answer.Coin);
         Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
         Assert.Equal(Util.ToNumber(answer.Coin), Profile.instance.TextCoin.text);
-        Assert.Equal((0, 5), (answer.Paylines.Single(line => line.Line == 0).Symbol, answer.Paylines.Single(line => line.Line == 0).Count));
+        Assert.Equal((0, machine.ReelCount), (answer.Paylines.Single(line => line.Line == 0).Symbol, answer.Paylines.Single(line => line.Line == 0).Count));
         return answer;
     }
 
@@ -97,6 +98,30 @@ public class MachineTests : IDisposable
     }
 
     [Fact]
+    public void RedWallSpinsWithoutWilds()
+    {
+        var answer = (Slot2.SpinResponse)EnterAndSpin(2);
+        Assert.Null(answer.overlay_paylines);
+        Assert.False(RWDisplaySymbolManager.instance.ExistWild());
+    }
+
+    [Fact]
+    public void MonkeyKingSpinsWithoutAnExtraMode()
+    {
+        var answer = (Slot3.SpinResponse)EnterAndSpin(3);
+        Assert.Equal(MKGameMode.EXTRA_BONUS_MODE.NONE, MKGameMode.instance.gameMode);
+        Assert.Equal(answer.wild_exp_map, Singleton<MonkeyKingExpWildManager>.instance.WildExpBitmap);
+    }
+
+    [Fact]
+    public void LionDancingSpinsWithoutAJackpotTrigger()
+    {
+        var answer = (Slot4.SpinResponse)EnterAndSpin(4);
+        Assert.Equal(-1, LDJackpotTriggerManager.instance.isExist());
+        Assert.Equal(answer.fireCracker, Singleton<LionDancingFreeFireManager>.a.fireCracker);
+    }
+
+    [Fact]
     public void PandaSpinsAndPays()
     {
         var answer = (Slot5.SpinResponse)EnterAndSpin(5);
@@ -105,10 +130,46 @@ public class MachineTests : IDisposable
     }
 
     [Fact]
+    public void GoldenDragonSpinsWithoutBallsOrItsBonusSlot()
+    {
+        var answer = (Slot6.SpinResponse)EnterAndSpin(6);
+        Assert.Equal(answer.ScatterCount, Singleton<GoldenDragonBalls>.a.NowLevel);
+        Assert.False(Singleton<GoldenDragonBonusSlot>.a.BonusSlotMachine.activeSelf);
+    }
+
+    [Fact]
+    public void DragonBallSpinsWithoutARespin()
+    {
+        var answer = EnterAndSpin(7);
+        Assert.Equal(9, BaseSlotMachine.instance.reels.Length);
+        Assert.Equal(0, answer.Respin);
+        Assert.False(DragonBallRespinManager.instance.Respin > 0);
+    }
+
+    [Fact]
+    public void FortuneCashSpinsWithItsSymbolNumbers()
+    {
+        EnterAndSpin(8);
+        var machine = (FortuneCashSlotMachine)BaseSlotMachine.instance;
+        int symbolBet = ((FortuneCashSlotManager)BaseSlotManager.instance).SymbolBet[0];
+        Assert.True(symbolBet > 0);
+        Assert.All(machine.reels.SelectMany(reel => reel.symbols.Skip(1).Take(3)),
+            symbol => Assert.Equal(symbolBet, machine.SymbolRatio[symbol.GetCurrentIndex()][symbolBet]));
+    }
+
+    [Fact]
     public void CutieCatSpinsWithoutAnOverlay()
     {
         var answer = EnterAndSpin(9);
         Assert.Equal(answer.Overlay, ((CutieCatPrizeManager)BasePrizeManager.instance).WildOverlay);
         Assert.False(((CutieCatPrizeManager)BasePrizeManager.instance).HasOverlay());
+    }
+
+    [Fact]
+    public void GreatFortunePondSpinsWithItsMultiplierReelStill()
+    {
+        var answer = (Slot10.SpinResponse)EnterAndSpin(10);
+        Assert.False(answer.IsMultiReelSpin);
+        Assert.Equal(new[] { 300, 301, 302, 303, 300, 301, 302, 303 }, GreatFortunePondMultiSlot.a.reels.reelStips);
     }
 }

@@ -1,0 +1,89 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Job 16 (lottery: bet, receipt, result), from the program's start as the Player joins it.</summary>
+public class LotteryJobTests : IDisposable
+{
+    readonly GameServer.GameServer server = new GameServer.GameServer();
+
+    public LotteryJobTests() { StandIn.Reset(); }
+
+    public void Dispose() { StandIn.Reset(); }
+
+    static void Until(Func<bool> condition)
+    {
+        Assert.True(StandIn.StepUntil(condition), string.Join("\n", StandIn.Exceptions));
+    }
+
+    /// <summary>What the Player's tap does: flips a Toggle, or a click selects a Button, then clicks it if interactable.</summary>
+    static void Tap(string path)
+    {
+        var go = GameObject.Find(path);
+        Assert.True(go != null, "no active object " + path);
+        var toggle = go.GetComponents<Toggle>().FirstOrDefault();
+        var button = go.GetComponents<Button>().FirstOrDefault();
+        if (toggle != null) toggle.isOn = !toggle.isOn;
+        else if (button.interactable) { button.Select(); button.onClick.Invoke(); }
+        StandIn.Step(10);
+    }
+
+    [Fact]
+    public void ATicketBoughtIsShownOnTheReceiptDrawnBackInTheLobbyAndItsPrizeCollected()
+    {
+        Player.Scenes.Register();
+        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
+        SceneManager.LoadScene(0);
+        Until(() => GameObject.Find("UIManager/UIPopup_GDPR/toggles0") != null);
+        Tap("UIManager/UIPopup_GDPR/toggles0");
+        Tap("UIManager/UIPopup_GDPR/button");
+        Until(() => LobbyLogic.instance != null && LobbyLogic.instance.Thumbnails.Count > 0);
+        StandIn.Step(30);
+        UIManager.instance.ClearPopupAll();
+        var user = server.Users.Single(u => u.Online);
+        long coin = user.Coin;
+
+        // Three numbers picked: the ticket cannot be bought yet.
+        UIManager.instance.OpenPopup("UIPopup_Lottery");
+        foreach (int number in new[] { 3, 17, 21 }) Tap("UIManager/UIPopup_Lottery/Dialog/Button" + number);
+        Tap("UIManager/UIPopup_Lottery/Dialog/BtnBuyTicket");
+        Assert.Equal(coin, user.Coin);
+        Tap("UIManager/UIPopup_Lottery/Dialog/BtnQuickPick");
+        Tap("UIManager/UIPopup_Lottery/Dialog/BtnBuyTicket");
+        Until(() => user.Coin == coin - GameServer.GameServer.LotteryTicketCoin && UIManager.instance.GetPopupInst<UIPopup_Lottery>() == null);
+        var ticket = user.LotteryTickets.Single().Selected;
+
+        UIManager.instance.OpenPopup("UIPopup_LotteryReceipt");
+        StandIn.Step(10);
+        Assert.Equal(string.Join("    ", ticket.Select(n => n.ToString("00"))), GameObject.Find("UIManager/UIPopup_LotteryReceipt/Dialog/BN_Lottery_ReceiptBox/paper/Numbers0").GetComponent<Text>().text);
+        Tap("UIManager/UIPopup_LotteryReceipt/Dialog/Close");
+
+        // Back from a slot, the lobby status carries the draw.
+        LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == 5).ImageButton.onClick.Invoke();
+        Until(() => AssetBundleManager.instance.IsCachedAsset("slot005", 0));
+        GameManager.instance.EnterSlotScene(5);
+        Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT);
+        GameManager.instance.BackToLobby();
+        Until(() => GameManager.instance.CurrentState == GameManager.GameState.LOBBY && UserInfoManager.instance.lotteryDrawResult.Count == 1);
+        var result = UserInfoManager.instance.lotteryDrawResult.Single();
+        Assert.Equal(ticket, result.Selected);
+        Assert.Equal(result.Drawn.Intersect(ticket).Count(), result.MatchCount);
+        int prize = result.MatchCount < 2 ? 0 : Const.LOTTERY_WIN_MONEY[result.MatchCount - 2];
+
+        // The first tap shows all six balls, the second collects.
+        UIManager.instance.ClearPopupAll();
+        UIManager.instance.OpenPopup("UIPopup_LotteryResult");
+        StandIn.Step(30);
+        Tap("UIManager/UIPopup_LotteryResult/Dialog/Result/Button");
+        Assert.Equal(result.Drawn.Select(n => n.ToString()), Enumerable.Range(1, 6).Select(i => GameObject.Find("UIManager/UIPopup_LotteryResult/Dialog/Result/Win" + i + "/Text").GetComponent<Text>().text));
+        long before = user.Coin;
+        Tap("UIManager/UIPopup_LotteryResult/Dialog/Result/Button");
+        Until(() => UIManager.instance.GetPopupInst<UIPopup_LotteryResult>() == null);
+        Assert.Equal(before + prize, user.Coin);
+        Assert.Empty(user.LotteryResults);
+        Assert.Empty(UserInfoManager.instance.lotteryDrawResult);
+    }
+}
