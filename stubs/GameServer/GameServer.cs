@@ -531,7 +531,7 @@ namespace GameServer
             if (bankruptSpin) bet = user.BankruptBet;
             if (!freeSpin && !bankruptSpin && bet > user.Coin) return null;
 
-            var outcome = slot.Spin(bet, request.Int(MessageCode.DEBUG), request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random, symbolBet);
+            var outcome = slot.Spin(bet, request.Int(MessageCode.DEBUG), request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random, symbolBet, freeSpin);
             if (freeSpin) freeSpins--;
             else if (bankruptSpin) { user.BankruptSpins--; user.BankruptAccCoin += outcome.TotalWin; }
             else user.Coin -= bet;

@@ -147,7 +147,7 @@ namespace GameServer
         /// symbols from the left are the same, three or more, bet / lines x the count; three or more
         /// scatters anywhere (or a debug spin type with its lowest bit set) give free spins.
         /// </summary>
-        public SpinOutcome Spin(long bet, int debug, int[] debugStops, Random random, int[] symbolBet = null)
+        public SpinOutcome Spin(long bet, int debug, int[] debugStops, Random random, int[] symbolBet = null, bool freeSpin = false)
         {
             var outcome = new SpinOutcome();
             outcome.ReelStop = Enumerable.Range(0, ReelCount)
@@ -186,7 +186,9 @@ namespace GameServer
             switch (Id)
             {
                 case 11:
-                    // BeautifulGoddess's debug "Goddess" (1): the goddess's big win, bet x 20, paid beside the lines.
+                    // BeautifulGoddess: in free spins two scatters already add free spins (BeautifulGoddessPrizeManager.IsPrizeScatter).
+                    if (freeSpin && outcome.ScatterCount == 2) outcome.NewFreeSpins = 2;
+                    // Its debug "Goddess" (1): the goddess's big win, bet x 20, paid beside the lines.
                     bool goddess = debug == 1;
                     outcome.Own["goddess_bigwin"] = goddess;
                     outcome.Own["goddess_win"] = goddess ? bet * 20 : 0;

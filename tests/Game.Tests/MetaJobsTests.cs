@@ -186,7 +186,7 @@ public class MetaJobsTests : IDisposable
         var user = StartAndSignIn();
         // Panda, entered from its lobby thumbnail (which first downloads its bundle).
         LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == 5).ImageButton.onClick.Invoke();
-        Until(() => AssetBundleManager.instance.IsCachedAsset("slot005", 0));
+        Until(() => AssetBundleManager.instance.IsCachedAsset("slot005", 0) && !LobbyLogic.instance.Thumbnails.Single(t => t.GetInfo.Id == 5).Download.activeSelf);
         GameManager.instance.EnterSlotScene(5);
         Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT && BaseSlotManager.instance != null
             && BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.READY);

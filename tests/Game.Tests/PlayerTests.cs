@@ -53,7 +53,7 @@ public class PlayerTests : IDisposable
         SignInToTheLobby();
         // A tap on the slot's thumbnail downloads its bundle first.
         LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == 5).ImageButton.onClick.Invoke();
-        Until(() => AssetBundleManager.instance.IsCachedAsset("slot005", 0));
+        Until(() => AssetBundleManager.instance.IsCachedAsset("slot005", 0) && !LobbyLogic.instance.Thumbnails.Single(t => t.GetInfo.Id == 5).Download.activeSelf);
 
         GameManager.instance.EnterSlotScene(5);
         Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT);
