@@ -157,13 +157,19 @@ namespace GameServer
                 .ToArray();
             if (Id == 12)
             {
-                // The ring's head lands on the marble at the stop, which pays its symbol's credits x (symbol + 1).
-                int marble = Strips[0][outcome.ReelStop[0]];
-                int credits = symbolBet != null && marble < symbolBet.Length ? symbolBet[marble] : 1;
+                // The ring's head lands on the marble at the stop, which pays its symbol's credits x (symbol + 1);
+                // with the debug panel's "Extra_2" (4) the lit run grows to the six marbles up to the head (extra squares), each paying.
+                bool extraSquares = debug == 4;
+                outcome.Own["extra_squares"] = extraSquares;
                 long creditBet = Math.Max(1, bet / Math.Max(1, symbolBet != null ? symbolBet.Sum() : 9));
-                long marbleWin = creditBet * credits * (marble + 1);
-                outcome.Paylines.Add(new JObject { ["line"] = 0, ["bitmap"] = JArray.FromObject(new int[1, 1] { { 1 } }), ["win"] = marbleWin, ["symbol"] = marble, ["count"] = 1 });
-                outcome.TotalWin = marbleWin;
+                for (int lit = 0; lit < (extraSquares ? 6 : 1); lit++)
+                {
+                    int marble = Strips[0][(outcome.ReelStop[0] - lit + GangxiMarbles) % GangxiMarbles];
+                    int credits = symbolBet != null && marble < symbolBet.Length ? symbolBet[marble] : 1;
+                    long marbleWin = creditBet * credits * (marble + 1);
+                    outcome.Paylines.Add(new JObject { ["line"] = lit, ["bitmap"] = JArray.FromObject(new int[1, 1] { { 1 } }), ["win"] = marbleWin, ["symbol"] = marble, ["count"] = 1 });
+                    outcome.TotalWin += marbleWin;
+                }
                 return outcome;
             }
             long lineBet = Math.Max(1, bet / Lines.Length);
@@ -182,7 +188,9 @@ namespace GameServer
             for (int reel = 0; reel < ReelCount; reel++)
                 for (int row = 0; row < RowCount; row++)
                     if (SymbolAt(reel, outcome.ReelStop[reel], row) == Scatter) outcome.ScatterCount++;
-            if (outcome.ScatterCount >= 3 || DebugFreeSpins(debug)) outcome.NewFreeSpins = FreeSpinsWon;
+            // A debug spin for free spins answers as three scatters would.
+            if (DebugFreeSpins(debug)) outcome.ScatterCount = Math.Max(3, outcome.ScatterCount);
+            if (outcome.ScatterCount >= 3) outcome.NewFreeSpins = FreeSpinsWon;
             switch (Id)
             {
                 case 11:
@@ -199,10 +207,9 @@ namespace GameServer
                     outcome.Own["next_extra_show"] = debug == 1;
                     break;
                 case 22:
-                    // FortuneFullmoonBridge: free spins won spin the roulette (its scatters, three or more), which stops on the free spins' multiplier.
+                    // FortuneFullmoonBridge: free spins won (three scatters or more) spin the roulette, which stops on the free spins' multiplier.
                     if (outcome.NewFreeSpins == 0) break;
                     int stop = random.Next(FullmoonBridgeMultipliers.Length);
-                    outcome.ScatterCount = Math.Max(3, outcome.ScatterCount);
                     outcome.Own["BonusMultiplierList"] = new JArray { stop };
                     outcome.Own["BonusMultiplier"] = FullmoonBridgeMultipliers[stop];
                     break;

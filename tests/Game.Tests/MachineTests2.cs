@@ -76,8 +76,8 @@ public class MachineTests2 : IDisposable
         Assert.Equal(stops, answer.ReelStop);
         var reels = BaseSlotMachine.instance.reels;
         if (id == 12)
-            // The winning marble lit, and no other.
-            Assert.Equal(new[] { stops[0] }, Enumerable.Range(0, reels[0].symbols.Length)
+            // The winning marbles lit (the one at the stop, and before it the rest of an extra run), and no other.
+            Assert.Equal(Enumerable.Range(0, answer.Paylines.Length).Select(lit => (stops[0] - lit + 24) % 24).OrderBy(marble => marble), Enumerable.Range(0, reels[0].symbols.Length)
                 .Where(marble => reels[0].symbols[marble].transform.Cast<Transform>().Any(light => light.gameObject.activeSelf)));
         else
             for (int reel = 0; reel < machine.ReelCount; reel++)
@@ -108,6 +108,15 @@ public class MachineTests2 : IDisposable
 
     [Fact]
     public void SweetieGangxiSpinsAndPays() { Assert.IsType<Slot12.SpinResponse>(EnterAndSpin(12, 4)); }
+
+    /// <summary>The debug panel's "Extra_2": the extra squares light six marbles up to the stop, each paid.</summary>
+    [Fact]
+    public void SweetieGangxiExtraSquaresPaySixMarbles()
+    {
+        var answer = (Slot12.SpinResponse)EnterAndSpin(12, 4, 4);
+        Assert.True(answer.ExtraSquares);
+        Assert.Equal(6, answer.Paylines.Length);
+    }
 
     [Fact]
     public void FortuneDragonJackpotSpinsAndPays() { Assert.IsType<Slot13.SpinResponse>(EnterAndSpin(13)); }
@@ -149,6 +158,50 @@ public class MachineTests2 : IDisposable
         var answer = (Slot20.SpinResponse)EnterAndSpin(20, 3, 2, () => GameObject.Find("Slot20/GoldenFrogJackpotManager/JackpotWinner0") != null);
         Assert.Equal(0, answer.JackpotWinList.Single().type);
         Assert.Equal(answer.Paylines.Sum(line => line.Win) + answer.JackpotWin, answer.TotalWin);
+    }
+
+    /// <summary>
+    /// The debug panel's "Scatter": the free spins won are played on their own at the same stops, each
+    /// paying its line, until none is left; the coins end as the server's.
+    /// </summary>
+    [Fact]
+    public void GoldenFrogPlaysItsFreeSpins()
+    {
+        EnterAndSpin(20);
+        BaseSlotManager.instance.SetSpinType(1);
+        SpinButton.instance.OnPointerClick(null);
+        // The entry popup waits for a click on its collider.
+        Until(() => BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.FREE_ENTER);
+        StandIn.Step(30);
+        GameObject.Find("Slot20/GoldenFrogPopupManager").SendMessage("OnMouseDown");
+        Until(() => BaseSlotManager.instance.IsFreeSpinMode);
+        BaseSlotManager.instance.SetSpinType(0);
+        Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.PlayedFreeSpin == 1 && BaseSlotManager.instance.SpinResult.FreeSpin == 0
+            && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 20000), string.Join("\n", StandIn.Exceptions));
+        Assert.True(BaseSlotManager.instance.SpinResult.TotalWin > 0);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    /// <summary>
+    /// The debug panel's "Scatter": the roulette stops on the server's multiplier and shows it, the free
+    /// spins are played on their own, and the coins end as the server's.
+    /// </summary>
+    [Fact]
+    public void FortuneFullmoonBridgeSpinsTheRouletteAndPlaysItsFreeSpins()
+    {
+        EnterAndSpin(22);
+        BaseSlotManager.instance.SetSpinType(1);
+        SpinButton.instance.OnPointerClick(null);
+        Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.IsFreeSpinMode, 20000), string.Join("\n", StandIn.Exceptions));
+        BaseSlotManager.instance.SetSpinType(0);
+        var won = (Slot22.SpinResponse)BaseSlotManager.instance.SpinResult;
+        Assert.Equal(GameServer.SlotMachine.FullmoonBridgeMultipliers[won.BonusMultiplierList.Single()], won.BonusMultiplier);
+        Assert.Equal("x" + won.BonusMultiplier, FortuneFullmoonBridgeRouletteManager.instance.BonusMultiText.text);
+        Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.PlayedFreeSpin == 1 && BaseSlotManager.instance.SpinResult.FreeSpin == 0
+            && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 20000), string.Join("\n", StandIn.Exceptions));
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
     }
 
     [Fact]
