@@ -20,8 +20,10 @@ namespace GameServer
         public const long DailyBonusCoin = 50000;
         public const long SpecialBonusCoin = 20000;
         public const long ShopBonusCoin = 30000;
+        public const long LevelUpCoin = 10000;
         public const int SpecialBonusSeconds = 3600;
         public const int MaxPlayers = 5;
+        public const string SupportAnswer = "Thank you for asking. Our support team has looked into it.";
 
         public readonly List<User> Users = new List<User>();
         public readonly List<SlotMachine> Slots = new List<SlotMachine>();
@@ -114,6 +116,7 @@ namespace GameServer
                 room = new Room(roomName ?? Guid.NewGuid().ToString(), properties);
                 rooms.Add(room);
                 roomCapacity[room] = createOptions.MaxPlayers;
+                SeatOthers(room); // h18
             }
             else if (room == null)
             {
@@ -135,7 +138,7 @@ namespace GameServer
             foreach (var room in rooms.Where(r => r.Players.Contains(client.Player)).ToArray())
             {
                 room.Players.Remove(client.Player);
-                if (room.PlayerCount == 0) { rooms.Remove(room); roomCapacity.Remove(room); }
+                if (room.PlayerCount == (seated.ContainsKey(room) ? seated[room].Count : 0)) { rooms.Remove(room); roomCapacity.Remove(room); seated.Remove(room); } // h18: left to the others
             }
             slotOf.Remove(client);
         }
@@ -326,6 +329,7 @@ namespace GameServer
                     return Other(request.Int(MessageCode.EXTERN_USER_ID), other =>
                     {
                         other.Likes++;
+                        LikeBack(client, user, other); // h18
                         return Ok(code, MessageCode.LIKE_USER_DATETIME, new JObject { ["date_time"] = DateTime.UtcNow.ToString("o") }.ToString(Formatting.None));
                     });
                 case OperationCode.UpdateFacebookUserInfo:
@@ -479,6 +483,12 @@ namespace GameServer
                         return Ok(code);
                     }
                 case OperationCode.GET_QNA_LIST:
+                    // Support answers the questions asked since the list was last read.
+                    foreach (var asked in user.Questions.Where(q => q.AnswerMessage.Length == 0))
+                    {
+                        asked.SetStatus((int)QnATopic.QNAStatus.QNA_STATUS_ANSWER);
+                        asked.SetAnswerMessage(new[] { new QnAMessage(2, (int)QnAMessage.QNAMessageType.QNA_TYPE_ANSWER, SupportAnswer, 0, false, false, DateTime.UtcNow) });
+                    }
                     return Ok(code, MessageCode.QNA_LIST, Json(user.Questions));
                 case OperationCode.GET_FAQ_LIST:
                     return Ok(code, MessageCode.FAQ_LIST, Json(new GetFAQListResponse(Faqs, user.Questions.Count > 0)));
@@ -529,19 +539,50 @@ namespace GameServer
             // A bankrupt offer's spins (spin type 1) are free, at the offer's bet.
             bool bankruptSpin = !freeSpin && request.Int(MessageCode.SPIN_TYPE) == 1 && user.BankruptSpins > 0;
             if (bankruptSpin) bet = user.BankruptBet;
-            if (!freeSpin && !bankruptSpin && bet > user.Coin) return null;
+            // A respin is paid by the spin before it: it costs nothing and plays no free spin.
+            int[] held;
+            bool respin = user.Respins.Remove(slot.Uuid, out held);
+            if (!freeSpin && !bankruptSpin && !respin && bet > user.Coin) return null;
 
-            var outcome = slot.Spin(bet, request.Int(MessageCode.DEBUG), request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random, symbolBet, freeSpin);
-            if (freeSpin) freeSpins--;
+            var outcome = slot.Spin(bet, request.Int(MessageCode.DEBUG), request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random, symbolBet, freeSpin, held);
+            if (outcome.Held != null) user.Respins[slot.Uuid] = outcome.Held;
+            if (slot.Id == 22)
+            {
+                int fullMoonSpins;
+                user.FullMoonSpins.TryGetValue(slot.Uuid, out fullMoonSpins);
+                user.FullMoonSpins[slot.Uuid] = slot.FullMoon(fullMoonSpins, request.Int(MessageCode.DEBUG), outcome);
+            }
+            if (slot.Id == 15 || slot.Id == 17 || slot.Id == 18)
+            {
+                int triggerLevel;
+                user.TriggerLevels.TryGetValue(slot.Uuid, out triggerLevel);
+                user.TriggerLevels[slot.Uuid] = slot.Trigger(triggerLevel, request.Int(MessageCode.DEBUG), outcome);
+            }
+            // A free spin pays its lines' win times the multiplier its free spins were won with.
+            long normalWin = outcome.TotalWin;
+            int multiplier;
+            if (freeSpin && user.FreeSpinMultipliers.TryGetValue(slot.Uuid, out multiplier)) outcome.Own["multi_win"] = outcome.TotalWin *= multiplier;
+            if (outcome.Own["BonusMultiplier"] != null) user.FreeSpinMultipliers[slot.Uuid] = (int)outcome.Own["BonusMultiplier"];
+            if (respin) { }
+            else if (freeSpin) freeSpins--;
             else if (bankruptSpin) { user.BankruptSpins--; user.BankruptAccCoin += outcome.TotalWin; }
             else user.Coin -= bet;
             freeSpins += outcome.NewFreeSpins;
             user.FreeSpins[slot.Uuid] = freeSpins;
-            user.Coin += outcome.TotalWin;
+            if (freeSpins == 0) user.FreeSpinMultipliers.Remove(slot.Uuid);
+            user.Coin += outcome.TotalWin + outcome.PaidBeside;
             user.PiggyBalance += bet / 100;
             slot.Pot += bet / 100;
-            user.Exp += bet;
-            while (user.Exp >= user.ExpToNextLevel) { user.Exp -= user.ExpToNextLevel; user.Level++; }
+            if (!freeSpin && !bankruptSpin && !respin) user.Exp += bet; // h18: exp comes with the coins bet; free spins earn none
+            // h18: each level reached pays its reward, LevelUpCoin a level, beside the spin's win.
+            var levelUpRewards = new JArray();
+            while (user.Exp >= user.ExpToNextLevel)
+            {
+                user.Exp -= user.ExpToNextLevel;
+                user.Level++;
+                user.Coin += user.Level * LevelUpCoin;
+                levelUpRewards.Add(new JObject { ["level"] = user.Level, ["type"] = 0, ["coin"] = user.Level * LevelUpCoin, ["sb"] = 0, ["exp"] = 0, ["new_bet"] = false });
+            }
 
             var result = new JObject
             {
@@ -551,10 +592,10 @@ namespace GameServer
                 ["exp"] = user.Exp,
                 ["exp_2x"] = false,
                 ["level"] = user.Level,
-                ["levelup_rewards"] = new JArray(),
+                ["levelup_rewards"] = levelUpRewards,
                 ["coin"] = user.Coin,
                 ["total_win"] = outcome.TotalWin,
-                ["normal_win"] = outcome.TotalWin,
+                ["normal_win"] = normalWin,
                 ["free_spin"] = freeSpins,
                 ["new_free_spin"] = outcome.NewFreeSpins,
                 ["played_free_spin"] = freeSpin ? 1 : 0,
@@ -571,6 +612,7 @@ namespace GameServer
             foreach (var field in outcome.Own) result[field.Key] = field.Value;
             var answer = Ok(OperationCode.Spin, MessageCode.SPIN, result.ToString(Formatting.None));
             answer[(byte)MessageCode.ASSETS] = new JObject { ["coin"] = user.Coin }.ToString(Formatting.None);
+            OthersSpin(client, slot); // h18
             if (slotOf.ContainsKey(client))
                 client.SendEvent((byte)EventCode.SLOT_PROGRESSIVE, new Dictionary<byte, object> { { (byte)MessageCode.SLOT_PROGRESSIVE, slot.Pot } });
             return answer;
@@ -589,7 +631,8 @@ namespace GameServer
 
         private SlotJackpotInfo[] JackpotInfoList()
         {
-            return Slots.Select(slot => new SlotJackpotInfo { slotId = slot.Id, linkedId = 0, mJackpotType = 0, lobbyRoomType = (int)ELobbyRoomType.NORMAL, JackpotBalanceList = new[] { slot.Pot }, OldJackpotBalanceList = new[] { slot.Pot } }).ToArray();
+            // h18: each machine's one progressive jackpot, its pot (type 2 shows one, JackpotProgressive.Init).
+            return Slots.Select(slot => new SlotJackpotInfo { slotId = slot.Id, linkedId = 0, mJackpotType = 2, lobbyRoomType = (int)ELobbyRoomType.NORMAL, JackpotBalanceList = new[] { slot.Pot }, OldJackpotBalanceList = new[] { slot.Pot } }).ToArray();
         }
 
         private UserPiggyBank PiggyBank(User user)

@@ -24,6 +24,14 @@ namespace GameServer
         public long PiggyBalance;
         /// <summary>Free spins still to play, by slot uuid.</summary>
         public readonly Dictionary<string, int> FreeSpins = new Dictionary<string, int>();
+        /// <summary>The reel stops a pending respin holds (-1 for a reel that spins), by slot uuid (DragonBall).</summary>
+        public readonly Dictionary<string, int[]> Respins = new Dictionary<string, int[]>();
+        /// <summary>The multiplier the free spins still to play pay their wins by, by slot uuid (FortuneFullmoonBridge's roulette).</summary>
+        public readonly Dictionary<string, int> FreeSpinMultipliers = new Dictionary<string, int>();
+        /// <summary>The full moon mode's spins still to play, by slot uuid (FortuneFullmoonBridge).</summary>
+        public readonly Dictionary<string, int> FullMoonSpins = new Dictionary<string, int>();
+        /// <summary>The jackpot trigger's level (FortuneLanternFestival's cake), by slot uuid.</summary>
+        public readonly Dictionary<string, int> TriggerLevels = new Dictionary<string, int>();
         public readonly HashSet<int> Friends = new HashSet<int>();
         /// <summary>Friend requests this user sent and the other has not yet accepted.</summary>
         public readonly HashSet<int> SentRequests = new HashSet<int>();

@@ -36,9 +36,10 @@ namespace GameServer
             if (id == 13) ReelCount = 3;
             // DragonBall: nine reels of one symbol each (a three by three grid), none hidden.
             if (id == 7) { ReelCount = 9; RowCount = 1; HiddenRows = 0; }
-            // Each strip holds every symbol three times, shuffled.
+            // Each strip holds every symbol three times, but the scatter once (symbols 1 and 2 take its other places:
+            // about one spin in a hundred gives free spins), shuffled.
             Strips = Enumerable.Range(0, ReelCount)
-                .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
+                .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => i > SymbolCount && i % SymbolCount == Scatter ? i / SymbolCount : i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
                 .ToArray();
             var lines = new List<int[]>();
             for (int row = 0; row < RowCount; row++) lines.Add(Enumerable.Repeat(row, ReelCount).ToArray());
@@ -90,8 +91,8 @@ namespace GameServer
                 ["line_num"] = Lines.Length,
                 ["linked_p_jackpot"] = 0,
                 // The shares of the pot the machines with several jackpots show, and each one's least worth in bets.
-                ["multi_pot_ratio"] = JArray.FromObject(new[] { 1f, 0.5f, 0.2f, 0.1f, 0.05f }),
-                ["multi_pot_min"] = JArray.FromObject(new[] { 100, 50, 20, 10, 5 }),
+                ["multi_pot_ratio"] = JArray.FromObject(MultiPotRatio),
+                ["multi_pot_min"] = JArray.FromObject(MultiPotMin),
                 ["free_spin"] = freeSpins,
             };
             switch (Id)
@@ -140,6 +141,10 @@ namespace GameServer
             return betting;
         }
 
+        /// <summary>The shares of the pot of the machines with several jackpots, least first, and each one's least worth in bets.</summary>
+        public static readonly float[] MultiPotRatio = { 0.05f, 0.1f, 0.2f, 0.5f, 1f };
+        public static readonly int[] MultiPotMin = { 5, 10, 20, 50, 100 };
+
         public static readonly int[] FullmoonBridgeMultipliers = { 2, 3, 5, 2, 3, 10, 2, 3, 5, 8 };
 
         /// <summary>
@@ -147,7 +152,7 @@ namespace GameServer
         /// symbols from the left are the same, three or more, bet / lines x the count; three or more
         /// scatters anywhere (or a debug spin type with its lowest bit set) give free spins.
         /// </summary>
-        public SpinOutcome Spin(long bet, int debug, int[] debugStops, Random random, int[] symbolBet = null, bool freeSpin = false)
+        public SpinOutcome Spin(long bet, int debug, int[] debugStops, Random random, int[] symbolBet = null, bool freeSpin = false, int[] held = null)
         {
             var outcome = new SpinOutcome();
             outcome.ReelStop = Enumerable.Range(0, ReelCount)
@@ -155,29 +160,57 @@ namespace GameServer
                     ? ((debugStops[reel] % Strips[reel].Length) + Strips[reel].Length) % Strips[reel].Length
                     : random.Next(Strips[reel].Length))
                 .ToArray();
+            // A respin keeps the reels it holds.
+            for (int reel = 0; held != null && reel < ReelCount; reel++)
+                if (held[reel] >= 0) outcome.ReelStop[reel] = held[reel];
+            // A debug spin for free spins with no stops of its own stops reels 1, 3 and 5 on the scatter, in the middle row (Panda counts those).
+            if (debugStops == null && DebugFreeSpins(debug))
+                for (int reel = 0; reel <= 4; reel += 2)
+                    outcome.ReelStop[reel] = (Array.IndexOf(Strips[reel], Scatter) - HiddenRows - RowCount / 2 + Strips[reel].Length) % Strips[reel].Length;
             if (Id == 12)
             {
                 // The ring's head lands on the marble at the stop, which pays its symbol's credits x (symbol + 1);
                 // with the debug panel's "Extra_2" (4) the lit run grows to the six marbles up to the head (extra squares), each paying.
                 bool extraSquares = debug == 4;
                 outcome.Own["extra_squares"] = extraSquares;
+                // Its "Extra_1_2" to "Extra_1_4" (1 to 3): the extra respin, the head stopping 2 to 4 times in all (the first stop, then at random), each stop paying.
+                int headStops = debug >= 1 && debug <= 3 ? debug + 1 : 1;
+                outcome.Own["extra_respin"] = headStops > 1;
+                outcome.ReelStop = outcome.ReelStop.Concat(Enumerable.Range(1, headStops - 1).Select(_ => random.Next(GangxiMarbles))).ToArray();
                 long creditBet = Math.Max(1, bet / Math.Max(1, symbolBet != null ? symbolBet.Sum() : 9));
-                for (int lit = 0; lit < (extraSquares ? 6 : 1); lit++)
-                {
-                    int marble = Strips[0][(outcome.ReelStop[0] - lit + GangxiMarbles) % GangxiMarbles];
-                    int credits = symbolBet != null && marble < symbolBet.Length ? symbolBet[marble] : 1;
-                    long marbleWin = creditBet * credits * (marble + 1);
-                    outcome.Paylines.Add(new JObject { ["line"] = lit, ["bitmap"] = JArray.FromObject(new int[1, 1] { { 1 } }), ["win"] = marbleWin, ["symbol"] = marble, ["count"] = 1 });
-                    outcome.TotalWin += marbleWin;
-                }
+                foreach (int head in outcome.ReelStop)
+                    for (int lit = 0; lit < (extraSquares ? 6 : 1); lit++)
+                    {
+                        int marble = Strips[0][(head - lit + GangxiMarbles) % GangxiMarbles];
+                        int credits = symbolBet != null && marble < symbolBet.Length ? symbolBet[marble] : 1;
+                        long marbleWin = creditBet * credits * (marble + 1);
+                        outcome.Paylines.Add(new JObject { ["line"] = outcome.Paylines.Count, ["bitmap"] = JArray.FromObject(new int[1, 1] { { 1 } }), ["win"] = marbleWin, ["symbol"] = marble, ["count"] = 1 });
+                        outcome.TotalWin += marbleWin;
+                    }
                 return outcome;
             }
+            // GoldenFrog's and FortuneFullmoonBridge's debug st_2 to st_5 and ac_2 to ac_5 (1 or 2 in the four bits at 4 x the reel's index):
+            // that reel's stacked wild, which stops it all wild and counts as any symbol, or its action wild, which only rolls wilds while it spins.
+            var wildField = Enumerable.Range(0, ReelCount).Select(reel => Id == 20 || Id == 22 ? reel == 0 ? 0 : (debug >> (4 * reel)) & 0xF : 0).ToArray();
+            // FortunePhoenix's debug BlockWild1 to BlockWild3 (bits 5 to 7) in free spins: reel 1 to 3 expands to a block wild, counting as any symbol.
+            if (Id == 16 && freeSpin)
+            {
+                for (int reel = 1; reel <= 3; reel++) if ((debug & (1 << (4 + reel))) != 0) wildField[reel] = 1;
+                outcome.Own["Bonus_ExtensionWild"] = JArray.FromObject(wildField);
+            }
+            if (Id == 20)
+            {
+                outcome.Own["StackReel"] = JArray.FromObject(wildField.Select(field => field == 1 ? 1 : 0));
+                outcome.Own["ActionReel"] = JArray.FromObject(wildField.Select(field => field == 2 ? 1 : 0));
+            }
+            // FortuneFullmoonBridge's one array holds 2 for a stacked wild and 1 for an action wild.
+            if (Id == 22) outcome.Own["StackReel"] = JArray.FromObject(wildField.Select(field => field == 1 ? 2 : field == 2 ? 1 : 0));
             long lineBet = Math.Max(1, bet / Lines.Length);
             for (int line = 0; line < Lines.Length; line++)
             {
                 int symbol = SymbolAt(0, outcome.ReelStop[0], Lines[line][0]);
                 int count = 1;
-                while (count < ReelCount && SymbolAt(count, outcome.ReelStop[count], Lines[line][count]) == symbol) count++;
+                while (count < ReelCount && (SymbolAt(count, outcome.ReelStop[count], Lines[line][count]) == symbol || wildField[count] == 1)) count++;
                 if (count < 3 || symbol == Scatter) continue;
                 var bitmap = new int[RowCount, ReelCount];
                 for (int reel = 0; reel < count; reel++) bitmap[Lines[line][reel], reel] = 1;
@@ -187,12 +220,41 @@ namespace GameServer
             }
             for (int reel = 0; reel < ReelCount; reel++)
                 for (int row = 0; row < RowCount; row++)
-                    if (SymbolAt(reel, outcome.ReelStop[reel], row) == Scatter) outcome.ScatterCount++;
+                    if (SymbolAt(reel, outcome.ReelStop[reel], row) == Scatter && wildField[reel] != 1) outcome.ScatterCount++;
             // A debug spin for free spins answers as three scatters would.
             if (DebugFreeSpins(debug)) outcome.ScatterCount = Math.Max(3, outcome.ScatterCount);
             if (outcome.ScatterCount >= 3) outcome.NewFreeSpins = FreeSpinsWon;
+            if (Id == 7 && debug == 8 && held == null)
+            {
+                // DragonBall's debug "Respin" (8): one respin, holding the reels (nonzero in the overlay's one row) of the first reel's symbol.
+                int first = SymbolAt(0, outcome.ReelStop[0], 0);
+                outcome.Held = Enumerable.Range(0, ReelCount).Select(reel => SymbolAt(reel, outcome.ReelStop[reel], 0) == first ? outcome.ReelStop[reel] : -1).ToArray();
+                var overlay = new int[1, ReelCount];
+                for (int reel = 0; reel < ReelCount; reel++) overlay[0, reel] = outcome.Held[reel] >= 0 ? 1 : 0;
+                outcome.Own["respin"] = 1;
+                outcome.Own["overlay"] = JArray.FromObject(overlay);
+            }
+            // RedWall's free spins answer the lines its wild overlays win and the overlay's change of each cell ([row, reel],
+            // RedWallSlotManager.OnSpinRequestCallback): none.
+            if (Id == 2 && freeSpin)
+            {
+                outcome.Own["overlay_paylines"] = new JArray();
+                outcome.Own["overlay"] = JArray.FromObject(new int[RowCount, ReelCount]);
+            }
             switch (Id)
             {
+                case 1:
+                case 7:
+                    // The debug Jackpot5 to Jackpot9 of FortuneIngots (2 to 6) and DragonBall (3 to 7): that many jackpot symbols,
+                    // paying their jackpot as the client shows it (UserInfoManager.GetMultiPot: 5 symbols the first, of the least share).
+                    int jackpotSymbols = debug + (Id == 1 ? 3 : 2);
+                    if (jackpotSymbols < 5 || jackpotSymbols > 9) break;
+                    long basePot = (long)(Pot * 0.49 * bet / (BetTable.Last() * Lines.Length));
+                    long jackpotPay = Convert.ToInt64(basePot * Math.Round((double)MultiPotRatio[jackpotSymbols - 5], 4)) + bet * MultiPotMin[jackpotSymbols - 5];
+                    outcome.Own["jackpot_count"] = jackpotSymbols;
+                    outcome.Own["jackpot_win"] = jackpotPay;
+                    outcome.TotalWin += jackpotPay;
+                    break;
                 case 11:
                     // BeautifulGoddess: in free spins two scatters already add free spins (BeautifulGoddessPrizeManager.IsPrizeScatter).
                     if (freeSpin && outcome.ScatterCount == 2) outcome.NewFreeSpins = 2;
@@ -205,6 +267,12 @@ namespace GameServer
                 case 13:
                     // FortuneDragonJackpot's debug "Extra" (1): the reels' extra show.
                     outcome.Own["next_extra_show"] = debug == 1;
+                    // Its debug "Jackpot" (2): the jackpot it shows, the pot's share at this bet (UserInfoManager.GetSinglePot) plus jackpot_seed bets, paid beside the lines.
+                    if (debug != 2) break;
+                    long dragonJackpot = (long)(Pot * 0.49 * bet / (BetTable.Last() * Lines.Length)) + 100 * bet;
+                    outcome.Own["jackpot_count"] = 1;
+                    outcome.Own["jackpot_win"] = dragonJackpot;
+                    outcome.TotalWin += dragonJackpot;
                     break;
                 case 22:
                     // FortuneFullmoonBridge: free spins won (three scatters or more) spin the roulette, which stops on the free spins' multiplier.
@@ -212,6 +280,24 @@ namespace GameServer
                     int stop = random.Next(FullmoonBridgeMultipliers.Length);
                     outcome.Own["BonusMultiplierList"] = new JArray { stop };
                     outcome.Own["BonusMultiplier"] = FullmoonBridgeMultipliers[stop];
+                    break;
+                case 15:
+                case 17:
+                case 18:
+                    // GoldenTree's debug Mini to Grand (1 to 4 in bits 4 to 7): that pot (0 to 3); GreatFortuneFirecracker's Grand, Maxi,
+                    // Major, Minor, Mini and FortuneLanternFestival's Mega, Maxi, Major, Minor, Mini (1 to 5): that pot (4 to 0). It is won
+                    // in the pick mode, its picks in order (map) giving it a third time on the sixth pick, no other pot more than twice.
+                    int pots = Id == 15 ? 4 : 5;
+                    int pot = Id == 15 ? ((debug >> 4) & 0xF) - 1 : 5 - ((debug >> 4) & 0xF);
+                    if (pot < 0 || pot >= pots) break;
+                    long potWin = bet * 10 * (pot + 1);
+                    outcome.Own["pick_mode"] = new JObject { ["type"] = pot, ["coin"] = potWin, ["map"] = JArray.FromObject(new[] { (pot + 1) % pots, pot, (pot + 2) % pots, pot, (pot + 1) % pots, pot }) };
+                    outcome.Own["jackpot_count"] = 1;
+                    outcome.Own["jackpot_win"] = potWin;
+                    // GoldenTree's and GreatFortuneFirecracker's clients show the total win plus the jackpot
+                    // (GoldenTreeSlotManager.ApplyFinalWin, GreatFortuneFirecrackerSlotManager.ApplyCoinBigWinGFF): paid beside it.
+                    if (Id != 18) outcome.PaidBeside = potWin;
+                    else outcome.TotalWin += potWin;
                     break;
                 case 20:
                     // GoldenFrog's debug Mini to Mega (2 to 6 in the lowest four bits): that jackpot (0 to 4) on line 0, marked on its cells.
@@ -231,14 +317,60 @@ namespace GameServer
         }
 
         /// <summary>
+        /// GoldenTree's, GreatFortuneFirecracker's and FortuneLanternFestival's jackpot trigger: the debug panel's "Trigger" (2 in bits 8 to 11) lands a
+        /// trigger on the middle cell, raising the trigger's level by one (the tree, the meter and the cake show it); a pick mode won
+        /// empties it. Gives the level after this spin.
+        /// </summary>
+        public int Trigger(int level, int debug, SpinOutcome outcome)
+        {
+            if (((debug >> 8) & 0xF) == 2)
+            {
+                // The map's rows count from the bottom; FortuneLanternFestival's start with the hidden symbol below the rows (FortuneLanternFestivalReels.MySpecialNumber).
+                var map = new int[Id == 18 ? RowCount + 1 : RowCount, ReelCount];
+                map[map.GetLength(0) - 2, 2] = 1;
+                level++;
+                outcome.Own["trigger"] = new JObject { ["level"] = level, ["exp"] = level, ["map"] = JArray.FromObject(map) };
+            }
+            return outcome.Own["pick_mode"] != null ? 0 : level;
+        }
+
+        public const int FullMoonSpins = 2;
+
+        /// <summary>
+        /// FortuneFullmoonBridge's full moon: the debug panel's "FullMoon" (2) shows it outside the mode, which then lasts
+        /// FullMoonSpins spins, the last one ending it. The queue count answered is the mode's spins left plus the one
+        /// the client takes off on each answer (FortuneFullmoonBridgeSlotManager.OnSpinRequestCallback). Free spins won
+        /// in the mode spin the full moon roulette, its multipliers doubled. Gives the spins left after this one.
+        /// </summary>
+        public int FullMoon(int spinsLeft, int debug, SpinOutcome outcome)
+        {
+            bool show = spinsLeft == 0 && (debug & 2) != 0;
+            bool inMode = spinsLeft > 0;
+            if (show) spinsLeft = FullMoonSpins;
+            else if (inMode) spinsLeft--;
+            outcome.Own["ShowFullMoon"] = show;
+            outcome.Own["EndFullMoon"] = inMode && spinsLeft == 0;
+            outcome.Own["FullMoonQueueRemaingCount"] = show || inMode ? spinsLeft + 1 : 0;
+            if (inMode && outcome.Own["BonusMultiplier"] != null) outcome.Own["BonusMultiplier"] = (int)outcome.Own["BonusMultiplier"] * 2;
+            return spinsLeft;
+        }
+
+        /// <summary>
         /// Whether the slot debug panel's spin type asks for free spins: its lowest bit, or the machine's
-        /// own scatter choices (BeautifulGoddess's Scatter3 to 5, FortuneLanternFestival's Scatter3 to 5, GoldenFrog's Scatter);
+        /// own scatter choices (those whose other choices are plain codes: FortuneIngots, MonkeyKing, Panda, GoldenDragon, DragonBall;
+        /// BeautifulGoddess's Scatter3 to 5, FortuneLanternFestival's Scatter3 to 5, GoldenFrog's Scatter);
         /// SweetieGangxi's and FortuneDragonJackpot's choices are other features.
         /// </summary>
         bool DebugFreeSpins(int debug)
         {
             switch (Id)
             {
+                case 1:
+                case 5:
+                case 7: return debug == 1;
+                case 3: return debug == 3;
+                // GoldenDragon's X5, X10 and X20: free spins, of that wild multiplier.
+                case 6: return debug >= 1 && debug <= 3;
                 case 11: return debug >= 3 && debug <= 5;
                 case 18: return (debug & 3) != 0;
                 case 20: return (debug & 0xF) == 1;
@@ -337,6 +469,10 @@ namespace GameServer
         public long TotalWin;
         public int ScatterCount;
         public int NewFreeSpins;
+        /// <summary>Coins won beside the total win the answer tells.</summary>
+        public long PaidBeside;
+        /// <summary>The reel stops a respin won holds (-1 for a reel that spins), or null.</summary>
+        public int[] Held;
         /// <summary>The machine's own fields of a feature the spin triggered.</summary>
         public JObject Own = new JObject();
     }

@@ -10,6 +10,13 @@ namespace ExitGames.Client.Photon
     /// <summary>Photon's property table; a missing key reads as null.</summary>
     public class Hashtable : System.Collections.Hashtable
     {
+        /// <summary>A copy that is again Photon's Hashtable (PhotonNetwork.SetPlayerCustomProperties casts it back).</summary>
+        public override object Clone()
+        {
+            var copy = new Hashtable();
+            foreach (System.Collections.DictionaryEntry entry in this) copy[entry.Key] = entry.Value;
+            return copy;
+        }
     }
 
     public delegate short SerializeStreamMethod(StreamBuffer outStream, object customObject);

@@ -8,6 +8,12 @@ namespace Player
     {
         public static void Register()
         {
+            // ---- h18: jobs 5-7
+            // The profile card's friend button faces (UICommon_Profile shows the fourth once a like is sent).
+            StandIn.RegisterPrefab("UICommon_Profile", go => SetField(go.GetComponent<UICommon_Profile>(), "imgFriendBtn", new Sprite[4]));
+            // The friend button's disappear animator starts in its one state (UICommon_Profile reads its clip's length once shown).
+            StandIn.RegisterPrefab("Profile_FriendBtn", go => go.transform.Find("friend_icon_disappear").GetComponent<Animator>().Play("friend_icon_disappear"));
+            // ---- end h18
             // ---- h14: jobs 17-26
             StandIn.RegisterPrefab("SpecialBonus", go => SetField(go.GetComponent<SpecialBonus>(), "_specialbtnImg", new Sprite[2]));
             StandIn.RegisterPrefab("UIPopup_News", go =>
@@ -45,6 +51,16 @@ namespace Player
             StandIn.RegisterPrefab("UIPopup_ProfileSelectPicture", go =>
                 go.transform.Find("Dialog/ScrollRect").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>().item = go.transform.Find("Dialog/ScrollRect/item").GetComponent<Item_SelectPicture>());
             // ---- end h13
+            // ---- h21: jobs 8-26, loose ends
+            // The chat list's row prefab: a sender's name and the line written.
+            StandIn.RegisterPrefab("UIPopup_Chat", go =>
+            {
+                var row = Resources.Load<GameObject>("Item_Chat"); // a prefab: a blank placeholder
+                SetField(row.GetComponent<Item_Chat>(), "_txtNickname", row.transform.Find("Nickname").GetComponent<UnityEngine.UI.Text>());
+                SetField(row.GetComponent<Item_Chat>(), "_txtMessage", row.transform.Find("Message").GetComponent<UnityEngine.UI.Text>());
+                go.transform.Find("Dialog/ChatArea/Scroll View").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>().item = row.GetComponent<Item_Chat>();
+            });
+            // ---- end h21
             // ---- h17: job 16
             // The number buttons' check marks start hidden.
             StandIn.RegisterPrefab("UIPopup_Lottery", go =>

@@ -103,7 +103,7 @@ namespace Player
             var infinity = Add<InfinityScrollView>(friends);
             infinity.item = Resources.Load<GameObject>("Item_LobbyFriend").GetComponent<Item_LobbyFriend>(); // a prefab: a blank placeholder
             logic._NormalInfinityscrollView = logic._HighLimitInfinityscrollView = infinity;
-            logic._NormaltmProfileParent = Make("Players", lobby).transform;
+            logic._NormaltmProfileParent = friends.GetComponent<ScrollRect>().content; // where the player rows are
             logic.AniEnterHiLimit = Add<Animator>(Make("EnterHighLimit", lobby, false));
             logic.txtFriend = Make("FriendText", lobby, false);
             lobby.SetActive(true);
@@ -126,7 +126,7 @@ namespace Player
         /// </summary>
         static readonly string[] Machines =
         {
-            "1 FortuneIngotsSlotManager FortuneIngotsSlotMachine FortuneIngotsReel FortuneIngotsSymbol; FortuneIngotsPrizeManager FortuneIngotsJackpotManager FortuneIngotsFreeSpinManager",
+            "1 FortuneIngotsSlotManager FortuneIngotsSlotMachine FortuneIngotsReel FortuneIngotsSymbol; FortuneIngotsPrizeManager FortuneIngotsJackpotManager FortuneIngotsFreeSpinManager JackpotManager",
             "2 RedWallSlotManager RedWallSlotMachine RedWallReel RedWallSymbols; RedWallPrizeManager RedWallFreeSpinManager RedWallMultiHitManager RWWildLayerManager RWOverlayPrizeManager RWDisplaySymbolManager",
             "3 MonkeyKingSlotManager MonkeyKingSlotMachine MonkeyKingReel MonkeyKingSymbols; MonkeyKingPrizeManager MonkeyKingFreeSpinManager MonkeyKingBonusSelectManager MonkeyKingExpWildManager MonkeyKingPeachManager MKMultiHitManager MKPeachManager MKGameMode",
             "4 LionDancingSlotManager LionDancingSlotMachine LionDancingReels LionDancingSymbols; BasePrizeManager LDJackpotManager LionDancingFreeSpinManager LionDancingFreeFireManager LDEffectManager LDFireworkCrackerManager LDJackpotTriggerManager LDPickModeManager",
@@ -141,10 +141,10 @@ namespace Player
             "13 FortuneDragonJackpotSlotManager FortuneDragonJackpotSlotMachine FortuneDragonJackpotReels FortuneDragonJackpotSymbol; FortuneDragonJackpotPrizeManager FortuneDragonJackpotJackpotManager JackpotManager; FortuneDragonJackpotSlotUI FortuneDragonJackpotSlotBet FortuneDragonJackpotSpinButton FortuneDragonJackpotWinCoin",
             "15 GoldenTreeSlotManager GoldenTreeSlotMachine GoldenTreeReel GoldenTreeSymbol; GoldenTreePrizeManager GoldenTreeJackpotManager GoldenTreeFreespinManager",
             "16 FortunePhoenixSlotManager FortunePhoenixSlotMachine FortunePhoenixReels FortunePhoenixSymbols; FortunePhoenixPrizeManager FortunePhoenixJackpotManager FortunePhoenixFreespinManager FortunePhoenixRespinManager FortunePhoenixWildManager FortunePhoenixOverlayManager FortunePhoenixLockLineManager FortunePhoenixJackpotPopupManager",
-            "17 GreatFortuneFirecrackerSlotManager GreatFortuneFirecrackerSlotMachine GreatFortuneFirecrackerReel GreatFortuneFirecrackerSymbol; GreatFortuneFirecrackerPrizeManager GreatFortuneFirecrackerJackpotManager GreatFortuneFirecrackerFreeSpinManager",
-            "18 FortuneLanternFestivalSlotManager FortuneLanternFestivalSlotMachine FortuneLanternFestivalReels FortuneLanternFestivalSymbols; FortuneLanternFestivalPrizeManager FortuneLanternFestivalJackpotManager FortuneLanternFestivalFreeSpinManager FortuneLanternFestivalLanternManager FortuneLanternFestivalMultitextManager",
+            "17 GreatFortuneFirecrackerSlotManager GreatFortuneFirecrackerSlotMachine GreatFortuneFirecrackerReel GreatFortuneFirecrackerSymbol; GreatFortuneFirecrackerPrizeManager GreatFortuneFirecrackerJackpotManager GreatFortuneFirecrackerFreeSpinManager GreatFortuneFirecrackerJackpotTrigger",
+            "18 FortuneLanternFestivalSlotManager FortuneLanternFestivalSlotMachine FortuneLanternFestivalReels FortuneLanternFestivalSymbols; FortuneLanternFestivalPrizeManager FortuneLanternFestivalJackpotManager FortuneLanternFestivalFreeSpinManager FortuneLanternFestivalLanternManager FortuneLanternFestivalMultitextManager FortuneLanternFestivalPickCake",
             "20 GoldenFrogSlotManager GoldenFrogSlotMachine GoldenFrogReels GoldenFrogSymbols; GoldenFrogPrizeManager GoldenFrogJackpotManager GoldenFrogFreeSpinManager GoldenFrogPopupManager GoldenFrogStackReelManager",
-            "22 FortuneFullmoonBridgeSlotManager FortuneFullmoonBridgeSlotMachine FortuneFullmoonBridgeReels FortuneFullmoonBridgeSymbols; FortuneFullmoonBridgePrizeManager FortuneFullmoonBridgeFreeSpinManager FortuneFullmoonBridgeRouletteManager FortuneFullmoonBridgeStackReelManager FortuneFullmoonBridgeMultiTextManager",
+            "22 FortuneFullmoonBridgeSlotManager FortuneFullmoonBridgeSlotMachine FortuneFullmoonBridgeReels FortuneFullmoonBridgeSymbols; FortuneFullmoonBridgePrizeManager FortuneFullmoonBridgeFreeSpinManager FortuneFullmoonBridgeRouletteManager FortuneFullmoonBridgeStackReelManager FortuneFullmoonBridgeMultiTextManager FortuneFullmoonBridgeBackgroundController",
         };
         const int ReelCount = 5, RowCount = 3, HiddenRows = 1, SymbolCount = 10;
 
@@ -157,9 +157,33 @@ namespace Player
                 var effect = slot.GetComponent<PandaSlotMachine>().extraEffect = Add<PandaExtraEffect>(Make("extraEffect", slot, false));
                 effect.ExtraDelayAni = Children(effect.gameObject, "ExtraDelayAni", 2);
                 effect.ExtraNonPrize = Children(effect.gameObject, "ExtraNonPrize", 2);
+                // The free spins' scatter animation of each scatter row, green then red.
+                Set(slot.GetComponentInChildren<PandaFreeSpinManager>(true), "freeSpinMainAni", Children(slot.GetComponentInChildren<PandaFreeSpinManager>(true).gameObject, "FreeSpinMainAni", 8));
             },
-            // FortuneIngots: the five jackpot counters.
-            [1] = slot => slot.GetComponent<FortuneIngotsSlotManager>().JackpotText = Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray(),
+            // FortuneIngots: the five jackpot counters, and the free spins' intro, playing, three increase and three end panels and texts.
+            [1] = slot =>
+            {
+                slot.GetComponent<FortuneIngotsSlotManager>().JackpotText = Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray();
+                var freeSpins = slot.GetComponentInChildren<FortuneIngotsFreeSpinManager>(true);
+                freeSpins.freeSpinIntroObj = Make("Intro", freeSpins.gameObject, false);
+                freeSpins.freeSpinPlayingObj = Make("Playing", freeSpins.gameObject, false);
+                freeSpins.freeSpinIncreaseObj = Children(freeSpins.gameObject, "Increase", 3);
+                freeSpins.freeSpinEndObj = Children(freeSpins.gameObject, "End", 3);
+                freeSpins.freeSpinsText = Add<TextMesh>(Make("FreeSpins", freeSpins.gameObject, false));
+                freeSpins.freeSpinsPlayedText = Add<TextMesh>(Make("FreeSpinsPlayed", freeSpins.gameObject, false));
+                var resultScore = Make("ResultScore", freeSpins.gameObject, false);
+                Add<TextMesh>(resultScore);
+                freeSpins.resultScoreText = Add<TextMeshFitter>(resultScore);
+                slot.GetComponent<FortuneIngotsSlotManager>().freeManager = freeSpins;
+                // The jackpot's panel of each count of symbols (5 to 9), and the common jackpot overlays.
+                var jackpots = slot.GetComponentInChildren<FortuneIngotsJackpotManager>(true);
+                Set(jackpots, "jackpotWinObj", Children(jackpots.gameObject, "JackpotWin", 5));
+                var overlays = slot.GetComponentInChildren<JackpotManager>(true);
+                Set(overlays, "jackpotUI", Make("JackpotUI", overlays.gameObject));
+                Set(overlays, "multipotUI", Make("MultipotUI", overlays.gameObject));
+                foreach (var text in new[] { "jackpotUIText", "multipotUIText", "multipotUINumText" })
+                    Set(overlays, text, Add<TMPro.TextMeshProUGUI>(Make(text, overlays.gameObject)));
+            },
             // GoldenDragon: the dragon balls counting scatters (one a reel), and the two-reel bonus slot of free spins and multiplier.
             [6] = slot =>
             {
@@ -204,7 +228,24 @@ namespace Player
                 Add<LineRenderer>(Make("PayLine", lines, false));
                 Add<DBPayLineRenderer>(lines);
                 lines.SetActive(true);
+                // Each symbol's looks while a respin holds its reel.
+                var symbol = (DragonBallSymbols)machine.symbolObject;
+                symbol.RespinSymbols = Enumerable.Range(0, SymbolCount).Select(index => new DragonBallSymbols.RespinSymbolInfo
+                {
+                    RelatedIndex = index,
+                    RealIndex = index,
+                    RespinLock = Make("RespinLock" + index, symbol.gameObject, false),
+                    RespinIdle = Make("RespinIdle" + index, symbol.gameObject, false),
+                    RespinHit = Make("RespinHit" + index, symbol.gameObject, false),
+                }).ToArray();
+                // The jackpot popups of five to nine symbols, their win panels and the win's text.
+                var jackpots = slot.GetComponentInChildren<DBJackpotManager>(true);
+                foreach (int count in Enumerable.Range(5, 5)) Set(jackpots, "jackpot" + count, Make("Jackpot" + count, jackpots.gameObject, false));
+                Set(jackpots, "jackpotWinObj", Children(jackpots.gameObject, "JackpotWin", 5));
+                Set(jackpots, "jacktpotWinText", Add<TMPro.TextMeshPro>(Make("JackpotWinText", jackpots.gameObject, false)));
             },
+            // RedWall: the wild layer's fifteen cells, empty until a wild is made on one.
+            [2] = slot => slot.GetComponentInChildren<RWWildLayerManager>(true).wildSymbols = new RWWildSymbol[RowCount * ReelCount],
             // GreatFortunePond: the multiplier reel beside the reels, of the machine's symbols and curves.
             [10] = slot =>
             {
@@ -227,9 +268,32 @@ namespace Player
                 var freeSpins = slot.GetComponentInChildren<GoldenTreeFreespinManager>(true);
                 Set(freeSpins, "WildReelEffects", Children(freeSpins.gameObject, "WildReelEffect", ReelCount - 2));
                 Set(freeSpins, "BonusPopups", Children(freeSpins.gameObject, "BonusPopup", ReelCount - 2));
+                // The jackpot's tree: its coins, lights, pot coins, glows (one a level of ten), sparkles and energies.
+                var tree = Add<GoldenTreeTree>(Make("GoldenTreeTree", slot));
+                Set(slot.GetComponentInChildren<GoldenTreeJackpotManager>(true), "m_TreeObject", tree);
+                foreach (var (parts, count) in new[] { ("TreeCoins", 9), ("LightEffects", 5), ("CoinsInPot", 2), ("FrontGlow", 10), ("BackGlow", 10), ("Sparkles", 2), ("Energies", 2) })
+                    Set(tree, parts, Enumerable.Range(0, count).Select(part => Make(parts + part, tree.gameObject, false)).ToArray());
+                // The pick mode's twelve coins, the marker row of each of the four pots (three marks each), and each pot's winner banner and popup.
+                var jackpots = slot.GetComponentInChildren<GoldenTreeJackpotManager>(true);
+                Set(jackpots, "Coins", Children(jackpots.gameObject, "Coin", 12).Select(Add<GoldenTreeCoins>).ToArray());
+                Set(jackpots, "Markers", Children(jackpots.gameObject, "Marker", 4).Select(marker =>
+                {
+                    var markers = Add<GoldenTreeMarkers>(marker);
+                    Set(markers, "m_MyMarkers", Enumerable.Range(0, 3).Select(mark => Make("Mark" + mark, marker, false)).ToArray());
+                    return markers;
+                }).ToArray());
+                Set(jackpots, "Winners", Enumerable.Range(0, 4).Select(winner => Make("Winner" + winner, jackpots.gameObject, false)).ToArray());
+                Set(jackpots, "m_JackpotPopups", Enumerable.Range(0, 4).Select(popup => Make("JackpotPopup" + popup, jackpots.gameObject, false)).ToArray());
             },
             // CutieCat and FortuneCash: the popups draw on their own canvas.
-            [9] = slot => Add<Canvas>(slot.GetComponentInChildren<CutieCatPopupManager>(true).gameObject),
+            // CutieCat's popups: the free spins' opening and its three choices (each closing on its animator), and the result's in and out.
+            [9] = slot =>
+            {
+                var popups = Add<Canvas>(slot.GetComponentInChildren<CutieCatPopupManager>(true).gameObject).gameObject;
+                Set(popups.GetComponent<CutieCatPopupManager>(), "m_ScoreText", Add<TMPro.TextMeshProUGUI>(Make("ScoreText", popups)));
+                Set(popups.GetComponent<CutieCatPopupManager>(), "m_IntroPopup", Children(popups, "IntroPopup", 4).Select(popup => Add<Animator>(popup).gameObject).ToArray());
+                Set(popups.GetComponent<CutieCatPopupManager>(), "m_OutPopup", Children(popups, "OutPopup", 2));
+            },
             [8] = slot =>
             {
                 Add<Canvas>(slot.GetComponentInChildren<FortuneCashPopupManager>(true).gameObject);
@@ -281,7 +345,14 @@ namespace Player
                 dragon.ThirdTickTokCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.3f, 1f));
             },
             // FortunePhoenix: the free-spin popups draw on their own canvas.
-            [16] = slot => Add<Canvas>(slot.GetComponentInChildren<FortunePhoenixFreespinManager>(true).gameObject),
+            [16] = slot =>
+            {
+                Add<Canvas>(slot.GetComponentInChildren<FortunePhoenixFreespinManager>(true).gameObject);
+                // The free spins' block wild of each reel and its animator (made from the template when first shown).
+                var wilds = slot.GetComponentInChildren<FortunePhoenixWildManager>(true);
+                Set(wilds, "ExpandedWilds", new GameObject[ReelCount]);
+                Set(wilds, "WildAnim", new Animator[ReelCount]);
+            },
             // BeautifulGoddess: the free spins' "plus" popup's numbers of spins added, 2 to 25.
             [11] = slot => Set(slot.GetComponentInChildren<BeautifulGoddessFreeSpinManager>(true), "m_Numbers", Enumerable.Range(2, 24).Select(count => Resources.Load<Sprite>("Plus" + count)).ToArray()),
             // FortuneFullmoonBridge: the roulette's ten multiplier symbols.
@@ -289,6 +360,10 @@ namespace Player
             {
                 var roulette = slot.GetComponentInChildren<FortuneFullmoonBridgeRouletteManager>(true);
                 roulette.RouletteSymbols = Children(roulette.gameObject, "RouletteSymbol", 10).Select(Add<FortuneFullmoonBridgeRouletteSymbols>).ToArray();
+                // The stacked wild's effect of each reel, in the base game and in free spins (made from their templates at Start).
+                var stack = slot.GetComponentInChildren<FortuneFullmoonBridgeStackReelManager>(true);
+                Set(stack, "StackReelEffects", new GameObject[ReelCount]);
+                Set(stack, "StackReelBonusEffects", new GameObject[ReelCount]);
             },
             // GoldenFrog: the jackpot popup's winner banner of each of the five jackpots, each shown 2 s.
             [20] = slot =>
@@ -300,6 +375,27 @@ namespace Player
                 var freeSpins = slot.GetComponentInChildren<GoldenFrogFreeSpinManager>(true);
                 Set(freeSpins, "FreeSpinsNum", new[] { 8, 15, 25 }.Select(count => Resources.Load<Sprite>("FreeSpins" + count)).ToArray());
                 Set(freeSpins, "AddFreeSpinsNum", new[] { 8, 15, 25 }.Select(count => Resources.Load<Sprite>("AddFreeSpins" + count)).ToArray());
+                // The stacked wild's effect of each reel (made from its template at Start).
+                Set(slot.GetComponentInChildren<GoldenFrogStackReelManager>(true), "StackReelEffects", new GameObject[ReelCount]);
+            },
+            // FortuneLanternFestival: the pick mode's marker row of each of the five pots (three marks each), its twelve picks
+            // (each with a cake of each pot) and the winner banners of pots 2 to 4.
+            [18] = slot =>
+            {
+                var jackpots = slot.GetComponentInChildren<FortuneLanternFestivalJackpotManager>(true);
+                Set(jackpots, "Markers", Children(jackpots.gameObject, "Marker", 5).Select(marker =>
+                {
+                    var markers = Add<FortuneLanternFestivalMarkers>(marker);
+                    Set(markers, "m_MyMarkers", Enumerable.Range(0, 3).Select(mark => Make("Mark" + mark, marker, false)).ToArray());
+                    return markers;
+                }).ToArray());
+                Set(jackpots, "Picks", Children(jackpots.gameObject, "Pick", 12).Select(pick =>
+                {
+                    var picks = Add<FortuneLanternFestivalJackpotPicks>(pick);
+                    picks.m_JackpotCakes = new FortuneLanternFestivalJackpotPicks.PickCakes[5];
+                    return picks;
+                }).ToArray());
+                Set(jackpots, "m_Winners", Enumerable.Range(0, 3).Select(winner => Make("Winner" + winner, jackpots.gameObject, false)).ToArray());
             },
             // GreatFortuneFirecracker: the five jackpot counters, and the free spins' bet box effect of each level (0 to 3).
             [17] = slot =>
@@ -307,6 +403,30 @@ namespace Player
                 Set(slot.GetComponent<GreatFortuneFirecrackerSlotManager>(), "JackpotTexts", Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray());
                 var freeSpins = slot.GetComponentInChildren<GreatFortuneFirecrackerFreeSpinManager>(true);
                 Set(freeSpins, "m_BetBoxEffect", Children(freeSpins.gameObject, "BetBoxEffect", 4));
+                // The jackpot meter's idle effect: its two particle systems.
+                var trigger = slot.GetComponentInChildren<GreatFortuneFirecrackerJackpotTrigger>(true);
+                var idle = Make("ParticleIdleEffect", trigger.gameObject);
+                foreach (var particles in Children(idle, "Particles", 2)) Add<ParticleSystem>(particles);
+                Set(trigger, "ParticleIdleEffect", idle);
+                // The pick round's fifteen coins, each made from the pick-up prefab (its faces: the closed coin, then each of the
+                // five pots), the marker row of each pot (three marks each), and each pot's result background and winner banner.
+                var jackpots = slot.GetComponentInChildren<GreatFortuneFirecrackerJackpotManager>(true);
+                var pickUp = Make("PickUp", jackpots.gameObject, false);
+                foreach (var face in Children(pickUp, "Face", 6)) { Add<Animator>(face); face.SetActive(false); }
+                Set(jackpots, "Coins", Children(jackpots.gameObject, "Coin", 15).Select(coin =>
+                {
+                    var pick = Add<GreatFortuneFirecrackerPickCoin>(coin);
+                    Set(pick, "PickUpPrefab", pickUp);
+                    return pick;
+                }).ToArray());
+                Set(jackpots, "Markers", Children(jackpots.gameObject, "Marker", 5).Select(marker =>
+                {
+                    var markers = Add<GreatFortuneFirecrackerMarker>(marker);
+                    Set(markers, "m_MyMarkers", Enumerable.Range(0, 3).Select(mark => Make("Mark" + mark, marker, false)).ToArray());
+                    return markers;
+                }).ToArray());
+                Set(jackpots, "JackpotResultPopupBG", Enumerable.Range(0, 5).Select(popup => Make("JackpotResultPopupBG" + popup, jackpots.gameObject, false)).ToArray());
+                Set(jackpots, "Winners", Enumerable.Range(0, 5).Select(winner => Make("Winner" + winner, jackpots.gameObject, false)).ToArray());
             },
             // MonkeyKing: the bonus choice opens on a bonus, with its three buttons and their normal and dimmed faces.
             [3] = slot =>
@@ -382,6 +502,19 @@ namespace Player
             bet.BtnBetUp.onClick.AddListener(bet.OnBetUp);
             bet.BtnBetDown = Add<Button>(Make("BtnBetDown", bet.gameObject));
             bet.BtnBetDown.onClick.AddListener(bet.OnBetDown);
+            // ---- h18: job 4, the machine's debug panel (SlotNDebug): its QA button, and a window of a toggle for each
+            // spin type it lists (named by the list's key, as the panel finds them) and "Custom", and a stop index field a reel.
+            var debugPanel = Make("SlotDebug", slotUI);
+            var debug = (SlotDebug)Add(debugPanel, "Slot" + id + "Debug");
+            debug.qaBtn = Add<Button>(Make("QA", debugPanel));
+            Add<Image>(debug.qaBtn.gameObject);
+            debug.window = Make("Window", debugPanel);
+            typeof(SlotDebug).GetMethod("AddList", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(debug, null);
+            var spinTypes = (IDictionary)typeof(SlotDebug).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(debug);
+            foreach (string key in spinTypes.Keys.Cast<string>().Concat(new[] { "Custom" }).ToArray()) Add<Toggle>(Make(key, debug.window));
+            spinTypes.Clear();
+            debug.customIndexs = Children(debug.window, "Index", machine.rowNum).Select(Add<InputField>).ToArray();
+            // ---- end h18
             slot.SetActive(true);
             slotUI.SetActive(true);
         }

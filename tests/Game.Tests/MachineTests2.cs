@@ -8,13 +8,13 @@ using Xunit;
 /// <summary>Machines 11 to 22 played from the program's start: the Player's scenes on the game server stand-in.</summary>
 public class MachineTests2 : IDisposable
 {
-    readonly GameServer.GameServer server = new GameServer.GameServer();
+    internal readonly GameServer.GameServer server = new GameServer.GameServer();
 
     public MachineTests2() { StandIn.Reset(); }
 
     public void Dispose() { StandIn.Reset(); }
 
-    static void Until(Func<bool> condition)
+    internal static void Until(Func<bool> condition)
     {
         Assert.True(StandIn.StepUntil(condition), string.Join("\n", StandIn.Exceptions));
     }
@@ -33,7 +33,7 @@ public class MachineTests2 : IDisposable
     /// spins with the slot debug's stop indexes that put symbol on the top row of every reel; checks that the
     /// reels show the server's strips at its stops (with no scatter shown), the win display its win and the profile its coins.
     /// </summary>
-    SlotCommon.SpinResponse EnterAndSpin(int id, int symbol = 3, int spinType = 0, Func<bool> shownWhilePaying = null)
+    internal SlotCommon.SpinResponse EnterAndSpin(int id, int symbol = 3, int spinType = 0, Func<bool> shownWhilePaying = null)
     {
         Player.Scenes.Register();
         PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
@@ -185,7 +185,7 @@ public class MachineTests2 : IDisposable
 
     /// <summary>
     /// The debug panel's "Scatter": the roulette stops on the server's multiplier and shows it, the free
-    /// spins are played on their own, and the coins end as the server's.
+    /// spins are played on their own, each paying its lines times it, and the coins end as the server's.
     /// </summary>
     [Fact]
     public void FortuneFullmoonBridgeSpinsTheRouletteAndPlaysItsFreeSpins()
@@ -200,6 +200,10 @@ public class MachineTests2 : IDisposable
         Assert.Equal("x" + won.BonusMultiplier, FortuneFullmoonBridgeRouletteManager.instance.BonusMultiText.text);
         Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.PlayedFreeSpin == 1 && BaseSlotManager.instance.SpinResult.FreeSpin == 0
             && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 20000), string.Join("\n", StandIn.Exceptions));
+        // Each free spin pays its lines times the roulette's multiplier.
+        var last = BaseSlotManager.instance.SpinResult;
+        Assert.True(last.NormalWin > 0);
+        Assert.Equal(last.Paylines.Sum(line => line.Win) * won.BonusMultiplier, last.TotalWin);
         Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }

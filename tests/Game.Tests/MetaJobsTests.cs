@@ -302,6 +302,11 @@ public class MetaJobsTests : IDisposable
     {
         var user = StartAndSignIn();
         var lobby = Object.FindObjectOfType<LobbyLogic>();
+        // No friends yet: the friends tab shows no one, and the friend text instead.
+        lobby.OnViewFriend();
+        Run(30);
+        Assert.Null(GameObject.Find("Lobby/FriendScrollView/Content/Item_LobbyFriend(Clone)"));
+        Assert.True(lobby.txtFriend.activeSelf);
         lobby.OnViewAllPlayer();
         Run(30);
         Assert.Equal("Mei", TextOf("Lobby/FriendScrollView/Content/Item_LobbyFriend(Clone)/UICommon_Profile1/Name/Name/Mask/NameText"));
@@ -332,6 +337,8 @@ public class MetaJobsTests : IDisposable
         lobby.OnViewFriend();
         Run(30);
         Assert.Contains("Jun", UserInfoManager.Friends.Select(f => f.Nickname));
+        // The friends tab lists the friend and the player asked.
+        Assert.Equal(new[] { "Mei", "Jun" }, new[] { 1, 2 }.Select(i => TextOf("Lobby/FriendScrollView/Content/Item_LobbyFriend(Clone)/UICommon_Profile" + i + "/Name/Name/Mask/NameText")));
 
         lobby.OnRemoveButtonClicked(Ask<PlayerProfile>(done => NetworkManager.instance.GetPlayerProfile(jun.Id, done)));
         Run(30);
@@ -361,6 +368,9 @@ public class MetaJobsTests : IDisposable
         var line = UIPopup_Chat.GetCurrentChannelMessage(before).Content;
         Assert.Equal("hello all", line.text_message);
         Assert.Equal(UserInfoManager.Profile.Nickname, line.nickname);
+        // The window's row for it shows who wrote it and what.
+        var row = Popup<UIPopup_Chat>().GetComponentsInChildren<Item_Chat>().Single(item => item.Index == before);
+        Assert.Equal(new[] { line.nickname, "hello all" }, row.GetComponentsInChildren<Text>().Select(text => text.text));
         Assert.Empty(StandIn.Exceptions);
     }
 }

@@ -137,6 +137,22 @@ public class MoreJobsTests : IDisposable
         var detail = UIManager.instance.OpenPopup<UIPopup_ViewHistory_Detail>(topic);
         Frames();
         Assert.Contains(detail.GetComponentsInChildren<Text>(), t => t.text == "How do I spin?");
+
+        // Support has answered it: the answer is shown and can be replied to.
+        Assert.Contains(detail.GetComponentsInChildren<Text>(), t => t.text == GameServer.GameServer.SupportAnswer);
+        Assert.True(Field<Button>(detail, "_btnReply").interactable);
+        detail.OnClick_BtnReply();
+        Frames();
+        var reply = UIManager.instance.GetPopupInst<UIPopup_Reply>();
+        Field<InputField>(reply, "_inputMessage").text = "Thanks!";
+        reply.OnEndEdit_Message();
+        reply.OnClick_BtnSend();
+        Frames();
+        Assert.Equal(topic.Id, user.Questions.Last().ReplyTopicId);
+        Assert.Equal("Thanks!", user.Questions.Last().QuestionMessage.Message);
+        Tap("UIManager/UIPopup_OneBtn/Dialog/Btn_OK");
+        Frames();
+        Assert.NotNull(UIManager.instance.GetPopupInst<UIPopup_FAQ>());
     }
 
     [Fact]

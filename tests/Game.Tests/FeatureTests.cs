@@ -1,0 +1,195 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The machines' own features (slots 1 to 10), asked for through their debug panels' spin types, from the program's start.</summary>
+public class FeatureTests : IDisposable
+{
+    readonly GameServer.GameServer server = new GameServer.GameServer();
+
+    public FeatureTests() { StandIn.Reset(); }
+
+    public void Dispose() { StandIn.Reset(); }
+
+    static void Until(Func<bool> condition)
+    {
+        Assert.True(StandIn.StepUntil(condition, 20000), string.Join("\n", StandIn.Exceptions));
+    }
+
+    static void Tap(string path)
+    {
+        var go = GameObject.Find(path);
+        var toggle = go.GetComponents<Toggle>().FirstOrDefault();
+        if (toggle != null) toggle.isOn = !toggle.isOn; else go.GetComponents<Button>().First().onClick.Invoke();
+    }
+
+    static bool Ready { get { return BaseSlotManager.instance != null && BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.READY; } }
+
+    /// <summary>Whether the last free spin was played and the machine is back to its normal spins.</summary>
+    static bool FreeSpinsOver
+    {
+        get { return BaseSlotManager.instance.SpinResult.PlayedFreeSpin == 1 && BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready; }
+    }
+
+    long ServerCoin { get { return server.Users.Single(user => user.Online).Coin; } }
+
+    /// <summary>Starts the program, consents and enters machine id from the lobby at its first bet.</summary>
+    void Enter(int id)
+    {
+        Player.Scenes.Register();
+        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
+        SceneManager.LoadScene(0);
+        Until(() => GameObject.Find("UIManager/UIPopup_GDPR") != null || LobbyLogic.instance != null);
+        if (GameObject.Find("UIManager/UIPopup_GDPR") != null)
+        {
+            Tap("UIManager/UIPopup_GDPR/toggles0");
+            Tap("UIManager/UIPopup_GDPR/button");
+        }
+        Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY
+            && LobbyLogic.instance != null && LobbyLogic.instance.Thumbnails.Count > 0);
+        // A tap on the slot's thumbnail downloads its bundle first; the download mark goes once it is loaded.
+        var thumbnail = LobbyLogic.instance.Thumbnails.Single(t => t.GetInfo.Id == id);
+        thumbnail.ImageButton.onClick.Invoke();
+        Until(() => AssetBundleManager.instance.IsCachedAsset(id.ToString("slot000"), 0) && !thumbnail.Download.activeSelf);
+        thumbnail.ImageButton.onClick.Invoke();
+        Until(() => GameObject.Find("UIManager/UIPopup_Slotbetting/Dialog/Bet0") != null);
+        Tap("UIManager/UIPopup_Slotbetting/Dialog/Bet0");
+        Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT && Ready);
+    }
+
+    /// <summary>Spins once with the debug panel's spin type (its choice's value), then sets it back to "Normal"; returns the answer.</summary>
+    SlotCommon.SpinResponse SpinWith(int spinType)
+    {
+        var before = BaseSlotManager.instance.SpinResult;
+        BaseSlotManager.instance.SetSpinType(spinType);
+        SpinButton.instance.OnPointerClick(null);
+        Until(() => BaseSlotManager.instance.SpinResult != before);
+        BaseSlotManager.instance.SetSpinType(0);
+        return BaseSlotManager.instance.SpinResult;
+    }
+
+    /// <summary>
+    /// Plays out the free spins won by a spin with the debug panel's "Scatter" (1): returns that answer and the
+    /// free spins' total won as the server answered them, after checking that as many were played as won (with those won in them) and the coins are the server's.
+    /// </summary>
+    (SlotCommon.SpinResponse trigger, long won) PlayFreeSpins(Action whileEntering = null)
+    {
+        var trigger = SpinWith(1);
+        Assert.True(trigger.ScatterCount >= 3);
+        if (whileEntering != null) whileEntering();
+        Until(() => BaseSlotManager.instance.IsFreeSpinMode);
+        var answers = new System.Collections.Generic.HashSet<SlotCommon.SpinResponse>();
+        Until(() => { answers.Add(BaseSlotManager.instance.SpinResult); return FreeSpinsOver; });
+        answers.Remove(trigger);
+        // Three scatters in a free spin add free spins to the round.
+        Assert.Equal(trigger.FreeSpin + answers.Sum(answer => answer.NewFreeSpin), answers.Count);
+        Assert.Equal(ServerCoin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+        return (trigger, answers.Sum(answer => answer.TotalWin));
+    }
+
+    /// <summary>DragonBall's "Scatter": 10 free spins on its nine reels, whose wins the machine totals as the server paid them.</summary>
+    [Fact]
+    public void DragonBallPlaysItsFreeSpins()
+    {
+        Enter(7);
+        var (trigger, won) = PlayFreeSpins();
+        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, trigger.FreeSpin);
+        Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
+    }
+
+    /// <summary>
+    /// CutieCat's "Scatter": its popup offers three choices of free spins; the chosen one is sent to the
+    /// server, whose answer sets the free spins played, and the round's wins are totalled as the server paid them.
+    /// </summary>
+    [Fact]
+    public void CutieCatPlaysTheFreeSpinsChosenInItsPopup()
+    {
+        Enter(9);
+        var (trigger, won) = PlayFreeSpins(() =>
+        {
+            Until(() => GameObject.Find("Slot9/CutieCatPopupManager/IntroPopup0") != null);
+            CutieCatPopupManager.a.SelectedPopup((int)CutieCatPopupManager.PopupType.SELECT_SPIN_12);
+            Until(() => BaseSlotManager.instance.IsFreeSpinMode);
+            Assert.Equal(CutieCatPopupManager.a.GetFreeSpins(), BaseSlotManager.instance.SpinResult.FreeSpin);
+        });
+        Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
+    }
+
+    /// <summary>FortuneIngots' "Scatter": 10 free spins with their own panels, played out.</summary>
+    [Fact]
+    public void FortuneIngotsPlaysItsFreeSpins()
+    {
+        Enter(1);
+        var (trigger, won) = PlayFreeSpins();
+        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, trigger.FreeSpin);
+    }
+
+    /// <summary>
+    /// FortuneIngots' "Jackpot7" (4): seven jackpot symbols pay the third of its five jackpots as it is shown; the
+    /// jackpot overlay shows the win and count, the seven symbols' panel is lit, and the win is paid into the coins.
+    /// </summary>
+    [Fact]
+    public void FortuneIngotsPaysTheJackpotOfItsSymbolsCount()
+    {
+        Enter(1);
+        long shown = UserInfoManager.instance.GetMultiPot(SlotBet.instance.TotalBet, server.Slots[0].Pot)[2];
+        long coinBefore = UserInfoManager.Point.Coin;
+        var answer = SpinWith(4);
+        Assert.Equal((7, shown), (answer.JackpotCount, answer.JackpotWin));
+        Until(() => GameObject.Find("Slot1/JackpotManager/MultipotUI") != null);
+        Assert.Equal(answer.JackpotWin.ToString("#,0"), GameObject.Find("Slot1/JackpotManager/multipotUIText").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.Equal("7 JACKPOT", GameObject.Find("Slot1/JackpotManager/multipotUINumText").GetComponent<TMPro.TextMeshProUGUI>().text);
+        Assert.NotNull(GameObject.Find("Slot1/FortuneIngotsJackpotManager/JackpotWin2"));
+        Until(() => Ready);
+        Assert.Equal(coinBefore - SlotBet.instance.TotalBet + answer.TotalWin, answer.Coin);
+        Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    /// <summary>
+    /// DragonBall's "Jackpot8" (6): eight jackpot symbols pay the fourth of its five jackpots as it is shown; its
+    /// popup of eight and win panel open with the win's text, and the win is paid into the coins.
+    /// </summary>
+    [Fact]
+    public void DragonBallPaysTheJackpotOfItsSymbolsCount()
+    {
+        Enter(7);
+        long shown = UserInfoManager.instance.GetMultiPot(SlotBet.instance.TotalBet, server.Slots[6].Pot)[3];
+        long coinBefore = UserInfoManager.Point.Coin;
+        var answer = SpinWith(6);
+        Assert.Equal((8, shown), (answer.JackpotCount, answer.JackpotWin));
+        Until(() => GameObject.Find("Slot7/DBJackpotManager/JackpotWinText") != null);
+        Assert.NotNull(GameObject.Find("Slot7/DBJackpotManager/Jackpot8"));
+        Assert.NotNull(GameObject.Find("Slot7/DBJackpotManager/JackpotWin3"));
+        Assert.Equal(answer.JackpotWin.ToString("#,0"), GameObject.Find("Slot7/DBJackpotManager/JackpotWinText").GetComponent<TMPro.TextMeshPro>().text);
+        Until(() => Ready);
+        Assert.Equal(coinBefore - SlotBet.instance.TotalBet + answer.TotalWin, answer.Coin);
+        Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    /// <summary>
+    /// DragonBall's "Respin" (8): the answer holds the reels its overlay marks, and the machine spins again on its own,
+    /// with those reels kept; the coins end as the server's.
+    /// </summary>
+    [Fact]
+    public void DragonBallRespinsKeepingTheHeldReels()
+    {
+        Enter(7);
+        var won = SpinWith(8);
+        Assert.Equal(1, won.Respin);
+        int[] held = Enumerable.Range(0, 9).Where(reel => won.Overlay[0, reel] != 0).ToArray();
+        Assert.Contains(0, held);
+        Until(() => BaseSlotManager.instance.SpinResult != won && Ready);
+        var again = BaseSlotManager.instance.SpinResult;
+        Assert.Equal(0, again.Respin);
+        Assert.Equal(held.Select(reel => won.ReelStop[reel]), held.Select(reel => again.ReelStop[reel]));
+        Assert.Equal(again.Coin, ServerCoin);
+        Assert.Equal(again.Coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+}
