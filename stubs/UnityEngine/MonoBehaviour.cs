@@ -9,6 +9,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal bool awoken, started;
+        /// <summary>The arrays the component's own code made, before a scene or prefab set any.</summary>
+        [NonSerialized] internal Dictionary<string, object> codeArrays;
         [NonSerialized] internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
         public bool useGUILayout { get; set; }

@@ -145,6 +145,7 @@ namespace UnityEngine
         {
             if (!(c is MonoBehaviour mb)) return;
             behaviours.Add(mb);
+            KeepCodeArrays(mb);
             if (Live(mb)) Awaken(mb);
         }
         static void Awaken(MonoBehaviour mb)
@@ -212,6 +213,11 @@ namespace UnityEngine
             for (var t = type; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
                 foreach (var f in t.GetFields(All | BindingFlags.DeclaredOnly)) if (IsSerialized(f)) yield return f;
         }
+        static void KeepCodeArrays(MonoBehaviour mb)
+        {
+            mb.codeArrays = new Dictionary<string, object>();
+            foreach (var f in SerializedFields(mb.GetType())) if (f.FieldType.IsArray) mb.codeArrays[f.Name] = f.GetValue(mb);
+        }
         const int PlaceholderDepth = 2;
         static void FillPlaceholders(MonoBehaviour mb)
         {
@@ -219,8 +225,10 @@ namespace UnityEngine
             foreach (var f in SerializedFields(mb.GetType()))
             {
                 var type = f.FieldType;
-                // An array the code made with a length holds what the prefab set in it: its empty slots get placeholders.
-                if (type.IsArray && type.GetArrayRank() == 1 && f.GetValue(mb) is Array arr && typeof(Object).IsAssignableFrom(type.GetElementType()) && !type.GetElementType().IsAbstract)
+                // An array the code made with a length holds what the prefab set in it: its empty slots get
+                // placeholders. An array a scene or prefab set is left as it was set.
+                if (type.IsArray && type.GetArrayRank() == 1 && f.GetValue(mb) is Array arr && mb.codeArrays != null
+                    && mb.codeArrays.TryGetValue(f.Name, out var own) && ReferenceEquals(own, arr) && typeof(Object).IsAssignableFrom(type.GetElementType()) && !type.GetElementType().IsAbstract)
                     for (int i = 0; i < arr.Length; i++)
                         if (!(arr.GetValue(i) as Object)) arr.SetValue(Placeholder(type.GetElementType(), f.Name + i, mb.go), i);
                 if (!typeof(Object).IsAssignableFrom(type) || type.IsAbstract || f.GetValue(mb) as Object) continue;
@@ -299,6 +307,7 @@ namespace UnityEngine
             clone.name = srcGo.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
+            foreach (var copy in map.Values) if (copy is MonoBehaviour cmb) KeepCodeArrays(cmb);
             var t = clone.transform;
             if (parent != null) t.SetParent(parent, worldSpace);
             else { clone.SetSceneRecursive(SceneForNewObjects); RootAdded(clone); }
