@@ -116,7 +116,7 @@ namespace GameServer
                 room = new Room(roomName ?? Guid.NewGuid().ToString(), properties);
                 rooms.Add(room);
                 roomCapacity[room] = createOptions.MaxPlayers;
-                SeatOthers(room); // h18
+                SeatOthers(room);
             }
             else if (room == null)
             {
@@ -138,7 +138,7 @@ namespace GameServer
             foreach (var room in rooms.Where(r => r.Players.Contains(client.Player)).ToArray())
             {
                 room.Players.Remove(client.Player);
-                if (room.PlayerCount == (seated.ContainsKey(room) ? seated[room].Count : 0)) { rooms.Remove(room); roomCapacity.Remove(room); seated.Remove(room); } // h18: left to the others
+                if (room.PlayerCount == (seated.ContainsKey(room) ? seated[room].Count : 0)) { rooms.Remove(room); roomCapacity.Remove(room); seated.Remove(room); } // left to the others
             }
             slotOf.Remove(client);
         }
@@ -235,7 +235,7 @@ namespace GameServer
                     new JObject { ["gp_name"] = PiggyOffer.Name, ["type"] = 8, ["cosumable"] = 1 },
                 },
                 ["bankrupt_offer"] = JArray.FromObject(BankruptOffers),
-                // h17: the tickets bought since the last status are drawn; the drawn ones not yet collected.
+                // the tickets bought since the last status are drawn; the drawn ones not yet collected.
                 ["lottery_draw_result"] = JArray.FromObject(DrawLottery(user)),
                 // The daily bonus wheel, once a day.
                 ["wheel_info"] = user.LastWheel.Date == DateTime.UtcNow.Date ? null : new JObject { ["Price"] = JArray.FromObject(WheelPrices) },
@@ -329,7 +329,7 @@ namespace GameServer
                     return Other(request.Int(MessageCode.EXTERN_USER_ID), other =>
                     {
                         other.Likes++;
-                        LikeBack(client, user, other); // h18
+                        LikeBack(client, user, other);
                         return Ok(code, MessageCode.LIKE_USER_DATETIME, new JObject { ["date_time"] = DateTime.UtcNow.ToString("o") }.ToString(Formatting.None));
                     });
                 case OperationCode.UpdateFacebookUserInfo:
@@ -573,8 +573,8 @@ namespace GameServer
             user.Coin += outcome.TotalWin + outcome.PaidBeside;
             user.PiggyBalance += bet / 100;
             slot.Pot += bet / 100;
-            if (!freeSpin && !bankruptSpin && !respin) user.Exp += bet; // h18: exp comes with the coins bet; free spins earn none
-            // h18: each level reached pays its reward, LevelUpCoin a level, beside the spin's win.
+            if (!freeSpin && !bankruptSpin && !respin) user.Exp += bet; // exp comes with the coins bet; free spins earn none
+            // each level reached pays its reward, LevelUpCoin a level, beside the spin's win.
             var levelUpRewards = new JArray();
             while (user.Exp >= user.ExpToNextLevel)
             {
@@ -612,7 +612,7 @@ namespace GameServer
             foreach (var field in outcome.Own) result[field.Key] = field.Value;
             var answer = Ok(OperationCode.Spin, MessageCode.SPIN, result.ToString(Formatting.None));
             answer[(byte)MessageCode.ASSETS] = new JObject { ["coin"] = user.Coin }.ToString(Formatting.None);
-            OthersSpin(client, slot); // h18
+            OthersSpin(client, slot);
             if (slotOf.ContainsKey(client))
                 client.SendEvent((byte)EventCode.SLOT_PROGRESSIVE, new Dictionary<byte, object> { { (byte)MessageCode.SLOT_PROGRESSIVE, slot.Pot } });
             return answer;
@@ -631,7 +631,7 @@ namespace GameServer
 
         private SlotJackpotInfo[] JackpotInfoList()
         {
-            // h18: each machine's one progressive jackpot, its pot (type 2 shows one, JackpotProgressive.Init).
+            // each machine's one progressive jackpot, its pot (type 2 shows one, JackpotProgressive.Init).
             return Slots.Select(slot => new SlotJackpotInfo { slotId = slot.Id, linkedId = 0, mJackpotType = 2, lobbyRoomType = (int)ELobbyRoomType.NORMAL, JackpotBalanceList = new[] { slot.Pot }, OldJackpotBalanceList = new[] { slot.Pot } }).ToArray();
         }
 

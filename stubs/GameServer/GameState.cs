@@ -47,7 +47,7 @@ namespace GameServer
         public int BankruptSpins;
         public long BankruptBet;
         public long BankruptAccCoin;
-        /// <summary>h17: lottery tickets bought and not yet drawn; drawn tickets not yet collected.</summary>
+        /// <summary>lottery tickets bought and not yet drawn; drawn tickets not yet collected.</summary>
         public readonly List<LotteryReceipt> LotteryTickets = new List<LotteryReceipt>();
         public readonly List<LotteryDrawResult> LotteryResults = new List<LotteryDrawResult>();
         public bool PushOn = true;

@@ -1,4 +1,4 @@
-// Stand-in of the game server (h17): the lottery. A ticket is six distinct numbers from 1 to 38 and costs
+// Stand-in of the game server: the lottery. A ticket is six distinct numbers from 1 to 38 and costs
 // coins; the tickets bought are drawn together at the next lobby status (sign-in, or back from a slot),
 // which carries the drawn tickets until they are collected; a collect pays each ticket's prize once.
 using System.Collections.Generic;

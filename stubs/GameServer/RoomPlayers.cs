@@ -1,4 +1,4 @@
-// Stand-in of the game server (h18): the server's other players in a slot room, as the client reads them from
+// Stand-in of the game server: the server's other players in a slot room, as the client reads them from
 // Photon (NetworkManager.PhotonPlayerToPlayerProfile, GameManager.OnRoomPlayerPropertyChanged / OnEventLike).
 using System;
 using System.Collections.Generic;

@@ -8,13 +8,12 @@ namespace Player
     {
         public static void Register()
         {
-            // ---- h18: jobs 5-7
+            // ---- jobs 5-7
             // The profile card's friend button faces (UICommon_Profile shows the fourth once a like is sent).
             StandIn.RegisterPrefab("UICommon_Profile", go => SetField(go.GetComponent<UICommon_Profile>(), "imgFriendBtn", new Sprite[4]));
             // The friend button's disappear animator starts in its one state (UICommon_Profile reads its clip's length once shown).
             StandIn.RegisterPrefab("Profile_FriendBtn", go => go.transform.Find("friend_icon_disappear").GetComponent<Animator>().Play("friend_icon_disappear"));
-            // ---- end h18
-            // ---- h14: jobs 17-26
+            // ---- jobs 17-26
             StandIn.RegisterPrefab("SpecialBonus", go => SetField(go.GetComponent<SpecialBonus>(), "_specialbtnImg", new Sprite[2]));
             StandIn.RegisterPrefab("UIPopup_News", go =>
             {
@@ -37,8 +36,7 @@ namespace Player
                 scroll.item = Resources.Load<GameObject>("Item_FAQ").GetComponent<Item_FAQ>(); // a prefab: a blank placeholder
                 SetField(go.GetComponent<UIPopup_FAQ>(), "_scroll", scroll);
             });
-            // ---- end h14
-            // ---- h13: jobs 8-16
+            // ---- jobs 8-16
             StandIn.RegisterPrefab("UIPopup_Piggybank", go => go.GetComponent<UIPopup_Piggybank>().Piggy = new Sprite[2]);
             // The shop's product template holds its bonus-percent text inside a badge (UIPopup_Buy hides slot 0's badge).
             StandIn.RegisterPrefab("UIPopup_Buy", go =>
@@ -50,8 +48,7 @@ namespace Player
             // The picture list's row prefab is a row of five pictures.
             StandIn.RegisterPrefab("UIPopup_ProfileSelectPicture", go =>
                 go.transform.Find("Dialog/ScrollRect").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>().item = go.transform.Find("Dialog/ScrollRect/item").GetComponent<Item_SelectPicture>());
-            // ---- end h13
-            // ---- h21: jobs 8-26, loose ends
+            // ---- jobs 8-26, loose ends
             // The chat list's row prefab: a sender's name and the line written.
             StandIn.RegisterPrefab("UIPopup_Chat", go =>
             {
@@ -60,8 +57,7 @@ namespace Player
                 SetField(row.GetComponent<Item_Chat>(), "_txtMessage", row.transform.Find("Message").GetComponent<UnityEngine.UI.Text>());
                 go.transform.Find("Dialog/ChatArea/Scroll View").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>().item = row.GetComponent<Item_Chat>();
             });
-            // ---- end h21
-            // ---- h17: job 16
+            // ---- job 16
             // The number buttons' check marks start hidden.
             StandIn.RegisterPrefab("UIPopup_Lottery", go =>
             {
@@ -77,16 +73,15 @@ namespace Player
                     for (int mark = 1; mark <= 6; mark++) go.transform.Find("Dialog/paper/sel_line_" + line + "/sel_red0" + mark).gameObject.SetActive(false);
                 }
             });
-            // ---- end h17
         }
 
-        // h14: an Inspector value of a private [SerializeField] field
+        // an Inspector value of a private [SerializeField] field
         static void SetField(object target, string field, object value)
         {
             target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
         }
 
-        // h14: count children path0, path1, ... of a prefab, each holding a T
+        // count children path0, path1, ... of a prefab, each holding a T
         static T[] Parts<T>(GameObject go, string path, int count) where T : Component
         {
             var parts = new T[count];

@@ -87,7 +87,7 @@ namespace Player
             Add<Animator>(win);
             Add<WinManager>(win);
             foreach (var panel in new[] { profilePanel, social, messageButton, game, win }) panel.SetActive(true);
-            // h17: the EventSystem a UI scene holds; a click selects the clicked object in it (UIPopup_Lottery reads it).
+            // the EventSystem a UI scene holds; a click selects the clicked object in it (UIPopup_Lottery reads it).
             Add<UnityEngine.EventSystems.EventSystem>(Make("EventSystem"));
         }
 
@@ -502,7 +502,7 @@ namespace Player
             bet.BtnBetUp.onClick.AddListener(bet.OnBetUp);
             bet.BtnBetDown = Add<Button>(Make("BtnBetDown", bet.gameObject));
             bet.BtnBetDown.onClick.AddListener(bet.OnBetDown);
-            // ---- h18: job 4, the machine's debug panel (SlotNDebug): its QA button, and a window of a toggle for each
+            // ---- job 4, the machine's debug panel (SlotNDebug): its QA button, and a window of a toggle for each
             // spin type it lists (named by the list's key, as the panel finds them) and "Custom", and a stop index field a reel.
             var debugPanel = Make("SlotDebug", slotUI);
             var debug = (SlotDebug)Add(debugPanel, "Slot" + id + "Debug");
@@ -514,7 +514,6 @@ namespace Player
             foreach (string key in spinTypes.Keys.Cast<string>().Concat(new[] { "Custom" }).ToArray()) Add<Toggle>(Make(key, debug.window));
             spinTypes.Clear();
             debug.customIndexs = Children(debug.window, "Index", machine.rowNum).Select(Add<InputField>).ToArray();
-            // ---- end h18
             slot.SetActive(true);
             slotUI.SetActive(true);
         }
