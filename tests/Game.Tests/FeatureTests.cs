@@ -1,9 +1,8 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
+using static PlayerRun;
 
 /// <summary>The machines' own features (slots 1 to 10), asked for through their debug panels' spin types, from the program's start.</summary>
 public class FeatureTests : IDisposable
@@ -14,19 +13,7 @@ public class FeatureTests : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    static void Until(Func<bool> condition)
-    {
-        Assert.True(StandIn.StepUntil(condition, 20000), string.Join("\n", StandIn.Exceptions));
-    }
-
-    static void Tap(string path)
-    {
-        var go = GameObject.Find(path);
-        var toggle = go.GetComponents<Toggle>().FirstOrDefault();
-        if (toggle != null) toggle.isOn = !toggle.isOn; else go.GetComponents<Button>().First().onClick.Invoke();
-    }
-
-    static bool Ready { get { return BaseSlotManager.instance != null && BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.READY; } }
+    static void Until(Func<bool> condition) { PlayerRun.Until(condition, 20000); }
 
     /// <summary>Whether the last free spin was played and the machine is back to its normal spins.</summary>
     static bool FreeSpinsOver
@@ -39,25 +26,9 @@ public class FeatureTests : IDisposable
     /// <summary>Starts the program, consents and enters machine id from the lobby at its first bet.</summary>
     void Enter(int id)
     {
-        Player.Scenes.Register();
-        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
-        SceneManager.LoadScene(0);
-        Until(() => GameObject.Find("UIManager/UIPopup_GDPR") != null || LobbyLogic.instance != null);
-        if (GameObject.Find("UIManager/UIPopup_GDPR") != null)
-        {
-            Tap("UIManager/UIPopup_GDPR/toggles0");
-            Tap("UIManager/UIPopup_GDPR/button");
-        }
-        Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY
-            && LobbyLogic.instance != null && LobbyLogic.instance.Thumbnails.Count > 0);
-        // A tap on the slot's thumbnail downloads its bundle first; the download mark goes once it is loaded.
-        var thumbnail = LobbyLogic.instance.Thumbnails.Single(t => t.GetInfo.Id == id);
-        thumbnail.ImageButton.onClick.Invoke();
-        Until(() => AssetBundleManager.instance.IsCachedAsset(id.ToString("slot000"), 0) && !thumbnail.Download.activeSelf);
-        thumbnail.ImageButton.onClick.Invoke();
-        Until(() => GameObject.Find("UIManager/UIPopup_Slotbetting/Dialog/Bet0") != null);
-        Tap("UIManager/UIPopup_Slotbetting/Dialog/Bet0");
-        Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT && Ready);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(id);
     }
 
     /// <summary>Spins once with the debug panel's spin type (its choice's value), then sets it back to "Normal"; returns the answer.</summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static PlayerRun;
 
 /// <summary>The features of machines 11 to 22 asked through their debug panels, played from the program's start (MachineTests2's way).</summary>
 public class FeatureTests2 : IDisposable
@@ -35,8 +36,8 @@ public class FeatureTests2 : IDisposable
         BaseSlotManager.instance.SetSpinType(2);
         SpinButton.instance.OnPointerClick(null);
         var manager = (SweetieGangxiSlotManager)BaseSlotManager.instance;
-        MachineTests2.Until(() => manager.ExtraRespinCount > 0);
-        MachineTests2.Until(() => manager.ExtraRespinCount == 0 && Ready);
+        Until(() => manager.ExtraRespinCount > 0);
+        Until(() => manager.ExtraRespinCount == 0 && Ready);
         StandIn.Step(60);
         var answer = (Slot12.SpinResponse)manager.SpinResult;
         Assert.True(answer.ExtraMultiSpin);
@@ -58,7 +59,7 @@ public class FeatureTests2 : IDisposable
         var before = BaseSlotManager.instance.SpinResult;
         BaseSlotManager.instance.SetSpinType(spinType);
         SpinButton.instance.OnPointerClick(null);
-        MachineTests2.Until(() => BaseSlotManager.instance.SpinResult != before && Ready);
+        Until(() => BaseSlotManager.instance.SpinResult != before && Ready);
         StandIn.Step(60);
         Assert.Empty(StandIn.Exceptions);
         return BaseSlotManager.instance.SpinResult;
@@ -132,17 +133,17 @@ public class FeatureTests2 : IDisposable
         BaseSlotManager.instance.SetSpinType(1);
         SpinButton.instance.OnPointerClick(null);
         var manager = (FortunePhoenixSlotManager)BaseSlotManager.instance;
-        MachineTests2.Until(() => Field<GameObject>(FortunePhoenixFreespinManager.instance, "BonusPopup").activeSelf);
+        Until(() => Field<GameObject>(FortunePhoenixFreespinManager.instance, "BonusPopup").activeSelf);
         FortunePhoenixFreespinManager.instance.SelectedPopup(1);
-        MachineTests2.Until(() => manager.IsFreeSpinMode);
+        Until(() => manager.IsFreeSpinMode);
         BaseSlotManager.instance.SetSpinType(1 << 6);
         // The block wild shown over the third reel, whose rows the expanded wild took (its top row 255, the others 254).
-        MachineTests2.Until(() => Field<GameObject[]>(FortunePhoenixWildManager.instance, "ExpandedWilds")[2] != null
+        Until(() => Field<GameObject[]>(FortunePhoenixWildManager.instance, "ExpandedWilds")[2] != null
             && Field<GameObject[]>(FortunePhoenixWildManager.instance, "ExpandedWilds")[2].activeSelf);
         var answer = (Slot16.SpinResponse)BaseSlotManager.instance.SpinResult;
         Assert.Equal(new[] { 0, 0, 1, 0, 0 }, answer.Bonus_ExtensionWild);
         Assert.Equal(new[] { 255, 254, 254 }, Enumerable.Range(1, 3).Select(row => BaseSlotMachine.instance.reels[2].symbols[row].GetCurrentIndex()));
-        MachineTests2.Until(() => Ready);
+        Until(() => Ready);
         Assert.True(answer.TotalWin > 0);
         Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
         Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 40000), string.Join("\n", StandIn.Exceptions));
@@ -221,12 +222,12 @@ public class FeatureTests2 : IDisposable
         for (int picked = 0; picked < 6; picked++)
         {
             // Each coin is picked once the pick mode's alarm is over.
-            MachineTests2.Until(() => ((GoldenTreeSlotManager)BaseSlotManager.instance).isPickmode && !Field<GameObject>(BaseJackpotManager.instance, "m_PickmodeAlarm").activeSelf);
+            Until(() => ((GoldenTreeSlotManager)BaseSlotManager.instance).isPickmode && !Field<GameObject>(BaseJackpotManager.instance, "m_PickmodeAlarm").activeSelf);
             coins[picked].SendMessage("OnMouseDown");
         }
-        MachineTests2.Until(() => Field<GameObject[]>(BaseJackpotManager.instance, "m_JackpotPopups")[2].activeSelf);
-        MachineTests2.Until(() => Field<GameObject[]>(BaseJackpotManager.instance, "Winners")[2].activeSelf);
-        MachineTests2.Until(() => Ready);
+        Until(() => Field<GameObject[]>(BaseJackpotManager.instance, "m_JackpotPopups")[2].activeSelf);
+        Until(() => Field<GameObject[]>(BaseJackpotManager.instance, "Winners")[2].activeSelf);
+        Until(() => Ready);
         StandIn.Step(60);
         var answer = (Slot15.SpinResponse)BaseSlotManager.instance.SpinResult;
         Assert.Equal(2, answer.pickMode.Type);
@@ -266,12 +267,12 @@ public class FeatureTests2 : IDisposable
         var coins = Field<GreatFortuneFirecrackerPickCoin[]>(BaseJackpotManager.instance, "Coins");
         for (int picked = 0; picked < 6; picked++)
         {
-            MachineTests2.Until(() => Field<bool>(coins[picked], "ready"));
+            Until(() => Field<bool>(coins[picked], "ready"));
             coins[picked].SendMessage("OnMouseDown");
         }
-        MachineTests2.Until(() => Field<GameObject[]>(BaseJackpotManager.instance, "JackpotResultPopupBG")[2].activeSelf);
-        MachineTests2.Until(() => Field<GameObject[]>(BaseJackpotManager.instance, "Winners")[2].activeSelf);
-        MachineTests2.Until(() => Ready);
+        Until(() => Field<GameObject[]>(BaseJackpotManager.instance, "JackpotResultPopupBG")[2].activeSelf);
+        Until(() => Field<GameObject[]>(BaseJackpotManager.instance, "Winners")[2].activeSelf);
+        Until(() => Ready);
         StandIn.Step(60);
         var answer = (Slot17.SpinResponse)BaseSlotManager.instance.SpinResult;
         Assert.Equal(2, answer.pickMode.Type);
@@ -283,5 +284,4 @@ public class FeatureTests2 : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
-    static bool Ready { get { return BaseSlotManager.instance != null && BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.READY; } }
 }

@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static PlayerRun;
 
 /// <summary>Job 16 (lottery: bet, receipt, result), from the program's start as the Player joins it.</summary>
 public class LotteryJobTests : IDisposable
@@ -13,11 +13,6 @@ public class LotteryJobTests : IDisposable
     public LotteryJobTests() { StandIn.Reset(); }
 
     public void Dispose() { StandIn.Reset(); }
-
-    static void Until(Func<bool> condition)
-    {
-        Assert.True(StandIn.StepUntil(condition), string.Join("\n", StandIn.Exceptions));
-    }
 
     /// <summary>What the Player's tap does: flips a Toggle, or a click selects a Button, then clicks it if interactable.</summary>
     static void Tap(string path)
@@ -34,13 +29,8 @@ public class LotteryJobTests : IDisposable
     [Fact]
     public void ATicketBoughtIsShownOnTheReceiptDrawnBackInTheLobbyAndItsPrizeCollected()
     {
-        Player.Scenes.Register();
-        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
-        SceneManager.LoadScene(0);
-        Until(() => GameObject.Find("UIManager/UIPopup_GDPR/toggles0") != null);
-        Tap("UIManager/UIPopup_GDPR/toggles0");
-        Tap("UIManager/UIPopup_GDPR/button");
-        Until(() => LobbyLogic.instance != null && LobbyLogic.instance.Thumbnails.Count > 0);
+        PlayerRun.Start(server);
+        SignIn();
         StandIn.Step(30);
         UIManager.instance.ClearPopupAll();
         var user = server.Users.Single(u => u.Online);
@@ -62,8 +52,7 @@ public class LotteryJobTests : IDisposable
         Tap("UIManager/UIPopup_LotteryReceipt/Dialog/Close");
 
         // Back from a slot, the lobby status carries the draw.
-        LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == 5).ImageButton.onClick.Invoke();
-        Until(() => AssetBundleManager.instance.IsCachedAsset("slot005", 0) && !LobbyLogic.instance.Thumbnails.Single(t => t.GetInfo.Id == 5).Download.activeSelf);
+        Download(5);
         GameManager.instance.EnterSlotScene(5);
         Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT);
         GameManager.instance.BackToLobby();

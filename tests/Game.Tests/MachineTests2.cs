@@ -1,9 +1,8 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
+using static PlayerRun;
 
 /// <summary>Machines 11 to 22 played from the program's start: the Player's scenes on the game server stand-in.</summary>
 public class MachineTests2 : IDisposable
@@ -14,20 +13,6 @@ public class MachineTests2 : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    internal static void Until(Func<bool> condition)
-    {
-        Assert.True(StandIn.StepUntil(condition), string.Join("\n", StandIn.Exceptions));
-    }
-
-    static void Tap(string path)
-    {
-        var go = GameObject.Find(path);
-        var toggle = go.GetComponents<Toggle>().FirstOrDefault();
-        if (toggle != null) toggle.isOn = !toggle.isOn; else go.GetComponents<Button>().First().onClick.Invoke();
-    }
-
-    static bool Ready { get { return BaseSlotManager.instance != null && BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.READY; } }
-
     /// <summary>
     /// As MachineTests: starts the program, consents, enters machine id from the lobby at its first bet, steps the bet up and
     /// spins with the slot debug's stop indexes that put symbol on the top row of every reel; checks that the
@@ -35,25 +20,9 @@ public class MachineTests2 : IDisposable
     /// </summary>
     internal SlotCommon.SpinResponse EnterAndSpin(int id, int symbol = 3, int spinType = 0, Func<bool> shownWhilePaying = null)
     {
-        Player.Scenes.Register();
-        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
-        SceneManager.LoadScene(0);
-        Until(() => GameObject.Find("UIManager/UIPopup_GDPR") != null || LobbyLogic.instance != null);
-        if (GameObject.Find("UIManager/UIPopup_GDPR") != null)
-        {
-            Tap("UIManager/UIPopup_GDPR/toggles0");
-            Tap("UIManager/UIPopup_GDPR/button");
-        }
-        Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY
-            && LobbyLogic.instance != null && LobbyLogic.instance.Thumbnails.Count > 0);
-        LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == id).ImageButton.onClick.Invoke();
-        Until(() => AssetBundleManager.instance.IsCachedAsset(id.ToString("slot000"), 0));
-
-        // Once present, a tap opens the bet choice; its first bet enters the machine.
-        LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == id).ImageButton.onClick.Invoke();
-        Until(() => GameObject.Find("UIManager/UIPopup_Slotbetting/Dialog/Bet0") != null);
-        Tap("UIManager/UIPopup_Slotbetting/Dialog/Bet0");
-        Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT && Ready);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(id);
         long betBefore = SlotBet.instance.TotalBet;
         SlotBet.instance.BtnBetUp.onClick.Invoke();
         Assert.NotEqual(betBefore, SlotBet.instance.TotalBet);

@@ -2,9 +2,9 @@ using System;
 using System.Linq;
 using PRIVORA.Data;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static PlayerRun;
 using Object = UnityEngine.Object;
 
 /// <summary>
@@ -25,20 +25,11 @@ public class MetaJobsTests : IDisposable
     /// wheel that opens on the first lobby entry spins by itself and closes.</summary>
     GameServer.User StartAndSignIn(bool waitForWheel = true)
     {
-        Player.Scenes.Register();
-        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
-        SceneManager.LoadScene(0);
-        Until(() => GameObject.Find("UIManager/UIPopup_GDPR/toggles0") != null);
-        Tap("UIManager/UIPopup_GDPR/toggles0");
-        Tap("UIManager/UIPopup_GDPR/button");
-        Until(() => Object.FindObjectOfType<LobbyLogic>() != null && Popup<UIPopup_DailyBonusWheel>() != null);
+        PlayerRun.Start(server);
+        SignIn();
+        Until(() => Popup<UIPopup_DailyBonusWheel>() != null);
         if (waitForWheel) Until(() => Popup<UIPopup_DailyBonusWheel>() == null);
         return server.Users.Single(u => u.Id == UserInfoManager.LoginInfo.Id);
-    }
-
-    static void Until(Func<bool> condition)
-    {
-        Assert.True(StandIn.StepUntil(condition), string.Join("\n", StandIn.Exceptions));
     }
 
     static T Popup<T>() where T : UIPopup { return UIManager.instance.GetPopupInst<T>(); }

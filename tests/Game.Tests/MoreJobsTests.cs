@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static PlayerRun;
 
 /// <summary>Jobs 17 to 26 (the popups and meta features), from the program's start as the Player runs it.</summary>
 public class MoreJobsTests : IDisposable
@@ -24,9 +25,7 @@ public class MoreJobsTests : IDisposable
     /// <summary>Starts as the Player does, agrees to the consent popup and waits for the lobby; the login popups are closed.</summary>
     private GameServer.User StartAndSignIn()
     {
-        Player.Scenes.Register();
-        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server = new GameServer.GameServer());
-        SceneManager.LoadScene(0);
+        PlayerRun.Start(server = new GameServer.GameServer());
         return AgreeAndEnterTheLobby();
     }
 
@@ -41,11 +40,6 @@ public class MoreJobsTests : IDisposable
         UIManager.instance.ClearPopupAll();
         StandIn.Step(10);
         return server.Users.Single(u => u.Online);
-    }
-
-    private static void Until(Func<bool> condition)
-    {
-        Assert.True(StandIn.StepUntil(condition), string.Join("\n", StandIn.Exceptions));
     }
 
     /// <summary>Runs frames as the Player does after a command, and checks the game's code threw nothing.</summary>

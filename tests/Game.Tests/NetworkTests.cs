@@ -6,6 +6,7 @@ using PRIVORA.Data;
 using PRIVORA.Protocol;
 using UnityEngine;
 using Xunit;
+using static PlayerRun;
 
 /// <summary>The client's NetworkManager, as the program sets it up, talking to the game server stand-in through Photon's.</summary>
 public class NetworkTests : IDisposable
@@ -22,17 +23,11 @@ public class NetworkTests : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    /// <summary>Runs frames until the answer is in; a failure names what the game's code threw meanwhile.</summary>
-    static void Answered(Func<bool> arrived)
-    {
-        Assert.True(StandIn.StepUntil(arrived), string.Join("\n", StandIn.Exceptions));
-    }
-
     static void SignIn()
     {
         bool? signedIn = null;
         NetworkManager.InitializeLogin(true, false, (success, json) => signedIn = success);
-        Answered(() => signedIn != null);
+        Until(() => signedIn != null);
         Assert.True(signedIn);
     }
 
@@ -54,13 +49,13 @@ public class NetworkTests : IDisposable
         SignIn();
         UserMail[] mails = null;
         NetworkManager.instance.GetUserMailList(list => mails = list);
-        Answered(() => mails != null);
+        Until(() => mails != null);
         var mail = mails.First(m => m.Type == (int)UserMail.INBOX_TYPE.INBOX_COIN);
 
         var answers = new List<(int code, long coin)>();
         NetworkManager.instance.RecieveCoinToMail(mail.Id, false, (code, coin) => answers.Add((code, coin)));
         NetworkManager.instance.RecieveCoinToMail(mail.Id, false, (code, coin) => answers.Add((code, coin)));
-        Answered(() => answers.Count == 2);
+        Until(() => answers.Count == 2);
 
         Assert.Equal((ReturnCode.SUCCESS, UserInfoManager.Point.Coin + mail.Data), answers[0]);
         Assert.NotEqual(ReturnCode.SUCCESS, answers[1].code);
@@ -79,7 +74,7 @@ public class NetworkTests : IDisposable
         var slot = UserInfoManager.instance.NormalSlotInfoList.First(s => s.Id == 1);
         Newtonsoft.Json.Linq.JToken detail = null;
         NetworkManager.EnterSlot(slot.Uuid, false, json => detail = json);
-        Answered(() => detail != null);
+        Until(() => detail != null);
         Assert.Equal(NetworkManager.Status.IN_SLOT, NetworkManager.instance.State);
         Assert.Equal(slot.Uuid, (string)detail["uuid"]);
 
@@ -88,7 +83,7 @@ public class NetworkTests : IDisposable
         int[] stops = detail["reel"].Select(strip => (strip.Values<int>().ToList().IndexOf(0) + strip.Count() - 1) % strip.Count()).ToArray();
         Slot1.SpinResponse result = null;
         NetworkManager.instance.Spin<Slot1.SpinResponse>(slot.Uuid, bet, 0, null, 0, response => result = response, stops);
-        Answered(() => result != null);
+        Until(() => result != null);
 
         Assert.Equal(stops, result.ReelStop);
         var topLine = result.Paylines.Single(line => line.Line == 0);

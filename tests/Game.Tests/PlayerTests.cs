@@ -2,8 +2,8 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
+using static PlayerRun;
 
 /// <summary>Jobs 1 and 2 from the program's start: the Player's scenes on the server stand-in, as a new user plays them.</summary>
 public class PlayerTests : IDisposable
@@ -13,33 +13,15 @@ public class PlayerTests : IDisposable
     public PlayerTests()
     {
         StandIn.Reset();
-        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
-        Player.Scenes.Register();
-        SceneManager.LoadScene(0);
+        PlayerRun.Start(server);
     }
 
     public void Dispose() { StandIn.Reset(); }
 
-    /// <summary>Runs frames until the condition holds; a failure names what the game's code threw meanwhile.</summary>
-    static void Until(Func<bool> condition)
-    {
-        Assert.True(StandIn.StepUntil(condition), string.Join("\n", StandIn.Exceptions));
-    }
-
-    /// <summary>Job 1: the guest sign-in, the consent popup agreed to, and the lobby.</summary>
-    void SignInToTheLobby()
-    {
-        Until(() => GameObject.Find("UIManager/UIPopup_GDPR/button") != null);
-        GameObject.Find("UIManager/UIPopup_GDPR/toggles0").GetComponent<Toggle>().isOn = true;
-        GameObject.Find("UIManager/UIPopup_GDPR/button").GetComponent<Button>().onClick.Invoke();
-        Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY
-            && LobbyLogic.instance != null && LobbyLogic.instance.Thumbnails.Count > 0);
-    }
-
     [Fact]
     public void Job1_TheLobbyShowsTheSignedInUsersCoinsLevelAndSlotList()
     {
-        SignInToTheLobby();
+        SignIn();
         var user = server.Users.Single(u => u.DeviceId != null);
         Until(() => Profile.instance.TextCoin.text == user.Coin.ToString("#,0"));
         Assert.Equal(user.Level.ToString(), Profile.instance.Level.text);
@@ -50,10 +32,9 @@ public class PlayerTests : IDisposable
     [Fact]
     public void Job2_ASlotIsEnteredWithItsMachineAndLeftForTheLobby()
     {
-        SignInToTheLobby();
+        SignIn();
         // A tap on the slot's thumbnail downloads its bundle first.
-        LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == 5).ImageButton.onClick.Invoke();
-        Until(() => AssetBundleManager.instance.IsCachedAsset("slot005", 0) && !LobbyLogic.instance.Thumbnails.Single(t => t.GetInfo.Id == 5).Download.activeSelf);
+        Download(5);
 
         GameManager.instance.EnterSlotScene(5);
         Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT);

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static PlayerRun;
 
 /// <summary>
 /// Jobs 4 to 7 from the program's start: the slot debug panel, the players in a slot room, big win and
@@ -16,21 +17,6 @@ public class SlotJobsTests : IDisposable
     public SlotJobsTests() { StandIn.Reset(); }
 
     public void Dispose() { StandIn.Reset(); }
-
-    static void Until(Func<bool> condition)
-    {
-        Assert.True(StandIn.StepUntil(condition), string.Join("\n", StandIn.Exceptions));
-    }
-
-    static void Tap(string path, string text = null)
-    {
-        var go = GameObject.Find(path);
-        var input = go.GetComponents<InputField>().FirstOrDefault();
-        var toggle = go.GetComponents<Toggle>().FirstOrDefault();
-        if (input != null) { input.text = text; input.onEndEdit.Invoke(text); }
-        else if (toggle != null) toggle.isOn = !toggle.isOn;
-        else go.GetComponents<Button>().First().onClick.Invoke();
-    }
 
     /// <summary>The active object at path, or null; unlike GameObject.Find it never makes a placeholder's child.</summary>
     static GameObject Shown(string path)
@@ -46,30 +32,12 @@ public class SlotJobsTests : IDisposable
         return found?.gameObject;
     }
 
-    static bool Ready { get { return BaseSlotManager.instance != null && BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.READY; } }
-
     /// <summary>Starts the program, consents and, when id is given, enters that machine from the lobby at its first bet.</summary>
     void Start(int id = 0)
     {
-        Player.Scenes.Register();
-        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
-        SceneManager.LoadScene(0);
-        Until(() => GameObject.Find("UIManager/UIPopup_GDPR") != null || LobbyLogic.instance != null);
-        if (GameObject.Find("UIManager/UIPopup_GDPR") != null)
-        {
-            Tap("UIManager/UIPopup_GDPR/toggles0");
-            Tap("UIManager/UIPopup_GDPR/button");
-        }
-        Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY
-            && LobbyLogic.instance != null && LobbyLogic.instance.Thumbnails.Count > 0);
-        if (id == 0) return;
-        var thumbnail = LobbyLogic.instance.Thumbnails.Single(t => t.GetInfo.Id == id);
-        thumbnail.ImageButton.onClick.Invoke();
-        Until(() => AssetBundleManager.instance.IsCachedAsset(id.ToString("slot000"), 0) && !thumbnail.Download.activeSelf);
-        thumbnail.ImageButton.onClick.Invoke();
-        Until(() => GameObject.Find("UIManager/UIPopup_Slotbetting/Dialog/Bet0") != null);
-        Tap("UIManager/UIPopup_Slotbetting/Dialog/Bet0");
-        Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT && Ready);
+        PlayerRun.Start(server);
+        SignIn();
+        if (id != 0) EnterSlot(id);
     }
 
     /// <summary>The stops that put symbol on the top row of every reel, with no scatter on the rows.</summary>
