@@ -10,8 +10,8 @@ namespace GameServer
     public class SlotMachine
     {
         public const int SymbolCount = 10;
-        /// <summary>The scatter: three or more anywhere give free spins.</summary>
-        public const int Scatter = SymbolCount - 1;
+        /// <summary>The scatter: three or more anywhere give free spins. MonkeyKing and Panda number it 200 (MonkeyKingReel, PandaReel).</summary>
+        public readonly int Scatter;
         public const int FreeSpinsWon = 10;
 
         public int Id;
@@ -32,6 +32,7 @@ namespace GameServer
             Id = id;
             Uuid = "slot-" + id.ToString("00");
             Name = name;
+            Scatter = id == 3 || id == 5 ? 200 : SymbolCount - 1;
             // FortuneDragonJackpot is a three-reel machine.
             if (id == 13) ReelCount = 3;
             // DragonBall: nine reels of one symbol each (a three by three grid), none hidden.
@@ -39,7 +40,7 @@ namespace GameServer
             // Each strip holds every symbol three times, but the scatter once (symbols 1 and 2 take its other places:
             // about one spin in a hundred gives free spins), shuffled.
             Strips = Enumerable.Range(0, ReelCount)
-                .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => i > SymbolCount && i % SymbolCount == Scatter ? i / SymbolCount : i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
+                .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => i > SymbolCount && i % SymbolCount == SymbolCount - 1 ? i / SymbolCount : i % SymbolCount == SymbolCount - 1 ? Scatter : i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
                 .ToArray();
             var lines = new List<int[]>();
             for (int row = 0; row < RowCount; row++) lines.Add(Enumerable.Repeat(row, ReelCount).ToArray());

@@ -129,7 +129,7 @@ namespace Player
             "1 FortuneIngotsSlotManager FortuneIngotsSlotMachine FortuneIngotsReel FortuneIngotsSymbol; FortuneIngotsPrizeManager FortuneIngotsJackpotManager FortuneIngotsFreeSpinManager JackpotManager",
             "2 RedWallSlotManager RedWallSlotMachine RedWallReel RedWallSymbols; RedWallPrizeManager RedWallFreeSpinManager RedWallMultiHitManager RWWildLayerManager RWOverlayPrizeManager RWDisplaySymbolManager",
             "3 MonkeyKingSlotManager MonkeyKingSlotMachine MonkeyKingReel MonkeyKingSymbols; MonkeyKingPrizeManager MonkeyKingFreeSpinManager MonkeyKingBonusSelectManager MonkeyKingExpWildManager MonkeyKingPeachManager MKMultiHitManager MKPeachManager MKGameMode",
-            "4 LionDancingSlotManager LionDancingSlotMachine LionDancingReels LionDancingSymbols; BasePrizeManager LDJackpotManager LionDancingFreeSpinManager LionDancingFreeFireManager LDEffectManager LDFireworkCrackerManager LDJackpotTriggerManager LDPickModeManager",
+            "4 LionDancingSlotManager LionDancingSlotMachine LionDancingReels LionDancingSymbols; BasePrizeManager LDJackpotManager LionDancingFreeSpinManager LionDancingFreeFireManager LDEffectManager LDFireworkCrackerManager LDJackpotTriggerManager LDPickModeManager LDRedLight",
             "5 PandaSlotManager PandaSlotMachine PandaReel PandaSymbols; PandaPrizeManager PandaFreeSpinManager PandaExpWildManager PandaExtraManager PandaGameMode",
             "6 GoldenDragonSlotManager GoldenDragonSlotMachine GoldenDragonReels GoldenDragonSymbols; GoldenDragonPrizeManager GoldenDragonFreespinManager GDMultiHitManager",
             "7 DragonBallSlotManager DragonBallSlotMachine DragonBallReels DragonBallSymbols; DragonBallPrizeManager DragonBallJackPotManager DragonBallRespinManager DBFreeSpinManager DBJackpotManager",
@@ -159,6 +159,13 @@ namespace Player
                 effect.ExtraNonPrize = Children(effect.gameObject, "ExtraNonPrize", 2);
                 // The free spins' scatter animation of each scatter row, green then red.
                 Set(slot.GetComponentInChildren<PandaFreeSpinManager>(true), "freeSpinMainAni", Children(slot.GetComponentInChildren<PandaFreeSpinManager>(true).gameObject, "FreeSpinMainAni", 8));
+                Set(slot.GetComponentInChildren<PandaFreeSpinManager>(true), "freeSpinWinBoard", Children(slot.GetComponentInChildren<PandaFreeSpinManager>(true).gameObject, "FreeSpinWinBoard", 2));
+                // The free spins' backgrounds: the base one, green, red.
+                Set(slot.GetComponent<PandaSlotManager>(), "freeSpinBG", Children(slot, "FreeSpinBG", 3));
+                // Its scatter is symbol 200 (PandaReel), the symbol's eleventh (PandaSymbols.HideScatter).
+                var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
+                symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 200, normalSymbol = Make("Symbol200", symbol.gameObject, false),
+                    notableSymbol = Make("Notable200", symbol.gameObject, false), prizeSymbol = Make("Prize200", symbol.gameObject, false), unuseSymbol = Make("Unuse200", symbol.gameObject, false) }).ToArray();
             },
             // FortuneIngots: the five jackpot counters, and the free spins' intro, playing, three increase and three end panels and texts.
             [1] = slot =>
@@ -435,6 +442,11 @@ namespace Player
                 choice.gameObject.SetActive(false);
                 Set(choice, "BonusButton", Children(choice.gameObject, "BonusButton", 3).Select(button => { Add<Image>(button); return Add<Button>(button); }).ToArray());
                 Set(choice, "BonusButtonSprite", Enumerable.Range(0, 6).Select(i => Resources.Load<Sprite>("BonusButton" + i)).ToArray());
+                // The bonus choice is the popup its free spins open and close.
+                Set(slot.GetComponent<MonkeyKingSlotManager>(), "SelectBonusPopup", choice.gameObject);
+                Add<Animator>(choice.gameObject);
+                // Its scatter is symbol 200 (MonkeyKingReel).
+                slot.GetComponent<BaseSlotMachine>().symbolObject.symbolInfo[SymbolCount - 1].symbolIndex = 200;
             },
             // LionDancing: five firecrackers, one a reel, each done until a spin lights it.
             [4] = slot =>
@@ -444,7 +456,11 @@ namespace Player
                 var trigger = Make("JackpotTrigger", symbol.gameObject);
                 Add<ParticleSystem>(Make("Particle", trigger));
                 Set(symbol, "jackpotTriggerPrefab", trigger);
+                // The red light's states and levels.
+                var redLight = slot.GetComponentInChildren<LDRedLight>(true);
+                foreach (var name in new[] { "normal", "add", "lv1", "lv2", "lv3", "lv4", "lv5", "lv6", "hide" }) Set(redLight, name, Make(name, redLight.gameObject));
                 var crackers = slot.GetComponentInChildren<LDFireworkCrackerManager>(true);
+                Add<AudioSource>(crackers.gameObject);
                 Set(crackers, "firework", Children(crackers.gameObject, "Firework", ReelCount).Select(Add<LDFirework>).ToArray());
                 Set(crackers, "fireworkDuration", Enumerable.Repeat(1f, ReelCount).ToArray());
                 Set(crackers, "fireworkTime", new float[ReelCount]);

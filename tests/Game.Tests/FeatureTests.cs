@@ -46,9 +46,9 @@ public class FeatureTests : IDisposable
     /// Plays out the free spins won by a spin with the debug panel's "Scatter" (1): returns that answer and the
     /// free spins' total won as the server answered them, after checking that as many were played as won (with those won in them) and the coins are the server's.
     /// </summary>
-    (SlotCommon.SpinResponse trigger, long won) PlayFreeSpins(Action whileEntering = null)
+    (SlotCommon.SpinResponse trigger, long won) PlayFreeSpins(Action whileEntering = null, int spinType = 1)
     {
-        var trigger = SpinWith(1);
+        var trigger = SpinWith(spinType);
         Assert.True(trigger.ScatterCount >= 3);
         if (whileEntering != null) whileEntering();
         Until(() => BaseSlotManager.instance.IsFreeSpinMode);
@@ -162,5 +162,43 @@ public class FeatureTests : IDisposable
         Assert.Equal(again.Coin, ServerCoin);
         Assert.Equal(again.Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
+    }
+
+    /// <summary>Panda's "Scatter" (1): three scatters (its symbol 200) on reels 1, 3 and 5; 10 free spins played out, their wins totalled as the server paid them.</summary>
+    [Fact]
+    public void PandaPlaysItsFreeSpins()
+    {
+        Enter(5);
+        var (trigger, won) = PlayFreeSpins();
+        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, trigger.FreeSpin);
+        Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
+    }
+
+    /// <summary>
+    /// MonkeyKing's "Scatter" (3, a plain code): three scatters (its symbol 200) open its bonus choice; the 5x choice is sent
+    /// to the server, whose answer sets the free spins played, and the round's wins are totalled as the server paid them.
+    /// </summary>
+    [Fact]
+    public void MonkeyKingPlaysTheFreeSpinsOfItsBonusChoice()
+    {
+        Enter(3);
+        var (trigger, won) = PlayFreeSpins(() =>
+        {
+            Until(() => GameObject.Find("Slot3/MonkeyKingBonusSelectManager") != null);
+            GameObject.Find("Slot3/MonkeyKingBonusSelectManager").GetComponent<MonkeyKingBonusSelectManager>().SetBonus(5);
+            Until(() => BaseSlotManager.instance.IsFreeSpinMode);
+            Assert.Equal(Singleton<MonkeyKingFreeSpinManager>.instance.GetFreeSpins(), BaseSlotManager.instance.SpinResult.FreeSpin);
+        }, 3);
+        Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
+    }
+
+    /// <summary>LionDancing's "Scatter" (1): 10 free spins played out.</summary>
+    [Fact]
+    public void LionDancingPlaysItsFreeSpins()
+    {
+        Enter(4);
+        var (trigger, won) = PlayFreeSpins();
+        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, trigger.FreeSpin);
+        Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
     }
 }

@@ -34,7 +34,7 @@ public class MachineTests : IDisposable
         // Of the strip's places of symbol, the first with no scatter below it on the shown rows: no free spins.
         int[] stops = Enumerable.Range(0, machine.ReelCount).Select(reel => Enumerable.Range(0, machine.Strips[reel].Length)
             .First(stop => machine.SymbolAt(reel, stop, 0) == symbol
-                && Enumerable.Range(1, machine.RowCount - 1).All(row => machine.SymbolAt(reel, stop, row) != GameServer.SlotMachine.Scatter))).ToArray();
+                && Enumerable.Range(1, machine.RowCount - 1).All(row => machine.SymbolAt(reel, stop, row) != machine.Scatter))).ToArray();
         BaseSlotManager.instance.SetDebug_StopIndexs(stops);
         long coinBefore = UserInfoManager.Point.Coin;
         SpinButton.instance.OnPointerClick(null);

@@ -32,7 +32,7 @@ public class MachineTests2 : IDisposable
         // SweetieGangxi's ring stops its head on the marble of symbol.
         int[] stops = id == 12 ? new[] { Array.IndexOf(machine.Strips[0], symbol) } : Enumerable.Range(0, machine.ReelCount).Select(reel => Enumerable.Range(0, machine.Strips[reel].Length)
             .First(stop => machine.SymbolAt(reel, stop, 0) == symbol
-                && Enumerable.Range(1, machine.RowCount - 1).All(row => machine.SymbolAt(reel, stop, row) != GameServer.SlotMachine.Scatter))).ToArray();
+                && Enumerable.Range(1, machine.RowCount - 1).All(row => machine.SymbolAt(reel, stop, row) != machine.Scatter))).ToArray();
         BaseSlotManager.instance.SetDebug_StopIndexs(stops);
         BaseSlotManager.instance.SetSpinType(spinType);
         long coinBefore = UserInfoManager.Point.Coin;

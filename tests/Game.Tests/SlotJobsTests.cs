@@ -46,7 +46,7 @@ public class SlotJobsTests : IDisposable
         var machine = server.Slots.Single(slot => slot.Id == id);
         return Enumerable.Range(0, machine.ReelCount).Select(reel => Enumerable.Range(0, machine.Strips[reel].Length)
             .First(stop => machine.SymbolAt(reel, stop, 0) == symbol
-                && Enumerable.Range(0, machine.RowCount).All(row => machine.SymbolAt(reel, stop, row) != GameServer.SlotMachine.Scatter))).ToArray();
+                && Enumerable.Range(0, machine.RowCount).All(row => machine.SymbolAt(reel, stop, row) != machine.Scatter))).ToArray();
     }
 
     SlotCommon.SpinResponse Spin()
