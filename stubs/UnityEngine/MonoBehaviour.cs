@@ -13,8 +13,6 @@ namespace UnityEngine
         [NonSerialized] internal Dictionary<string, object> codeArrays;
         [NonSerialized] internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-        public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -52,7 +50,5 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Runtime.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Runtime.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Runtime.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return Runtime.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Runtime.IsInvoking(this, methodName); }
     }
 }

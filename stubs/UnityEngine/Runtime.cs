@@ -16,7 +16,6 @@ namespace UnityEngine
         public static event Action Frame;
         /// <summary>Exceptions thrown by the game's code inside messages and coroutines (Unity logs and goes on).</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
-        public static float FrameSeconds { get { return Time.step; } set { Time.step = value; } }
 
         public static void RegisterScene(string name, Action build)
         {

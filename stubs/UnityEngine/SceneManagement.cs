@@ -20,7 +20,6 @@ namespace UnityEngine.SceneManagement
         public bool isLoaded { get { return SceneManager.loaded.Contains(handle) || handle == SceneManager.dontDestroyScene.handle; } }
         public bool IsValid() { return handle > 0 && isLoaded || handle == SceneManager.dontDestroyScene.handle; }
         public GameObject[] GetRootGameObjects() { var h = handle; return Runtime.SceneRoots().Where(g => g.sceneRef.handle == h).ToArray(); }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
         public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
         public override bool Equals(object o) { return o is Scene s && s.handle == handle; }
@@ -37,9 +36,6 @@ namespace UnityEngine.SceneManagement
         static int nextHandle = 2;
         static Scene active = Scene.None;
 
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-        public static int sceneCount { get { return loaded.Count; } }
 
         internal static string NameOf(int handle)
         {
@@ -50,7 +46,7 @@ namespace UnityEngine.SceneManagement
         internal static void Reset()
         {
             builderNames.Clear(); builders.Clear(); names.Clear(); loaded.Clear();
-            active = Scene.None; sceneLoaded = null; sceneUnloaded = null;
+            active = Scene.None;
         }
 
         public static Scene GetActiveScene() { return active; }
@@ -66,7 +62,6 @@ namespace UnityEngine.SceneManagement
             foreach (var h in loaded) if (names[h] == name) return new Scene { handle = h };
             return new Scene { handle = 0 };
         }
-        public static Scene GetSceneAt(int index) { return new Scene { handle = loaded[index] }; }
         public static void MoveGameObjectToScene(GameObject go, Scene scene)
         {
             if (go.transform.parent != null || !scene.IsValid()) throw new ArgumentException("MoveGameObjectToScene needs a root object and a loaded scene");
@@ -109,14 +104,12 @@ namespace UnityEngine.SceneManagement
             try { builders[sceneName](); }
             finally { Runtime.SceneForNewObjects = previous; }
             if (mode == LoadSceneMode.Single || active == Scene.None) SetActiveScene(scene);
-            sceneLoaded?.Invoke(scene, mode);
         }
         static void Unload(int handle)
         {
             loaded.Remove(handle);
             foreach (var root in Runtime.SceneRoots().Where(g => g.sceneRef.handle == handle).ToArray()) Runtime.DestroyNow(root);
             if (active.handle == handle) SetActiveScene(loaded.Count > 0 ? new Scene { handle = loaded[0] } : Scene.None);
-            sceneUnloaded?.Invoke(new Scene { handle = handle });
         }
         public static AsyncOperation UnloadSceneAsync(string sceneName)
         {
@@ -143,13 +136,9 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get { return time; } }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get; internal set; }
 
         internal static void Advance()
