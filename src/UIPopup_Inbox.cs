@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,6 +14,18 @@ public class UIPopup_Inbox : UIPopup
     protected override void Awake()
     {
         base.Awake();
+    }
+
+    public override void Init(params object[] args_)
+    {
+        base.Init(args_);
+
+        // The mail list is asked for as the inbox opens, and shown when it comes.
+        NetworkManager.instance.GetUserMailList(mails_ =>
+        {
+            UserInfoManager.instance.UserMailList = mails_?.ToList();
+            SetUp();
+        });
     }
 
     public override void Destroy()

@@ -59,17 +59,33 @@ namespace Player
             if (type == null) { Console.WriteLine("no component class " + typeName); return; }
             var component = Object.FindObjectOfType(type);
             if (component == null) { Console.WriteLine("no active " + typeName); return; }
-            var method = type.GetMethods().FirstOrDefault(m => m.Name == methodName && !m.IsGenericMethodDefinition && m.GetParameters().Length >= args.Length
-                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional || p.IsDefined(typeof(ParamArrayAttribute), false)));
+            var method = type.GetMethods().FirstOrDefault(m => m.Name == methodName && !m.IsGenericMethodDefinition
+                && (m.GetParameters().Length >= args.Length || IsParams(m.GetParameters().LastOrDefault()))
+                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional || IsParams(p)));
             if (method == null) { Console.WriteLine("no public " + typeName + "." + methodName + " taking " + args.Length + " arguments"); return; }
             var parameters = method.GetParameters();
-            var values = parameters.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType)
-                : p.IsOptional ? p.DefaultValue : Array.CreateInstance(p.ParameterType.GetElementType(), 0)).ToArray();
+            var values = parameters.Select((p, i) => IsParams(p) ? ParamsArray(args.Skip(i).ToArray(), p.ParameterType.GetElementType())
+                : i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
             method.Invoke(method.IsStatic ? null : component, values);
         }
 
+        static bool IsParams(System.Reflection.ParameterInfo parameter)
+        {
+            return parameter != null && parameter.IsDefined(typeof(ParamArrayAttribute), false);
+        }
+
+        /// <summary>The words left for a params parameter, each converted to its element type.</summary>
+        static Array ParamsArray(string[] args, Type elementType)
+        {
+            var array = Array.CreateInstance(elementType, args.Length);
+            for (int i = 0; i < args.Length; i++) array.SetValue(Convert(args[i], elementType), i);
+            return array;
+        }
+
+        /// <summary>A word for an object parameter (a popup's Init arguments) is a bool or a number when it reads as one, else the text.</summary>
         static object Convert(string text, Type type)
         {
+            if (type == typeof(object)) return bool.TryParse(text, out bool flag) ? flag : int.TryParse(text, out int number) ? number : long.TryParse(text, out long big) ? big : (object)text;
             if (type.IsEnum) return Enum.Parse(type, text);
             if (text == "null" && !type.IsValueType) return null;
             return System.Convert.ChangeType(text, Nullable.GetUnderlyingType(type) ?? type, System.Globalization.CultureInfo.InvariantCulture);

@@ -231,14 +231,12 @@ public class MetaJobsTests : IDisposable
     {
         var user = StartAndSignIn();
         long coin = user.Coin;
-        var inbox = UIManager.instance.OpenPopup<UIPopup_Inbox>();
-        inbox.SetUp();
-        Assert.True(Find("UIManager/UIPopup_Inbox/_txtEmpty").activeSelf);
-
-        // What the missing mail list item would do: the list from the server, then a mail's collect popup.
-        UserInfoManager.instance.UserMailList = Ask<UserMail[]>(done => NetworkManager.instance.GetUserMailList(done)).ToList();
-        inbox.SetUp();
+        // Opening the inbox asks for the mail list and shows it.
+        UIManager.instance.OpenPopup<UIPopup_Inbox>();
+        Until(() => UserInfoManager.instance.UserMailList != null);
         Assert.Null(GameObject.Find("UIManager/UIPopup_Inbox/_txtEmpty"));
+
+        // What the mail list's row (no class of it is here) would do: the mail's collect popup.
         var mail = UserInfoManager.instance.UserMailList.Single();
         bool collected = false;
         UIManager.instance.OpenPopup<UIPopup_InboxCollect>(mail, (Action)(() => collected = true));
