@@ -16,6 +16,8 @@ namespace GameServer
     public partial class GameServer : IPhotonServerStandIn
     {
         public const long StartCoin = 10000000;
+        /// <summary>The welcome coins a new user is offered on the first lobby entry (UIPopup_Welcome), until collected.</summary>
+        public const long WelcomeCoin = 1000000;
         public const long FreeBankruptCoin = 1000000;
         public const long DailyBonusCoin = 50000;
         public const long SpecialBonusCoin = 20000;
@@ -61,7 +63,7 @@ namespace GameServer
 
         public User NewUser(string deviceId, string nickname)
         {
-            var user = new User { Id = Users.Count + 1, DeviceId = deviceId, Nickname = nickname, Coin = StartCoin };
+            var user = new User { Id = Users.Count + 1, DeviceId = deviceId, Nickname = nickname, Coin = StartCoin, WelcomeCoin = WelcomeCoin };
             user.Mails.Add(new UserMail(1, "Welcome!", false, 1, 100000, DateTime.UtcNow.AddDays(7), false, false));
             Users.Add(user);
             return user;
@@ -222,6 +224,7 @@ namespace GameServer
                 ["user_piggy_bank"] = JObject.FromObject(PiggyBank(user)),
                 ["special_bonus"] = JObject.FromObject(SpecialBonus(user)),
                 ["new_mail_count"] = user.Mails.Count(m => !m.Checked),
+                ["welcome_free_coin"] = user.WelcomeCoin,
                 ["max_bet"] = Slots[0].BetTable.Last(),
                 ["sale_button"] = 0,
                 ["is_unread_qna"] = false,
@@ -369,7 +372,13 @@ namespace GameServer
                 case OperationCode.FAILED_PIGGY_PRODUCT_PURCHASE:
                     return Ok(code);
                 case OperationCode.PAYMENT_WELCOME_REWARD:
-                    return Ok(code, MessageCode.LAST_BUY_THE_COIN, 0L);
+                    {
+                        // The welcome coins are paid once; the answer is what was paid.
+                        long paid = user.WelcomeCoin;
+                        user.Coin += paid;
+                        user.WelcomeCoin = 0;
+                        return Ok(code, MessageCode.LAST_BUY_THE_COIN, paid);
+                    }
                 case OperationCode.FIRST_BUY_POPUP:
                     return null;
                 case OperationCode.GET_SEASON_OFFER_INFO:

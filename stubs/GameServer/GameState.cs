@@ -18,6 +18,8 @@ namespace GameServer
         public int Level = 1;
         public long Exp;
         public long Coin;
+        /// <summary>The welcome coins not yet collected.</summary>
+        public long WelcomeCoin;
         public int Likes;
         public string FacebookId = "";
         public bool Online;

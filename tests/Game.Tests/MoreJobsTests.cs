@@ -36,6 +36,7 @@ public class MoreJobsTests : IDisposable
         Tap("UIManager/UIPopup_GDPR/toggles0");
         Tap("UIManager/UIPopup_GDPR/button");
         Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY && SpecialBonus.instance != null);
+        PlayerRun.CollectWelcome();
         StandIn.Step(30);
         UIManager.instance.ClearPopupAll();
         StandIn.Step(10);
@@ -236,15 +237,20 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void NoticeBarAndWelcomeShow()
     {
-        StartAndSignIn();
+        // The welcome coins were collected on the first lobby entry, once.
+        var user = StartAndSignIn();
+        Assert.Equal(GameServer.GameServer.StartCoin + GameServer.GameServer.WelcomeCoin, user.Coin);
+        Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
+        long paid = -1;
+        NetworkManager.instance.PaymentWelcomeReward(coin => paid = coin);
+        Frames();
+        Assert.Equal(0, paid);
+        Assert.Equal(GameServer.GameServer.StartCoin + GameServer.GameServer.WelcomeCoin, user.Coin);
+
         GameManager.instance.ShowNoticeBar("Server maintenance at noon");
         Frames();
         Assert.Equal("Server maintenance at noon", Field<Text>(GameManager.instance, "noticeText").text);
         Assert.True(Field<GameObject>(GameManager.instance, "noticeBar").activeSelf);
-
-        UIManager.instance.OpenPopup<UIPopup_Welcome>(); // the server gives no welcome coins: it shows 0
-        Frames(60);
-        Assert.Equal("0", GameObject.Find("UIManager/UIPopup_Welcome/_txtCoin").GetComponent<TMPro.TextMeshProUGUI>().text);
     }
 
     [Fact]

@@ -46,6 +46,18 @@ static class PlayerRun
         }
         Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY
             && LobbyLogic.instance != null && LobbyLogic.instance.Thumbnails.Count > 0);
+        CollectWelcome();
+    }
+
+    /// <summary>A new user's first lobby entry opens the welcome popup first: it counts up to the welcome coins, and collecting closes it.</summary>
+    public static void CollectWelcome()
+    {
+        Until(() => UIManager.instance.GetPopupInst<UIPopup_Welcome>() != null);
+        var welcome = UIManager.instance.GetPopupInst<UIPopup_Welcome>();
+        StandIn.Step(60);
+        Assert.Equal(UserInfoManager.instance.WelcomeFreeCoin.ToString("#,0"), GameObject.Find("UIManager/UIPopup_Welcome/_txtCoin").GetComponent<TMPro.TextMeshProUGUI>().text);
+        welcome.OnClick_BtnCollect();
+        Until(() => UIManager.instance.GetPopupInst<UIPopup_Welcome>() == null);
     }
 
     /// <summary>A tap on the slot's thumbnail downloads its bundle first; the download mark goes once it is loaded.</summary>
