@@ -59,6 +59,9 @@ namespace GameServer
 
         public const int GangxiMarbles = 24;
 
+        /// <summary>Panda's bonus symbol of its free spins (bonus_symbol), and what its bamboo reels count as.</summary>
+        public const int PandaBonusSymbol = 11;
+
         /// <summary>
         /// The symbol at a row of a reel stopped at stop. The client's reel shows the strip from the stop
         /// down with the hidden symbols above the rows (BaseReel), so row 0 is the entry HiddenRows past the stop.
@@ -206,12 +209,16 @@ namespace GameServer
             }
             // FortuneFullmoonBridge's one array holds 2 for a stacked wild and 1 for an action wild.
             if (Id == 22) outcome.Own["StackReel"] = JArray.FromObject(wildField.Select(field => field == 1 ? 2 : field == 2 ? 1 : 0));
+            // Panda's debug Extra3 to Extra5 (2 to 4) in free spins: its first 3 to 5 reels are extra reels (PandaExtraManager.extraBitmap),
+            // which turn to bamboo on every row (PandaSlotMachine.ExpandExtra), shown and paid as its free spins' bonus symbol.
+            var extraReel = Enumerable.Range(0, ReelCount).Select(reel => Id == 5 && freeSpin && debug >= 2 && debug <= 4 && reel <= debug ? 1 : 0).ToArray();
+            Func<int, int, int> shown = (reel, row) => extraReel[reel] == 1 ? PandaBonusSymbol : SymbolAt(reel, outcome.ReelStop[reel], row);
             long lineBet = Math.Max(1, bet / Lines.Length);
             for (int line = 0; line < Lines.Length; line++)
             {
-                int symbol = SymbolAt(0, outcome.ReelStop[0], Lines[line][0]);
+                int symbol = shown(0, Lines[line][0]);
                 int count = 1;
-                while (count < ReelCount && (SymbolAt(count, outcome.ReelStop[count], Lines[line][count]) == symbol || wildField[count] == 1)) count++;
+                while (count < ReelCount && (shown(count, Lines[line][count]) == symbol || wildField[count] == 1)) count++;
                 if (count < 3 || symbol == Scatter) continue;
                 var bitmap = new int[RowCount, ReelCount];
                 for (int reel = 0; reel < count; reel++) bitmap[Lines[line][reel], reel] = 1;
@@ -221,7 +228,7 @@ namespace GameServer
             }
             for (int reel = 0; reel < ReelCount; reel++)
                 for (int row = 0; row < RowCount; row++)
-                    if (SymbolAt(reel, outcome.ReelStop[reel], row) == Scatter && wildField[reel] != 1) outcome.ScatterCount++;
+                    if (shown(reel, row) == Scatter && wildField[reel] != 1) outcome.ScatterCount++;
             // A debug spin for free spins answers as three scatters would.
             if (DebugFreeSpins(debug)) outcome.ScatterCount = Math.Max(3, outcome.ScatterCount);
             if (outcome.ScatterCount >= 3) outcome.NewFreeSpins = FreeSpinsWon;
@@ -244,6 +251,13 @@ namespace GameServer
             }
             switch (Id)
             {
+                case 5:
+                    // Panda: the extra reels and their mode (PandaGameMode.EXTRA_BONUS_MODE.DIRECT, 1); free spins won are of its
+                    // bonus symbol 11, which the client shows red (PandaSlotManager.GameMode and SetGameMode).
+                    outcome.Own["extra"] = extraReel.Contains(1) ? 1 : 0;
+                    outcome.Own["extra_reel"] = JArray.FromObject(extraReel);
+                    if (outcome.NewFreeSpins > 0) outcome.Own["bonus_symbol"] = PandaBonusSymbol;
+                    break;
                 case 1:
                 case 7:
                     // The debug Jackpot5 to Jackpot9 of FortuneIngots (2 to 6) and DragonBall (3 to 7): that many jackpot symbols,

@@ -166,6 +166,11 @@ namespace Player
                 var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
                 symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 200, normalSymbol = Make("Symbol200", symbol.gameObject, false),
                     notableSymbol = Make("Notable200", symbol.gameObject, false), prizeSymbol = Make("Prize200", symbol.gameObject, false), unuseSymbol = Make("Unuse200", symbol.gameObject, false) }).ToArray();
+                // The bamboo pieces an extra reel's rows turn to, green 21 to 24 and red 31 to 34 (PandaSlotMachine.ExpandExtra).
+                symbol.symbolInfo = symbol.symbolInfo.Concat(new[] { 21, 22, 23, 24, 31, 32, 33, 34 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index, normalSymbol = Make("Symbol" + index, symbol.gameObject, false),
+                    notableSymbol = Make("Notable" + index, symbol.gameObject, false), prizeSymbol = Make("Prize" + index, symbol.gameObject, false), unuseSymbol = Make("Unuse" + index, symbol.gameObject, false) })).ToArray();
+                // The big bamboo of 3 to 5 extra reels, red then green (PandaSymbols.BigBamboo).
+                ((PandaSymbols)symbol).BigBambooAni = Enumerable.Range(0, 6).Select(i => Make("BigBambooAni" + i, symbol.gameObject, false)).ToArray();
             },
             // FortuneIngots: the five jackpot counters, and the free spins' intro, playing, three increase and three end panels and texts.
             [1] = slot =>
