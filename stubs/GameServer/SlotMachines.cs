@@ -289,6 +289,13 @@ namespace GameServer
                     outcome.Own["jackpot_win"] = dragonJackpot;
                     outcome.TotalWin += dragonJackpot;
                     break;
+                case 6:
+                    // GoldenDragon: free spins won spin its bonus slot (GoldenDragonBonusSlot), whose first reel stops on the free
+                    // spins (5 to 8) and second on the wild multiplier (2 to 5, GoldenDragonSymbols.WildMulty): the first two reels' stops, modulo 4.
+                    if (outcome.NewFreeSpins == 0) break;
+                    outcome.NewFreeSpins = 5 + outcome.ReelStop[0] % 4;
+                    outcome.Own["wild_multiplier"] = 2 + outcome.ReelStop[1] % 4;
+                    break;
                 case 22:
                     // FortuneFullmoonBridge: free spins won (three scatters or more) spin the roulette, which stops on the free spins' multiplier.
                     if (outcome.NewFreeSpins == 0) break;
@@ -384,7 +391,7 @@ namespace GameServer
                 case 5:
                 case 7: return debug == 1;
                 case 3: return debug == 3;
-                // GoldenDragon's X5, X10 and X20: free spins, of that wild multiplier.
+                // GoldenDragon's X5, X10 and X20: free spins.
                 case 6: return debug >= 1 && debug <= 3;
                 case 11: return debug >= 3 && debug <= 5;
                 case 18: return (debug & 3) != 0;

@@ -218,7 +218,15 @@ namespace Player
                 Set(bonus, "HeightTerm", machine.heightInterval);
                 bonus.reels = Children(bonus.gameObject, "BonusReel", 2).Select(Add<GoldenDragonBonusReel>).ToArray();
                 bonus.BonusSlotMachine = Make("BonusSlotMachine", bonus.gameObject);
-                bonus.ShowObj = Add<Animator>(Make("Show", bonus.gameObject, false)).gameObject;
+                // The bonus intro: its animator's "Start" trigger plays the intro, whose clip ends with the event that starts
+                // the bonus spin (GoldendragonBonusAnimTrigger.EndAnimShown, beside the animator).
+                var show = Add<Animator>(Make("Show", bonus.gameObject, false));
+                show.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("GoldenDragonBonusShow");
+                show.Play("Start");
+                var intro = show.GetCurrentAnimatorClipInfo(0)[0].clip;
+                intro.AddEvent(new AnimationEvent { functionName = "EndAnimShown", time = intro.length });
+                Set(Add<GoldendragonBonusAnimTrigger>(show.gameObject), "m_BonusSlot", bonus);
+                bonus.ShowObj = show.gameObject;
                 bonus.ResultObj = Add<Animator>(Make("Result", bonus.gameObject, false)).gameObject;
                 Set(bonus, "ResultScore", Add<TMPro.TextMeshPro>(Make("ResultScore", bonus.gameObject)));
                 // A drawn line for each of the server's paylines (its rows and two diagonals).

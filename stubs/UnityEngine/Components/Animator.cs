@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.Animator (with AnimatorClipInfo): nothing is animated; the animator records
 // the state last played, its parameters and speed. No controller is shipped, so a controller holds a blank
-// clip (length 0) for each state played on it, as the missing asset would have held one.
+// clip (length 0) for each state played on it, as the missing asset would have held one. A state played sends
+// its clip's animation events, each at its time, to the object's components while the state still plays; a
+// trigger plays the state of its name when the controller holds one (the missing controller's transition).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -26,12 +28,25 @@ namespace UnityEngine
         /// <summary>The state last played (stand-in record), null before any Play.</summary>
         public string CurrentState { get; private set; }
 
-        public void Play(string stateName) { CurrentState = stateName; }
-        public void Play(string stateName, int layer, float normalizedTime) { CurrentState = stateName; }
+        int played;
+
+        public void Play(string stateName) { Play(stateName, 0, 0f); }
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            CurrentState = stateName;
+            if (runtimeAnimatorController == null) return;
+            int play = ++played;
+            foreach (var animationEvent in runtimeAnimatorController.ClipFor(stateName).eventList)
+                Runtime.Delay(animationEvent.time, () => { if (play == played && isActiveAndEnabled) gameObject.SendMessage(animationEvent.functionName); });
+        }
 
         /// <summary>The parameters set so far, a trigger as true (stand-in record).</summary>
         public IReadOnlyDictionary<string, object> Parameters { get { return parameters; } }
-        public void SetTrigger(string name) { parameters[name] = true; }
+        public void SetTrigger(string name)
+        {
+            parameters[name] = true;
+            if (runtimeAnimatorController != null && runtimeAnimatorController.Holds(name)) Play(name);
+        }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
 
@@ -46,6 +61,8 @@ namespace UnityEngine
     {
         readonly List<AnimationClip> clips = new List<AnimationClip>();
         public AnimationClip[] animationClips { get { return clips.ToArray(); } }
+
+        internal bool Holds(string state) { return clips.Exists(c => c.name == state); }
 
         internal AnimationClip ClipFor(string state)
         {
