@@ -567,6 +567,12 @@ namespace GameServer
                 user.TriggerLevels.TryGetValue(slot.Uuid, out triggerLevel);
                 user.TriggerLevels[slot.Uuid] = slot.Trigger(triggerLevel, request.Int(MessageCode.DEBUG), outcome);
             }
+            if (slot.Id == 4)
+            {
+                int charge;
+                user.TriggerLevels.TryGetValue(slot.Uuid, out charge);
+                user.TriggerLevels[slot.Uuid] = slot.Charge(charge, request.Int(MessageCode.DEBUG), bet, freeSpin, outcome);
+            }
             // A free spin pays its lines' win times the multiplier its free spins were won with.
             long normalWin = outcome.TotalWin;
             int multiplier;

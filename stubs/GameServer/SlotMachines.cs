@@ -356,6 +356,37 @@ namespace GameServer
             return outcome.Own["pick_mode"] != null ? 0 : level;
         }
 
+        /// <summary>The triggers that charge LionDancing's red light to its top (LV1 to LV6, LDRedLight), winning its pick mode.</summary>
+        public const int ChargeToPick = 5;
+
+        /// <summary>
+        /// LionDancing's jackpot trigger: the debug panel's "Trigger" (2) in the base game lands a trigger on the middle cell
+        /// (trigger_bitmap, [row, reel] with rows from the bottom, LionDancingSlotManager.OnSpinRequestCallback), which fires
+        /// to the red light and lights it one level up (LDRedLight.AddLight), charging it by one (charge_level). The trigger that
+        /// charges it to ChargeToPick wins the pick mode (LDPickModeManager): the pot of the symbol under the trigger (its index
+        /// mod 5: Mini to Mega, types 1 to 5), bet x 10 x its type, paid beside the total win as the client shows it
+        /// (LionDancingSlotManager.ApplyFinalWin); its picks in order (map) give it a third time on the sixth pick, no other
+        /// pot more than twice. A pick mode empties the charge. Gives the charge after this spin.
+        /// </summary>
+        public int Charge(int charge, int debug, long bet, bool freeSpin, SpinOutcome outcome)
+        {
+            if ((debug & 2) != 0 && !freeSpin)
+            {
+                var map = new int[RowCount, ReelCount];
+                map[RowCount / 2, ReelCount / 2] = 1;
+                outcome.Own["trigger_bitmap"] = JArray.FromObject(map);
+                if (++charge >= ChargeToPick)
+                {
+                    int pot = SymbolAt(ReelCount / 2, outcome.ReelStop[ReelCount / 2], RowCount / 2) % 5 + 1;
+                    outcome.Own["pick_mode"] = new JObject { ["type"] = pot, ["coin"] = bet * 10 * pot, ["map"] = JArray.FromObject(new[] { pot % 5 + 1, pot, (pot + 1) % 5 + 1, pot, pot % 5 + 1, pot }) };
+                    outcome.PaidBeside = bet * 10 * pot;
+                    charge = 0;
+                }
+            }
+            outcome.Own["charge_level"] = charge;
+            return charge;
+        }
+
         public const int FullMoonSpins = 2;
 
         /// <summary>
@@ -429,7 +460,8 @@ namespace GameServer
                     result["reel_stop2"] = 0;
                     break;
                 case 4:
-                    result["trigger_bitmap"] = JArray.FromObject(new int[ReelCount, RowCount]);
+                    // LionDancing: no trigger ([row, reel]), no crackers, no pick mode.
+                    result["trigger_bitmap"] = JArray.FromObject(new int[RowCount, ReelCount]);
                     result["fire_cracker"] = JArray.FromObject(none);
                     result["charge_level"] = 0;
                     result["pick_mode"] = new JObject { ["type"] = 0, ["coin"] = 0, ["map"] = new JArray() };

@@ -2,7 +2,8 @@
 // (Intro) and runs frames, reading commands from standard input, one a line:
 //   run N                      run N frames
 //   call Type.Method [args]    call a public method of the first active Type, as a button wired in a scene would
-//   tap Path/To/Object [text]  click a Button, flip a Toggle, or type text into an InputField and end the edit
+//   tap Path/To/Object [text]  click a Button, flip a Toggle, type text into an InputField and end the edit, or
+//                              click an object its scripts take clicks on (OnMouseDown, as Unity sends a collider's click)
 //   print [Path/To/Object]     the active hierarchy (or one object's) with the components and texts on it
 //   quit
 using System;
@@ -102,7 +103,8 @@ namespace Player
             if (input != null) { input.text = text ?? ""; input.onEndEdit.Invoke(input.text); }
             else if (toggle != null) { if (toggle.interactable) toggle.isOn = !toggle.isOn; }
             else if (button != null) { if (button.interactable) { button.Select(); button.onClick.Invoke(); } else Console.WriteLine(path + " is not interactable"); }
-            else Console.WriteLine(path + " has no Button, Toggle or InputField");
+            else if (go.GetComponents<MonoBehaviour>().Any(behaviour => behaviour.GetType().GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)) go.SendMessage("OnMouseDown");
+            else Console.WriteLine(path + " has no Button, Toggle, InputField or OnMouseDown");
         }
 
         static void Print(string path)

@@ -129,7 +129,7 @@ namespace Player
             "1 FortuneIngotsSlotManager FortuneIngotsSlotMachine FortuneIngotsReel FortuneIngotsSymbol; FortuneIngotsPrizeManager FortuneIngotsJackpotManager FortuneIngotsFreeSpinManager JackpotManager",
             "2 RedWallSlotManager RedWallSlotMachine RedWallReel RedWallSymbols; RedWallPrizeManager RedWallFreeSpinManager RedWallMultiHitManager RWWildLayerManager RWOverlayPrizeManager RWDisplaySymbolManager",
             "3 MonkeyKingSlotManager MonkeyKingSlotMachine MonkeyKingReel MonkeyKingSymbols; MonkeyKingPrizeManager MonkeyKingFreeSpinManager MonkeyKingBonusSelectManager MonkeyKingExpWildManager MonkeyKingPeachManager MKMultiHitManager MKPeachManager MKGameMode",
-            "4 LionDancingSlotManager LionDancingSlotMachine LionDancingReels LionDancingSymbols; BasePrizeManager LDJackpotManager LionDancingFreeSpinManager LionDancingFreeFireManager LDEffectManager LDFireworkCrackerManager LDJackpotTriggerManager LDPickModeManager LDRedLight",
+            "4 LionDancingSlotManager LionDancingSlotMachine LionDancingReels LionDancingSymbols; BasePrizeManager LDJackpotManager LionDancingFreeSpinManager LionDancingFreeFireManager LDEffectManager LDFireworkCrackerManager LDJackpotTriggerManager LDPickModeManager LDRedLight LDRedLightStage",
             "5 PandaSlotManager PandaSlotMachine PandaReel PandaSymbols; PandaPrizeManager PandaFreeSpinManager PandaExpWildManager PandaExtraManager PandaGameMode",
             "6 GoldenDragonSlotManager GoldenDragonSlotMachine GoldenDragonReels GoldenDragonSymbols; GoldenDragonPrizeManager GoldenDragonFreespinManager GDMultiHitManager",
             "7 DragonBallSlotManager DragonBallSlotMachine DragonBallReels DragonBallSymbols; DragonBallPrizeManager DragonBallJackPotManager DragonBallRespinManager DBFreeSpinManager DBJackpotManager",
@@ -461,7 +461,7 @@ namespace Player
                 // Its scatter is symbol 200 (MonkeyKingReel).
                 slot.GetComponent<BaseSlotMachine>().symbolObject.symbolInfo[SymbolCount - 1].symbolIndex = 200;
             },
-            // LionDancing: five firecrackers, one a reel, each done until a spin lights it.
+            // LionDancing: the trigger's effect and paths, the red light, the pick mode's stage, and five firecrackers, one a reel, each done until a spin lights it.
             [4] = slot =>
             {
                 // The symbol's jackpot trigger effect holds its particles on its first child.
@@ -469,9 +469,27 @@ namespace Player
                 var trigger = Make("JackpotTrigger", symbol.gameObject);
                 Add<ParticleSystem>(Make("Particle", trigger));
                 Set(symbol, "jackpotTriggerPrefab", trigger);
-                // The red light's states and levels.
+                // Its nine paths to the red light, one for each cell it can fire from (LionDancingSymbols.JackpotTriggerOn).
+                Set(symbol, "FirePath", Enumerable.Range(0, 9).Select(path => new FireVectorPath { Path = new[] { Vector3.zero, Vector3.up } }).ToArray());
+                // The red light's states and levels, the normal one shown.
                 var redLight = slot.GetComponentInChildren<LDRedLight>(true);
-                foreach (var name in new[] { "normal", "add", "lv1", "lv2", "lv3", "lv4", "lv5", "lv6", "hide" }) Set(redLight, name, Make(name, redLight.gameObject));
+                foreach (var name in new[] { "normal", "add", "lv1", "lv2", "lv3", "lv4", "lv5", "lv6", "hide" }) Set(redLight, name, Make(name, redLight.gameObject, name == "normal"));
+                // The jackpot frame the pick mode slides away and back, and the jackpot effect of each pot (Mini to Mega).
+                Add<LDJackpotFrame>(Make("s04_Reelframe_02", slot));
+                var jackpots = slot.GetComponentInChildren<LDJackpotManager>(true);
+                Set(jackpots, "jackpotWinObj", Enumerable.Range(0, 5).Select(pot => Make("JackpotWin" + pot, jackpots.gameObject, false)).ToArray());
+                // The pick mode's stage: its five red lights and fifteen tiles, made at its Awake from its two red light
+                // templates (each closing on its animator) and the tile template, a tile in each of its fifteen places.
+                var stage = slot.GetComponentInChildren<LDRedLightStage>(true);
+                Set(stage, "RedLightGen", new GameObject[5]);
+                Set(stage, "RLDPick", new LDRedLightPick[15]);
+                Set(stage, "redLightsPrefab", Enumerable.Range(0, 2).Select(light => Add<Animator>(Make("RedLight" + light, stage.gameObject, false)).gameObject).ToArray());
+                Set(stage, "redLightPick", Enumerable.Range(0, 15).Select(place => Make("Pick" + place, stage.gameObject, false)).ToArray());
+                // The tile's faces: closed, lit, and each pot's opened and won.
+                var tile = Add<LDRedLightPick>(Make("RedLightPick", stage.gameObject, false));
+                foreach (var face in new[] { "pickNormal", "pickNormalOn", "pickMiniNrm", "pickMiniPrz", "pickMinorNrm", "pickMinorPrz", "pickMajorNrm", "pickMajorPrz", "pickMaxiNrm", "pickMaxiPrz", "pickMegaNrm", "pickMegaPrz" })
+                    Set(tile, face, Make(face, tile.gameObject, false));
+                Set(stage, "redLightPickPrefab", tile.gameObject);
                 var crackers = slot.GetComponentInChildren<LDFireworkCrackerManager>(true);
                 Add<AudioSource>(crackers.gameObject);
                 Set(crackers, "firework", Children(crackers.gameObject, "Firework", ReelCount).Select(Add<LDFirework>).ToArray());

@@ -13,7 +13,7 @@ public class FeatureTests2 : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    static T Field<T>(object target, string name)
+    internal static T Field<T>(object target, string name)
     {
         return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
     }
@@ -54,7 +54,7 @@ public class FeatureTests2 : IDisposable
     }
 
     /// <summary>Spins again at the same stops with the debug panel's spin type and waits until the machine is ready with the new answer.</summary>
-    static SlotCommon.SpinResponse SpinAgain(int spinType)
+    internal static SlotCommon.SpinResponse SpinAgain(int spinType)
     {
         var before = BaseSlotManager.instance.SpinResult;
         BaseSlotManager.instance.SetSpinType(spinType);
