@@ -585,6 +585,11 @@ namespace GameServer
             freeSpins += outcome.NewFreeSpins;
             user.FreeSpins[slot.Uuid] = freeSpins;
             if (freeSpins == 0) user.FreeSpinMultipliers.Remove(slot.Uuid);
+            // The free spins played of the round, this one counted (FortuneIngotsFreeSpinManager.SetFreeSpin reads a count); 0 outside free spins.
+            int played;
+            user.FreeSpinsPlayed.TryGetValue(slot.Uuid, out played);
+            played = freeSpin ? played + (respin ? 0 : 1) : 0;
+            user.FreeSpinsPlayed[slot.Uuid] = freeSpins > 0 ? played : 0;
             user.Coin += outcome.TotalWin + outcome.PaidBeside;
             user.PiggyBalance += bet / 100;
             slot.Pot += bet / 100;
@@ -613,7 +618,7 @@ namespace GameServer
                 ["normal_win"] = normalWin,
                 ["free_spin"] = freeSpins,
                 ["new_free_spin"] = outcome.NewFreeSpins,
-                ["played_free_spin"] = freeSpin ? 1 : 0,
+                ["played_free_spin"] = played,
                 ["jackpot_count"] = 0,
                 ["jackpot_win"] = 0,
                 ["max_bet"] = slot.BetTable.Last(),

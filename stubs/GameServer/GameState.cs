@@ -26,6 +26,8 @@ namespace GameServer
         public long PiggyBalance;
         /// <summary>Free spins still to play, by slot uuid.</summary>
         public readonly Dictionary<string, int> FreeSpins = new Dictionary<string, int>();
+        /// <summary>The free spins played of the round being played, by slot uuid (FortuneIngots shows them).</summary>
+        public readonly Dictionary<string, int> FreeSpinsPlayed = new Dictionary<string, int>();
         /// <summary>The reel stops a pending respin holds (-1 for a reel that spins), by slot uuid (DragonBall).</summary>
         public readonly Dictionary<string, int[]> Respins = new Dictionary<string, int[]>();
         /// <summary>The multiplier the free spins still to play pay their wins by, by slot uuid (FortuneFullmoonBridge's roulette).</summary>

@@ -232,6 +232,8 @@ namespace GameServer
             // A debug spin for free spins answers as three scatters would.
             if (DebugFreeSpins(debug)) outcome.ScatterCount = Math.Max(3, outcome.ScatterCount);
             if (outcome.ScatterCount >= 3) outcome.NewFreeSpins = FreeSpinsWon;
+            // FortuneIngots' free spins add one free spin a scatter (FortuneIngotsSlotManager.OnFreeScatterIncreaseAniEnter).
+            if (Id == 1 && freeSpin && outcome.NewFreeSpins > 0) outcome.NewFreeSpins = outcome.ScatterCount;
             if (Id == 7 && debug == 8 && held == null)
             {
                 // DragonBall's debug "Respin" (8): one respin, holding the reels (nonzero in the overlay's one row) of the first reel's symbol.
@@ -269,6 +271,15 @@ namespace GameServer
                     outcome.Own["jackpot_count"] = jackpotSymbols;
                     outcome.Own["jackpot_win"] = jackpotPay;
                     outcome.TotalWin += jackpotPay;
+                    break;
+                case 2:
+                    // RedWall's debug "Jackpot" (bit 1): its one jackpot as it shows it, the pot's share at this bet
+                    // (RedWallSlotManager.UpdateOnProgressive, UserInfoManager.GetSinglePot), paid beside the lines.
+                    if ((debug & 2) == 0) break;
+                    long wallJackpot = (long)(Pot * 0.49 * bet / (BetTable.Last() * Lines.Length));
+                    outcome.Own["jackpot_count"] = 1;
+                    outcome.Own["jackpot_win"] = wallJackpot;
+                    outcome.TotalWin += wallJackpot;
                     break;
                 case 11:
                     // BeautifulGoddess: in free spins two scatters already add free spins (BeautifulGoddessPrizeManager.IsPrizeScatter).

@@ -127,7 +127,7 @@ namespace Player
         static readonly string[] Machines =
         {
             "1 FortuneIngotsSlotManager FortuneIngotsSlotMachine FortuneIngotsReel FortuneIngotsSymbol; FortuneIngotsPrizeManager FortuneIngotsJackpotManager FortuneIngotsFreeSpinManager JackpotManager",
-            "2 RedWallSlotManager RedWallSlotMachine RedWallReel RedWallSymbols; RedWallPrizeManager RedWallFreeSpinManager RedWallMultiHitManager RWWildLayerManager RWOverlayPrizeManager RWDisplaySymbolManager",
+            "2 RedWallSlotManager RedWallSlotMachine RedWallReel RedWallSymbols; RedWallPrizeManager RedWallFreeSpinManager RedWallMultiHitManager RWWildLayerManager RWOverlayPrizeManager RWDisplaySymbolManager JackpotManager",
             "3 MonkeyKingSlotManager MonkeyKingSlotMachine MonkeyKingReel MonkeyKingSymbols; MonkeyKingPrizeManager MonkeyKingFreeSpinManager MonkeyKingBonusSelectManager MonkeyKingExpWildManager MonkeyKingPeachManager MKMultiHitManager MKPeachManager MKGameMode",
             "4 LionDancingSlotManager LionDancingSlotMachine LionDancingReels LionDancingSymbols; BasePrizeManager LDJackpotManager LionDancingFreeSpinManager LionDancingFreeFireManager LDEffectManager LDFireworkCrackerManager LDJackpotTriggerManager LDPickModeManager LDRedLight LDRedLightStage",
             "5 PandaSlotManager PandaSlotMachine PandaReel PandaSymbols; PandaPrizeManager PandaFreeSpinManager PandaExpWildManager PandaExtraManager PandaGameMode",
@@ -316,7 +316,16 @@ namespace Player
             },
             [8] = slot =>
             {
-                Add<Canvas>(slot.GetComponentInChildren<FortuneCashPopupManager>(true).gameObject);
+                var popup = Add<Canvas>(slot.GetComponentInChildren<FortuneCashPopupManager>(true).gameObject).gameObject;
+                // The popup's credits text and bet digits (0 to 5) of each of the five symbol columns.
+                Set(popup.GetComponent<FortuneCashPopupManager>(), "m_CreditsText", Children(popup, "Credits", ReelCount).Select(Add<TMPro.TextMeshPro>).ToArray());
+                Set(popup.GetComponent<FortuneCashPopupManager>(), "m_BetTexts", Children(popup, "BetText", ReelCount).Select((column, index) =>
+                {
+                    var betText = Add<FortuneCashBetText>(column);
+                    Set(betText, "m_MyIndex", index);
+                    Set(betText, "m_Max", 5);
+                    return betText;
+                }).ToArray());
                 // The symbol's number art, one for each number it can show (0 to 5).
                 var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
                 Set(symbol, "Numbers", Enumerable.Range(0, 6).Select(number => new FortuneCashSymbol.NumberInfo

@@ -18,7 +18,7 @@ public class FeatureTests : IDisposable
     /// <summary>Whether the last free spin was played and the machine is back to its normal spins.</summary>
     static bool FreeSpinsOver
     {
-        get { return BaseSlotManager.instance.SpinResult.PlayedFreeSpin == 1 && BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready; }
+        get { return BaseSlotManager.instance.SpinResult.PlayedFreeSpin > 0 && BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready; }
     }
 
     long ServerCoin { get { return server.Users.Single(user => user.Online).Coin; } }

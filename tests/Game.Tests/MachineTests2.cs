@@ -145,7 +145,7 @@ public class MachineTests2 : IDisposable
         GameObject.Find("Slot20/GoldenFrogPopupManager").SendMessage("OnMouseDown");
         Until(() => BaseSlotManager.instance.IsFreeSpinMode);
         BaseSlotManager.instance.SetSpinType(0);
-        Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.PlayedFreeSpin == 1 && BaseSlotManager.instance.SpinResult.FreeSpin == 0
+        Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.PlayedFreeSpin > 0 && BaseSlotManager.instance.SpinResult.FreeSpin == 0
             && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 20000), string.Join("\n", StandIn.Exceptions));
         Assert.True(BaseSlotManager.instance.SpinResult.TotalWin > 0);
         Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
@@ -167,7 +167,7 @@ public class MachineTests2 : IDisposable
         var won = (Slot22.SpinResponse)BaseSlotManager.instance.SpinResult;
         Assert.Equal(GameServer.SlotMachine.FullmoonBridgeMultipliers[won.BonusMultiplierList.Single()], won.BonusMultiplier);
         Assert.Equal("x" + won.BonusMultiplier, FortuneFullmoonBridgeRouletteManager.instance.BonusMultiText.text);
-        Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.PlayedFreeSpin == 1 && BaseSlotManager.instance.SpinResult.FreeSpin == 0
+        Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.PlayedFreeSpin > 0 && BaseSlotManager.instance.SpinResult.FreeSpin == 0
             && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 20000), string.Join("\n", StandIn.Exceptions));
         // Each free spin pays its lines times the roulette's multiplier.
         var last = BaseSlotManager.instance.SpinResult;
