@@ -167,9 +167,10 @@ namespace GameServer
             // A respin keeps the reels it holds.
             for (int reel = 0; held != null && reel < ReelCount; reel++)
                 if (held[reel] >= 0) outcome.ReelStop[reel] = held[reel];
-            // A debug spin for free spins with no stops of its own stops reels 1, 3 and 5 on the scatter, in the middle row (Panda counts those).
+            // A debug spin for free spins with no stops of its own stops reels 1, 3 and 5 on the scatter, in the middle row (Panda counts those);
+            // MonkeyKing's extra bonus reels 2 to 4, those it lands last (MonkeyKingSlotMachine.ReelEnd).
             if (debugStops == null && DebugFreeSpins(debug))
-                for (int reel = 0; reel <= 4; reel += 2)
+                foreach (int reel in Id == 3 && debug != 3 ? new[] { 1, 2, 3 } : new[] { 0, 2, 4 })
                     outcome.ReelStop[reel] = (Array.IndexOf(Strips[reel], Scatter) - HiddenRows - RowCount / 2 + Strips[reel].Length) % Strips[reel].Length;
             if (Id == 12)
             {
@@ -289,6 +290,22 @@ namespace GameServer
                     outcome.Own["goddess_bigwin"] = goddess;
                     outcome.Own["goddess_win"] = goddess ? bet * 20 : 0;
                     if (goddess) outcome.TotalWin += bet * 20;
+                    break;
+                case 3:
+                    // MonkeyKing's debug "ExtraD" and "ExtraR" (1, 2): its extra bonus DIRECT or RETURN (0, 1: MKGameMode.EXTRA_BONUS_MODE).
+                    // RETURN first stops reel 4 two places short (the scatter under the rows), then spins it up onto reel_stop2, where the lines were paid.
+                    if (debug == 1 || debug == 2)
+                    {
+                        outcome.Own["extra_type"] = debug - 1;
+                        outcome.Own["reel_stop2"] = outcome.ReelStop[3];
+                        if (debug == 2) outcome.ReelStop[3] = (outcome.ReelStop[3] - 2 + Strips[3].Length) % Strips[3].Length;
+                    }
+                    // Its debug "Jackpot" (4): the jackpot it shows, the pot's share at this bet (MonkeyKingSlotManager.UpdateOnProgressive), paid beside the lines.
+                    if (debug != 4) break;
+                    long monkeyJackpot = (long)(Pot * 0.49 * bet / (BetTable.Last() * Lines.Length));
+                    outcome.Own["jackpot_count"] = 1;
+                    outcome.Own["jackpot_win"] = monkeyJackpot;
+                    outcome.TotalWin += monkeyJackpot;
                     break;
                 case 13:
                     // FortuneDragonJackpot's debug "Extra" (1): the reels' extra show.
@@ -432,7 +449,8 @@ namespace GameServer
                 case 1:
                 case 5:
                 case 7: return debug == 1;
-                case 3: return debug == 3;
+                // MonkeyKing's ExtraD and ExtraR (1, 2) enter the bonus as its Scatter does (MonkeyKingPrizeManager.IsPrizeScatter).
+                case 3: return debug >= 1 && debug <= 3;
                 // GoldenDragon's X5, X10 and X20: free spins.
                 case 6: return debug >= 1 && debug <= 3;
                 case 11: return debug >= 3 && debug <= 5;
