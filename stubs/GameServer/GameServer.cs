@@ -550,11 +550,18 @@ namespace GameServer
             if (bankruptSpin) bet = user.BankruptBet;
             // A respin is paid by the spin before it: it costs nothing and plays no free spin.
             int[] held;
-            bool respin = user.Respins.Remove(slot.Uuid, out held);
+            PhoenixRespin phoenix;
+            bool respin = user.Respins.Remove(slot.Uuid, out held) | (user.PhoenixRespins.TryGetValue(slot.Uuid, out phoenix) && phoenix.Left > 0);
             if (!freeSpin && !bankruptSpin && !respin && bet > user.Coin) return null;
 
             var outcome = slot.Spin(bet, request.Int(MessageCode.DEBUG), request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random, symbolBet, freeSpin, held);
             if (outcome.Held != null) user.Respins[slot.Uuid] = outcome.Held;
+            if (slot.Id == 16)
+            {
+                phoenix = slot.Respin(phoenix, bet, request.Int(MessageCode.DEBUG), freeSpin, outcome);
+                if (phoenix != null) user.PhoenixRespins[slot.Uuid] = phoenix;
+                else user.PhoenixRespins.Remove(slot.Uuid);
+            }
             if (slot.Id == 22)
             {
                 int fullMoonSpins;
@@ -644,6 +651,19 @@ namespace GameServer
             string uuid;
             if (!slotOf.TryGetValue(client, out uuid)) return null;
             int bonus = request.Int(MessageCode.BONUS);
+            PhoenixRespin phoenix;
+            if (user.PhoenixRespins.Remove(uuid, out phoenix))
+            {
+                // FortunePhoenix's pick (FortunePhoenixFreespinManager.HandleSelectBonus): the free spins its spin won (1), or (0) the respin
+                // that spin offered instead; the client counts either from free_spin.
+                if (bonus == 0)
+                {
+                    user.FreeSpins[uuid] = 0;
+                    phoenix.Left = SlotMachine.PickRespins;
+                    user.PhoenixRespins[uuid] = phoenix;
+                }
+                return Ok(OperationCode.SelectBonus, MessageCode.BONUS, new JObject { ["free_spin"] = bonus == 0 ? phoenix.Left : user.FreeSpins[uuid] }.ToString(Formatting.None));
+            }
             user.FreeSpins[uuid] = (user.FreeSpins.ContainsKey(uuid) ? user.FreeSpins[uuid] : 0) + 5 + bonus * 5;
             var peaches = Enumerable.Range(0, 5).Select(i => i <= bonus ? 1 : 0);
             return Ok(OperationCode.SelectBonus, MessageCode.BONUS, new JObject { ["free_spin"] = user.FreeSpins[uuid], ["peach_status"] = JArray.FromObject(peaches) }.ToString(Formatting.None));

@@ -30,6 +30,8 @@ namespace GameServer
         public readonly Dictionary<string, int> FreeSpinsPlayed = new Dictionary<string, int>();
         /// <summary>The reel stops a pending respin holds (-1 for a reel that spins), by slot uuid (DragonBall).</summary>
         public readonly Dictionary<string, int[]> Respins = new Dictionary<string, int[]>();
+        /// <summary>The respin in play, or offered by the pick, by slot uuid (FortunePhoenix).</summary>
+        public readonly Dictionary<string, PhoenixRespin> PhoenixRespins = new Dictionary<string, PhoenixRespin>();
         /// <summary>The multiplier the free spins still to play pay their wins by, by slot uuid (FortuneFullmoonBridge's roulette).</summary>
         public readonly Dictionary<string, int> FreeSpinMultipliers = new Dictionary<string, int>();
         /// <summary>The full moon mode's spins still to play, by slot uuid (FortuneFullmoonBridge).</summary>

@@ -42,6 +42,8 @@ namespace GameServer
             Strips = Enumerable.Range(0, ReelCount)
                 .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => i > SymbolCount && i % SymbolCount == SymbolCount - 1 ? i / SymbolCount : i % SymbolCount == SymbolCount - 1 ? Scatter : i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
                 .ToArray();
+            // FortunePhoenix's respin symbol (FortunePhoenixReels.IsRespinSymbol: above 200) takes the first of symbol 2's places on each strip.
+            if (id == 16) foreach (var strip in Strips) strip[Array.IndexOf(strip, 2)] = RespinSymbol;
             var lines = new List<int[]>();
             for (int row = 0; row < RowCount; row++) lines.Add(Enumerable.Repeat(row, ReelCount).ToArray());
             lines.Add(new[] { 0, 1, 2, 1, 0 }.Take(ReelCount).ToArray());
@@ -58,6 +60,7 @@ namespace GameServer
         }
 
         public const int GangxiMarbles = 24;
+        public const int RespinSymbol = 201;
 
         /// <summary>Panda's bonus symbol of its free spins (bonus_symbol), and what its bamboo reels count as.</summary>
         public const int PandaBonusSymbol = 11;
@@ -167,6 +170,11 @@ namespace GameServer
             // A respin keeps the reels it holds.
             for (int reel = 0; held != null && reel < ReelCount; reel++)
                 if (held[reel] >= 0) outcome.ReelStop[reel] = held[reel];
+            // FortunePhoenix's debug Respin3 to Respin5 (2 to 4 in the lowest four bits) with no stops of its own stops the first 3 to 5 reels
+            // on the respin symbol, in the middle row.
+            int respinSymbols = Id == 16 && debugStops == null && !freeSpin && debug > 0 ? (debug & 0xF) + 1 : 0;
+            for (int reel = 0; respinSymbols >= 3 && respinSymbols <= ReelCount && reel < respinSymbols; reel++)
+                outcome.ReelStop[reel] = (Array.IndexOf(Strips[reel], RespinSymbol) - HiddenRows - RowCount / 2 + Strips[reel].Length) % Strips[reel].Length;
             // A debug spin for free spins with no stops of its own stops reels 1, 3 and 5 on the scatter, in the middle row (Panda counts those);
             // MonkeyKing's extra bonus reels 2 to 4, those it lands last (MonkeyKingSlotMachine.ReelEnd).
             if (debugStops == null && DebugFreeSpins(debug))
@@ -220,7 +228,7 @@ namespace GameServer
                 int symbol = shown(0, Lines[line][0]);
                 int count = 1;
                 while (count < ReelCount && (shown(count, Lines[line][count]) == symbol || wildField[count] == 1)) count++;
-                if (count < 3 || symbol == Scatter) continue;
+                if (count < 3 || symbol == Scatter || symbol == RespinSymbol) continue;
                 var bitmap = new int[RowCount, ReelCount];
                 for (int reel = 0; reel < count; reel++) bitmap[Lines[line][reel], reel] = 1;
                 long win = lineBet * count * (symbol + 1);
@@ -436,10 +444,122 @@ namespace GameServer
             return spinsLeft;
         }
 
+        public const int PickRespins = 3;
+
+        /// <summary>
+        /// FortunePhoenix's respin, its maps [row, reel] as FortunePhoenixSlotManager reads them. Outside it, each respin symbol shown
+        /// is worth 10 x its reel's number (1 to 5) line bets (Normal_ratio); three or more on a row (the first such) start it: they
+        /// close up toward the row's longest run (the one nearest the middle, then the left; FortunePhoenixOverlayManager.SetGap), locked
+        /// and linked, and give as many respins; the debug panel's Grand, Major, Minor and Mini (1 to 4 in bits 4 to 7) make the first
+        /// of them that jackpot (types 4 to 1), worth bet x 10 x its type. Free spins won outside free spins offer instead the pick's
+        /// respin (SelectBonus): PickRespins respins from three linked respin symbols in the middle of the middle row. Each respin locks
+        /// the respin symbols it lands; those side by side or one above the other with a linked one are linked too. The last respin,
+        /// or one linking all fifteen cells (which doubles every ratio), pays each linked symbol its ratio x the line bet and its
+        /// jackpot (RespinWin, the total win). Gives the respin in play (or offered) after this spin, or null.
+        /// </summary>
+        public PhoenixRespin Respin(PhoenixRespin respin, long bet, int debug, bool freeSpin, SpinOutcome outcome)
+        {
+            var shown = new int[RowCount, ReelCount];
+            var ratio = new int[RowCount, ReelCount];
+            for (int row = 0; row < RowCount; row++)
+                for (int reel = 0; reel < ReelCount; reel++)
+                    if (SymbolAt(reel, outcome.ReelStop[reel], row) == RespinSymbol) { shown[row, reel] = 1; ratio[row, reel] = 10 * (reel + 1); }
+            bool inRespin = respin != null && respin.Left > 0;
+            if (!inRespin)
+            {
+                outcome.Own["Normal_IsRespinSymbol"] = JArray.FromObject(shown);
+                outcome.Own["Normal_ratio"] = JArray.FromObject(ratio);
+                // A reel spins long once the reels before it show two respin symbols on a row (FortunePhoenixSlotMachine.ReelEnd).
+                outcome.Own["RespinSpeedReel"] = JArray.FromObject(Enumerable.Range(0, ReelCount).Select(reel =>
+                    Enumerable.Range(0, RowCount).Any(row => Enumerable.Range(0, reel).Count(before => shown[row, before] > 0) == 2) ? 1 : 0));
+                if (freeSpin) return null;
+                respin = new PhoenixRespin { LineBet = Math.Max(1, bet / Lines.Length) };
+                int line = Enumerable.Range(0, RowCount).FirstOrDefault(row => Enumerable.Range(0, ReelCount).Count(reel => shown[row, reel] > 0) >= 3, -1);
+                if (line >= 0)
+                {
+                    var at = Enumerable.Range(0, ReelCount).Where(reel => shown[line, reel] > 0).ToArray();
+                    // The longest run of them, the one nearest the middle of equal ones (then the left).
+                    int first = 0, length = 0;
+                    for (int start = 0; start < at.Length; start++)
+                    {
+                        int end = start;
+                        while (end + 1 < at.Length && at[end + 1] == at[end] + 1) end++;
+                        if (end - start + 1 > length || end - start + 1 == length && Math.Abs(at[start] + at[end] - 4) < Math.Abs(at[first] + at[first + length - 1] - 4)) { first = start; length = end - start + 1; }
+                    }
+                    int jackpot = debug > 0 ? (debug >> 4) & 0xF : 0;
+                    var types = new int[RowCount, ReelCount];
+                    for (int symbol = 0; symbol < at.Length; symbol++)
+                    {
+                        int cell = at[first] - first + symbol;
+                        respin.Locked[line, cell] = respin.Linked[line, cell] = 1;
+                        respin.Ratio[line, cell] = ratio[line, at[symbol]];
+                        if (symbol > 0 || jackpot < 1 || jackpot > 4) continue;
+                        respin.JackpotType[line, cell] = types[line, at[symbol]] = 5 - jackpot;
+                        respin.JackpotWin[line, cell] = bet * 10 * (5 - jackpot);
+                    }
+                    outcome.Own["Normal_JackpotType"] = JArray.FromObject(types);
+                    respin.Left = at.Length;
+                    // The respin is played instead of any free spins won.
+                    outcome.NewFreeSpins = 0;
+                }
+                else if (outcome.NewFreeSpins > 0)
+                {
+                    for (int reel = 1; reel <= 3; reel++) { respin.Locked[1, reel] = respin.Linked[1, reel] = 1; respin.Ratio[1, reel] = 10 * (reel + 1); }
+                }
+                else return null;
+                respin.Answer(outcome, respin.Linked);
+                return respin;
+            }
+            // A respin pays nothing else.
+            outcome.Paylines.Clear();
+            outcome.TotalWin = outcome.ScatterCount = outcome.NewFreeSpins = 0;
+            var linkedBefore = (int[,])respin.Linked.Clone();
+            for (int row = 0; row < RowCount; row++)
+                for (int reel = 0; reel < ReelCount; reel++)
+                    if (shown[row, reel] > 0 && respin.Locked[row, reel] == 0) { respin.Locked[row, reel] = 1; respin.Ratio[row, reel] = ratio[row, reel]; }
+            for (bool grew = true; grew;)
+            {
+                grew = false;
+                for (int row = 0; row < RowCount; row++)
+                    for (int reel = 0; reel < ReelCount; reel++)
+                        if (respin.Locked[row, reel] > 0 && respin.Linked[row, reel] == 0
+                            && (row > 0 && respin.Linked[row - 1, reel] > 0 || row < RowCount - 1 && respin.Linked[row + 1, reel] > 0
+                                || reel > 0 && respin.Linked[row, reel - 1] > 0 || reel < ReelCount - 1 && respin.Linked[row, reel + 1] > 0))
+                        {
+                            respin.Linked[row, reel] = 1;
+                            grew = true;
+                        }
+            }
+            var newLink = new int[RowCount, ReelCount];
+            for (int row = 0; row < RowCount; row++)
+                for (int reel = 0; reel < ReelCount; reel++)
+                    newLink[row, reel] = respin.Linked[row, reel] - linkedBefore[row, reel];
+            respin.Left--;
+            bool fill = respin.Linked.Cast<int>().All(link => link > 0);
+            outcome.Own["Respin_Fill"] = fill;
+            if (fill)
+            {
+                outcome.Own["Respin_FillRatio"] = JArray.FromObject(respin.Ratio);
+                for (int row = 0; row < RowCount; row++)
+                    for (int reel = 0; reel < ReelCount; reel++)
+                        respin.Ratio[row, reel] *= 2;
+                respin.Left = 0;
+            }
+            respin.Answer(outcome, newLink);
+            if (respin.Left > 0) return respin;
+            long respinWin = 0;
+            for (int row = 0; row < RowCount; row++)
+                for (int reel = 0; reel < ReelCount; reel++)
+                    if (respin.Linked[row, reel] > 0) respinWin += respin.Ratio[row, reel] * respin.LineBet + respin.JackpotWin[row, reel];
+            outcome.Own["RespinWin"] = respinWin;
+            outcome.TotalWin = respinWin;
+            return null;
+        }
+
         /// <summary>
         /// Whether the slot debug panel's spin type asks for free spins: its lowest bit, or the machine's
         /// own scatter choices (those whose other choices are plain codes: FortuneIngots, MonkeyKing, Panda, GoldenDragon, DragonBall;
-        /// BeautifulGoddess's Scatter3 to 5, FortuneLanternFestival's Scatter3 to 5, GoldenFrog's Scatter);
+        /// BeautifulGoddess's Scatter3 to 5, FortuneLanternFestival's Scatter3 to 5, GoldenFrog's and FortunePhoenix's Scatter);
         /// SweetieGangxi's and FortuneDragonJackpot's choices are other features.
         /// </summary>
         bool DebugFreeSpins(int debug)
@@ -455,6 +575,7 @@ namespace GameServer
                 case 6: return debug >= 1 && debug <= 3;
                 case 11: return debug >= 3 && debug <= 5;
                 case 18: return (debug & 3) != 0;
+                case 16:
                 case 20: return (debug & 0xF) == 1;
                 case 12:
                 case 13: return false;
@@ -542,6 +663,30 @@ namespace GameServer
                     result["JackpotMark"] = JArray.FromObject(new int[RowCount, ReelCount]);
                     break;
             }
+        }
+    }
+
+    /// <summary>FortunePhoenix's respin in play: the respins left, the line bet it pays at, and each cell's ([row, reel]) respin symbol locked, link, ratio and jackpot.</summary>
+    public class PhoenixRespin
+    {
+        public int Left;
+        public long LineBet;
+        public int[,] Locked = new int[3, 5];
+        public int[,] Linked = new int[3, 5];
+        public int[,] Ratio = new int[3, 5];
+        public int[,] JackpotType = new int[3, 5];
+        public long[,] JackpotWin = new long[3, 5];
+
+        /// <summary>The respin's fields of a spin answer (FortunePhoenixSlotManager.DoRespinSetup), with the cells this spin linked.</summary>
+        public void Answer(SpinOutcome outcome, int[,] newLink)
+        {
+            outcome.Own["RemainingRespinCount"] = Left;
+            outcome.Own["Respin_IsRespinSymbol"] = JArray.FromObject(Locked);
+            outcome.Own["Respin_IsLink"] = JArray.FromObject(Linked);
+            outcome.Own["Respin_IsNewLink"] = JArray.FromObject(newLink);
+            outcome.Own["Respin_ratio"] = JArray.FromObject(Ratio);
+            outcome.Own["Respin_JackpotType"] = JArray.FromObject(JackpotType);
+            outcome.Own["Respin_JackpotWin"] = JArray.FromObject(JackpotWin);
         }
     }
 

@@ -381,6 +381,23 @@ namespace Player
                 var wilds = slot.GetComponentInChildren<FortunePhoenixWildManager>(true);
                 Set(wilds, "ExpandedWilds", new GameObject[ReelCount]);
                 Set(wilds, "WildAnim", new Animator[ReelCount]);
+                // The respin symbol 201 and its Mini to Grand forms, 202 to 205 (FortunePhoenixSymbols.SetOnTrigger).
+                var phoenix = slot.GetComponent<FortunePhoenixSlotMachine>();
+                phoenix.symbolObject.symbolInfo = phoenix.symbolObject.symbolInfo.Concat(Enumerable.Range(201, 5).Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index,
+                    normalSymbol = Make("Symbol" + index, phoenix.symbolObject.gameObject, false), notableSymbol = Make("Notable" + index, phoenix.symbolObject.gameObject, false),
+                    prizeSymbol = Make("Prize" + index, phoenix.symbolObject.gameObject, false), unuseSymbol = Make("Unuse" + index, phoenix.symbolObject.gameObject, false) })).ToArray();
+                // The respin's fifteen cells (a reel of one shown symbol each, FortunePhoenixSlotMachine.InitSlotMachine).
+                phoenix.RespinrowNum = RowCount * ReelCount;
+                phoenix.RespincolsNum = 1 + 2 * HiddenRows;
+                // The respin's overlay symbol (one background a row) and its indicator of 3, 4 or 5 respins.
+                var overlays = slot.GetComponentInChildren<FortunePhoenixOverlayManager>(true);
+                var overlay = Add<FortunePhoenixOverlaySymbols>(Make("OverlaySymbol", overlays.gameObject, false));
+                overlay.BGs = Children(overlay.gameObject, "BG", RowCount);
+                Set(overlays, "symbolPrefab", overlay);
+                var indicator = Add<FortunePhoenixIndicator>(Make("FortunePhoenixIndicator", slot));
+                indicator.Indicators = Children(indicator.gameObject, "Indicator", 3).Select(set => Add<Animator>(set).gameObject).ToArray();
+                // The lock line's renderer, on the lock line manager.
+                Add<LineRenderer>(slot.GetComponentInChildren<FortunePhoenixLockLineManager>(true).gameObject);
             },
             // BeautifulGoddess: the free spins' "plus" popup's numbers of spins added, 2 to 25.
             [11] = slot => Set(slot.GetComponentInChildren<BeautifulGoddessFreeSpinManager>(true), "m_Numbers", Enumerable.Range(2, 24).Select(count => Resources.Load<Sprite>("Plus" + count)).ToArray()),
