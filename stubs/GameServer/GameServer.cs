@@ -18,6 +18,9 @@ namespace GameServer
         public const long StartCoin = 10000000;
         /// <summary>The welcome coins a new user is offered on the first lobby entry (UIPopup_Welcome), until collected.</summary>
         public const long WelcomeCoin = 1000000;
+        /// <summary>The deep link of the Facebook event's post (APS_DEEP_LINK at sign-in), and the coins it gives each user once.</summary>
+        public const string FacebookEventLink = "fb-event-coins";
+        public const long FacebookEventCoin = 500000;
         public const long FreeBankruptCoin = 1000000;
         public const long DailyBonusCoin = 50000;
         public const long SpecialBonusCoin = 20000;
@@ -209,7 +212,16 @@ namespace GameServer
             if (!string.IsNullOrEmpty(facebookId)) user.FacebookId = facebookId;
             user.Online = true;
             signedIn[client] = user;
-            client.SendMonoMessage("OnLoginResult", ReturnCode.SUCCESS, LobbyStatus(user).ToString(Formatting.None));
+            var status = LobbyStatus(user);
+            // Signing in from the Facebook event's link pays its coins, once (UIPopup_FacebookEvent shows them), to a user not
+            // offered the welcome coins on the same sign-in (the client counts up to new_coin from the coins it shows).
+            if (request.String(MessageCode.APS_DEEP_LINK) == FacebookEventLink && !user.FacebookEventPaid && user.WelcomeCoin == 0)
+            {
+                status["fb_event_result"] = JObject.FromObject(new FacebookEventResult { Event = FacebookEvent.Type.COIN, OldCoin = user.Coin, NewCoin = user.Coin + FacebookEventCoin });
+                user.Coin += FacebookEventCoin;
+                user.FacebookEventPaid = true;
+            }
+            client.SendMonoMessage("OnLoginResult", ReturnCode.SUCCESS, status.ToString(Formatting.None));
         }
 
         /// <summary>What sign-in and the lobby status carry, as UserInfoManager.Deserialize reads it.</summary>

@@ -57,6 +57,8 @@ namespace GameServer
         public readonly List<LotteryReceipt> LotteryTickets = new List<LotteryReceipt>();
         public readonly List<LotteryDrawResult> LotteryResults = new List<LotteryDrawResult>();
         public bool PushOn = true;
+        /// <summary>Whether the Facebook event's coins were paid.</summary>
+        public bool FacebookEventPaid;
         public bool AgreedLicense;
         public bool RatedUs;
 

@@ -50,6 +50,8 @@ public static class PhotonNetwork
     public static ServerSettings PhotonServerSettings = new ServerSettings();
 
     public static bool connected { get; private set; }
+    /// <summary>A connect asked for and not yet answered: PUN refuses another meanwhile.</summary>
+    private static bool connecting;
     public static Room room { get; private set; }
 
     public static PhotonPlayer[] otherPlayers
@@ -73,7 +75,7 @@ public static class PhotonNetwork
     public static void RegisterServer(string address, IPhotonServerStandIn gameServer)
     {
         servers[address] = gameServer;
-        connected = false;
+        connected = connecting = false;
         room = null;
         insideLobby = false;
         roomList = new RoomInfo[0];
@@ -86,12 +88,14 @@ public static class PhotonNetwork
 
     public static bool ConnectUsingSettings(string gameVersion)
     {
-        if (connected) return false;
+        if (connected || connecting) return false;
+        connecting = true;
         servers.TryGetValue(PhotonServerSettings.ServerAddress, out server);
         var connection = new PhotonClientStandIn(localPlayer);
         bool accepted = server != null && server.Connect(connection, gameVersion);
         Later(() =>
         {
+            connecting = false;
             if (!accepted)
             {
                 SendMonoMessage("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
@@ -116,7 +120,7 @@ public static class PhotonNetwork
     /// <summary>The connection ends; answers still in transit are lost.</summary>
     internal static void Dropped()
     {
-        connected = false;
+        connected = connecting = false;
         client.Closed = true;
         client = null;
         room = null;

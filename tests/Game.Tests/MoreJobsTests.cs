@@ -190,6 +190,27 @@ public class MoreJobsTests : IDisposable
         Assert.Null(UIManager.instance.GetPopupInst<UIPopup_InviteFriend>());
     }
 
+    /// <summary>A user coming back from the Facebook event's link (the deep link Config's DeepLinkTest gives) is shown the event's coins on the lobby, then paid them.</summary>
+    [Fact]
+    public void FacebookEventLinkPaysItsCoins()
+    {
+        var user = StartAndSignIn();
+        long coin = user.Coin;
+        Config.a.DeepLinkTest = GameServer.GameServer.FacebookEventLink;
+        try
+        {
+            GameManager.ResetGame();
+            Until(() => UIManager.instance != null && UIManager.instance.GetPopupInst<UIPopup_FacebookEvent>() != null);
+            Assert.Equal(coin + GameServer.GameServer.FacebookEventCoin, user.Coin);
+            Assert.Equal("You just got" + Environment.NewLine + "<color=yellow>500,000</color> FREE COINS", Field<Text>(UIManager.instance.GetPopupInst<UIPopup_FacebookEvent>(), "_txtContent").text);
+            // It closes by itself after five seconds, the coins counting up to the server's.
+            Until(() => UIManager.instance.GetPopupInst<UIPopup_FacebookEvent>() == null);
+            Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
+            Assert.Empty(StandIn.Exceptions);
+        }
+        finally { Config.a.DeepLinkTest = null; }
+    }
+
     [Fact]
     public void ConfirmingTheFacebookAccountsOwnerRestartsSignedInAsIt()
     {
