@@ -10,7 +10,7 @@ namespace GameServer
     public class SlotMachine
     {
         public const int SymbolCount = 10;
-        /// <summary>The scatter: three or more anywhere give free spins. MonkeyKing and Panda number it 200 (MonkeyKingReel, PandaReel).</summary>
+        /// <summary>The scatter: three or more anywhere give free spins. MonkeyKing, Panda and GoldenDragon number it 200 (MonkeyKingReel, PandaReel, GoldenDragonSlotManager.OnReelDown).</summary>
         public readonly int Scatter;
         public const int FreeSpinsWon = 10;
 
@@ -32,7 +32,7 @@ namespace GameServer
             Id = id;
             Uuid = "slot-" + id.ToString("00");
             Name = name;
-            Scatter = id == 3 || id == 5 ? 200 : SymbolCount - 1;
+            Scatter = id == 3 || id == 5 || id == 6 ? 200 : SymbolCount - 1;
             // FortuneDragonJackpot is a three-reel machine.
             if (id == 13) ReelCount = 3;
             // DragonBall: nine reels of one symbol each (a three by three grid), none hidden.
@@ -218,6 +218,13 @@ namespace GameServer
             }
             // FortuneFullmoonBridge's one array holds 2 for a stacked wild and 1 for an action wild.
             if (Id == 22) outcome.Own["StackReel"] = JArray.FromObject(wildField.Select(field => field == 1 ? 2 : field == 2 ? 1 : 0));
+            // GoldenTree's debug StackReel_1 to StackReel_3 and ActionReel_1 to ActionReel_3 (2 or 3 in the four bits at 8 + 4 x the reel's index)
+            // in free spins: reel 1 to 3's stacked or action wild as above, flagged in bonus_mode (GoldenTreeSlotManager.OnSpinRequestCallback).
+            if (Id == 15 && freeSpin)
+            {
+                for (int reel = 1; reel <= 3; reel++) wildField[reel] = Math.Max(0, ((debug >> (8 + 4 * reel)) & 0xF) - 1);
+                outcome.Own["bonus_mode"] = new JObject { ["stack_reel"] = JArray.FromObject(wildField.Select(field => field == 1)), ["wild_action"] = JArray.FromObject(wildField.Select(field => field == 2)) };
+            }
             // Panda's debug Extra3 to Extra5 (2 to 4) in free spins: its first 3 to 5 reels are extra reels (PandaExtraManager.extraBitmap),
             // which turn to bamboo on every row (PandaSlotMachine.ExpandExtra), shown and paid as its free spins' bonus symbol.
             var extraReel = Enumerable.Range(0, ReelCount).Select(reel => Id == 5 && freeSpin && debug >= 2 && debug <= 4 && reel <= debug ? 1 : 0).ToArray();
@@ -252,6 +259,22 @@ namespace GameServer
                 for (int reel = 0; reel < ReelCount; reel++) overlay[0, reel] = outcome.Held[reel] >= 0 ? 1 : 0;
                 outcome.Own["respin"] = 1;
                 outcome.Own["overlay"] = JArray.FromObject(overlay);
+            }
+            // GreatFortuneFirecracker's scatter outside free spins opens its envelope pick (GreatFortuneFirecrackerFreeSpinManager), played
+            // up to the level answered (bonus_levle): the debug panel's Scatter_1 to Scatter_3 (1 to 3 in bits 12 to 15) pay bet x 10 x the
+            // level on that level's pick (bonus_win, shown beside the total win: paid beside it), with no free spins; Scatter_Free (4) passes
+            // the three levels to its free spins; Scatter_Random (0) takes the level of reel 2's stop (1 to 4).
+            if (Id == 17 && !freeSpin && outcome.NewFreeSpins > 0)
+            {
+                int bonusLevel = (debug >> 12) & 0xF;
+                if (bonusLevel < 1 || bonusLevel > 4) bonusLevel = 1 + outcome.ReelStop[1] % 4;
+                outcome.Own["bonus_levle"] = bonusLevel;
+                if (bonusLevel < 4)
+                {
+                    outcome.NewFreeSpins = 0;
+                    outcome.PaidBeside = bet * 10 * bonusLevel;
+                    outcome.Own["bonus_win"] = outcome.PaidBeside;
+                }
             }
             // RedWall's free spins answer the lines its wild overlays win and the overlay's change of each cell ([row, reel],
             // RedWallSlotManager.OnSpinRequestCallback): none.
@@ -326,7 +349,24 @@ namespace GameServer
                     outcome.TotalWin += dragonJackpot;
                     break;
                 case 6:
-                    // GoldenDragon: free spins won spin its bonus slot (GoldenDragonBonusSlot), whose first reel stops on the free
+                    // GoldenDragon's debug "X5", "X10" and "X20" (1 to 3) outside free spins: its scatters' multiplier 5, 10 or 20
+                    // (GoldenDragonSymbols.CalcScatterMulty), the lines' win times it; the client counts from normal_win up to total_win
+                    // (GoldenDragonSlotManager.HasScatterMulty, HitEventMultiplier).
+                    if (debug >= 1 && debug <= 3 && !freeSpin)
+                    {
+                        outcome.Own["scatter_multiplier"] = 5 << (debug - 1);
+                        outcome.Own["normal_win"] = outcome.TotalWin;
+                        outcome.TotalWin *= 5 << (debug - 1);
+                    }
+                    // Its debug "Jackpot" (4): the jackpot it shows, the pot's share at this bet (GoldenDragonSlotManager.UpdateOnProgressive), paid beside the lines.
+                    if (debug == 4)
+                    {
+                        long goldenJackpot = (long)(Pot * 0.49 * bet / (BetTable.Last() * Lines.Length));
+                        outcome.Own["jackpot_count"] = 1;
+                        outcome.Own["jackpot_win"] = goldenJackpot;
+                        outcome.TotalWin += goldenJackpot;
+                    }
+                    // Free spins won spin its bonus slot (GoldenDragonBonusSlot), whose first reel stops on the free
                     // spins (5 to 8) and second on the wild multiplier (2 to 5, GoldenDragonSymbols.WildMulty): the first two reels' stops, modulo 4.
                     if (outcome.NewFreeSpins == 0) break;
                     outcome.NewFreeSpins = 5 + outcome.ReelStop[0] % 4;
@@ -347,14 +387,20 @@ namespace GameServer
                     // in the pick mode, its picks in order (map) giving it a third time on the sixth pick, no other pot more than twice.
                     int pots = Id == 15 ? 4 : 5;
                     int pot = Id == 15 ? ((debug >> 4) & 0xF) - 1 : 5 - ((debug >> 4) & 0xF);
+                    // GoldenTree's "Extra" (2 in the lowest four bits) fills the tree at once and plays the pick mode as its extra pick mode
+                    // (GoldenTreeSlotMachine.ReelEnd): of the pot asked, else of the middle cell's symbol (mod 4).
+                    bool extra = Id == 15 && (debug & 0xF) == 2;
+                    if (extra && pot < 0) pot = SymbolAt(2, outcome.ReelStop[2], 1) % pots;
+                    // Their trigger's "Jackpot" (3 in bits 8 to 11) with no pot asked: the pot of the symbol under the trigger (the middle cell), its index mod 5.
+                    if ((pot < 0 || pot >= pots) && ((debug >> 8) & 0xF) == 3) pot = SymbolAt(ReelCount / 2, outcome.ReelStop[ReelCount / 2], RowCount / 2) % pots;
                     if (pot < 0 || pot >= pots) break;
                     long potWin = bet * 10 * (pot + 1);
-                    outcome.Own["pick_mode"] = new JObject { ["type"] = pot, ["coin"] = potWin, ["map"] = JArray.FromObject(new[] { (pot + 1) % pots, pot, (pot + 2) % pots, pot, (pot + 1) % pots, pot }) };
+                    outcome.Own[extra ? "extra_pick_mode" : "pick_mode"] = new JObject { ["type"] = pot, ["coin"] = potWin, ["map"] = JArray.FromObject(new[] { (pot + 1) % pots, pot, (pot + 2) % pots, pot, (pot + 1) % pots, pot }) };
                     outcome.Own["jackpot_count"] = 1;
                     outcome.Own["jackpot_win"] = potWin;
                     // GoldenTree's and GreatFortuneFirecracker's clients show the total win plus the jackpot
                     // (GoldenTreeSlotManager.ApplyFinalWin, GreatFortuneFirecrackerSlotManager.ApplyCoinBigWinGFF): paid beside it.
-                    if (Id != 18) outcome.PaidBeside = potWin;
+                    if (Id != 18) outcome.PaidBeside += potWin;
                     else outcome.TotalWin += potWin;
                     break;
                 case 20:
@@ -376,20 +422,22 @@ namespace GameServer
 
         /// <summary>
         /// GoldenTree's, GreatFortuneFirecracker's and FortuneLanternFestival's jackpot trigger: the debug panel's "Trigger" (2 in bits 8 to 11) lands a
-        /// trigger on the middle cell, raising the trigger's level by one (the tree, the meter and the cake show it); a pick mode won
-        /// empties it. Gives the level after this spin.
+        /// trigger on the middle cell, raising the trigger's level by one (the tree, the meter and the cake show it); their "Jackpot" (3)
+        /// lands it raising the level to the top (GreatFortuneFirecrackerJackpotTrigger.MAXLEVEL 8, FortuneLanternFestivalPickCake.MAXLEVEL 9),
+        /// which wins the pick mode (Spin). A pick mode (or extra pick mode) won empties it. Gives the level after this spin.
         /// </summary>
         public int Trigger(int level, int debug, SpinOutcome outcome)
         {
-            if (((debug >> 8) & 0xF) == 2)
+            int trigger = (debug >> 8) & 0xF;
+            if (trigger == 2 || trigger == 3)
             {
                 // The map's rows count from the bottom; FortuneLanternFestival's start with the hidden symbol below the rows (FortuneLanternFestivalReels.MySpecialNumber).
                 var map = new int[Id == 18 ? RowCount + 1 : RowCount, ReelCount];
                 map[map.GetLength(0) - 2, 2] = 1;
-                level++;
+                level = trigger == 3 ? (Id == 18 ? 9 : 8) : level + 1;
                 outcome.Own["trigger"] = new JObject { ["level"] = level, ["exp"] = level, ["map"] = JArray.FromObject(map) };
             }
-            return outcome.Own["pick_mode"] != null ? 0 : level;
+            return outcome.Own["pick_mode"] != null || outcome.Own["extra_pick_mode"] != null ? 0 : level;
         }
 
         /// <summary>The triggers that charge LionDancing's red light to its top (LV1 to LV6, LDRedLight), winning its pick mode.</summary>
@@ -571,7 +619,7 @@ namespace GameServer
                 case 7: return debug == 1;
                 // MonkeyKing's ExtraD and ExtraR (1, 2) enter the bonus as its Scatter does (MonkeyKingPrizeManager.IsPrizeScatter).
                 case 3: return debug >= 1 && debug <= 3;
-                // GoldenDragon's X5, X10 and X20: free spins.
+                // GoldenDragon's X5, X10 and X20: free spins, its scatters' multiplier beside them.
                 case 6: return debug >= 1 && debug <= 3;
                 case 11: return debug >= 3 && debug <= 5;
                 case 18: return (debug & 3) != 0;

@@ -131,7 +131,7 @@ namespace Player
             "3 MonkeyKingSlotManager MonkeyKingSlotMachine MonkeyKingReel MonkeyKingSymbols; MonkeyKingPrizeManager MonkeyKingFreeSpinManager MonkeyKingBonusSelectManager MonkeyKingExpWildManager MonkeyKingPeachManager MKMultiHitManager MKPeachManager MKGameMode JackpotManager",
             "4 LionDancingSlotManager LionDancingSlotMachine LionDancingReels LionDancingSymbols; BasePrizeManager LDJackpotManager LionDancingFreeSpinManager LionDancingFreeFireManager LDEffectManager LDFireworkCrackerManager LDJackpotTriggerManager LDPickModeManager LDRedLight LDRedLightStage",
             "5 PandaSlotManager PandaSlotMachine PandaReel PandaSymbols; PandaPrizeManager PandaFreeSpinManager PandaExpWildManager PandaExtraManager PandaGameMode",
-            "6 GoldenDragonSlotManager GoldenDragonSlotMachine GoldenDragonReels GoldenDragonSymbols; GoldenDragonPrizeManager GoldenDragonFreespinManager GDMultiHitManager",
+            "6 GoldenDragonSlotManager GoldenDragonSlotMachine GoldenDragonReels GoldenDragonSymbols; GoldenDragonPrizeManager GoldenDragonFreespinManager GDMultiHitManager JackpotManager",
             "7 DragonBallSlotManager DragonBallSlotMachine DragonBallReels DragonBallSymbols; DragonBallPrizeManager DragonBallJackPotManager DragonBallRespinManager DBFreeSpinManager DBJackpotManager",
             "8 FortuneCashSlotManager FortuneCashSlotMachine FortuneCashReels FortuneCashSymbol; FortuneCashPrizeManager FortuneCashJackpotManager FortuneCashPopupManager; MultipleSlotUI MultiSlotBet SpinButton WinCoin",
             "9 CutieCatSlotManager CutieCatSlotMachine CutieCatReel CutieCatSymbol; CutieCatPrizeManager CutieCatJackpotManager CutieCatPopupManager",
@@ -200,6 +200,13 @@ namespace Player
             [6] = slot =>
             {
                 var machine = slot.GetComponent<BaseSlotMachine>();
+                // Its scatter is symbol 200 (GoldenDragonSlotManager.OnReelDown), whose multipliers x5, x10 and x20 show on it (GoldenDragonSymbols.PrizeScatterMulty).
+                var symbol = (GoldenDragonSymbols)machine.symbolObject;
+                symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 200, normalSymbol = Make("Symbol200", symbol.gameObject, false),
+                    notableSymbol = Make("Notable200", symbol.gameObject, false), prizeSymbol = Make("Prize200", symbol.gameObject, false), unuseSymbol = Make("Unuse200", symbol.gameObject, false) }).ToArray();
+                symbol.ScatterMultiplier = new[] { 5, 10, 20 }.Select(multiplier => Make("ScatterMultiplierX" + multiplier, symbol.gameObject, false)).ToArray();
+                // The scatter multiplier's count from the lines' win up to the total shows 2 s (GoldenDragonSlotManager.HitEventMultiplier).
+                Set(slot.GetComponent<GoldenDragonSlotManager>(), "m_ScatterAllWinTimer", 2f);
                 var balls = Add<GoldenDragonBalls>(Make("GoldenDragonBalls", slot));
                 balls.MyBalls = Children(balls.gameObject, "Ball", ReelCount).Select(ball => new GoldenDragonBalls.BallInfo
                 {
@@ -287,7 +294,10 @@ namespace Player
             {
                 var freeSpins = slot.GetComponentInChildren<GoldenTreeFreespinManager>(true);
                 Set(freeSpins, "WildReelEffects", Children(freeSpins.gameObject, "WildReelEffect", ReelCount - 2));
-                Set(freeSpins, "BonusPopups", Children(freeSpins.gameObject, "BonusPopup", ReelCount - 2));
+                // The free spins' popups, each closing on its animator, with its start button (clicked on its collider).
+                var popups = Children(freeSpins.gameObject, "BonusPopup", ReelCount - 2);
+                foreach (var popup in popups) { Add<Animator>(popup); Add<GoldenTreeBounusStartButton>(Make("StartButton", popup)); }
+                Set(freeSpins, "BonusPopups", popups);
                 // The jackpot's tree: its coins, lights, pot coins, glows (one a level of ten), sparkles and energies.
                 var tree = Add<GoldenTreeTree>(Make("GoldenTreeTree", slot));
                 Set(slot.GetComponentInChildren<GoldenTreeJackpotManager>(true), "m_TreeObject", tree);
@@ -449,6 +459,16 @@ namespace Player
                 Set(slot.GetComponent<GreatFortuneFirecrackerSlotManager>(), "JackpotTexts", Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray());
                 var freeSpins = slot.GetComponentInChildren<GreatFortuneFirecrackerFreeSpinManager>(true);
                 Set(freeSpins, "m_BetBoxEffect", Children(freeSpins.gameObject, "BetBoxEffect", 4));
+                // Its scatter's pick: the two envelopes (ids 0 and 1, each with its animator), the next step's button, and the
+                // normal and free spins' backgrounds.
+                var envelopes = Enumerable.Range(0, 2).Select(id => Make("HongBao" + id, freeSpins.gameObject, false)).ToArray();
+                Set(freeSpins, "m_HongBao", envelopes);
+                Set(freeSpins, "m_HongBaoS", envelopes.Select((envelope, id) => { var hongbao = Add<GreatFortuneFirecrackerHongbao>(envelope); Set(hongbao, "HongbaoID", id); return hongbao; }).ToArray());
+                Set(freeSpins, "m_HongBaoAnim", envelopes.Select(Add<Animator>).ToArray());
+                var nextStep = Make("NextStep", freeSpins.gameObject, false);
+                Add<GreatFortuneFirecrackerNextButton>(nextStep);
+                Set(freeSpins, "m_NextStep", nextStep);
+                Set(freeSpins, "BackGrounds", Children(freeSpins.gameObject, "BackGround", 2));
                 // The jackpot meter's idle effect: its two particle systems.
                 var trigger = slot.GetComponentInChildren<GreatFortuneFirecrackerJackpotTrigger>(true);
                 var idle = Make("ParticleIdleEffect", trigger.gameObject);

@@ -15,6 +15,27 @@ public class GoldenDragonFeatureTests : IDisposable
 
     static void Until(Func<bool> condition) { PlayerRun.Until(condition, 20000); }
 
+    GameServer.SlotMachine Machine { get { return server.Slots.Single(slot => slot.Id == 6); } }
+
+    /// <summary>Starts the program, signs in and enters GoldenDragon from the lobby at its first bet.</summary>
+    void Enter()
+    {
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(6);
+    }
+
+    /// <summary>Clicks spin with the debug panel's spin type (its choice's value), then sets it back to "Normal"; returns the answer.</summary>
+    static Slot6.SpinResponse SpinWith(int spinType)
+    {
+        var before = BaseSlotManager.instance.SpinResult;
+        BaseSlotManager.instance.SetSpinType(spinType);
+        SpinButton.instance.OnPointerClick(null);
+        Until(() => BaseSlotManager.instance.SpinResult != before);
+        BaseSlotManager.instance.SetSpinType(0);
+        return (Slot6.SpinResponse)BaseSlotManager.instance.SpinResult;
+    }
+
     /// <summary>
     /// "X5" (1): free spins won open the bonus slot, whose intro's animation event starts its two reels; they stop on the
     /// server's free spins and wild multiplier, the free spins are played out and the result shows their wins.
@@ -22,15 +43,8 @@ public class GoldenDragonFeatureTests : IDisposable
     [Fact]
     public void BonusSlotStopsOnTheFreeSpinsAndWildMultiplierThenPlaysThem()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        EnterSlot(6);
-        var before = BaseSlotManager.instance.SpinResult;
-        BaseSlotManager.instance.SetSpinType(1);
-        SpinButton.instance.OnPointerClick(null);
-        Until(() => BaseSlotManager.instance.SpinResult != before);
-        BaseSlotManager.instance.SetSpinType(0);
-        var trigger = (Slot6.SpinResponse)BaseSlotManager.instance.SpinResult;
+        Enter();
+        var trigger = SpinWith(1);
         Assert.InRange(trigger.FreeSpin, 5, 8);
         Assert.InRange(trigger.wild_multiplier, 2, 5);
 
@@ -45,6 +59,65 @@ public class GoldenDragonFeatureTests : IDisposable
         var resultScore = Singleton<GoldenDragonBonusSlot>.a.transform.Find("ResultScore").GetComponent<TMPro.TextMeshPro>();
         Until(() => resultScore.text == answers.Sum(answer => answer.TotalWin).ToString("#,##0"));
         Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    /// <summary>
+    /// The scatter is symbol 200: "X10" (2) lands it on reels 1, 3 and 5, which the machine shows and counts on its
+    /// dragon balls, three of five held.
+    /// </summary>
+    [Fact]
+    public void ScattersLandedRaiseTheDragonBalls()
+    {
+        Enter();
+        SpinWith(2);
+        var balls = Singleton<GoldenDragonBalls>.a.MyBalls;
+        Until(() => balls[2].HoldBall.activeSelf);
+        Assert.All(new[] { 0, 2, 4 }, reel => Assert.Equal(200, BaseSlotMachine.instance.reels[reel].symbols[2].GetCurrentIndex()));
+        Assert.Equal(new[] { true, true, true, false, false }, balls.Select(ball => ball.HoldBall.activeSelf));
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    /// <summary>
+    /// "X5" (1) with stops of its own (the panel's "Custom"): the lines' win times the scatters' multiplier 5; the machine counts
+    /// from the lines' win up to the total and shows x5 on the scatters it shows (reels 4 and 5, top row).
+    /// </summary>
+    [Fact]
+    public void ScatterMultiplierMultipliesTheLinesWin()
+    {
+        Enter();
+        int[] stops = Enumerable.Range(0, Machine.ReelCount).Select(reel => reel < 3
+            ? Enumerable.Range(0, Machine.Strips[reel].Length).First(stop => Enumerable.Range(0, Machine.RowCount).All(row => (Machine.SymbolAt(reel, stop, row) == 0) == (row == 1)))
+            : Array.IndexOf(Machine.Strips[reel], Machine.Scatter) - Machine.HiddenRows).ToArray();
+        BaseSlotManager.instance.SetDebug_StopIndexs(stops);
+        var answer = SpinWith(1);
+        Assert.Equal(5, answer.scatter_multiplier);
+        Assert.True(answer.NormalWin > 0);
+        Assert.Equal(answer.NormalWin * 5, answer.TotalWin);
+        Until(() => GameObject.Find("Slot6/GDMultiHitManager/multiHitText")?.GetComponent<TMPro.TextMeshPro>().text == answer.TotalWin.ToString("#,0"));
+        Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
+        Assert.All(new[] { 3, 4 }, reel => Assert.True(((GoldenDragonSymbols)BaseSlotMachine.instance.reels[reel].symbols[1]).ScatterMultiplier[0].activeSelf));
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    /// <summary>
+    /// "Jackpot" (4): the jackpot its counter shows at the bet is won; the jackpot overlay shows it, the win display the
+    /// spin's total, and the coins are the answer's.
+    /// </summary>
+    [Fact]
+    public void JackpotIsPaidAsShown()
+    {
+        Enter();
+        string shown = UserInfoManager.instance.GetSinglePot(SlotBet.instance.TotalBet, Machine.Pot).ToString("#,0");
+        Until(() => GameObject.Find("Slot6/JackpotText").GetComponent<TMPro.TextMeshPro>().text == shown);
+        long coinBefore = UserInfoManager.Point.Coin;
+        var answer = SpinWith(4);
+        Assert.Equal(shown, answer.JackpotWin.ToString("#,0"));
+        Until(() => GameObject.Find("Slot6/JackpotManager/jackpotUIText")?.GetComponent<TMPro.TextMeshProUGUI>().text == shown);
+        Until(() => Ready);
+        Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
+        Assert.Equal(coinBefore - SlotBet.instance.TotalBet + answer.TotalWin, answer.Coin);
+        Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
 }
