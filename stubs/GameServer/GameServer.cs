@@ -566,11 +566,15 @@ namespace GameServer
             bool respin = user.Respins.Remove(slot.Uuid, out held) | (user.PhoenixRespins.TryGetValue(slot.Uuid, out phoenix) && phoenix.Left > 0);
             if (!freeSpin && !bankruptSpin && !respin && bet > user.Coin) return null;
 
-            var outcome = slot.Spin(bet, request.Int(MessageCode.DEBUG), request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random, symbolBet, freeSpin, held);
+            // FortunePhoenix's debug "Bankrupt" (-300, Slot16Debug) comes added to the other choices checked: below zero, they are the rest.
+            int debug = request.Int(MessageCode.DEBUG);
+            bool bankrupt = slot.Id == 16 && debug < 0;
+            if (bankrupt) debug += 300;
+            var outcome = slot.Spin(bet, debug, request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random, symbolBet, freeSpin, held);
             if (outcome.Held != null) user.Respins[slot.Uuid] = outcome.Held;
             if (slot.Id == 16)
             {
-                phoenix = slot.Respin(phoenix, bet, request.Int(MessageCode.DEBUG), freeSpin, outcome);
+                phoenix = slot.Respin(phoenix, bet, debug, freeSpin, outcome);
                 if (phoenix != null) user.PhoenixRespins[slot.Uuid] = phoenix;
                 else user.PhoenixRespins.Remove(slot.Uuid);
             }
@@ -610,6 +614,9 @@ namespace GameServer
             played = freeSpin ? played + (respin ? 0 : 1) : 0;
             user.FreeSpinsPlayed[slot.Uuid] = freeSpins > 0 ? played : 0;
             user.Coin += outcome.TotalWin + outcome.PaidBeside;
+            // Its "Bankrupt": the paid spin leaves the user bankrupt, no coins (its answer's coin), as the bankrupt offer asks
+            // (SelectBankruptOffer, GetFreeBankruptOffer).
+            if (bankrupt && !freeSpin && !bankruptSpin && !respin) user.Coin = 0;
             user.PiggyBalance += bet / 100;
             slot.Pot += bet / 100;
             if (!freeSpin && !bankruptSpin && !respin) user.Exp += bet; // exp comes with the coins bet; free spins earn none

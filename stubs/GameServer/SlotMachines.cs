@@ -296,6 +296,9 @@ namespace GameServer
                 case 7:
                     // The debug Jackpot5 to Jackpot9 of FortuneIngots (2 to 6) and DragonBall (3 to 7): that many jackpot symbols,
                     // paying their jackpot as the client shows it (UserInfoManager.GetMultiPot: 5 symbols the first, of the least share).
+                    // DragonBall's Jackpot4 (9): four, which win none (DBJackpotManager.ShowJackpot shows no popup under five);
+                    // the count alone fades its music out (DragonBallSlotManager.FadeBGM).
+                    if (Id == 7 && debug == 9) outcome.Own["jackpot_count"] = 4;
                     int jackpotSymbols = debug + (Id == 1 ? 3 : 2);
                     if (jackpotSymbols < 5 || jackpotSymbols > 9) break;
                     long basePot = (long)(Pot * 0.49 * bet / (BetTable.Last() * Lines.Length));
