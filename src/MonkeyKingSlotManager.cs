@@ -396,10 +396,9 @@ public class MonkeyKingSlotManager : BaseSlotManager<Slot3.SpinResponse>
         yield return new WaitForSeconds(0.5f);
         if (HitPeaches == true)
         {
-            int biglevel = GameManager.instance.GetBigWinLevel(SpinResult.TotalWin);
             // A big win returns here, and the BigWin event that follows in the queue shows the
-            // multiplied amount.
-            if (biglevel > 0)
+            // multiplied amount (GetBigWinLevel gives 1 to any win under 12 bets: IsBigWin tells).
+            if (Singleton<BasePrizeManager>.instance.IsBigWin())
             {
                 Singleton<BasePrizeManager>.instance.PlayPrizeSymbol();
                 MKMultiHitManager.instance.SetMultiplier(true);

@@ -596,10 +596,12 @@ namespace GameServer
                 user.TriggerLevels.TryGetValue(slot.Uuid, out charge);
                 user.TriggerLevels[slot.Uuid] = slot.Charge(charge, request.Int(MessageCode.DEBUG), bet, freeSpin, outcome);
             }
-            // A free spin pays its lines' win times the multiplier its free spins were won with.
-            long normalWin = outcome.TotalWin;
+            // A free spin pays its lines' win times the multiplier its free spins were won with; MonkeyKing's only when a peach
+            // hits, and its line-hit text shows the normal win without its jackpot (MonkeyKingSlotManager.HitEventWin).
+            long normalWin = outcome.TotalWin - (slot.Id == 3 ? outcome.Own.Value<long>("jackpot_win") : 0);
             int multiplier;
-            if (freeSpin && user.FreeSpinMultipliers.TryGetValue(slot.Uuid, out multiplier)) outcome.Own["multi_win"] = outcome.TotalWin *= multiplier;
+            bool peachHit = slot.Id == 3 && freeSpin && user.PeachStages.ContainsKey(slot.Uuid) && slot.Peaches(user.PeachStages[slot.Uuid], outcome);
+            if (freeSpin && user.FreeSpinMultipliers.TryGetValue(slot.Uuid, out multiplier) && (slot.Id != 3 || peachHit)) outcome.Own["multi_win"] = outcome.TotalWin *= multiplier;
             if (outcome.Own["BonusMultiplier"] != null) user.FreeSpinMultipliers[slot.Uuid] = (int)outcome.Own["BonusMultiplier"];
             if (respin) { }
             else if (freeSpin) freeSpins--;
@@ -685,6 +687,12 @@ namespace GameServer
             }
             user.FreeSpins[uuid] = (user.FreeSpins.ContainsKey(uuid) ? user.FreeSpins[uuid] : 0) + 5 + bonus * 5;
             var peaches = Enumerable.Range(0, 5).Select(i => i <= bonus ? 1 : 0);
+            // MonkeyKing's choices, buttons 8x, 5x and 3x (MonkeyKingBonusSelectManager.SetBonus): the multiplier a peach's hit pays, and its peaches' stages.
+            if (uuid == Slots.Single(slot => slot.Id == 3).Uuid)
+            {
+                user.FreeSpinMultipliers[uuid] = new[] { 8, 5, 3 }[bonus];
+                user.PeachStages[uuid] = peaches.ToArray();
+            }
             return Ok(OperationCode.SelectBonus, MessageCode.BONUS, new JObject { ["free_spin"] = user.FreeSpins[uuid], ["peach_status"] = JArray.FromObject(peaches) }.ToString(Formatting.None));
         }
 

@@ -34,6 +34,8 @@ namespace GameServer
         public readonly Dictionary<string, PhoenixRespin> PhoenixRespins = new Dictionary<string, PhoenixRespin>();
         /// <summary>The multiplier the free spins still to play pay their wins by, by slot uuid (FortuneFullmoonBridge's roulette).</summary>
         public readonly Dictionary<string, int> FreeSpinMultipliers = new Dictionary<string, int>();
+        /// <summary>The stage of each peach (one a reel) of the free spins still to play, by slot uuid (MonkeyKing).</summary>
+        public readonly Dictionary<string, int[]> PeachStages = new Dictionary<string, int[]>();
         /// <summary>The full moon mode's spins still to play, by slot uuid (FortuneFullmoonBridge).</summary>
         public readonly Dictionary<string, int> FullMoonSpins = new Dictionary<string, int>();
         /// <summary>The jackpot trigger's level (FortuneLanternFestival's cake, LionDancing's red light's charge), by slot uuid.</summary>

@@ -44,6 +44,8 @@ namespace GameServer
                 .ToArray();
             // FortunePhoenix's respin symbol (FortunePhoenixReels.IsRespinSymbol: above 200) takes the first of symbol 2's places on each strip.
             if (id == 16) foreach (var strip in Strips) strip[Array.IndexOf(strip, 2)] = RespinSymbol;
+            // Panda's bonus symbol takes the first of symbol 1's places on each strip.
+            if (id == 5) foreach (var strip in Strips) strip[Array.IndexOf(strip, 1)] = PandaBonusSymbol;
             var lines = new List<int[]>();
             for (int row = 0; row < RowCount; row++) lines.Add(Enumerable.Repeat(row, ReelCount).ToArray());
             lines.Add(new[] { 0, 1, 2, 1, 0 }.Take(ReelCount).ToArray());
@@ -228,7 +230,24 @@ namespace GameServer
             // Panda's debug Extra3 to Extra5 (2 to 4) in free spins: its first 3 to 5 reels are extra reels (PandaExtraManager.extraBitmap),
             // which turn to bamboo on every row (PandaSlotMachine.ExpandExtra), shown and paid as its free spins' bonus symbol.
             var extraReel = Enumerable.Range(0, ReelCount).Select(reel => Id == 5 && freeSpin && debug >= 2 && debug <= 4 && reel <= debug ? 1 : 0).ToArray();
-            Func<int, int, int> shown = (reel, row) => extraReel[reel] == 1 ? PandaBonusSymbol : SymbolAt(reel, outcome.ReelStop[reel], row);
+            // MonkeyKing's, Panda's and LionDancing's free spins (but for MonkeyKing's extra bonus and Panda's extra reels): the middle reel
+            // turns wild on every row when its stop is even, counting as any symbol: MonkeyKing's expanded wild (wild_exp_map, [row, reel];
+            // MonkeyKingExpWildManager.ExpandWilds reads the top row), Panda's (wild_exp, a flag a reel; PandaExpWildManager), LionDancing's
+            // firecracker opening a wild over the reel (fire_cracker, a flag a reel; LDFireworkCrackerManager).
+            if ((Id == 3 && debug != 1 && debug != 2 || Id == 5 && extraReel[ReelCount / 2] == 0 || Id == 4) && freeSpin && outcome.ReelStop[ReelCount / 2] % 2 == 0)
+            {
+                wildField[ReelCount / 2] = 1;
+                var expanded = new int[RowCount, ReelCount];
+                for (int row = 0; row < RowCount; row++) expanded[row, ReelCount / 2] = 1;
+                if (Id == 3) outcome.Own["wild_exp_map"] = JArray.FromObject(expanded);
+                else outcome.Own[Id == 5 ? "wild_exp" : "fire_cracker"] = JArray.FromObject(wildField);
+            }
+            // Panda's free spins: each other reel showing its bonus symbol on a row is a bonus reel (bonus_exp, a flag a reel;
+            // PandaExtraManager.bonusBitmap), which turns to bamboo on every row (PandaSlotMachine.Expandbonus), shown and paid as its extra reels are.
+            var bonusReel = Enumerable.Range(0, ReelCount).Select(reel => Id == 5 && freeSpin && extraReel[reel] == 0 && wildField[reel] == 0
+                && Enumerable.Range(0, RowCount).Any(row => SymbolAt(reel, outcome.ReelStop[reel], row) == PandaBonusSymbol) ? 1 : 0).ToArray();
+            if (bonusReel.Contains(1)) outcome.Own["bonus_exp"] = JArray.FromObject(bonusReel);
+            Func<int, int, int> shown = (reel, row) => extraReel[reel] == 1 || bonusReel[reel] == 1 ? PandaBonusSymbol : SymbolAt(reel, outcome.ReelStop[reel], row);
             long lineBet = Math.Max(1, bet / Lines.Length);
             for (int line = 0; line < Lines.Length; line++)
             {
@@ -472,6 +491,37 @@ namespace GameServer
             }
             outcome.Own["charge_level"] = charge;
             return charge;
+        }
+
+        /// <summary>The stage MonkeyKing's peaches drop at: ripe, the last of their four (MonkeyKingPeachs' Idle and Grow; MKPeach's FLOWER to PEACH3).</summary>
+        public const int PeachRipe = 3;
+
+        /// <summary>
+        /// MonkeyKing's peaches in its free spins, one a reel, from the stages its bonus choice gave (peach_status): each spin grows
+        /// every peach one stage (MonkeyKingSlotManager.FreeSpinPeach); a ripe one drops (peach_drop) and grows again from 0. It hits
+        /// the cell of the first paid line on its reel (peach_hit_map, [row, reel] with rows from the bottom: MonkeyKingPeachs.DropPeachs
+        /// drops row 0 to its bottom), none when no line reaches it. peach_tree: each peach's stage after the spin. Gives whether a
+        /// peach hit, which multiplies the spin's win by the bonus choice's multiplier (MonkeyKingSlotManager.HitEventFreeMultiplier).
+        /// </summary>
+        public bool Peaches(int[] stages, SpinOutcome outcome)
+        {
+            var drop = new int[ReelCount];
+            var hit = new int[RowCount, ReelCount];
+            bool hits = false;
+            for (int reel = 0; reel < ReelCount; reel++)
+            {
+                if (++stages[reel] < PeachRipe) continue;
+                stages[reel] = 0;
+                drop[reel] = 1;
+                var paid = outcome.Paylines.FirstOrDefault(line => (int)line["count"] > reel);
+                if (paid == null) continue;
+                hit[RowCount - 1 - Lines[(int)paid["line"]][reel], reel] = 1;
+                hits = true;
+            }
+            outcome.Own["peach_tree"] = JArray.FromObject(stages);
+            outcome.Own["peach_drop"] = JArray.FromObject(drop);
+            outcome.Own["peach_hit_map"] = JArray.FromObject(hit);
+            return hits;
         }
 
         public const int FullMoonSpins = 2;

@@ -166,11 +166,17 @@ namespace Player
                 var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
                 symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 200, normalSymbol = Make("Symbol200", symbol.gameObject, false),
                     notableSymbol = Make("Notable200", symbol.gameObject, false), prizeSymbol = Make("Prize200", symbol.gameObject, false), unuseSymbol = Make("Unuse200", symbol.gameObject, false) }).ToArray();
-                // The bamboo pieces an extra reel's rows turn to, green 21 to 24 and red 31 to 34 (PandaSlotMachine.ExpandExtra).
-                symbol.symbolInfo = symbol.symbolInfo.Concat(new[] { 21, 22, 23, 24, 31, 32, 33, 34 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index, normalSymbol = Make("Symbol" + index, symbol.gameObject, false),
+                // The bamboo pieces an extra reel's rows turn to, green 21 to 24 and red 31 to 34 (PandaSlotMachine.ExpandExtra), its bonus
+                // symbol 11, and the pieces an expanded wild's rows turn to, 111 to 114 (PandaSlotMachine.ExpandWild).
+                symbol.symbolInfo = symbol.symbolInfo.Concat(new[] { 21, 22, 23, 24, 31, 32, 33, 34, 11, 111, 112, 113, 114 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index, normalSymbol = Make("Symbol" + index, symbol.gameObject, false),
                     notableSymbol = Make("Notable" + index, symbol.gameObject, false), prizeSymbol = Make("Prize" + index, symbol.gameObject, false), unuseSymbol = Make("Unuse" + index, symbol.gameObject, false) })).ToArray();
                 // The big bamboo of 3 to 5 extra reels, red then green (PandaSymbols.BigBamboo).
                 ((PandaSymbols)symbol).BigBambooAni = Enumerable.Range(0, 6).Select(i => Make("BigBambooAni" + i, symbol.gameObject, false)).ToArray();
+                // The expanded wild's animation, and a bonus reel's animations and no-prize looks from each row its bonus symbol stands on, red then green (PandaSymbols.Bonus).
+                ((PandaSymbols)symbol).WildExpAni = new[] { Make("WildExpAni", symbol.gameObject, false) };
+                ((PandaSymbols)symbol).BonusAni = Enumerable.Range(0, 8).Select(i => Make("BonusAni" + i, symbol.gameObject, false)).ToArray();
+                ((PandaSymbols)symbol).RBonusNonPrize = Enumerable.Range(0, 4).Select(i => Make("RBonusNonPrize" + i, symbol.gameObject, false)).ToArray();
+                ((PandaSymbols)symbol).GBonusNonPrize = Enumerable.Range(0, 4).Select(i => Make("GBonusNonPrize" + i, symbol.gameObject, false)).ToArray();
             },
             // FortuneIngots: the five jackpot counters, and the free spins' intro, playing, three increase and three end panels and texts.
             [1] = slot =>
@@ -505,7 +511,19 @@ namespace Player
                 Set(slot.GetComponent<MonkeyKingSlotManager>(), "SelectBonusPopup", choice.gameObject);
                 Add<Animator>(choice.gameObject);
                 // Its scatter is symbol 200 (MonkeyKingReel).
-                slot.GetComponent<BaseSlotMachine>().symbolObject.symbolInfo[SymbolCount - 1].symbolIndex = 200;
+                var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
+                symbol.symbolInfo[SymbolCount - 1].symbolIndex = 200;
+                // The expanded wild's animation from each row its wild stands on (MonkeyKingSymbols.ExPWild).
+                ((MonkeyKingSymbols)symbol).WildExpAni = Enumerable.Range(0, RowCount).Select(row => Make("WildExpAni" + row, symbol.gameObject, false)).ToArray();
+                // Its five peach trees, one a reel, each with its four stages' idle and growing looks (MonkeyKingPeachs).
+                var peaches = slot.GetComponentInChildren<MonkeyKingPeachManager>(true);
+                peaches.Peachs = Children(peaches.gameObject, "Peach", ReelCount).Select(peach =>
+                {
+                    var tree = Add<MonkeyKingPeachs>(peach);
+                    Set(tree, "Idle", Enumerable.Range(0, 4).Select(stage => Make("Idle" + stage, peach, false)).ToArray());
+                    Set(tree, "Grow", Enumerable.Range(0, 4).Select(stage => Make("Grow" + stage, peach, false)).ToArray());
+                    return tree;
+                }).ToArray();
             },
             // LionDancing: the trigger's effect and paths, the red light, the pick mode's stage, and five firecrackers, one a reel, each done until a spin lights it.
             [4] = slot =>
@@ -538,7 +556,8 @@ namespace Player
                 Set(stage, "redLightPickPrefab", tile.gameObject);
                 var crackers = slot.GetComponentInChildren<LDFireworkCrackerManager>(true);
                 Add<AudioSource>(crackers.gameObject);
-                Set(crackers, "firework", Children(crackers.gameObject, "Firework", ReelCount).Select(Add<LDFirework>).ToArray());
+                // Each firecracker sounds its wild opening (LDFirework.WildOpen).
+                Set(crackers, "firework", Children(crackers.gameObject, "Firework", ReelCount).Select(firework => { Add<AudioSource>(firework); return Add<LDFirework>(firework); }).ToArray());
                 Set(crackers, "fireworkDuration", Enumerable.Repeat(1f, ReelCount).ToArray());
                 Set(crackers, "fireworkTime", new float[ReelCount]);
                 Set(crackers, "fireworkDone", Enumerable.Repeat(true, ReelCount).ToArray());
