@@ -582,7 +582,13 @@ namespace GameServer
             {
                 int fullMoonSpins;
                 user.FullMoonSpins.TryGetValue(slot.Uuid, out fullMoonSpins);
-                user.FullMoonSpins[slot.Uuid] = slot.FullMoon(fullMoonSpins, request.Int(MessageCode.DEBUG), outcome);
+                user.FullMoonSpins[slot.Uuid] = slot.FullMoon(fullMoonSpins, request.Int(MessageCode.DEBUG), outcome, random);
+            }
+            if (slot.Id == 12)
+            {
+                int jackpotReady;
+                user.TriggerLevels.TryGetValue(slot.Uuid, out jackpotReady);
+                user.TriggerLevels[slot.Uuid] = slot.GangxiJackpot(jackpotReady > 0, bet, outcome) ? 1 : 0;
             }
             if (slot.Id == 15 || slot.Id == 17 || slot.Id == 18)
             {

@@ -38,7 +38,7 @@ namespace GameServer
         public readonly Dictionary<string, int[]> PeachStages = new Dictionary<string, int[]>();
         /// <summary>The full moon mode's spins still to play, by slot uuid (FortuneFullmoonBridge).</summary>
         public readonly Dictionary<string, int> FullMoonSpins = new Dictionary<string, int>();
-        /// <summary>The jackpot trigger's level (FortuneLanternFestival's cake, LionDancing's red light's charge), by slot uuid.</summary>
+        /// <summary>The jackpot trigger's level (FortuneLanternFestival's cake, LionDancing's red light's charge, SweetieGangxi's jackpot ready: 1), by slot uuid.</summary>
         public readonly Dictionary<string, int> TriggerLevels = new Dictionary<string, int>();
         public readonly HashSet<int> Friends = new HashSet<int>();
         /// <summary>Friend requests this user sent and the other has not yet accepted.</summary>

@@ -10,7 +10,11 @@ namespace GameServer
     public class SlotMachine
     {
         public const int SymbolCount = 10;
-        /// <summary>The scatter: three or more anywhere give free spins. MonkeyKing, Panda and GoldenDragon number it 200 (MonkeyKingReel, PandaReel, GoldenDragonSlotManager.OnReelDown).</summary>
+        /// <summary>
+        /// The scatter: three or more anywhere give free spins. MonkeyKing, Panda, GoldenDragon, CutieCat, GreatFortunePond, BeautifulGoddess, GoldenFrog
+        /// and FortuneFullmoonBridge number it 200 (MonkeyKingReel, PandaReel, GoldenDragonSlotManager.OnReelDown, CutieCatReel, GreatFortunePondReels,
+        /// BeautifulGoddessReelsFast, GoldenFrogReels, FortuneFullmoonBridgeReels).
+        /// </summary>
         public readonly int Scatter;
         public const int FreeSpinsWon = 10;
 
@@ -32,11 +36,13 @@ namespace GameServer
             Id = id;
             Uuid = "slot-" + id.ToString("00");
             Name = name;
-            Scatter = id == 3 || id == 5 || id == 6 ? 200 : SymbolCount - 1;
+            Scatter = new[] { 3, 5, 6, 9, 10, 11, 20, 22 }.Contains(id) ? 200 : SymbolCount - 1;
             // FortuneDragonJackpot is a three-reel machine.
             if (id == 13) ReelCount = 3;
             // DragonBall: nine reels of one symbol each (a three by three grid), none hidden.
             if (id == 7) { ReelCount = 9; RowCount = 1; HiddenRows = 0; }
+            // BeautifulGoddess shows four rows (BeautifulGoddessSlotMachine.initSymbolIndexesBGs, its [4, 5] overlay).
+            if (id == 11) RowCount = 4;
             // Each strip holds every symbol three times, but the scatter once (symbols 1 and 2 take its other places:
             // about one spin in a hundred gives free spins), shuffled.
             Strips = Enumerable.Range(0, ReelCount)
@@ -46,6 +52,8 @@ namespace GameServer
             if (id == 16) foreach (var strip in Strips) strip[Array.IndexOf(strip, 2)] = RespinSymbol;
             // Panda's bonus symbol takes the first of symbol 1's places on each strip.
             if (id == 5) foreach (var strip in Strips) strip[Array.IndexOf(strip, 1)] = PandaBonusSymbol;
+            // CutieCat's and BeautifulGoddess's wild (100: CutieCatSymbol, BeautifulGoddessSlotMachine.initSymbolIndexesBGs) takes the first of symbol 1's places on reels 2 to 4.
+            if (id == 9 || id == 11) for (int reel = 1; reel <= 3; reel++) Strips[reel][Array.IndexOf(Strips[reel], 1)] = Wild;
             var lines = new List<int[]>();
             for (int row = 0; row < RowCount; row++) lines.Add(Enumerable.Repeat(row, ReelCount).ToArray());
             lines.Add(new[] { 0, 1, 2, 1, 0 }.Take(ReelCount).ToArray());
@@ -62,7 +70,10 @@ namespace GameServer
         }
 
         public const int GangxiMarbles = 24;
+        /// <summary>The marbles that make SweetieGangxi's jackpot ready, and win it once ready.</summary>
+        public static readonly int[] GangxiJackpotMarbles = { 3, 15 };
         public const int RespinSymbol = 201;
+        public const int Wild = 100;
 
         /// <summary>Panda's bonus symbol of its free spins (bonus_symbol), and what its bamboo reels count as.</summary>
         public const int PandaBonusSymbol = 11;
@@ -113,7 +124,7 @@ namespace GameServer
                     break;
                 case 10:
                     // GreatFortunePond's multiplier reel: its strips of the multipliers 300 to 303.
-                    detail["multi_reel"] = detail["multi_reel_bonus"] = JArray.FromObject(new[] { 300, 301, 302, 303, 300, 301, 302, 303 });
+                    detail["multi_reel"] = detail["multi_reel_bonus"] = JArray.FromObject(MultiReel);
                     break;
                 case 13:
                     // FortuneDragonJackpot shows its pot plus this many total bets.
@@ -154,11 +165,14 @@ namespace GameServer
         public static readonly float[] MultiPotRatio = { 0.05f, 0.1f, 0.2f, 0.5f, 1f };
         public static readonly int[] MultiPotMin = { 5, 10, 20, 50, 100 };
 
+        /// <summary>GreatFortunePond's multiplier reel strip (the same in free spins), of the multipliers 300 to 303: x2 to x5.</summary>
+        public static readonly int[] MultiReel = { 300, 301, 302, 303, 300, 301, 302, 303 };
+
         public static readonly int[] FullmoonBridgeMultipliers = { 2, 3, 5, 2, 3, 10, 2, 3, 5, 8 };
 
         /// <summary>
         /// Stops the reels (at debugStops when given, else at random) and pays each line whose first
-        /// symbols from the left are the same, three or more, bet / lines x the count; three or more
+        /// symbols from the left are the same (or the wild), three or more, bet / lines x the count; three or more
         /// scatters anywhere (or a debug spin type with its lowest bit set) give free spins.
         /// </summary>
         public SpinOutcome Spin(long bet, int debug, int[] debugStops, Random random, int[] symbolBet = null, bool freeSpin = false, int[] held = null)
@@ -178,9 +192,11 @@ namespace GameServer
             for (int reel = 0; respinSymbols >= 3 && respinSymbols <= ReelCount && reel < respinSymbols; reel++)
                 outcome.ReelStop[reel] = (Array.IndexOf(Strips[reel], RespinSymbol) - HiddenRows - RowCount / 2 + Strips[reel].Length) % Strips[reel].Length;
             // A debug spin for free spins with no stops of its own stops reels 1, 3 and 5 on the scatter, in the middle row (Panda counts those);
-            // MonkeyKing's extra bonus reels 2 to 4, those it lands last (MonkeyKingSlotMachine.ReelEnd).
-            if (debugStops == null && DebugFreeSpins(debug))
-                foreach (int reel in Id == 3 && debug != 3 ? new[] { 1, 2, 3 } : new[] { 0, 2, 4 })
+            // MonkeyKing's extra bonus reels 2 to 4, those it lands last (MonkeyKingSlotMachine.ReelEnd). BeautifulGoddess's Scatter2 to Scatter5
+            // (2 to 5) ask for that many scatters: reels 1, 3, 5, then 2 and 4.
+            int debugScatters = Id == 11 && debug >= 2 && debug <= 5 ? debug : DebugFreeSpins(debug) ? 3 : 0;
+            if (debugStops == null && debugScatters > 0)
+                foreach (int reel in Id == 3 && debug != 3 ? new[] { 1, 2, 3 } : new[] { 0, 2, 4, 1, 3 }.Take(debugScatters))
                     outcome.ReelStop[reel] = (Array.IndexOf(Strips[reel], Scatter) - HiddenRows - RowCount / 2 + Strips[reel].Length) % Strips[reel].Length;
             if (Id == 12)
             {
@@ -193,15 +209,19 @@ namespace GameServer
                 outcome.Own["extra_respin"] = headStops > 1;
                 outcome.ReelStop = outcome.ReelStop.Concat(Enumerable.Range(1, headStops - 1).Select(_ => random.Next(GangxiMarbles))).ToArray();
                 long creditBet = Math.Max(1, bet / Math.Max(1, symbolBet != null ? symbolBet.Sum() : 9));
+                // A lit marble 3 or 15 makes the jackpot ready (SweetieGangxiReels.SetJackpotReady).
+                bool jackpotReady = false;
                 foreach (int head in outcome.ReelStop)
                     for (int lit = 0; lit < (extraSquares ? 6 : 1); lit++)
                     {
+                        jackpotReady |= GangxiJackpotMarbles.Contains((head - lit + GangxiMarbles) % GangxiMarbles);
                         int marble = Strips[0][(head - lit + GangxiMarbles) % GangxiMarbles];
                         int credits = symbolBet != null && marble < symbolBet.Length ? symbolBet[marble] : 1;
                         long marbleWin = creditBet * credits * (marble + 1);
                         outcome.Paylines.Add(new JObject { ["line"] = outcome.Paylines.Count, ["bitmap"] = JArray.FromObject(new int[1, 1] { { 1 } }), ["win"] = marbleWin, ["symbol"] = marble, ["count"] = 1 });
                         outcome.TotalWin += marbleWin;
                     }
+                outcome.Own["jackpot_ready"] = jackpotReady;
                 return outcome;
             }
             // GoldenFrog's and FortuneFullmoonBridge's debug st_2 to st_5 and ac_2 to ac_5 (1 or 2 in the four bits at 4 x the reel's index):
@@ -249,23 +269,29 @@ namespace GameServer
             if (bonusReel.Contains(1)) outcome.Own["bonus_exp"] = JArray.FromObject(bonusReel);
             Func<int, int, int> shown = (reel, row) => extraReel[reel] == 1 || bonusReel[reel] == 1 ? PandaBonusSymbol : SymbolAt(reel, outcome.ReelStop[reel], row);
             long lineBet = Math.Max(1, bet / Lines.Length);
+            // The wild counts as any symbol on a line; CutieCat's, and BeautifulGoddess's in free spins, double the line's win, its cell overlaid
+            // with its x2 (overlay, [row from the bottom, reel]: CutieCatSlotMachine.PlayMultiple; BeautifulGoddessSlotMachine.ActiveMultiple shows it as 102).
+            var wildOverlay = new int[RowCount, ReelCount];
             for (int line = 0; line < Lines.Length; line++)
             {
                 int symbol = shown(0, Lines[line][0]);
                 int count = 1;
-                while (count < ReelCount && (shown(count, Lines[line][count]) == symbol || wildField[count] == 1)) count++;
+                while (count < ReelCount && (shown(count, Lines[line][count]) == symbol || wildField[count] == 1 || shown(count, Lines[line][count]) == Wild)) count++;
                 if (count < 3 || symbol == Scatter || symbol == RespinSymbol) continue;
                 var bitmap = new int[RowCount, ReelCount];
                 for (int reel = 0; reel < count; reel++) bitmap[Lines[line][reel], reel] = 1;
                 long win = lineBet * count * (symbol + 1);
+                for (int reel = 1; reel < count && (Id == 9 || Id == 11 && freeSpin); reel++)
+                    if (shown(reel, Lines[line][reel]) == Wild) { win *= 2; wildOverlay[RowCount - 1 - Lines[line][reel], reel] = 2; }
                 outcome.Paylines.Add(new JObject { ["line"] = line, ["bitmap"] = JArray.FromObject(bitmap), ["win"] = win, ["symbol"] = symbol, ["count"] = count });
                 outcome.TotalWin += win;
             }
+            if (Id == 9 || Id == 11) outcome.Own["overlay"] = JArray.FromObject(wildOverlay);
             for (int reel = 0; reel < ReelCount; reel++)
                 for (int row = 0; row < RowCount; row++)
                     if (shown(reel, row) == Scatter && wildField[reel] != 1) outcome.ScatterCount++;
-            // A debug spin for free spins answers as three scatters would.
-            if (DebugFreeSpins(debug)) outcome.ScatterCount = Math.Max(3, outcome.ScatterCount);
+            // A debug spin for free spins answers as three scatters would (BeautifulGoddess's as the scatters it asks for).
+            outcome.ScatterCount = Math.Max(debugScatters, outcome.ScatterCount);
             if (outcome.ScatterCount >= 3) outcome.NewFreeSpins = FreeSpinsWon;
             // FortuneIngots' free spins add one free spin a scatter (FortuneIngotsSlotManager.OnFreeScatterIncreaseAniEnter).
             if (Id == 1 && freeSpin && outcome.NewFreeSpins > 0) outcome.NewFreeSpins = outcome.ScatterCount;
@@ -425,6 +451,18 @@ namespace GameServer
                     if (Id != 18) outcome.PaidBeside += potWin;
                     else outcome.TotalWin += potWin;
                     break;
+                case 10:
+                    // GreatFortunePond: a line win with a scatter shown turns the multiplier reel (GreatFortunePondSlotManager.OnSpinRequestCallback),
+                    // which stops at random with its middle row's multiplier lit (300 to 303: x2 to x5), multiplying the lines' win (normal_win) into the total.
+                    if (outcome.TotalWin == 0 || outcome.ScatterCount == 0) break;
+                    int multiIndex = random.Next(MultiReel.Length);
+                    outcome.Own["multi_reel"] = true;
+                    outcome.Own["multi_reel_index"] = multiIndex;
+                    outcome.Own["multi_reel_bitmap"] = JArray.FromObject(new[] { 0, 1, 0 });
+                    outcome.Own["normal_win"] = outcome.TotalWin;
+                    outcome.TotalWin *= MultiReel[(multiIndex + HiddenRows + RowCount / 2) % MultiReel.Length] - 300 + 2;
+                    outcome.Own["multi_win"] = outcome.TotalWin;
+                    break;
                 case 20:
                     // GoldenFrog's debug Mini to Mega (2 to 6 in the lowest four bits): that jackpot (0 to 4) on line 0, marked on its cells.
                     int jackpot = (debug & 0xF) - 2;
@@ -530,9 +568,10 @@ namespace GameServer
         /// FortuneFullmoonBridge's full moon: the debug panel's "FullMoon" (2) shows it outside the mode, which then lasts
         /// FullMoonSpins spins, the last one ending it. The queue count answered is the mode's spins left plus the one
         /// the client takes off on each answer (FortuneFullmoonBridgeSlotManager.OnSpinRequestCallback). Free spins won
-        /// in the mode spin the full moon roulette, its multipliers doubled. Gives the spins left after this one.
+        /// in the mode spin the full moon roulette twice (FortuneFullmoonBridgeRouletteManager.SpinMaster: two stops), on its
+        /// doubled multipliers, which add up. Gives the spins left after this one.
         /// </summary>
-        public int FullMoon(int spinsLeft, int debug, SpinOutcome outcome)
+        public int FullMoon(int spinsLeft, int debug, SpinOutcome outcome, Random random)
         {
             bool show = spinsLeft == 0 && (debug & 2) != 0;
             bool inMode = spinsLeft > 0;
@@ -541,8 +580,30 @@ namespace GameServer
             outcome.Own["ShowFullMoon"] = show;
             outcome.Own["EndFullMoon"] = inMode && spinsLeft == 0;
             outcome.Own["FullMoonQueueRemaingCount"] = show || inMode ? spinsLeft + 1 : 0;
-            if (inMode && outcome.Own["BonusMultiplier"] != null) outcome.Own["BonusMultiplier"] = (int)outcome.Own["BonusMultiplier"] * 2;
+            if (inMode && outcome.Own["BonusMultiplier"] != null)
+            {
+                int second = random.Next(FullmoonBridgeMultipliers.Length);
+                ((JArray)outcome.Own["BonusMultiplierList"]).Add(second);
+                outcome.Own["BonusMultiplier"] = ((int)outcome.Own["BonusMultiplier"] + FullmoonBridgeMultipliers[second]) * 2;
+            }
             return spinsLeft;
+        }
+
+        /// <summary>
+        /// SweetieGangxi's jackpot: a spin after one that made it ready (jackpot_ready) wins it when a head stops on marble 3 or 15 again:
+        /// the pot's share at the bet as the client shows it (SweetieGangxiSlotManager.UpdateOnProgressive, UserInfoManager.GetSinglePot
+        /// over its 81 bet lines, GangXiSlotBet.SetBetTable), paid beside the total win (SweetieGangxiSlotManager.ApplyCoinJackpotGangxi).
+        /// Gives whether the jackpot is ready after this spin (a jackpot won empties it).
+        /// </summary>
+        public bool GangxiJackpot(bool ready, long bet, SpinOutcome outcome)
+        {
+            if (!ready || !outcome.ReelStop.Any(head => GangxiJackpotMarbles.Contains(head))) return (bool)outcome.Own["jackpot_ready"];
+            long jackpot = (long)(Pot * 0.49 * bet / (BetTable.Last() * 81));
+            outcome.Own["jackpot_count"] = 1;
+            outcome.Own["jackpot_win"] = jackpot;
+            outcome.PaidBeside = jackpot;
+            outcome.Own["jackpot_ready"] = false;
+            return false;
         }
 
         public const int PickRespins = 3;

@@ -137,7 +137,7 @@ namespace Player
             "9 CutieCatSlotManager CutieCatSlotMachine CutieCatReel CutieCatSymbol; CutieCatPrizeManager CutieCatJackpotManager CutieCatPopupManager",
             "10 GreatFortunePondSlotManager GreatFortunePondSlotMachine GreatFortunePondReels GreatFortunePondMultiSymbol; GreatFortunePondPrizeManager GreatFortunePondJackpotManager GreatFortunePondFreeSpinManager GreatFortunePondMultitextManager GreatFortunePondPayLineManager",
             "11 BeautifulGoddessSlotManager BeautifulGoddessSlotMachine BeautifulGoddessReelsFast BeautifulGoddessSymbol; BeautifulGoddessPrizeManager BeautifulGoddessJackpotManager BeautifulGoddessFreeSpinManager BeartifulGoddessOverlayManager",
-            "12 SweetieGangxiSlotManager SweetieGangxiSlotMachine SweetieGangxiReels SweetieGangxiSymbols; SweetieGangxiPrizeManager SweetieGangxiJackpotManager SweetieGangxiCreditsManager SweetieGangxiCreditSlotManager; MultipleSlotUI GangXiSlotBet GangxiSpinButton GangXiWinCoin",
+            "12 SweetieGangxiSlotManager SweetieGangxiSlotMachine SweetieGangxiReels SweetieGangxiSymbols; SweetieGangxiPrizeManager SweetieGangxiJackpotManager SweetieGangxiCreditsManager SweetieGangxiCreditSlotManager JackpotManager; MultipleSlotUI GangXiSlotBet GangxiSpinButton GangXiWinCoin",
             "13 FortuneDragonJackpotSlotManager FortuneDragonJackpotSlotMachine FortuneDragonJackpotReels FortuneDragonJackpotSymbol; FortuneDragonJackpotPrizeManager FortuneDragonJackpotJackpotManager JackpotManager; FortuneDragonJackpotSlotUI FortuneDragonJackpotSlotBet FortuneDragonJackpotSpinButton FortuneDragonJackpotWinCoin",
             "15 GoldenTreeSlotManager GoldenTreeSlotMachine GoldenTreeReel GoldenTreeSymbol; GoldenTreePrizeManager GoldenTreeJackpotManager GoldenTreeFreespinManager",
             "16 FortunePhoenixSlotManager FortunePhoenixSlotMachine FortunePhoenixReels FortunePhoenixSymbols; FortunePhoenixPrizeManager FortunePhoenixJackpotManager FortunePhoenixFreespinManager FortunePhoenixRespinManager FortunePhoenixWildManager FortunePhoenixOverlayManager FortunePhoenixLockLineManager FortunePhoenixJackpotPopupManager",
@@ -286,6 +286,10 @@ namespace Player
                 var multi = Add<GreatFortunePondMultiSlot>(Make("MultiSlot", slot));
                 multi.colsNum = machine.colsNum;
                 multi.symbolObject = machine.symbolObject;
+                // Its multipliers, symbols 300 to 303 (GreatFortunePondMultiSlot.initSymbolIndexesMultiReel).
+                multi.symbolObject.symbolInfo = multi.symbolObject.symbolInfo.Concat(Enumerable.Range(300, 4).Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index,
+                    normalSymbol = Make("Symbol" + index, multi.symbolObject.gameObject, false), notableSymbol = Make("Notable" + index, multi.symbolObject.gameObject, false),
+                    prizeSymbol = Make("Prize" + index, multi.symbolObject.gameObject, false), unuseSymbol = Make("Unuse" + index, multi.symbolObject.gameObject, false) })).ToArray();
                 multi.startCurve = machine.startCurve;
                 multi.endCurve = machine.endCurve;
                 multi.loopSpeed = machine.loopSpeed;
@@ -329,6 +333,11 @@ namespace Player
                 Set(popups.GetComponent<CutieCatPopupManager>(), "m_ScoreText", Add<TMPro.TextMeshProUGUI>(Make("ScoreText", popups)));
                 Set(popups.GetComponent<CutieCatPopupManager>(), "m_IntroPopup", Children(popups, "IntroPopup", 4).Select(popup => Add<Animator>(popup).gameObject).ToArray());
                 Set(popups.GetComponent<CutieCatPopupManager>(), "m_OutPopup", Children(popups, "OutPopup", 2));
+                // Its wild, symbol 100, and the wild's x2 overlay, normal and big (CutieCatSymbol.multiInfo).
+                var symbol = (CutieCatSymbol)slot.GetComponent<BaseSlotMachine>().symbolObject;
+                symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 100, normalSymbol = Make("Symbol100", symbol.gameObject, false),
+                    notableSymbol = Make("Notable100", symbol.gameObject, false), prizeSymbol = Make("Prize100", symbol.gameObject, false), unuseSymbol = Make("Unuse100", symbol.gameObject, false) }).ToArray();
+                symbol.multiInfo = new[] { new CutieCatSymbol.MultipleInfo { MultiIndex = 2, normalPrize = Make("Multi2", symbol.gameObject, false), BigPrize = Make("BigMulti2", symbol.gameObject, false) } };
             },
             [8] = slot =>
             {
@@ -415,8 +424,17 @@ namespace Player
                 // The lock line's renderer, on the lock line manager.
                 Add<LineRenderer>(slot.GetComponentInChildren<FortunePhoenixLockLineManager>(true).gameObject);
             },
-            // BeautifulGoddess: the free spins' "plus" popup's numbers of spins added, 2 to 25.
-            [11] = slot => Set(slot.GetComponentInChildren<BeautifulGoddessFreeSpinManager>(true), "m_Numbers", Enumerable.Range(2, 24).Select(count => Resources.Load<Sprite>("Plus" + count)).ToArray()),
+            // BeautifulGoddess: four rows (BeautifulGoddessSlotMachine.initSymbolIndexesBGs), its wild (100), the wild x2 of its free spins' overlay (102)
+            // and its free spins' scatter (201, BeautifulGoddessSymbol.ChangeSymbolIndex), and the free spins' "plus" popup's numbers of spins added, 2 to 25.
+            [11] = slot =>
+            {
+                var machine = slot.GetComponent<BaseSlotMachine>();
+                machine.colsNum = 4 + 2 * HiddenRows;
+                machine.symbolObject.symbolInfo = machine.symbolObject.symbolInfo.Concat(new[] { 100, 102, 201 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index,
+                    normalSymbol = Make("Symbol" + index, machine.symbolObject.gameObject, false), notableSymbol = Make("Notable" + index, machine.symbolObject.gameObject, false),
+                    prizeSymbol = Make("Prize" + index, machine.symbolObject.gameObject, false), unuseSymbol = Make("Unuse" + index, machine.symbolObject.gameObject, false) })).ToArray();
+                Set(slot.GetComponentInChildren<BeautifulGoddessFreeSpinManager>(true), "m_Numbers", Enumerable.Range(2, 24).Select(count => Resources.Load<Sprite>("Plus" + count)).ToArray());
+            },
             // FortuneFullmoonBridge: the roulette's ten multiplier symbols.
             [22] = slot =>
             {
@@ -433,10 +451,10 @@ namespace Player
                 var jackpots = slot.GetComponentInChildren<GoldenFrogJackpotManager>(true);
                 Set(jackpots, "JackpotWinnerObj", Children(jackpots.gameObject, "JackpotWinner", 5));
                 jackpots.JackpotWaiter = Enumerable.Repeat(2f, 5).ToArray();
-                // The free-spin popup's numbers of spins won (8, 15, 25) and added.
+                // The free-spin popup's numbers of spins won (8, 15, 25), and those added by 2 to 5 scatters (GoldenFrogFreeSpinManager.GetFreespinsPlus).
                 var freeSpins = slot.GetComponentInChildren<GoldenFrogFreeSpinManager>(true);
                 Set(freeSpins, "FreeSpinsNum", new[] { 8, 15, 25 }.Select(count => Resources.Load<Sprite>("FreeSpins" + count)).ToArray());
-                Set(freeSpins, "AddFreeSpinsNum", new[] { 8, 15, 25 }.Select(count => Resources.Load<Sprite>("AddFreeSpins" + count)).ToArray());
+                Set(freeSpins, "AddFreeSpinsNum", Enumerable.Range(2, 4).Select(scatters => Resources.Load<Sprite>("AddFreeSpins" + scatters)).ToArray());
                 // The stacked wild's effect of each reel (made from its template at Start).
                 Set(slot.GetComponentInChildren<GoldenFrogStackReelManager>(true), "StackReelEffects", new GameObject[ReelCount]);
             },
@@ -602,6 +620,8 @@ namespace Player
             foreach (var name in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
                 Add(Make(name, slot), name);
 
+            // These machines' scatter is symbol 200 (as the server numbers it), the symbol's tenth.
+            if (new[] { 9, 10, 11, 20, 22 }.Contains(id)) machine.symbolObject.symbolInfo[SymbolCount - 1].symbolIndex = 200;
             Action<GameObject> ownParts;
             if (MachineParts.TryGetValue(id, out ownParts)) ownParts(slot);
 
@@ -626,6 +646,14 @@ namespace Player
             foreach (string key in spinTypes.Keys.Cast<string>().Concat(new[] { "Custom" }).ToArray()) Add<Toggle>(Make(key, debug.window));
             spinTypes.Clear();
             debug.customIndexs = Children(debug.window, "Index", machine.rowNum).Select(Add<InputField>).ToArray();
+            // SweetieGangxi's panel: a toggle for each marble to stop the head on (named by its number), and "Custom_Normal", on, for none.
+            if (debug is Slot12Debug gangxiDebug)
+            {
+                var custom = Make("Custom", debugPanel);
+                Add<Toggle>(Make("Custom_Normal", custom)).isOn = true;
+                foreach (int marble in Enumerable.Range(0, 24)) Add<Toggle>(Make(marble.ToString(), custom));
+                gangxiDebug.customObj = custom.transform;
+            }
             slot.SetActive(true);
             slotUI.SetActive(true);
         }
