@@ -26,9 +26,8 @@ public class MetaJobsTests : IDisposable
     GameServer.User StartAndSignIn(bool waitForWheel = true)
     {
         PlayerRun.Start(server);
-        SignIn();
-        Until(() => Popup<UIPopup_DailyBonusWheel>() != null);
-        if (waitForWheel) Until(() => Popup<UIPopup_DailyBonusWheel>() == null);
+        SignIn(waitForWheel);
+        if (!waitForWheel) Until(() => Popup<UIPopup_DailyBonusWheel>() != null);
         return server.Users.Single(u => u.Id == UserInfoManager.LoginInfo.Id);
     }
 

@@ -23,13 +23,11 @@ public class MonkeyKingFeatureTests : IDisposable
         return Enumerable.Range(0, Machine.RowCount).All(row => BaseSlotMachine.instance.reels[reel].symbols[row + 1].GetCurrentIndex() == Machine.SymbolAt(reel, stop, row));
     }
 
-    /// <summary>Starts the program, consents, lets the daily bonus wheel of the first lobby entry spin and close, and enters MonkeyKing from the lobby at its first bet.</summary>
+    /// <summary>Starts the program, consents, and enters MonkeyKing from the lobby at its first bet.</summary>
     void Enter()
     {
         PlayerRun.Start(server);
         SignIn();
-        Until(() => UIManager.instance.GetPopupInst<UIPopup_DailyBonusWheel>() != null);
-        Until(() => UIManager.instance.GetPopupInst<UIPopup_DailyBonusWheel>() == null);
         EnterSlot(3);
     }
 

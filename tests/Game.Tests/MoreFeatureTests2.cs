@@ -17,13 +17,11 @@ public class MoreFeatureTests2 : IDisposable
 
     GameServer.User User { get { return server.Users.Single(user => user.Online); } }
 
-    /// <summary>Starts the program, consents, lets the daily bonus wheel pay and close, and enters machine id from the lobby at its first bet.</summary>
+    /// <summary>Starts the program, consents and enters machine id from the lobby at its first bet.</summary>
     void Enter(int id)
     {
         PlayerRun.Start(server);
         SignIn();
-        Until(() => UIManager.instance.GetPopupInst<UIPopup_DailyBonusWheel>() != null);
-        Until(() => UIManager.instance.GetPopupInst<UIPopup_DailyBonusWheel>() == null);
         EnterSlot(id);
     }
 

@@ -35,8 +35,11 @@ static class PlayerRun
 
     public static bool Ready { get { return BaseSlotManager.instance != null && BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.READY; } }
 
-    /// <summary>Agrees to the consent popup if it is asked and waits for the lobby with its slot list.</summary>
-    public static void SignIn()
+    /// <summary>
+    /// Agrees to the consent popup if it is asked, waits for the lobby with its slot list and collects the welcome coins;
+    /// unless told not to, waits for the daily bonus wheel that opens next to spin by itself, pay and close.
+    /// </summary>
+    public static void SignIn(bool wheelSpun = true)
     {
         Until(() => GameObject.Find("UIManager/UIPopup_GDPR") != null || LobbyLogic.instance != null);
         if (GameObject.Find("UIManager/UIPopup_GDPR") != null)
@@ -47,6 +50,9 @@ static class PlayerRun
         Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY
             && LobbyLogic.instance != null && LobbyLogic.instance.Thumbnails.Count > 0);
         CollectWelcome();
+        if (!wheelSpun) return;
+        Until(() => UIManager.instance.GetPopupInst<UIPopup_DailyBonusWheel>() != null);
+        Until(() => UIManager.instance.GetPopupInst<UIPopup_DailyBonusWheel>() == null);
     }
 
     /// <summary>A new user's first lobby entry opens the welcome popup first: it counts up to the welcome coins, and collecting closes it.</summary>
