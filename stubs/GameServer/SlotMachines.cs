@@ -346,20 +346,13 @@ namespace GameServer
                     if (Id == 7 && debug == 9) outcome.Own["jackpot_count"] = 4;
                     int jackpotSymbols = debug + (Id == 1 ? 3 : 2);
                     if (jackpotSymbols < 5 || jackpotSymbols > 9) break;
-                    long basePot = (long)(Pot * 0.49 * bet / (BetTable.Last() * Lines.Length));
-                    long jackpotPay = Convert.ToInt64(basePot * Math.Round((double)MultiPotRatio[jackpotSymbols - 5], 4)) + bet * MultiPotMin[jackpotSymbols - 5];
-                    outcome.Own["jackpot_count"] = jackpotSymbols;
-                    outcome.Own["jackpot_win"] = jackpotPay;
-                    outcome.TotalWin += jackpotPay;
+                    PayJackpot(outcome, jackpotSymbols, Convert.ToInt64(SinglePot(bet) * Math.Round((double)MultiPotRatio[jackpotSymbols - 5], 4)) + bet * MultiPotMin[jackpotSymbols - 5]);
                     break;
                 case 2:
                     // RedWall's debug "Jackpot" (bit 1): its one jackpot as it shows it, the pot's share at this bet
                     // (RedWallSlotManager.UpdateOnProgressive, UserInfoManager.GetSinglePot), paid beside the lines.
                     if ((debug & 2) == 0) break;
-                    long wallJackpot = (long)(Pot * 0.49 * bet / (BetTable.Last() * Lines.Length));
-                    outcome.Own["jackpot_count"] = 1;
-                    outcome.Own["jackpot_win"] = wallJackpot;
-                    outcome.TotalWin += wallJackpot;
+                    PayJackpot(outcome, 1, SinglePot(bet));
                     break;
                 case 11:
                     // BeautifulGoddess: in free spins two scatters already add free spins (BeautifulGoddessPrizeManager.IsPrizeScatter).
@@ -381,20 +374,14 @@ namespace GameServer
                     }
                     // Its debug "Jackpot" (4): the jackpot it shows, the pot's share at this bet (MonkeyKingSlotManager.UpdateOnProgressive), paid beside the lines.
                     if (debug != 4) break;
-                    long monkeyJackpot = (long)(Pot * 0.49 * bet / (BetTable.Last() * Lines.Length));
-                    outcome.Own["jackpot_count"] = 1;
-                    outcome.Own["jackpot_win"] = monkeyJackpot;
-                    outcome.TotalWin += monkeyJackpot;
+                    PayJackpot(outcome, 1, SinglePot(bet));
                     break;
                 case 13:
                     // FortuneDragonJackpot's debug "Extra" (1): the reels' extra show.
                     outcome.Own["next_extra_show"] = debug == 1;
                     // Its debug "Jackpot" (2): the jackpot it shows, the pot's share at this bet (UserInfoManager.GetSinglePot) plus jackpot_seed bets, paid beside the lines.
                     if (debug != 2) break;
-                    long dragonJackpot = (long)(Pot * 0.49 * bet / (BetTable.Last() * Lines.Length)) + 100 * bet;
-                    outcome.Own["jackpot_count"] = 1;
-                    outcome.Own["jackpot_win"] = dragonJackpot;
-                    outcome.TotalWin += dragonJackpot;
+                    PayJackpot(outcome, 1, SinglePot(bet) + 100 * bet);
                     break;
                 case 6:
                     // GoldenDragon's debug "X5", "X10" and "X20" (1 to 3) outside free spins: its scatters' multiplier 5, 10 or 20
@@ -407,13 +394,7 @@ namespace GameServer
                         outcome.TotalWin *= 5 << (debug - 1);
                     }
                     // Its debug "Jackpot" (4): the jackpot it shows, the pot's share at this bet (GoldenDragonSlotManager.UpdateOnProgressive), paid beside the lines.
-                    if (debug == 4)
-                    {
-                        long goldenJackpot = (long)(Pot * 0.49 * bet / (BetTable.Last() * Lines.Length));
-                        outcome.Own["jackpot_count"] = 1;
-                        outcome.Own["jackpot_win"] = goldenJackpot;
-                        outcome.TotalWin += goldenJackpot;
-                    }
+                    if (debug == 4) PayJackpot(outcome, 1, SinglePot(bet));
                     // Free spins won spin its bonus slot (GoldenDragonBonusSlot), whose first reel stops on the free
                     // spins (5 to 8) and second on the wild multiplier (2 to 5, GoldenDragonSymbols.WildMulty): the first two reels' stops, modulo 4.
                     if (outcome.NewFreeSpins == 0) break;
@@ -472,12 +453,24 @@ namespace GameServer
                     var mark = new int[RowCount, ReelCount];
                     for (int reel = 0; reel < ReelCount; reel++) mark[Lines[0][reel], reel] = 1;
                     outcome.Own["JackpotMark"] = JArray.FromObject(mark);
-                    outcome.Own["jackpot_count"] = 1;
-                    outcome.Own["jackpot_win"] = jackpotWin;
-                    outcome.TotalWin += jackpotWin;
+                    PayJackpot(outcome, 1, jackpotWin);
                     break;
             }
             return outcome;
+        }
+
+        /// <summary>The pot's share at this bet that a machine with one jackpot shows (UserInfoManager.GetSinglePot), over its bet lines.</summary>
+        long SinglePot(long bet, int lines = 0)
+        {
+            return (long)(Pot * 0.49 * bet / (BetTable.Last() * (lines > 0 ? lines : Lines.Length)));
+        }
+
+        /// <summary>A jackpot of count symbols won, paid beside the lines, in the total win.</summary>
+        static void PayJackpot(SpinOutcome outcome, int count, long win)
+        {
+            outcome.Own["jackpot_count"] = count;
+            outcome.Own["jackpot_win"] = win;
+            outcome.TotalWin += win;
         }
 
         /// <summary>
@@ -598,7 +591,7 @@ namespace GameServer
         public bool GangxiJackpot(bool ready, long bet, SpinOutcome outcome)
         {
             if (!ready || !outcome.ReelStop.Any(head => GangxiJackpotMarbles.Contains(head))) return (bool)outcome.Own["jackpot_ready"];
-            long jackpot = (long)(Pot * 0.49 * bet / (BetTable.Last() * 81));
+            long jackpot = SinglePot(bet, 81);
             outcome.Own["jackpot_count"] = 1;
             outcome.Own["jackpot_win"] = jackpot;
             outcome.PaidBeside = jackpot;
