@@ -13,17 +13,6 @@ public class AuditFeatureTests : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    /// <summary>Spins with the debug panel's spin type, waits for the answer, then sets it back to "Normal" (before a free spin follows); returns the answer.</summary>
-    static SlotCommon.SpinResponse SpinWith(int spinType)
-    {
-        var before = BaseSlotManager.instance.SpinResult;
-        BaseSlotManager.instance.SetSpinType(spinType);
-        SpinButton.instance.OnPointerClick(null);
-        Until(() => BaseSlotManager.instance.SpinResult != before);
-        BaseSlotManager.instance.SetSpinType(0);
-        return BaseSlotManager.instance.SpinResult;
-    }
-
     /// <summary>
     /// GreatFortunePond: a line win with a scatter shown (on the last reel's top row) turns the multiplier reel, which stops
     /// where the server said with its middle multiplier (300 to 303: x2 to x5) lit; the lines' win times that is shown and paid.

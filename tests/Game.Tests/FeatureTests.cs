@@ -13,8 +13,6 @@ public class FeatureTests : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    static void Until(Func<bool> condition) { PlayerRun.Until(condition, 20000); }
-
     /// <summary>Whether the last free spin was played and the machine is back to its normal spins.</summary>
     static bool FreeSpinsOver
     {
@@ -29,17 +27,6 @@ public class FeatureTests : IDisposable
         PlayerRun.Start(server);
         SignIn();
         EnterSlot(id);
-    }
-
-    /// <summary>Spins once with the debug panel's spin type (its choice's value), then sets it back to "Normal"; returns the answer.</summary>
-    SlotCommon.SpinResponse SpinWith(int spinType)
-    {
-        var before = BaseSlotManager.instance.SpinResult;
-        BaseSlotManager.instance.SetSpinType(spinType);
-        SpinButton.instance.OnPointerClick(null);
-        Until(() => BaseSlotManager.instance.SpinResult != before);
-        BaseSlotManager.instance.SetSpinType(0);
-        return BaseSlotManager.instance.SpinResult;
     }
 
     /// <summary>

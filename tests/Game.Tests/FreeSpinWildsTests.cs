@@ -13,8 +13,6 @@ public class FreeSpinWildsTests : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    static void Until(Func<bool> condition) { PlayerRun.Until(condition, 20000); }
-
     GameServer.SlotMachine Machine(int id) { return server.Slots.Single(slot => slot.Id == id); }
 
     /// <summary>Of each reel's strip, the first stop showing symbol on the top row and neither the scatter nor Panda's bonus symbol on the rows.</summary>

@@ -13,8 +13,6 @@ public class GoldenDragonFeatureTests : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    static void Until(Func<bool> condition) { PlayerRun.Until(condition, 20000); }
-
     GameServer.SlotMachine Machine { get { return server.Slots.Single(slot => slot.Id == 6); } }
 
     /// <summary>Starts the program, signs in and enters GoldenDragon from the lobby at its first bet.</summary>
@@ -25,17 +23,6 @@ public class GoldenDragonFeatureTests : IDisposable
         EnterSlot(6);
     }
 
-    /// <summary>Clicks spin with the debug panel's spin type (its choice's value), then sets it back to "Normal"; returns the answer.</summary>
-    static Slot6.SpinResponse SpinWith(int spinType)
-    {
-        var before = BaseSlotManager.instance.SpinResult;
-        BaseSlotManager.instance.SetSpinType(spinType);
-        SpinButton.instance.OnPointerClick(null);
-        Until(() => BaseSlotManager.instance.SpinResult != before);
-        BaseSlotManager.instance.SetSpinType(0);
-        return (Slot6.SpinResponse)BaseSlotManager.instance.SpinResult;
-    }
-
     /// <summary>
     /// "X5" (1): free spins won open the bonus slot, whose intro's animation event starts its two reels; they stop on the
     /// server's free spins and wild multiplier, the free spins are played out and the result shows their wins.
@@ -44,7 +31,7 @@ public class GoldenDragonFeatureTests : IDisposable
     public void BonusSlotStopsOnTheFreeSpinsAndWildMultiplierThenPlaysThem()
     {
         Enter();
-        var trigger = SpinWith(1);
+        var trigger = SpinWith<Slot6.SpinResponse>(1);
         Assert.InRange(trigger.FreeSpin, 5, 8);
         Assert.InRange(trigger.wild_multiplier, 2, 5);
 
@@ -70,7 +57,7 @@ public class GoldenDragonFeatureTests : IDisposable
     public void ScattersLandedRaiseTheDragonBalls()
     {
         Enter();
-        SpinWith(2);
+        SpinWith<Slot6.SpinResponse>(2);
         var balls = Singleton<GoldenDragonBalls>.a.MyBalls;
         Until(() => balls[2].HoldBall.activeSelf);
         Assert.All(new[] { 0, 2, 4 }, reel => Assert.Equal(200, BaseSlotMachine.instance.reels[reel].symbols[2].GetCurrentIndex()));
@@ -90,7 +77,7 @@ public class GoldenDragonFeatureTests : IDisposable
             ? Enumerable.Range(0, Machine.Strips[reel].Length).First(stop => Enumerable.Range(0, Machine.RowCount).All(row => (Machine.SymbolAt(reel, stop, row) == 0) == (row == 1)))
             : Array.IndexOf(Machine.Strips[reel], Machine.Scatter) - Machine.HiddenRows).ToArray();
         BaseSlotManager.instance.SetDebug_StopIndexs(stops);
-        var answer = SpinWith(1);
+        var answer = SpinWith<Slot6.SpinResponse>(1);
         Assert.Equal(5, answer.scatter_multiplier);
         Assert.True(answer.NormalWin > 0);
         Assert.Equal(answer.NormalWin * 5, answer.TotalWin);
@@ -111,7 +98,7 @@ public class GoldenDragonFeatureTests : IDisposable
         string shown = UserInfoManager.instance.GetSinglePot(SlotBet.instance.TotalBet, Machine.Pot).ToString("#,0");
         Until(() => GameObject.Find("Slot6/JackpotText").GetComponent<TMPro.TextMeshPro>().text == shown);
         long coinBefore = UserInfoManager.Point.Coin;
-        var answer = SpinWith(4);
+        var answer = SpinWith<Slot6.SpinResponse>(4);
         Assert.Equal(shown, answer.JackpotWin.ToString("#,0"));
         Until(() => GameObject.Find("Slot6/JackpotManager/jackpotUIText")?.GetComponent<TMPro.TextMeshProUGUI>().text == shown);
         Until(() => Ready);

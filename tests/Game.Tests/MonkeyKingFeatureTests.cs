@@ -13,8 +13,6 @@ public class MonkeyKingFeatureTests : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    static void Until(Func<bool> condition) { PlayerRun.Until(condition, 20000); }
-
     GameServer.SlotMachine Machine { get { return server.Slots.Single(slot => slot.Id == 3); } }
 
     /// <summary>Whether reel shows the server's strip stopped at stop on its three rows (below the hidden symbol).</summary>
@@ -29,17 +27,6 @@ public class MonkeyKingFeatureTests : IDisposable
         PlayerRun.Start(server);
         SignIn();
         EnterSlot(3);
-    }
-
-    /// <summary>Clicks spin with the debug panel's spin type (its choice's value), then sets it back to "Normal"; returns the answer.</summary>
-    Slot3.SpinResponse SpinWith(int spinType)
-    {
-        var before = BaseSlotManager.instance.SpinResult;
-        BaseSlotManager.instance.SetSpinType(spinType);
-        SpinButton.instance.OnPointerClick(null);
-        Until(() => BaseSlotManager.instance.SpinResult != before);
-        BaseSlotManager.instance.SetSpinType(0);
-        return (Slot3.SpinResponse)BaseSlotManager.instance.SpinResult;
     }
 
     /// <summary>
@@ -64,7 +51,7 @@ public class MonkeyKingFeatureTests : IDisposable
     public void MonkeyKingExtraDirectLandsTheScattersAndOpensTheBonusChoice()
     {
         Enter();
-        var answer = SpinWith(1);
+        var answer = SpinWith<Slot3.SpinResponse>(1);
         Assert.Equal((int)MKGameMode.EXTRA_BONUS_MODE.DIRECT, answer.extra_type);
         Until(() => BaseSlotMachine.instance.reels.All(reel => reel.IsStopped));
         Assert.Equal(MKGameMode.EXTRA_BONUS_MODE.DIRECT, MKGameMode.instance.gameMode);
@@ -81,7 +68,7 @@ public class MonkeyKingFeatureTests : IDisposable
     public void MonkeyKingExtraReturnSpinsReelFourBackOntoTheScatter()
     {
         Enter();
-        var answer = SpinWith(2);
+        var answer = SpinWith<Slot3.SpinResponse>(2);
         Assert.Equal((int)MKGameMode.EXTRA_BONUS_MODE.RETURN, answer.extra_type);
         Until(() => BaseSlotMachine.instance.reels.All(reel => reel.IsStopped));
         Assert.True(Shows(3, answer.ReelStop[3]));
@@ -102,7 +89,7 @@ public class MonkeyKingFeatureTests : IDisposable
         string shown = UserInfoManager.instance.GetSinglePot(SlotBet.instance.TotalBet, Machine.Pot).ToString("#,0");
         Until(() => GameObject.Find("Slot3/jackpotText").GetComponent<TMPro.TextMeshPro>().text == shown);
         long coinBefore = UserInfoManager.Point.Coin;
-        var answer = SpinWith(4);
+        var answer = SpinWith<Slot3.SpinResponse>(4);
         Assert.Equal(shown, answer.JackpotWin.ToString("#,0"));
         Until(() => GameObject.Find("Slot3/JackpotManager/jackpotUI") != null);
         Assert.Equal(shown, GameObject.Find("Slot3/JackpotManager/jackpotUIText").GetComponent<TMPro.TextMeshProUGUI>().text);

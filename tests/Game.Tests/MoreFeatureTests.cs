@@ -13,8 +13,6 @@ public class MoreFeatureTests : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    static void Until(Func<bool> condition) { PlayerRun.Until(condition, 20000); }
-
     static T Field<T>(object target, string name)
     {
         return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);

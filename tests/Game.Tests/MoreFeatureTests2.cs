@@ -13,8 +13,6 @@ public class MoreFeatureTests2 : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    static void Until(Func<bool> condition) { PlayerRun.Until(condition, 20000); }
-
     GameServer.User User { get { return server.Users.Single(user => user.Online); } }
 
     /// <summary>Starts the program, consents and enters machine id from the lobby at its first bet.</summary>

@@ -13,8 +13,6 @@ public class PandaFeatureTests : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    static void Until(Func<bool> condition) { PlayerRun.Until(condition, 20000); }
-
     long ServerCoin { get { return server.Users.Single(user => user.Online).Coin; } }
 
     /// <summary>

@@ -17,7 +17,7 @@ static class PlayerRun
     }
 
     /// <summary>Runs frames until the condition holds; a failure names what the game's code threw meanwhile.</summary>
-    public static void Until(Func<bool> condition, int maxFrames = 3000)
+    public static void Until(Func<bool> condition, int maxFrames = 20000)
     {
         Assert.True(StandIn.StepUntil(condition, maxFrames), string.Join("\n", StandIn.Exceptions));
     }
@@ -32,6 +32,19 @@ static class PlayerRun
         else if (toggle != null) toggle.isOn = !toggle.isOn;
         else go.GetComponents<Button>().First().onClick.Invoke();
     }
+
+    /// <summary>Clicks spin with the debug panel's spin type (its choice's value), then sets it back to "Normal"; returns the answer.</summary>
+    public static T SpinWith<T>(int spinType) where T : SlotCommon.SpinResponse
+    {
+        var before = BaseSlotManager.instance.SpinResult;
+        BaseSlotManager.instance.SetSpinType(spinType);
+        SpinButton.instance.OnPointerClick(null);
+        Until(() => BaseSlotManager.instance.SpinResult != before);
+        BaseSlotManager.instance.SetSpinType(0);
+        return (T)BaseSlotManager.instance.SpinResult;
+    }
+
+    public static SlotCommon.SpinResponse SpinWith(int spinType) { return SpinWith<SlotCommon.SpinResponse>(spinType); }
 
     public static bool Ready { get { return BaseSlotManager.instance != null && BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.READY; } }
 
