@@ -236,6 +236,8 @@ namespace GameServer
                 ["user_piggy_bank"] = JObject.FromObject(PiggyBank(user)),
                 ["special_bonus"] = JObject.FromObject(SpecialBonus(user)),
                 ["new_mail_count"] = user.Mails.Count(m => !m.Checked),
+                // The news banners, shown on the first lobby entry and from the lobby menu (UIPopup_News).
+                ["event_popup_list"] = JArray.FromObject(News),
                 ["welcome_free_coin"] = user.WelcomeCoin,
                 ["max_bet"] = Slots[0].BetTable.Last(),
                 ["sale_button"] = 0,
@@ -258,6 +260,9 @@ namespace GameServer
         }
 
         /// <summary>The FAQ list, in English only.</summary>
+        /// <summary>The one news banner: the coin shop's, whose picture (its file name, no art shipped) opens the shop.</summary>
+        public static readonly EventPopupData[] News = { new EventPopupData(1, "news_coin_shop.png", (int)EventPopupData.EVENT_POPUP_TYPE.COIN_SHOP, "", 0) };
+
         public static readonly FAQ[] Faqs =
         {
             new FAQ(1, 0, "I was disconnected.", "", "", "Check your network connection; the game reconnects by itself.", "", ""),

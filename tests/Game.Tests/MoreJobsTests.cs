@@ -239,8 +239,14 @@ public class MoreJobsTests : IDisposable
         UIManager.instance.GetPopupInst<UIPopup_LobbyMenu>().OnClick_BtnNews();
         Frames();
         var news = UIManager.instance.GetPopupInst<UIPopup_News>();
-        Assert.True(Field<Image>(news, "imgEmpty").gameObject.activeSelf); // the server sends no event banners
-        news.Close();
+        // The server's one banner is shown and counted seen; its picture opens the coin shop.
+        Assert.False(Field<Image>(news, "imgEmpty").gameObject.activeSelf);
+        Assert.True(Field<RawImage[]>(news, "imgPicture")[0].gameObject.activeSelf);
+        Assert.Equal(0, UserInfoManager.instance.GetNewsAlarmCount());
+        news.OnClick_BtnPicture(0);
+        Frames();
+        Assert.NotNull(UIManager.instance.GetPopupInst<UIPopup_Buy>());
+        UIManager.instance.ClearPopupAll();
         Frames();
 
         var setting = UIManager.instance.OpenPopup<UIPopup_GameSetting>();

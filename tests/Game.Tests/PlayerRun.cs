@@ -50,7 +50,7 @@ static class PlayerRun
 
     /// <summary>
     /// Agrees to the consent popup if it is asked, waits for the lobby with its slot list and collects the welcome coins;
-    /// unless told not to, waits for the daily bonus wheel that opens next to spin by itself, pay and close.
+    /// unless told not to, waits for the daily bonus wheel that opens next to spin by itself, pay and close, and closes the news after it.
     /// </summary>
     public static void SignIn(bool wheelSpun = true)
     {
@@ -66,6 +66,8 @@ static class PlayerRun
         if (!wheelSpun) return;
         Until(() => UIManager.instance.GetPopupInst<UIPopup_DailyBonusWheel>() != null);
         Until(() => UIManager.instance.GetPopupInst<UIPopup_DailyBonusWheel>() == null);
+        Until(() => UIManager.instance.GetPopupInst<UIPopup_News>() != null);
+        UIManager.instance.GetPopupInst<UIPopup_News>().Close();
     }
 
     /// <summary>A new user's first lobby entry opens the welcome popup first: it counts up to the welcome coins, and collecting closes it.</summary>
