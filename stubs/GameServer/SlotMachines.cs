@@ -11,9 +11,9 @@ namespace GameServer
     {
         public const int SymbolCount = 10;
         /// <summary>
-        /// The scatter: three or more anywhere give free spins. MonkeyKing, Panda, GoldenDragon, CutieCat, GreatFortunePond, BeautifulGoddess, GoldenFrog
-        /// and FortuneFullmoonBridge number it 200 (MonkeyKingReel, PandaReel, GoldenDragonSlotManager.OnReelDown, CutieCatReel, GreatFortunePondReels,
-        /// BeautifulGoddessReelsFast, GoldenFrogReels, FortuneFullmoonBridgeReels).
+        /// The scatter: three or more anywhere give free spins. The machines number it 200, as their reels light it (BaseReel.isScatterSymbol)
+        /// and their slot managers count it (e.g. RedWallSlotManager.OnReelDown, DragonBallReels.isNotableSymbol, FortunePhoenixSlotManager.OnReelDown);
+        /// FortuneCash, whose symbols are its chips (FortuneCashSymbol: index / 10), and SweetieGangxi's ring of marbles have none: 9 there.
         /// </summary>
         public readonly int Scatter;
         public const int FreeSpinsWon = 10;
@@ -36,7 +36,7 @@ namespace GameServer
             Id = id;
             Uuid = "slot-" + id.ToString("00");
             Name = name;
-            Scatter = new[] { 3, 5, 6, 9, 10, 11, 20, 22 }.Contains(id) ? 200 : SymbolCount - 1;
+            Scatter = id == 8 || id == 12 ? SymbolCount - 1 : 200;
             // FortuneDragonJackpot is a three-reel machine.
             if (id == 13) ReelCount = 3;
             // DragonBall: nine reels of one symbol each (a three by three grid), none hidden.

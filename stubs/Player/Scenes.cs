@@ -261,9 +261,9 @@ namespace Player
                 Add<LineRenderer>(Make("PayLine", lines, false));
                 Add<DBPayLineRenderer>(lines);
                 lines.SetActive(true);
-                // Each symbol's looks while a respin holds its reel.
+                // Each symbol's looks while a respin holds its reel (its scatter 200 too).
                 var symbol = (DragonBallSymbols)machine.symbolObject;
-                symbol.RespinSymbols = Enumerable.Range(0, SymbolCount).Select(index => new DragonBallSymbols.RespinSymbolInfo
+                symbol.RespinSymbols = symbol.symbolInfo.Select(info => info.symbolIndex).Select(index => new DragonBallSymbols.RespinSymbolInfo
                 {
                     RelatedIndex = index,
                     RealIndex = index,
@@ -271,6 +271,9 @@ namespace Player
                     RespinIdle = Make("RespinIdle" + index, symbol.gameObject, false),
                     RespinHit = Make("RespinHit" + index, symbol.gameObject, false),
                 }).ToArray();
+                // Its scatter's locked look in the free spins, symbol 256 (DragonBallSymbols.ScatterLock).
+                symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 256, normalSymbol = Make("Symbol256", symbol.gameObject, false),
+                    notableSymbol = Make("Notable256", symbol.gameObject, false), prizeSymbol = Make("Prize256", symbol.gameObject, false), unuseSymbol = Make("Unuse256", symbol.gameObject, false) }).ToArray();
                 // The jackpot popups of five to nine symbols, their win panels and the win's text.
                 var jackpots = slot.GetComponentInChildren<DBJackpotManager>(true);
                 foreach (int count in Enumerable.Range(5, 5)) Set(jackpots, "jackpot" + count, Make("Jackpot" + count, jackpots.gameObject, false));
@@ -528,9 +531,7 @@ namespace Player
                 // The bonus choice is the popup its free spins open and close.
                 Set(slot.GetComponent<MonkeyKingSlotManager>(), "SelectBonusPopup", choice.gameObject);
                 Add<Animator>(choice.gameObject);
-                // Its scatter is symbol 200 (MonkeyKingReel).
                 var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
-                symbol.symbolInfo[SymbolCount - 1].symbolIndex = 200;
                 // The expanded wild's animation from each row its wild stands on (MonkeyKingSymbols.ExPWild).
                 ((MonkeyKingSymbols)symbol).WildExpAni = Enumerable.Range(0, RowCount).Select(row => Make("WildExpAni" + row, symbol.gameObject, false)).ToArray();
                 // Its five peach trees, one a reel, each with its four stages' idle and growing looks (MonkeyKingPeachs).
@@ -609,7 +610,10 @@ namespace Player
             machine.reelObject = (BaseReel)Add(Make("Reel", slot, false), main[3]);
             var symbol = Make("Symbol", slot, false);
             machine.symbolObject = (BaseSymbol)Add(symbol, main[4]);
-            machine.symbolObject.symbolInfo = Enumerable.Range(0, SymbolCount).Select(i => new BaseSymbol.SymbolInfo
+            // The scatter is symbol 200 (as the server numbers it, BaseReel.isScatterSymbol), the symbol's tenth; FortuneCash and SweetieGangxi
+            // have none, Panda and GoldenDragon add it as their eleventh.
+            bool scatter = !new[] { 5, 6, 8, 12 }.Contains(id);
+            machine.symbolObject.symbolInfo = Enumerable.Range(0, SymbolCount).Select(i => scatter && i == SymbolCount - 1 ? 200 : i).Select(i => new BaseSymbol.SymbolInfo
             {
                 symbolIndex = i,
                 normalSymbol = Make("Symbol" + i, symbol, false),
@@ -620,8 +624,6 @@ namespace Player
             foreach (var name in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
                 Add(Make(name, slot), name);
 
-            // These machines' scatter is symbol 200 (as the server numbers it), the symbol's tenth.
-            if (new[] { 9, 10, 11, 20, 22 }.Contains(id)) machine.symbolObject.symbolInfo[SymbolCount - 1].symbolIndex = 200;
             Action<GameObject> ownParts;
             if (MachineParts.TryGetValue(id, out ownParts)) ownParts(slot);
 

@@ -216,4 +216,21 @@ public class AuditFeatureTests : IDisposable
         Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
+
+    /// <summary>
+    /// The scatter is symbol 200 (BaseReel.isScatterSymbol): RedWall's "Scatter" lands it on reels 1, 3 and 5, whose scatters light as
+    /// they land, each after the one before it did (RedWallSlotManager.OnReelDown, as FortunePhoenix's and GreatFortuneFirecracker's).
+    /// </summary>
+    [Fact]
+    public void RedWallScattersLightAsTheyLand()
+    {
+        PlayerRun.Start(machine.server);
+        SignIn();
+        EnterSlot(2);
+        SpinWith(1);
+        Func<int, GameObject> notable = reel => BaseSlotMachine.instance.reels[reel].symbols[2].symbolInfo.Single(info => info.symbolIndex == 200).notableSymbol;
+        Until(() => notable(4).activeSelf);
+        Assert.True(notable(0).activeSelf && notable(2).activeSelf);
+        Assert.Empty(StandIn.Exceptions);
+    }
 }
