@@ -13,7 +13,8 @@ namespace GameServer
         /// <summary>
         /// The scatter: three or more anywhere give free spins. The machines number it 200, as their reels light it (BaseReel.isScatterSymbol)
         /// and their slot managers count it (e.g. RedWallSlotManager.OnReelDown, DragonBallReels.isNotableSymbol, FortunePhoenixSlotManager.OnReelDown);
-        /// FortuneCash, whose symbols are its chips (FortuneCashSymbol: index / 10), and SweetieGangxi's ring of marbles have none: 9 there.
+        /// FortuneCash, whose symbols are its chips (FortuneCashSymbol: index / 10), and SweetieGangxi's ring of marbles have none (-1: its
+        /// place on the strips holds a plain 9).
         /// </summary>
         public readonly int Scatter;
         public const int FreeSpinsWon = 10;
@@ -36,7 +37,7 @@ namespace GameServer
             Id = id;
             Uuid = "slot-" + id.ToString("00");
             Name = name;
-            Scatter = id == 8 || id == 12 ? SymbolCount - 1 : 200;
+            Scatter = id == 8 || id == 12 ? -1 : 200;
             // FortuneDragonJackpot is a three-reel machine.
             if (id == 13) ReelCount = 3;
             // DragonBall: nine reels of one symbol each (a three by three grid), none hidden.
@@ -46,7 +47,7 @@ namespace GameServer
             // Each strip holds every symbol three times, but the scatter once (symbols 1 and 2 take its other places:
             // about one spin in a hundred gives free spins), shuffled.
             Strips = Enumerable.Range(0, ReelCount)
-                .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => i > SymbolCount && i % SymbolCount == SymbolCount - 1 ? i / SymbolCount : i % SymbolCount == SymbolCount - 1 ? Scatter : i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
+                .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => i > SymbolCount && i % SymbolCount == SymbolCount - 1 ? i / SymbolCount : i % SymbolCount == SymbolCount - 1 && Scatter >= 0 ? Scatter : i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
                 .ToArray();
             // FortunePhoenix's respin symbol (FortunePhoenixReels.IsRespinSymbol: above 200) takes the first of symbol 2's places on each strip.
             if (id == 16) foreach (var strip in Strips) strip[Array.IndexOf(strip, 2)] = RespinSymbol;
@@ -193,10 +194,10 @@ namespace GameServer
                 outcome.ReelStop[reel] = (Array.IndexOf(Strips[reel], RespinSymbol) - HiddenRows - RowCount / 2 + Strips[reel].Length) % Strips[reel].Length;
             // A debug spin for free spins with no stops of its own stops reels 1, 3 and 5 on the scatter, in the middle row (Panda counts those);
             // MonkeyKing's extra bonus reels 2 to 4, those it lands last (MonkeyKingSlotMachine.ReelEnd). BeautifulGoddess's Scatter2 to Scatter5
-            // (2 to 5) ask for that many scatters: reels 1, 3, 5, then 2 and 4.
+            // (2 to 5) ask for that many scatters: reels 1, 3, 5, then 2 and 4. DragonBall's lands on its grid's corners' reels 1, 5 and 9 (DragonBallReels' start layout, ScatterLock).
             int debugScatters = Id == 11 && debug >= 2 && debug <= 5 ? debug : DebugFreeSpins(debug) ? 3 : 0;
             if (debugStops == null && debugScatters > 0)
-                foreach (int reel in Id == 3 && debug != 3 ? new[] { 1, 2, 3 } : new[] { 0, 2, 4, 1, 3 }.Take(debugScatters))
+                foreach (int reel in Id == 3 && debug != 3 ? new[] { 1, 2, 3 } : Id == 7 ? new[] { 0, 4, 8 } : new[] { 0, 2, 4, 1, 3 }.Take(debugScatters))
                     outcome.ReelStop[reel] = (Array.IndexOf(Strips[reel], Scatter) - HiddenRows - RowCount / 2 + Strips[reel].Length) % Strips[reel].Length;
             if (Id == 12)
             {

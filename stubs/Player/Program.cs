@@ -61,11 +61,13 @@ namespace Player
             var component = Object.FindObjectOfType(type);
             if (component == null) { Console.WriteLine("no active " + typeName); return; }
             var method = type.GetMethods().FirstOrDefault(m => m.Name == methodName && !m.IsGenericMethodDefinition
-                && (m.GetParameters().Length >= args.Length || IsParams(m.GetParameters().LastOrDefault()))
+                && (m.GetParameters().Length >= args.Length || IsParams(m.GetParameters().LastOrDefault()) || m.GetParameters().LastOrDefault()?.ParameterType == typeof(string))
                 && m.GetParameters().Skip(args.Length).All(p => p.IsOptional || IsParams(p)));
             if (method == null) { Console.WriteLine("no public " + typeName + "." + methodName + " taking " + args.Length + " arguments"); return; }
             var parameters = method.GetParameters();
+            // A last string parameter takes the rest of the line, spaces and all.
             var values = parameters.Select((p, i) => IsParams(p) ? ParamsArray(args.Skip(i).ToArray(), p.ParameterType.GetElementType())
+                : i == parameters.Length - 1 && p.ParameterType == typeof(string) && args.Length > parameters.Length ? string.Join(" ", args.Skip(i))
                 : i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
             method.Invoke(method.IsStatic ? null : component, values);
         }
