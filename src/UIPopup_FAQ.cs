@@ -22,6 +22,14 @@ public class UIPopup_FAQ : UIPopup
         _tmHistoryAlarm.Hide();
     }
 
+    public override void Init(params object[] args_)
+    {
+        base.Init(args_);
+
+        // The FAQ list is asked for as the popup opens, and shown when it comes.
+        NetworkManager.instance.GetFAQList(SetUp);
+    }
+
     public void SetUp(GetFAQListResponse data_)
     {
         // A null list clears the cached FAQs, keeping the same list instance; otherwise the cache

@@ -326,7 +326,13 @@ namespace GameServer
                     user.Picture = request.Int(MessageCode.PICTURE);
                     return Ok(code, MessageCode.PICTURE, user.Picture);
                 case OperationCode.GetPlayerProfile:
-                    return Other(request.Int(MessageCode.PLAYER_ID), other => Ok(code, MessageCode.PLAYER_PROFILE, Json(other.PlayerProfile(user))));
+                    return Other(request.Int(MessageCode.PLAYER_ID), other =>
+                    {
+                        // A player seated in a slot room plays there: online (UIPopup_Profile offers the friend buttons then).
+                        var profile = other.PlayerProfile(user);
+                        profile.IsOnline |= seated.Values.Any(seats => seats.Any(seat => seat.Value == other));
+                        return Ok(code, MessageCode.PLAYER_PROFILE, Json(profile));
+                    });
                 case OperationCode.GetNearPlayer:
                     return Ok(code, MessageCode.NEAR_PLAYER, Json(Users.Where(u => u != user).Select(u => u.PlayerProfile(user))));
                 case OperationCode.GetFriends:

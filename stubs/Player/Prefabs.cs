@@ -37,7 +37,16 @@ namespace Player
                 SetField(go.GetComponent<UIPopup_FAQ>(), "_scroll", scroll);
             });
             // ---- jobs 8-16
-            StandIn.RegisterPrefab("UIPopup_Piggybank", go => go.GetComponent<UIPopup_Piggybank>().Piggy = new Sprite[2]);
+            StandIn.RegisterPrefab("UIPopup_Piggybank", go =>
+            {
+                go.GetComponent<UIPopup_Piggybank>().Piggy = new Sprite[2];
+                // Its animator's open clip ends with the event that pays out and closes it (UIPopup_Piggybank.PiggybankOpenCoinAnim).
+                var animator = go.GetComponent<Animator>();
+                SetField(go.GetComponent<UIPopup_Piggybank>(), "_apiggybank", animator);
+                animator.Play("UIPopup_Piggybank_open");
+                var open = animator.GetCurrentAnimatorClipInfo(0)[0].clip;
+                open.AddEvent(new AnimationEvent { functionName = "PiggybankOpenCoinAnim", time = open.length });
+            });
             // The shop's product template holds its bonus-percent text inside a badge (UIPopup_Buy hides slot 0's badge).
             StandIn.RegisterPrefab("UIPopup_Buy", go =>
             {

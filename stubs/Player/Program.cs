@@ -3,13 +3,15 @@
 //   run N                      run N frames
 //   call Type.Method [args]    call a public method of the first active Type, as a button wired in a scene would
 //   tap Path/To/Object [text]  click a Button, flip a Toggle, type text into an InputField and end the edit, or
-//                              click an object its scripts take clicks on (OnMouseDown, as Unity sends a collider's click)
+//                              click an object its scripts take clicks on (OnMouseDown, as Unity sends a collider's click,
+//                              or the pointer handlers); the path is the longest run of words naming an active object
 //   print [Path/To/Object]     the active hierarchy (or one object's) with the components and texts on it
 //   quit
 using System;
 using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -41,8 +43,14 @@ namespace Player
                     {
                         case "run": StandIn.Step(int.Parse(words[1])); continue;
                         case "call": Call(words[1], words.Skip(2).ToArray()); break;
-                        case "tap": Tap(words[1], words.Length > 2 ? rest.Substring(words[1].Length).Trim() : null); break;
-                        case "print": Print(words.Length > 1 ? words[1] : null); continue;
+                        case "tap":
+                            {
+                                // The path is the longest run of words naming an active object (names may hold spaces); the rest is the text.
+                                int pathWords = Enumerable.Range(1, words.Length - 1).Reverse().FirstOrDefault(n => Names(string.Join(" ", words.Skip(1).Take(n))), 1);
+                                Tap(string.Join(" ", words.Skip(1).Take(pathWords)), words.Length > pathWords + 1 ? string.Join(" ", words.Skip(pathWords + 1)) : null);
+                                break;
+                            }
+                        case "print": Print(rest.Length > 0 ? rest : null); continue;
                         case "quit": return;
                         default: Console.WriteLine("commands: run N | call Type.Method [args] | tap Path [text] | print [Path] | quit"); continue;
                     }
@@ -94,6 +102,14 @@ namespace Player
             return System.Convert.ChangeType(text, Nullable.GetUnderlyingType(type) ?? type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        /// <summary>Whether path names an active object, looked up without GameObject.Find (which makes a placeholder's missing children).</summary>
+        static bool Names(string path)
+        {
+            return Object.FindObjectsOfType<Transform>().Any(t => FullPath(t) == path || FullPath(t).EndsWith("/" + path));
+        }
+
+        static string FullPath(Transform t) { return t.parent == null ? t.name : FullPath(t.parent) + "/" + t.name; }
+
         static void Tap(string path, string text)
         {
             var go = GameObject.Find(path);
@@ -106,7 +122,15 @@ namespace Player
             else if (toggle != null) { if (toggle.interactable) toggle.isOn = !toggle.isOn; }
             else if (button != null) { if (button.interactable) { button.Select(); button.onClick.Invoke(); } else Console.WriteLine(path + " is not interactable"); }
             else if (go.GetComponents<MonoBehaviour>().Any(behaviour => behaviour.GetType().GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)) go.SendMessage("OnMouseDown");
-            else Console.WriteLine(path + " has no Button, Toggle, InputField or OnMouseDown");
+            else if (go.GetComponents<IEventSystemHandler>().Any())
+            {
+                // A press and release where it was pressed, as the EventSystem sends them to the pointer handlers.
+                var pointer = new PointerEventData(EventSystem.current);
+                foreach (var handler in go.GetComponents<IPointerDownHandler>()) handler.OnPointerDown(pointer);
+                foreach (var handler in go.GetComponents<IPointerUpHandler>()) handler.OnPointerUp(pointer);
+                foreach (var handler in go.GetComponents<IPointerClickHandler>()) handler.OnPointerClick(pointer);
+            }
+            else Console.WriteLine(path + " has no Button, Toggle, InputField, OnMouseDown or pointer handler");
         }
 
         static void Print(string path)

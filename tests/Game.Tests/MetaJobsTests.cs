@@ -132,11 +132,14 @@ public class MetaJobsTests : IDisposable
         Assert.Equal("200,000 + 100% Extra", TextOf("UIManager/UIPopup_Piggybank/Dialog/Bg/Text/txt2/Text_saved2"));
         long saved = UserInfoManager.Piggy.BonusBalance;
         Tap("UIManager/UIPopup_Piggybank/Dialog/useButton");
-        Until(() => UserInfoManager.Piggy.Balance == 0);
+        // The open animation's end pays out: the coins shown become the server's, the popup closes and the gold bank's offer opens.
+        Until(() => Popup<UIPopup_Piggybank>() == null);
+        Assert.Equal(0, UserInfoManager.Piggy.Balance);
         Assert.Equal(coin + saved, user.Coin);
+        Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
 
-        // The gold bank it offers next goes to billing.
-        UIManager.instance.OpenPopup<UIPopup_Piggybanksubs>(GameServer.GameServer.PiggyOffer);
+        // The gold bank it offers goes to billing.
+        Until(() => Popup<UIPopup_Piggybanksubs>() != null);
         Tap("UIManager/UIPopup_Piggybanksubs/Dialog/BuyButton");
         Run(30);
         Assert.NotNull(Popup<UIPopup_Piggybanksubs>());

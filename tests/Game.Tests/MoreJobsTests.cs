@@ -98,8 +98,8 @@ public class MoreJobsTests : IDisposable
     public void FaqListAndDetailAndAQuestionAskedIsInTheHistory()
     {
         var user = StartAndSignIn();
+        // Opening the FAQ asks for its list and shows it.
         var faq = UIManager.instance.OpenPopup<UIPopup_FAQ>();
-        NetworkManager.instance.GetFAQList(faq.SetUp); // no code of the project asks for the list: done as its opener would
         Frames();
         var rows = faq.GetComponentsInChildren<Item_FAQ>();
         Assert.Equal(GameServer.GameServer.Faqs.Length, rows.Length);
