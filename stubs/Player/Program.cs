@@ -2,7 +2,7 @@
 // (Intro) and runs frames, reading commands from standard input, one a line:
 //   run N                      run N frames
 //   call Type.Method [args]    call a public method of the first active Type, as a button wired in a scene would
-//   tap Path/To/Object [text]  click a Button, flip a Toggle, type text into an InputField and end the edit, or
+//   tap Path/To/Object [text]  click a Button, flip a Toggle, type text into an InputField and end the edit, move a Slider to text, or
 //                              click an object its scripts take clicks on (OnMouseDown, as Unity sends a collider's click,
 //                              or the pointer handlers); the path is the longest run of words naming an active object
 //   print [Path/To/Object]     the active hierarchy (or one object's) with the components and texts on it
@@ -121,6 +121,7 @@ namespace Player
             if (input != null) { input.text = text ?? ""; input.onEndEdit.Invoke(input.text); }
             else if (toggle != null) { if (toggle.interactable) toggle.isOn = !toggle.isOn; }
             else if (button != null) { if (button.interactable) { button.Select(); button.onClick.Invoke(); } else Console.WriteLine(path + " is not interactable"); }
+            else if (go.GetComponents<Slider>().Any() && text != null) go.GetComponents<Slider>().First().value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
             else if (go.GetComponents<MonoBehaviour>().Any(behaviour => behaviour.GetType().GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)) go.SendMessage("OnMouseDown");
             else if (go.GetComponents<IEventSystemHandler>().Any())
             {
