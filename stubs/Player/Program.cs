@@ -6,6 +6,7 @@
 //                              click an object its scripts take clicks on (OnMouseDown, as Unity sends a collider's click,
 //                              or the pointer handlers); the path is the longest run of words naming an active object
 //   print [Path/To/Object]     the active hierarchy (or one object's) with the components and texts on it
+//   facebook [id]              the Facebook account a later Facebook login signs in (none without an id: the default)
 //   quit
 using System;
 using System.Linq;
@@ -51,8 +52,9 @@ namespace Player
                                 break;
                             }
                         case "print": Print(rest.Length > 0 ? rest : null); continue;
+                        case "facebook": SPFacebook.StandInSignIn(words.Length > 1 ? new FB_UserInfo(words[1]) : null); continue;
                         case "quit": return;
-                        default: Console.WriteLine("commands: run N | call Type.Method [args] | tap Path [text] | print [Path] | quit"); continue;
+                        default: Console.WriteLine("commands: run N | call Type.Method [args] | tap Path [text] | print [Path] | facebook [id] | quit"); continue;
                     }
                 }
                 catch (Exception e) { Console.WriteLine(e.GetType().Name + ": " + e.Message); }
