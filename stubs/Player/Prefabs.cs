@@ -36,6 +36,19 @@ namespace Player
                 scroll.item = Resources.Load<GameObject>("Item_FAQ").GetComponent<Item_FAQ>(); // a prefab: a blank placeholder
                 SetField(go.GetComponent<UIPopup_FAQ>(), "_scroll", scroll);
             });
+            // The inbox's and the question history's rows.
+            StandIn.RegisterPrefab("UIPopup_Inbox", go =>
+            {
+                var scroll = go.transform.Find("_scrollView").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>();
+                scroll.item = Resources.Load<GameObject>("Item_Inbox").GetComponent<Item_Inbox>(); // a prefab: a blank placeholder
+                SetField(go.GetComponent<UIPopup_Inbox>(), "_scrollView", scroll);
+            });
+            StandIn.RegisterPrefab("UIPopup_ViewHistory", go =>
+            {
+                var scroll = go.transform.Find("_scroll").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>();
+                scroll.item = Resources.Load<GameObject>("Item_ViewHistory").GetComponent<Item_ViewHistory>();
+                SetField(go.GetComponent<UIPopup_ViewHistory>(), "_scroll", scroll);
+            });
             // ---- jobs 8-16
             StandIn.RegisterPrefab("UIPopup_Piggybank", go =>
             {

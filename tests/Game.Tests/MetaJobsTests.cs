@@ -233,23 +233,23 @@ public class MetaJobsTests : IDisposable
     {
         var user = StartAndSignIn();
         long coin = user.Coin;
-        // Opening the inbox asks for the mail list and shows it.
+        // Opening the inbox asks for the mail list and shows it, a row a mail; the coin mail's row opens its collect.
         UIManager.instance.OpenPopup<UIPopup_Inbox>();
-        Until(() => UserInfoManager.instance.UserMailList != null);
-        Assert.Null(GameObject.Find("UIManager/UIPopup_Inbox/_txtEmpty"));
-
-        // What the mail list's row (no class of it is here) would do: the mail's collect popup.
+        Until(() => Object.FindObjectOfType<Item_Inbox>() != null);
+        Assert.Equal("Welcome!", TextOf("UIManager/UIPopup_Inbox/_scrollView/Viewport/Content/Item_Inbox(Clone)/_txtText"));
         var mail = UserInfoManager.instance.UserMailList.Single();
-        bool collected = false;
-        UIManager.instance.OpenPopup<UIPopup_InboxCollect>(mail, (Action)(() => collected = true));
+        Object.FindObjectOfType<Item_Inbox>().OnClick_BtnItem();
         Assert.Equal("Welcome!", TextOf("UIManager/UIPopup_InboxCollect/txtContent"));
         Popup<UIPopup_InboxCollect>().OnClick_BtnCollect();
-        Until(() => collected);
+        Until(() => Popup<UIPopup_InboxCollect>() == null);
         Assert.Equal(coin + mail.Data, user.Coin);
         Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
+        // Collected, the mail is deleted: the inbox shows none.
+        Until(() => user.Mails.Count == 0 && UserInfoManager.instance.UserMailList.Count == 0);
+        Assert.True(Find("UIManager/UIPopup_Inbox/_txtEmpty").activeSelf);
 
         // Collecting it again is refused and pays nothing.
-        collected = false;
+        bool collected = false;
         UIManager.instance.OpenPopup<UIPopup_InboxCollect>(mail, (Action)(() => collected = true));
         Popup<UIPopup_InboxCollect>().OnClick_BtnCollect();
         Until(() => Popup<UIPopup_OneBtn>() != null);

@@ -126,11 +126,14 @@ public class MoreJobsTests : IDisposable
         Tap("UIManager/UIPopup_OneBtn/Dialog/Btn_OK");
         Frames();
 
+        // The history lists the question; its row opens it.
         faq.OnClick_BtnHistory();
         Frames();
-        var topic = UserInfoManager.instance.QnATopicList.Single();
-        var detail = UIManager.instance.OpenPopup<UIPopup_ViewHistory_Detail>(topic);
+        var row = UIManager.instance.GetPopupInst<UIPopup_ViewHistory>().GetComponentsInChildren<Item_ViewHistory>().Single();
+        Assert.Equal("How do I spin?", Field<Text>(row, "_txtText").text);
+        row.OnClick_BtnItem();
         Frames();
+        var detail = UIManager.instance.GetPopupInst<UIPopup_ViewHistory_Detail>();
         Assert.Contains(detail.GetComponentsInChildren<Text>(), t => t.text == "How do I spin?");
 
         // Support has answered it: the answer is shown and can be replied to.
@@ -143,7 +146,7 @@ public class MoreJobsTests : IDisposable
         reply.OnEndEdit_Message();
         reply.OnClick_BtnSend();
         Frames();
-        Assert.Equal(topic.Id, user.Questions.Last().ReplyTopicId);
+        Assert.Equal(UserInfoManager.instance.QnATopicList.Single().Id, user.Questions.Last().ReplyTopicId);
         Assert.Equal("Thanks!", user.Questions.Last().QuestionMessage.Message);
         Tap("UIManager/UIPopup_OneBtn/Dialog/Btn_OK");
         Frames();
