@@ -72,6 +72,8 @@ public class EnterLobbyEventManager : Singleton<EnterLobbyEventManager>
 
     private static IEnumerator ShowPopup<T>() where T : UIPopup
     {
+        // A slot entered meanwhile clears the popups; the rest wait for the lobby again.
+        yield return new WaitUntil(() => GameManager.LobbyMode);
         UIManager.instance.OpenPopup<T>();
         yield return new WaitWhile(() => UIManager.instance.GetPopupInst<T>() != null);
     }
