@@ -28,6 +28,8 @@ namespace GameServer
         public const long LevelUpCoin = 10000;
         public const int SpecialBonusSeconds = 3600;
         public const int MaxPlayers = 5;
+        /// <summary>The level the high-limit room opens at (Highlimitroom locks it below).</summary>
+        public const int HighLimitLevel = 10;
         public const string SupportAnswer = "Thank you for asking. Our support team has looked into it.";
 
         public readonly List<User> Users = new List<User>();
@@ -74,10 +76,15 @@ namespace GameServer
 
         // ---- connection, lobby and rooms
 
-        /// <summary>While set, connections are refused (the network is down).</summary>
-        public bool Unreachable;
-        /// <summary>While set, sign-in answers that the server is under maintenance.</summary>
-        public bool Maintenance;
+        /// <summary>While set, connections are refused (the network is down). Setting: GAMESERVER_UNREACHABLE=1.</summary>
+        public bool Unreachable = Setting("UNREACHABLE") == "1";
+        /// <summary>While set, sign-in answers that the server is under maintenance. Setting: GAMESERVER_MAINTENANCE=1.</summary>
+        public bool Maintenance = Setting("MAINTENANCE") == "1";
+        /// <summary>The client's latest version (its version code; setting GAMESERVER_LATEST_VERSION, else 1, the client's own): an older client is offered the update at sign-in.</summary>
+        public int LatestVersion = int.Parse(Setting("LATEST_VERSION") ?? "1");
+
+        /// <summary>A setting read as the program starts: the environment variable GAMESERVER_name.</summary>
+        private static string Setting(string name) { return Environment.GetEnvironmentVariable("GAMESERVER_" + name); }
 
         public bool Connect(PhotonClientStandIn client, string gameVersion)
         {
@@ -103,8 +110,6 @@ namespace GameServer
 
         public RoomInfo[] JoinLobby(PhotonClientStandIn client)
         {
-            if (signedIn.ContainsKey(client))
-                client.SendEvent((byte)EventCode.SLOT_PROGRESSIVE_INFO, new Dictionary<byte, object> { { (byte)MessageCode.JACKPOT_INFO_LIST, JsonConvert.SerializeObject(JackpotInfoList()) } });
             return rooms.Select(room => new RoomInfo(room.Name, room.CustomProperties) { PlayerCount = room.PlayerCount }).ToArray();
         }
 
@@ -135,6 +140,7 @@ namespace GameServer
                 return ErrorCode.GameFull;
             }
             room.Players.Add(client.Player);
+            inLobby.Remove(client);
             return 0;
         }
 
@@ -158,20 +164,18 @@ namespace GameServer
         public void OnOperationRequest(PhotonClientStandIn client, byte code, Dictionary<byte, object> parameters)
         {
             var request = new Request(parameters);
-            if (code == OperationCode.Login)
-            {
-                Login(client, request);
-                return;
-            }
+            if (code == OperationCode.Login) Login(client, request);
             User user;
             if (!signedIn.TryGetValue(client, out user))
             {
-                Refuse(client, code, "not signed in");
+                if (code != OperationCode.Login) Refuse(client, code, "not signed in");
                 return;
             }
-            // Every request carries the client's queued action log; the server keeps it.
+            // Every request carries the client's queued action log, the Login request too; the server keeps it.
             string log = request.String(MessageCode.ACTION_LOG);
             if (!string.IsNullOrEmpty(log)) user.ActionLogs.AddRange(JsonConvert.DeserializeObject<List<ActionLog>>(log));
+            if (code == OperationCode.Login) return;
+            if (inLobby.Contains(client)) TellPots(client, user);
             if (code == OperationCode.GetSlotDetail)
             {
                 EnterSlotRoom(client, user, request);
@@ -213,6 +217,8 @@ namespace GameServer
             user.Online = true;
             signedIn[client] = user;
             var status = LobbyStatus(user);
+            status["upd_st"] = request.Int(MessageCode.VERSION) < LatestVersion ? 1 : 0;
+            inLobby.Add(client);
             // Signing in from the Facebook event's link pays its coins, once (UIPopup_FacebookEvent shows them), to a user not
             // offered the welcome coins on the same sign-in (the client counts up to new_coin from the coins it shows).
             if (request.String(MessageCode.APS_DEEP_LINK) == FacebookEventLink && !user.FacebookEventPaid && user.WelcomeCoin == 0)
@@ -243,7 +249,8 @@ namespace GameServer
                 ["sale_button"] = 0,
                 ["is_unread_qna"] = false,
                 ["license_agreement_required"] = !user.AgreedLicense,
-                ["slot_jackpot_info_list"] = JArray.FromObject(JackpotInfoList()),
+                ["slot_jackpot_info_list"] = JArray.FromObject(JackpotInfoList(Told(user))),
+                ["HighLimit_RequiredLevel"] = HighLimitLevel,
                 ["lobby_slot_betting"] = JArray.FromObject(Slots.Select(slot => slot.Betting())),
                 ["asset_info"] = new JObject { ["base_url"] = BundleUrl, ["normal_slot_list"] = slotList, ["hilimit_slot_list"] = slotList },
                 // The store's products: the shop's coin packs and the piggy bank's offer.
@@ -305,6 +312,7 @@ namespace GameServer
                 case OperationCode.GetBundleInfoList:
                     return Ok(code, MessageCode.ASSETBUNDLE_INFO_LIST, "[]");
                 case OperationCode.GetLobbyStatus:
+                    inLobby.Add(client);
                     return Ok(code, MessageCode.LOBBY_STATUS, LobbyStatus(user).ToString(Formatting.None));
                 case OperationCode.Spin:
                     return Spin(client, user, request);
@@ -713,10 +721,29 @@ namespace GameServer
             return Ok(OperationCode.SelectBonus, MessageCode.BONUS, new JObject { ["free_spin"] = user.FreeSpins[uuid], ["peach_status"] = JArray.FromObject(peaches) }.ToString(Formatting.None));
         }
 
-        private SlotJackpotInfo[] JackpotInfoList()
+        private SlotJackpotInfo[] JackpotInfoList(long[] old)
         {
-            // each machine's one progressive jackpot, its pot (type 2 shows one, JackpotProgressive.Init).
-            return Slots.Select(slot => new SlotJackpotInfo { slotId = slot.Id, linkedId = 0, mJackpotType = 2, lobbyRoomType = (int)ELobbyRoomType.NORMAL, JackpotBalanceList = new[] { slot.Pot }, OldJackpotBalanceList = new[] { slot.Pot } }).ToArray();
+            // each machine's one progressive jackpot, its pot and the one the client was last told (type 2 shows one, JackpotProgressive.Init).
+            return Slots.Select((slot, i) => new SlotJackpotInfo { slotId = slot.Id, linkedId = 0, mJackpotType = 2, lobbyRoomType = (int)ELobbyRoomType.NORMAL, JackpotBalanceList = new[] { slot.Pot }, OldJackpotBalanceList = new[] { old[i] } }).ToArray();
+        }
+
+        /// <summary>The pots each user's client was last told by SLOT_PROGRESSIVE_INFO (at first, those of its first lobby status).</summary>
+        private readonly Dictionary<User, long[]> toldPots = new Dictionary<User, long[]>();
+        /// <summary>The clients in the lobby: answered their sign-in or lobby status, and no room joined since.</summary>
+        private readonly HashSet<PhotonClientStandIn> inLobby = new HashSet<PhotonClientStandIn>();
+
+        private long[] Told(User user)
+        {
+            if (!toldPots.ContainsKey(user)) toldPots[user] = Slots.Select(slot => slot.Pot).ToArray();
+            return toldPots[user];
+        }
+
+        /// <summary>A client in the lobby is told the pots when they changed since it was last told, with the balances it was told then.</summary>
+        private void TellPots(PhotonClientStandIn client, User user)
+        {
+            if (Told(user).SequenceEqual(Slots.Select(slot => slot.Pot))) return;
+            client.SendEvent((byte)EventCode.SLOT_PROGRESSIVE_INFO, new Dictionary<byte, object> { { (byte)MessageCode.JACKPOT_INFO_LIST, Json(JackpotInfoList(Told(user))) } });
+            toldPots[user] = Slots.Select(slot => slot.Pot).ToArray();
         }
 
         private UserPiggyBank PiggyBank(User user)

@@ -22,7 +22,9 @@ public class NetworkingPeer : PhotonPeer
     {
         if (!PhotonNetwork.connected) return false;
         var parameters = (Dictionary<byte, object>)PhotonPeer.Transfer(customOpParameters ?? new Dictionary<byte, object>());
-        PhotonNetwork.server.OnOperationRequest(PhotonNetwork.client, customOpCode, parameters);
+        // A fault in the server fails the operation (Photon's InternalServerError, -1), as a server answers it; it never throws into the client.
+        try { PhotonNetwork.server.OnOperationRequest(PhotonNetwork.client, customOpCode, parameters); }
+        catch (Exception e) { PhotonNetwork.client.SendOperationResponse(new OperationResponse { OperationCode = customOpCode, ReturnCode = -1, DebugMessage = e.Message }); }
         return true;
     }
 
@@ -98,7 +100,9 @@ public static class PhotonNetwork
             connecting = false;
             if (!accepted)
             {
+                // followed by OnDisconnectedFromPhoton, as PUN calls them
                 SendMonoMessage("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
+                SendMonoMessage("OnDisconnectedFromPhoton");
                 return;
             }
             client = connection;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using PRIVORA.Data;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static PlayerRun;
@@ -325,14 +324,37 @@ public class MoreJobsTests : IDisposable
         Until(() => UnityEngine.Object.FindObjectOfType<UIPopup_ConnectFailed>() == null && user.Online);
     }
 
+    /// <summary>Starts as the Player does, with a setting of the server stand-in given as the program starts.</summary>
+    private void StartWith(string setting, string value)
+    {
+        Environment.SetEnvironmentVariable(setting, value);
+        try { PlayerRun.Start(server = new GameServer.GameServer()); }
+        finally { Environment.SetEnvironmentVariable(setting, null); }
+    }
+
     [Fact]
     public void MaintenanceAtSignInShowsTheMaintenancePopup()
     {
-        Player.Scenes.Register();
-        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server = new GameServer.GameServer { Maintenance = true });
-        SceneManager.LoadScene(0);
+        StartWith("GAMESERVER_MAINTENANCE", "1");
         Until(() => UIManager.instance != null && UIManager.instance.GetPopupInst<UIPopup_Maintenance>() != null);
         Assert.DoesNotContain(server.Users, u => u.Online);
+    }
+
+    [Fact]
+    public void AnUnreachableServerShowsTheConnectionLostPopupAtTheStart()
+    {
+        StartWith("GAMESERVER_UNREACHABLE", "1");
+        Until(() => UnityEngine.Object.FindObjectOfType<UIPopup_ConnectFailed>() != null);
+        Assert.DoesNotContain(server.Users, u => u.Online);
+    }
+
+    [Fact]
+    public void AClientOlderThanTheLatestVersionIsOfferedTheUpdateAtSignIn()
+    {
+        StartWith("GAMESERVER_LATEST_VERSION", (CurrentBundleVersion.Code + 1).ToString());
+        Until(() => UIManager.instance != null && UIManager.instance.GetPopupInst<UIPopup_UpdateVersion>() != null);
+        Tap("UIManager/UIPopup_UpdateVersion/Dialog/Btn_NO"); // later: the game goes on to the lobby
+        Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY);
     }
 
     [Fact]
@@ -351,9 +373,11 @@ public class MoreJobsTests : IDisposable
         Assert.Equal(coin + GameServer.GameServer.SpecialBonusCoin, user.Coin);
         Assert.NotEqual("- : - : -", SpecialBonus.instance.SpecialBonusTimerText.text);
 
+        // Below the level the lobby answer asks, the room shows its lock and a click leaves the user in the normal lobby.
+        Assert.True(GameManager.instance.highlimitroom.roomLock.gameObject.activeSelf);
         GameManager.instance.highlimitroom.OnHighlimitroomClick();
         Frames();
-        Assert.Equal(UserInfoManager.instance.userProfile.Level >= UserInfoManager.instance.HighLimit_RequiredLevel, UserInfoManager.instance.IsHighLimit);
+        Assert.False(UserInfoManager.instance.IsHighLimit);
     }
 
     [Fact]
@@ -382,5 +406,32 @@ public class MoreJobsTests : IDisposable
         Frames();
         int settingButton = ((short)ActionLog.ACTION.LOBBY_SETTING_BUTTON << 8) | (byte)ActionLog.CATEGORY.LOBBY; // as NetworkManager.Log packs it
         Assert.Contains(user.ActionLogs, log => log.type == settingButton);
+        // Those logged before the connection ride on the Login request.
+        Assert.Contains(user.ActionLogs, log => log.type == ((short)ActionLog.ACTION.INIT_CONNECTING << 8 | (byte)ActionLog.CATEGORY.INIT));
+    }
+
+    [Fact]
+    public void ALoggedTextHoldingAQuoteReachesTheServerWhole()
+    {
+        var user = StartAndSignIn();
+        GameManager.instance.OnMessageButton();
+        Frames();
+        PlayerRun.Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/InputField", "She said \"jackpot\" twice");
+        Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/Send");
+        bool answered = false;
+        NetworkManager.instance.GetSpecialBonusInfo(_ => answered = true);
+        Until(() => answered);
+        Assert.Contains(user.ActionLogs, log => log.Extra == "She said \"jackpot\" twice");
+    }
+
+    [Fact]
+    public void AFaultInTheServerFailsTheRequestAndTheNextOnesGoOn()
+    {
+        StartAndSignIn();
+        bool linked = false, answered = false;
+        NetworkManager.instance.UpdateFacebookUserInfo("not json", _ => linked = true); // the server stand-in fails to read it
+        NetworkManager.instance.GetSpecialBonusInfo(_ => answered = true);
+        Until(() => answered);
+        Assert.False(linked);
     }
 }

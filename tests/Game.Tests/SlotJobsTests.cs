@@ -128,10 +128,14 @@ public class SlotJobsTests : IDisposable
         Until(() => Ready && slot.Pot > potBefore && BaseSlotManager.instance.SpinResult.Progressive == slot.Pot);
         long[] pots = UserInfoManager.instance.GetMultiPot(SlotBet.instance.TotalBet, slot.Pot);
         Until(() => pots.Select(pot => Util.ToNumber(pot)).SequenceEqual(((FortuneIngotsSlotManager)BaseSlotManager.instance).JackpotText.Select(text => text.text)));
-        // Back in the lobby, the server's SLOT_PROGRESSIVE_INFO brings the raised pot to the machine's thumbnail.
+        // Back in the lobby, the machine's thumbnail counts up to the raised pot.
         GameManager.instance.BackToLobby();
         Until(() => GameManager.instance.CurrentState == GameManager.GameState.LOBBY && LobbyLogic.instance != null);
         Func<string> shown = () => Shown("Lobby/NormalScrollView/Content/SlotGames/SlotThumbnail1/Progressive/Jackpot_Progressive_SINGLE(Clone)/jackpot1/TextMeshPro Text")?.GetComponent<TMPro.TextMeshProUGUI>().text;
-        Assert.True(StandIn.StepUntil(() => shown() == Util.ToNumber(slot.Pot, -1)), shown() + " " + Util.ToNumber(slot.Pot, -1) + string.Join("\n", StandIn.Exceptions));
+        Until(() => shown() == Util.ToNumber(slot.Pot, -1));
+        // The pot rises while the user is in the lobby: the server's SLOT_PROGRESSIVE_INFO, sent with the lobby's next request, has the thumbnail count up to it (in 15 s, 450 frames).
+        slot.Pot += 300;
+        NetworkManager.instance.GetSpecialBonusInfo(_ => { });
+        Until(() => shown() == Util.ToNumber(slot.Pot, -1), 600);
     }
 }

@@ -85,7 +85,7 @@ namespace PRIVORA.Data
                 {
                     jsonString += ",";
                 }
-                jsonString += "{\"enum\":" + log.type + ",\"extra\":\"" + log.Extra + "\",\"time\":" + log.TimeMillis + "}";
+                jsonString += "{\"enum\":" + log.type + ",\"extra\":" + Newtonsoft.Json.JsonConvert.ToString(log.Extra) + ",\"time\":" + log.TimeMillis + "}";
 
             }
             jsonString += "]";
