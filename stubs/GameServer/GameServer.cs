@@ -30,6 +30,10 @@ namespace GameServer
         public const int MaxPlayers = 5;
         /// <summary>The level the high-limit room opens at (Highlimitroom locks it below).</summary>
         public const int HighLimitLevel = 10;
+        /// <summary>The text mail a new user gets beside the welcome coin mail (UIPopup_InboxText shows it).</summary>
+        public const string TextMail = "Spin the daily bonus wheel every day for free coins.";
+        /// <summary>The Facebook account one of the server's other players (Lin) holds.</summary>
+        public const string OthersFacebookId = "fb-lin";
         public const string SupportAnswer = "Thank you for asking. Our support team has looked into it.";
 
         public readonly List<User> Users = new List<User>();
@@ -64,12 +68,17 @@ namespace GameServer
             Products.Add(new Product(3, "coin_3", 0, 2, 12000000, 4000000, 33, 16000000, 9.99f, null, 0, 0));
             // Other players, for the friends, profile and room features.
             foreach (var name in new[] { "Mei", "Jun", "Lin" }) NewUser(null, name);
+            // Lin's game account holds a Facebook account: signing in to it from another account offers the choice (UIPopup_FacebookAccount).
+            // A picture of his own, so his Facebook picture is not fetched from outside.
+            Users[2].FacebookId = OthersFacebookId;
+            Users[2].Picture = 1;
         }
 
         public User NewUser(string deviceId, string nickname)
         {
             var user = new User { Id = Users.Count + 1, DeviceId = deviceId, Nickname = nickname, Coin = StartCoin, WelcomeCoin = WelcomeCoin };
             user.Mails.Add(new UserMail(1, "Welcome!", false, 1, 100000, DateTime.UtcNow.AddDays(7), false, false));
+            user.Mails.Add(new UserMail(2, TextMail, false, 0, 0, DateTime.UtcNow.AddDays(7), false, false));
             Users.Add(user);
             return user;
         }
@@ -126,7 +135,7 @@ namespace GameServer
                 room = new Room(roomName ?? Guid.NewGuid().ToString(), properties);
                 rooms.Add(room);
                 roomCapacity[room] = createOptions.MaxPlayers;
-                SeatOthers(room);
+                SeatOthers(room, client);
             }
             else if (room == null)
             {
@@ -245,8 +254,10 @@ namespace GameServer
                 // The news banners, shown on the first lobby entry and from the lobby menu (UIPopup_News).
                 ["event_popup_list"] = JArray.FromObject(News),
                 ["welcome_free_coin"] = user.WelcomeCoin,
+                ["user_coupon"] = user.CouponEnd > DateTime.UtcNow ? JObject.FromObject(UserCoupon(user)) : null,
                 ["max_bet"] = Slots[0].BetTable.Last(),
-                ["sale_button"] = 0,
+                // A sale is on: the sale button opens its offer (UIPopup_Special), SALE_INFO's season offer.
+                ["sale_button"] = 1,
                 ["is_unread_qna"] = false,
                 ["license_agreement_required"] = !user.AgreedLicense,
                 ["slot_jackpot_info_list"] = JArray.FromObject(JackpotInfoList(Told(user))),
@@ -257,6 +268,7 @@ namespace GameServer
                 ["iap_info"] = new JArray(Products.Select(p => new JObject { ["gp_name"] = p.Name, ["type"] = 1, ["cosumable"] = 1 }))
                 {
                     new JObject { ["gp_name"] = PiggyOffer.Name, ["type"] = 8, ["cosumable"] = 1 },
+                    new JObject { ["gp_name"] = Sale.GpName, ["type"] = 5, ["cosumable"] = 1 },
                 },
                 ["bankrupt_offer"] = JArray.FromObject(BankruptOffers),
                 // the tickets bought since the last status are drawn; the drawn ones not yet collected.
@@ -276,6 +288,10 @@ namespace GameServer
             new FAQ(2, 2, "How do I change my bet?", "", "", "Use the bet buttons under the reels before you spin.", "", ""),
         };
         public static readonly long[] WheelPrices = Enumerable.Range(1, 12).Select(i => i * 10000L).ToArray();
+        /// <summary>The sale on: a season offer of coins at a lower price, bought through billing.</summary>
+        public static readonly SeasonOffer Sale = new SeasonOffer(1, "Season Sale", "", "", DateTime.UtcNow.Date, DateTime.UtcNow.Date.AddDays(7), 8000000, 9.99f, 4.99f, null, "season_sale", "season_sale");
+        /// <summary>The coupon event running: coins bought in the shop doubled, for three days from the claim.</summary>
+        public static readonly CouponEvent CouponEvent = new CouponEvent(1, "Coupon Event", (int)CouponEvent.CouponEventType.ALL, new Coupon((int)Coupon.CouponType.MULTIPLE, "coupon_x2", 2, 3));
         public static readonly PRIVORA.Data.PiggyBank PiggyOffer = new PRIVORA.Data.PiggyBank(1, "piggy", "", 0, 0.01f, 1, 4.99f);
         public static readonly BankruptOffer[] BankruptOffers =
         {
@@ -358,13 +374,25 @@ namespace GameServer
                 case OperationCode.CancelFriend:
                     return Other(request.Int(MessageCode.PLAYER_ID), other => { user.SentRequests.Remove(other.Id); other.SentRequests.Remove(user.Id); return Ok(code); });
                 case OperationCode.RemoveFriend:
-                    return Other(request.Int(MessageCode.PLAYER_ID), other => { user.Friends.Remove(other.Id); other.Friends.Remove(user.Id); return Ok(code); });
+                    return Other(request.Int(MessageCode.PLAYER_ID), other =>
+                    {
+                        // A pending request either way goes too, as CancelFriend drops it (UIPopup_Profile's Remove on a request sent).
+                        user.Friends.Remove(other.Id); other.Friends.Remove(user.Id);
+                        user.SentRequests.Remove(other.Id); other.SentRequests.Remove(user.Id);
+                        return Ok(code);
+                    });
                 case OperationCode.LikeUser:
                     return Other(request.Int(MessageCode.EXTERN_USER_ID), other =>
                     {
-                        other.Likes++;
-                        LikeBack(client, user, other);
-                        return Ok(code, MessageCode.LIKE_USER_DATETIME, new JObject { ["date_time"] = DateTime.UtcNow.ToString("o") }.ToString(Formatting.None));
+                        // One like an hour for each player liked (GameManager.IsLikeState); a like within the hour counts nothing and answers the last one's time.
+                        DateTime liked;
+                        if (!user.LikedAt.TryGetValue(other.Id, out liked) || (DateTime.UtcNow - liked).TotalSeconds > 3600)
+                        {
+                            other.Likes++;
+                            user.LikedAt[other.Id] = liked = DateTime.UtcNow;
+                            LikeBack(client, user, other);
+                        }
+                        return Ok(code, MessageCode.LIKE_USER_DATETIME, new JObject { ["date_time"] = liked.ToString("o") }.ToString(Formatting.None));
                     });
                 case OperationCode.UpdateFacebookUserInfo:
                     {
@@ -380,7 +408,7 @@ namespace GameServer
                     return Ok(code, MessageCode.PRODUCT_LIST, Json(Products));
                 case OperationCode.Purchase:
                     {
-                        var answer = Ok(code, MessageCode.SALE_INFO, "{}");
+                        var answer = Ok(code, MessageCode.SALE_INFO, Json(new SaleInfo(Sale, null)));
                         if (request.Has(MessageCode.PACKAGE)) answer[(byte)MessageCode.PURCHASED] = new JObject { ["paid"] = false, ["coin"] = user.Coin }.ToString(Formatting.None);
                         return answer;
                     }
@@ -540,11 +568,13 @@ namespace GameServer
                 case OperationCode.READ_QNA_ANSWER_MESSAGE:
                     return Ok(code);
 
-                // Coupons: no coupon event is running.
+                // Coupons: one coupon event runs, each user claims its coupon once; it lasts its days from the claim.
                 case OperationCode.GET_EVENT_COUPON:
-                    return Ok(code, MessageCode.EVENT_COUPON, "null");
+                    return Ok(code, MessageCode.EVENT_COUPON, user.CouponEnd == null ? Json(CouponEvent) : "null");
                 case OperationCode.RECEIVE_EVENT_COUPON:
-                    return null;
+                    if (user.CouponEnd != null) return null;
+                    user.CouponEnd = DateTime.UtcNow.AddDays(CouponEvent.CouponData.ExpiryDate);
+                    return Ok(code, MessageCode.USER_COUPON, Json(UserCoupon(user)));
 
                 // Settings and the rest.
                 case OperationCode.SET_USER_PUSH_ON_OFF:
@@ -744,6 +774,12 @@ namespace GameServer
             if (Told(user).SequenceEqual(Slots.Select(slot => slot.Pot))) return;
             client.SendEvent((byte)EventCode.SLOT_PROGRESSIVE_INFO, new Dictionary<byte, object> { { (byte)MessageCode.JACKPOT_INFO_LIST, Json(JackpotInfoList(Told(user))) } });
             toldPots[user] = Slots.Select(slot => slot.Pot).ToArray();
+        }
+
+        /// <summary>The coupon the user claimed, its time left counted from now (UserCoupon.EndTick).</summary>
+        private static UserCoupon UserCoupon(User user)
+        {
+            return new UserCoupon(1, CouponEvent.CouponData, user.CouponEnd.Value);
         }
 
         private UserPiggyBank PiggyBank(User user)

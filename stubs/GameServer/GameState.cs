@@ -43,6 +43,8 @@ namespace GameServer
         public readonly HashSet<int> Friends = new HashSet<int>();
         /// <summary>Friend requests this user sent and the other has not yet accepted.</summary>
         public readonly HashSet<int> SentRequests = new HashSet<int>();
+        /// <summary>When this user last liked each other user, by their id.</summary>
+        public readonly Dictionary<int, DateTime> LikedAt = new Dictionary<int, DateTime>();
         public readonly List<UserMail> Mails = new List<UserMail>();
         public readonly List<QnATopic> Questions = new List<QnATopic>();
         /// <summary>The action log the client sent, oldest first.</summary>
@@ -61,6 +63,8 @@ namespace GameServer
         public bool PushOn = true;
         /// <summary>Whether the Facebook event's coins were paid.</summary>
         public bool FacebookEventPaid;
+        /// <summary>When the coupon claimed from the coupon event ends; null while not claimed.</summary>
+        public DateTime? CouponEnd;
         public bool AgreedLicense;
         public bool RatedUs;
 
@@ -91,6 +95,8 @@ namespace GameServer
                 : SentRequests.Contains(viewer.Id) ? PRIVORA.Data.PlayerProfile.RequestStatus.ReceivedRequest
                 : PRIVORA.Data.PlayerProfile.RequestStatus.None;
             profile.LastOnline = DateTime.UtcNow;
+            DateTime liked;
+            if (viewer.LikedAt.TryGetValue(Id, out liked)) profile.LastLikedFromMe = liked;
             profile.IsOnline = Online;
             return profile;
         }

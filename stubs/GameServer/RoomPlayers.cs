@@ -14,8 +14,11 @@ namespace GameServer
         /// <summary>The other players' own spins draw from their own numbers, leaving the client's spins as they were.</summary>
         private readonly Random othersRandom = new Random(2);
 
-        /// <summary>A slot room made by a client: the players not signed in (the server's other players) sit in it, their properties as UpdatePhotonProperty sets them.</summary>
-        private void SeatOthers(Room room)
+        /// <summary>
+        /// A slot room made by a client: the players not signed in (the server's other players) sit in it, their properties as UpdatePhotonProperty sets them.
+        /// The last of them, not yet the user's friend nor asked by the user, sends the user a friend request.
+        /// </summary>
+        private void SeatOthers(Room room, PhotonClientStandIn client)
         {
             if (!room.CustomProperties.ContainsKey("uuid")) return;
             var others = Users.Where(user => user.DeviceId == null && !signedIn.ContainsValue(user)).Select(user =>
@@ -31,6 +34,9 @@ namespace GameServer
                 return new KeyValuePair<PhotonPlayer, User>(player, user);
             }).ToList();
             seated[room] = others;
+            User user;
+            var asker = others.Select(seat => seat.Value).LastOrDefault();
+            if (asker != null && signedIn.TryGetValue(client, out user) && !asker.Friends.Contains(user.Id) && !user.SentRequests.Contains(asker.Id)) asker.SentRequests.Add(user.Id);
         }
 
         private List<KeyValuePair<PhotonPlayer, User>> SeatedWith(PhotonClientStandIn client)
@@ -44,6 +50,7 @@ namespace GameServer
         {
             if (!SeatedWith(client).Any(seat => seat.Value == liked)) return;
             user.Likes++;
+            liked.LikedAt[user.Id] = DateTime.UtcNow;
             client.SendMonoMessage("OnEventLike", liked.Id);
         }
 

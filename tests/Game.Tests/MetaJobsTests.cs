@@ -107,6 +107,24 @@ public class MetaJobsTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
+    [Fact]
+    public void SaleButtonOpensTheSaleOfferWhoseBuyIsAnsweredUnpaid()
+    {
+        var user = StartAndSignIn();
+        long coin = user.Coin;
+        Profile.instance.OnSaleButton();
+        Until(() => Popup<UIPopup_Special>() != null);
+        Run(30);
+        Assert.Equal(new[] { "8,000,000", "US$9.99", "US$4.99" }, new[] { "Coin", "OldPrice", "Btn_Buy/Text" }.Select(part => TextOf("UIManager/UIPopup_Special/Dialog/" + part)));
+        Assert.True(Find("UIManager/UIPopup_Special/Dialog/Btn_Buy").GetComponent<Button>().interactable);
+        Tap("UIManager/UIPopup_Special/Dialog/Btn_Buy");
+        Run(30);
+        Assert.NotNull(Popup<UIPopup_Special>());
+        Assert.Equal(coin, user.Coin);
+        Assert.Equal(coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
     // ---- job 9: piggy bank
 
     [Fact]
@@ -237,16 +255,16 @@ public class MetaJobsTests : IDisposable
         UIManager.instance.OpenPopup<UIPopup_Inbox>();
         Until(() => Object.FindObjectOfType<Item_Inbox>() != null);
         Assert.Equal("Welcome!", TextOf("UIManager/UIPopup_Inbox/_scrollView/Viewport/Content/Item_Inbox(Clone)/_txtText"));
-        var mail = UserInfoManager.instance.UserMailList.Single();
+        var mail = UserInfoManager.instance.UserMailList.First();
         Object.FindObjectOfType<Item_Inbox>().OnClick_BtnItem();
         Assert.Equal("Welcome!", TextOf("UIManager/UIPopup_InboxCollect/txtContent"));
         Popup<UIPopup_InboxCollect>().OnClick_BtnCollect();
         Until(() => Popup<UIPopup_InboxCollect>() == null);
         Assert.Equal(coin + mail.Data, user.Coin);
         Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
-        // Collected, the mail is deleted: the inbox shows none.
-        Until(() => user.Mails.Count == 0 && UserInfoManager.instance.UserMailList.Count == 0);
-        Assert.True(Find("UIManager/UIPopup_Inbox/_txtEmpty").activeSelf);
+        // Collected, the mail is deleted: the inbox shows the other mail only.
+        Until(() => user.Mails.Count == 1 && UserInfoManager.instance.UserMailList.Count == 1);
+        Assert.Single(Object.FindObjectsOfType<Item_Inbox>());
 
         // Collecting it again is refused and pays nothing.
         bool collected = false;
@@ -254,6 +272,19 @@ public class MetaJobsTests : IDisposable
         Popup<UIPopup_InboxCollect>().OnClick_BtnCollect();
         Until(() => Popup<UIPopup_OneBtn>() != null);
         Assert.Equal(coin + mail.Data, user.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
+    public void InboxShowsATextMailBesideTheCoinMail()
+    {
+        StartAndSignIn();
+        UIManager.instance.OpenPopup<UIPopup_Inbox>();
+        Until(() => Object.FindObjectsOfType<Item_Inbox>().Length == 2);
+        var row = Object.FindObjectsOfType<Item_Inbox>().Single(item => item.GetComponentsInChildren<Text>().Single().text != "Welcome!");
+        row.OnClick_BtnItem();
+        Until(() => Popup<UIPopup_InboxText>() != null);
+        Assert.Equal(row.GetComponentsInChildren<Text>().Single().text, TextOf("UIManager/UIPopup_InboxText/txtContent"));
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -335,6 +366,54 @@ public class MetaJobsTests : IDisposable
         Run(30);
         Assert.DoesNotContain(jun.Id, user.Friends);
         Assert.DoesNotContain("Jun", UserInfoManager.Friends.Select(f => f.Nickname));
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    /// <summary>Opens another player's profile as met in a slot room, the friend buttons shown.</summary>
+    void OpenProfile(GameServer.User other)
+    {
+        UIManager.instance.OpenPopup<UIPopup_Profile>(Ask<PlayerProfile>(done => NetworkManager.instance.GetPlayerProfile(other.Id, done)), true);
+        Run(10);
+    }
+
+    [Fact]
+    public void ALikeHoldsForTheHourWhenTheProfileReopens()
+    {
+        StartAndSignIn();
+        var mei = server.Users.Single(u => u.Nickname == "Mei");
+        mei.Online = true;
+        const string like = "UIManager/UIPopup_Profile/Dialog/FriendOption/MyFriend (Not Invite Me)/LikeButton";
+        OpenProfile(mei);
+        Tap(like);
+        Until(() => mei.Likes == 1);
+        Popup<UIPopup_Profile>().ClosePopup();
+        Until(() => Popup<UIPopup_Profile>() == null);
+        OpenProfile(mei);
+        Assert.False(Find(like).GetComponent<Button>().interactable);
+        Assert.Equal("1", TextOf("UIManager/UIPopup_Profile/Dialog/DetailInfo/Likes/Text"));
+    }
+
+    [Fact]
+    public void ASeatedPlayerAsksToBeFriendsAndRemoveDropsARequestSent()
+    {
+        var user = StartAndSignIn();
+        EnterSlot(1);
+        // The room's last player has asked: his profile offers Accept.
+        var lin = server.Users.Single(u => u.Nickname == "Lin");
+        OpenProfile(lin);
+        Tap("UIManager/UIPopup_Profile/Dialog/FriendOption/MyFriend (Invited)/AcceptButton");
+        Until(() => user.Friends.Contains(lin.Id));
+        Popup<UIPopup_Profile>().ClosePopup();
+        Until(() => Popup<UIPopup_Profile>() == null);
+        // A request sent, then removed: reopened, the profile offers Add again.
+        var mei = server.Users.Single(u => u.Nickname == "Mei");
+        OpenProfile(mei);
+        Tap("UIManager/UIPopup_Profile/Dialog/FriendOption/MyFriend (Not Invite Me)/AddFriendButton");
+        Tap("UIManager/UIPopup_Profile/Dialog/FriendOption/MyFriend (Invite)/RemoveButton");
+        Popup<UIPopup_Profile>().ClosePopup();
+        Until(() => Popup<UIPopup_Profile>() == null);
+        OpenProfile(mei);
+        Find("UIManager/UIPopup_Profile/Dialog/FriendOption/MyFriend (Not Invite Me)/AddFriendButton");
         Assert.Empty(StandIn.Exceptions);
     }
 

@@ -81,16 +81,31 @@ public class MoreJobsTests : IDisposable
     }
 
     [Fact]
-    public void CouponGiftClaimIsRefusedWhileNoCouponEventRuns()
+    public void CouponEventsCouponIsClaimedOnceThenCarriedAtSignInAndUsedInTheShop()
     {
         StartAndSignIn();
         var coupon = UIManager.instance.OpenPopup<UIPopup_Coupon>(true);
         Frames();
         Assert.Equal("Coupon Apply", Field<Text>(coupon, "_txtUseCoupon").text);
+        Assert.Equal("X2", Field<TMPro.TextMeshProUGUI>(Field<Item_Coupon>(coupon, "_item_Coupon"), "_txtIncrement").text);
+        coupon.OnClick_BtnUseCoupon();
+        Until(() => UIManager.instance.GetPopupInst<UIPopup_Coupon>() == null);
+        Assert.NotNull(UserInfoManager.instance.UserCouponData);
+        // Claimed: the event offers it no more.
+        PRIVORA.Data.CouponEvent offered = new PRIVORA.Data.CouponEvent(0, null, 0, null);
+        NetworkManager.instance.GetEventCoupon(answer => offered = answer);
+        Until(() => offered == null);
+
+        // The game restarted, sign-in carries the coupon; its popup's use opens the shop.
+        var before = UserInfoManager.instance;
+        GameManager.ResetGame();
+        Until(() => UserInfoManager.instance != before && UserInfoManager.instance != null && SpecialBonus.instance != null && UserInfoManager.instance.UserCouponData != null);
+        coupon = UIManager.instance.OpenPopup<UIPopup_Coupon>(UserInfoManager.instance.UserCouponData);
+        Frames();
+        Assert.Equal("USE COUPON", Field<Text>(coupon, "_txtUseCoupon").text);
         coupon.OnClick_BtnUseCoupon();
         Frames();
-        Assert.Null(UserInfoManager.instance.UserCouponData); // the server refused: no coupon
-        Assert.Null(UIManager.instance.GetPopupInst<UIPopup_Coupon>());
+        Assert.NotNull(UIManager.instance.GetPopupInst<UIPopup_Buy>());
     }
 
     [Fact]
@@ -217,10 +232,9 @@ public class MoreJobsTests : IDisposable
     public void ConfirmingTheFacebookAccountsOwnerRestartsSignedInAsIt()
     {
         StartAndSignIn();
-        var other = server.NewUser("other-device", "Ann");
-        other.FacebookId = "fb-2";
+        var other = server.Users.Single(u => u.FacebookId == GameServer.GameServer.OthersFacebookId); // the server's player holding a Facebook account
         other.Level = 7;
-        SPFacebook.StandInSignIn(new FB_UserInfo("fb-2"));
+        SPFacebook.StandInSignIn(new FB_UserInfo(other.FacebookId));
         UnityEngine.Object.FindObjectOfType<Social>().OnFacebook();
         Frames();
         UIManager.instance.GetPopupInst<UIPopup_FacebookAccount>().OnClickPrevious();
@@ -229,7 +243,7 @@ public class MoreJobsTests : IDisposable
         var signedIn = AgreeAndEnterTheLobby();
         Assert.Same(other, signedIn);
         Assert.Equal(7, UserInfoManager.Point.Level);
-        Assert.Equal("Ann", UserInfoManager.instance.userProfile.Nickname);
+        Assert.Equal("Lin", UserInfoManager.instance.userProfile.Nickname);
     }
 
     [Fact]
