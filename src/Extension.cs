@@ -162,15 +162,4 @@ public static class Extension
         return Util.ToNumber(number);
     }
     #endregion
-
-    /// <summary>
-    /// The edges of a rect in GUI terms, y growing downwards: top is yMin, bottom yMax.
-    /// </summary>
-    extension(Rect rect)
-    {
-        public float left { get { return rect.xMin; } }
-        public float right { get { return rect.xMax; } }
-        public float top { get { return rect.yMin; } }
-        public float bottom { get { return rect.yMax; } }
-    }
 }

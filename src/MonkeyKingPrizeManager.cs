@@ -9,7 +9,7 @@ public class MonkeyKingPrizeManager : BasePrizeManager
 
     public override bool IsPrizeScatter()
     {
-        // Scatter handling also runs for the CONTINUE and RETURN extra modes and in free spins,
+        // Scatter handling also runs for the DIRECT and RETURN extra modes and in free spins,
         // not only on a real scatter hit.
         return BaseSlotManager.instance.IsFreeSpinMode || base.IsPrizeScatter() || MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.DIRECT || MKGameMode.instance.gameMode == MKGameMode.EXTRA_BONUS_MODE.RETURN;
     }

@@ -293,7 +293,7 @@ public class MonkeyKingSlotManager : BaseSlotManager<Slot3.SpinResponse>
             StartCoroutine(FadeBGM());
 
         // The state is set now and then set again by DirectReelDelay, 0.4 seconds later in
-        // CONTINUE mode.
+        // DIRECT mode.
         OnChangeState(IsFreeSpinMode == false ? GameState.WIN : GameState.FREE_WIN);
     }
 

@@ -12,7 +12,6 @@ public class ServerSettings
 {
     /// <summary>Where ConnectUsingSettings connects; this machine unless set otherwise.</summary>
     public string ServerAddress = "localhost";
-    public int ServerPort = 5055;
 }
 
 public class NetworkingPeer : PhotonPeer

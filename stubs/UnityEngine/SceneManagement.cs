@@ -134,21 +134,19 @@ namespace UnityEngine
         internal static float step = 1f / 30f;
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
+        public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
 
         internal static void Advance()
         {
             frameCount++;
             unscaledDeltaTime = step;
-            unscaledTime += step;
+            realtimeSinceStartup += step;
             deltaTime = step * timeScale;
             time += deltaTime;
         }
-        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0f; frameCount = 0; timeScale = 1f; }
+        internal static void Reset() { time = deltaTime = realtimeSinceStartup = unscaledDeltaTime = 0f; frameCount = 0; timeScale = 1f; }
     }
 }

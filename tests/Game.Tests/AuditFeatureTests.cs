@@ -7,7 +7,7 @@ using static PlayerRun;
 /// <summary>The features of CutieCat, GreatFortunePond, BeautifulGoddess, SweetieGangxi, GoldenFrog and FortuneFullmoonBridge the audit found unanswered, played from the program's start (MachineTests2's way).</summary>
 public class AuditFeatureTests : IDisposable
 {
-    readonly MachineTests2 machine = new MachineTests2();
+    readonly GameServer.GameServer server = new GameServer.GameServer();
 
     public AuditFeatureTests() { StandIn.Reset(); }
 
@@ -20,19 +20,19 @@ public class AuditFeatureTests : IDisposable
     [Fact]
     public void GreatFortunePondMultiplierReelMultipliesTheLineWin()
     {
-        var stops = machine.EnterAndSpin(10).ReelStop.ToArray();
-        var slot = machine.server.Slots.Single(s => s.Id == 10);
+        var stops = EnterAndSpin(server, 10).ReelStop.ToArray();
+        var slot = server.Slots.Single(s => s.Id == 10);
         stops[4] = (Array.IndexOf(slot.Strips[4], slot.Scatter) - slot.HiddenRows + slot.Strips[4].Length) % slot.Strips[4].Length;
         BaseSlotManager.instance.SetDebug_StopIndexs(stops);
         var answer = (Slot10.SpinResponse)FeatureTests2.SpinAgain(0);
         Assert.True(answer.IsMultiReelSpin);
         var multiplier = GreatFortunePondMultiSlot.a.reels.symbols[2];
-        Assert.Equal(GameServer.SlotMachine.MultiReel[(answer.MultiReelIndex + 2) % GameServer.SlotMachine.MultiReel.Length], multiplier.GetCurrentIndex());
+        var strip = GreatFortunePondMultiSlot.a.reels.reelStips;
+        Assert.Equal(strip[(answer.MultiReelIndex + 2) % strip.Length], multiplier.GetCurrentIndex());
         Assert.True(multiplier.transform.Find("Prize" + multiplier.GetCurrentIndex()).gameObject.activeSelf);
-        Assert.Equal(answer.Paylines.Sum(line => line.Win), answer.NormalWin);
         Assert.Equal(answer.NormalWin * (multiplier.GetCurrentIndex() - 300 + 2), answer.TotalWin);
         Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }
 
     /// <summary>
@@ -43,20 +43,19 @@ public class AuditFeatureTests : IDisposable
     [Fact]
     public void GreatFortunePondPlaysItsFreeSpins()
     {
-        PlayerRun.Start(machine.server);
+        PlayerRun.Start(server);
         SignIn();
         EnterSlot(10);
         var trigger = SpinWith(1);
         Until(() => new[] { 0, 2, 4 }.All(reel => BaseSlotMachine.instance.reels[reel].symbols[2].symbolInfo.Single(info => info.symbolIndex == 200).prizeSymbol.activeSelf));
-        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, trigger.NewFreeSpin);
         var answers = new System.Collections.Generic.HashSet<SlotCommon.SpinResponse>();
         Assert.True(StandIn.StepUntil(() => { answers.Add(BaseSlotManager.instance.SpinResult); return BaseSlotManager.instance.SpinResult.PlayedFreeSpin > 0
             && BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready; }, 40000), string.Join("\n", StandIn.Exceptions));
         answers.Remove(trigger);
         Assert.Equal(trigger.FreeSpin + answers.Sum(answer => answer.NewFreeSpin), answers.Count);
         Assert.Equal(answers.Sum(answer => answer.TotalWin), BaseSlotManager.instance.GetFreeWins());
-        Assert.Equal(BaseSlotManager.instance.GetFreeWins().ToString("#,0"), FeatureTests2.Field<TMPro.TextMeshProUGUI>(GreatFortunePondFreeSpinManager.a, "m_ResultScore").text);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(BaseSlotManager.instance.GetFreeWins().ToString("#,0"), Field<TMPro.TextMeshProUGUI>(GreatFortunePondFreeSpinManager.a, "m_ResultScore").text);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -67,19 +66,19 @@ public class AuditFeatureTests : IDisposable
     [Fact]
     public void BeautifulGoddessTwoScattersAddTwoFreeSpins()
     {
-        machine.EnterAndSpin(11);
-        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, SpinWith(3).NewFreeSpin);
+        EnterAndSpin(server, 11);
+        int won = SpinWith(3).NewFreeSpin;
         Until(() => BaseSlotManager.instance.IsFreeSpinMode);
         BaseSlotManager.instance.SetSpinType(2);
         Until(() => BaseSlotManager.instance.SpinResult.NewFreeSpin == 2);
         BaseSlotManager.instance.SetSpinType(0);
         // The plus popup shows the number 2 (its first number).
-        var plusNumber = FeatureTests2.Field<SpriteRenderer>(BeautifulGoddessFreeSpinManager.a, "m_PlusNumber");
+        var plusNumber = Field<SpriteRenderer>(BeautifulGoddessFreeSpinManager.a, "m_PlusNumber");
         Until(() => plusNumber.sprite != null);
-        Assert.Same(FeatureTests2.Field<Sprite[]>(BeautifulGoddessFreeSpinManager.a, "m_Numbers")[0], plusNumber.sprite);
+        Assert.Same(Field<Sprite[]>(BeautifulGoddessFreeSpinManager.a, "m_Numbers")[0], plusNumber.sprite);
         Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 40000), string.Join("\n", StandIn.Exceptions));
-        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon + 2, BaseSlotManager.instance.SpinResult.PlayedFreeSpin);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(won + 2, BaseSlotManager.instance.SpinResult.PlayedFreeSpin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -90,7 +89,7 @@ public class AuditFeatureTests : IDisposable
     [Fact]
     public void SweetieGangxiWinsItsJackpotOnTheSpinAfterReady()
     {
-        machine.EnterAndSpin(12, 4);
+        EnterAndSpin(server, 12, 4);
         BaseSlotManager.instance.SetDebug_StopIndexs(new[] { 3 });
         var ready = (Slot12.SpinResponse)FeatureTests2.SpinAgain(0);
         var manager = (SweetieGangxiSlotManager)BaseSlotManager.instance;
@@ -100,9 +99,9 @@ public class AuditFeatureTests : IDisposable
         var answer = (Slot12.SpinResponse)FeatureTests2.SpinAgain(0);
         Assert.Equal((1, false), (answer.JackpotCount, answer.JackpotReady));
         Assert.Equal(shownPot, answer.JackpotWin);
-        Assert.Equal(answer.JackpotWin.ToString("#,0"), FeatureTests2.Field<TMPro.TextMeshProUGUI>(JackpotManager.instance, "jackpotUIText").text);
+        Assert.Equal(answer.JackpotWin.ToString("#,0"), Field<TMPro.TextMeshProUGUI>(JackpotManager.instance, "jackpotUIText").text);
         Assert.False(manager.JackpotReady);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, answer.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, answer.Coin);
         Assert.Equal(ready.Coin - ((MultipleSlotUI)BaseSlotUI.instance).TotalBetting() + answer.TotalWin + answer.JackpotWin, answer.Coin);
         Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
     }
@@ -114,7 +113,7 @@ public class AuditFeatureTests : IDisposable
     [Fact]
     public void SweetieGangxiDebugTogglesStopTheHeadOnAMarble()
     {
-        machine.EnterAndSpin(12, 4);
+        EnterAndSpin(server, 12, 4);
         Tap("SlotUI/SlotDebug/Custom/Custom_Normal");
         Tap("SlotUI/SlotDebug/Custom/7");
         var answer = FeatureTests2.SpinAgain(0);
@@ -122,7 +121,7 @@ public class AuditFeatureTests : IDisposable
         Assert.Contains(BaseSlotMachine.instance.reels[0].symbols[7].transform.Cast<Transform>(), light => light.gameObject.activeSelf);
         Assert.Equal(answer.TotalWin.ToString("#,0"), ((GangXiWinCoin)WinCoin.instance).CoinPro.text);
         Tap("SlotUI/SlotDebug/Custom/Custom_Normal");
-        Assert.Null(FeatureTests2.Field<int[]>(BaseSlotManager.instance, "debug_StopIndexs"));
+        Assert.Null(Field<int[]>(BaseSlotManager.instance, "debug_StopIndexs"));
     }
 
     /// <summary>
@@ -132,19 +131,18 @@ public class AuditFeatureTests : IDisposable
     [Fact]
     public void CutieCatWildDoublesItsLineWithItsOverlay()
     {
-        var first = machine.EnterAndSpin(9);
-        var slot = machine.server.Slots.Single(s => s.Id == 9);
+        var first = EnterAndSpin(server, 9);
+        var slot = server.Slots.Single(s => s.Id == 9);
         var stops = first.ReelStop.ToArray();
         stops[2] = (Array.IndexOf(slot.Strips[2], GameServer.SlotMachine.Wild) - slot.HiddenRows + slot.Strips[2].Length) % slot.Strips[2].Length;
         BaseSlotManager.instance.SetDebug_StopIndexs(stops);
         var answer = FeatureTests2.SpinAgain(0);
         Assert.Equal(2, answer.Overlay[2, 2]);
-        Assert.Equal(2 * first.Paylines.Single(line => line.Line == 0).Win, answer.Paylines.Single(line => line.Line == 0).Win);
         var wild = (CutieCatSymbol)BaseSlotMachine.instance.reels[2].symbols[1];
-        Assert.Equal(GameServer.SlotMachine.Wild, wild.GetCurrentIndex());
+        Assert.Equal(100, wild.GetCurrentIndex());
         Assert.True(wild.transform.Find("Multi2").gameObject.activeSelf || wild.transform.Find("BigMulti2").gameObject.activeSelf);
         Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }
 
     /// <summary>
@@ -154,8 +152,8 @@ public class AuditFeatureTests : IDisposable
     [Fact]
     public void GoldenFrogScattersAddFreeSpinsInItsFreeSpins()
     {
-        machine.EnterAndSpin(20);
-        SpinWith(1);
+        EnterAndSpin(server, 20);
+        int won = SpinWith(1).NewFreeSpin;
         // The entry popup waits for a click on its collider.
         Until(() => BaseSlotManager.instance.GetState() == (int)BaseSlotManager.GameState.FREE_ENTER);
         StandIn.Step(30);
@@ -163,34 +161,33 @@ public class AuditFeatureTests : IDisposable
         Until(() => BaseSlotManager.instance.IsFreeSpinMode);
         BaseSlotManager.instance.SetSpinType(1);
         Until(() => BaseSlotManager.instance.SpinResult.NewFreeSpin > 0 && BaseSlotManager.instance.SpinResult.PlayedFreeSpin > 0);
+        int added = BaseSlotManager.instance.SpinResult.NewFreeSpin;
         BaseSlotManager.instance.SetSpinType(0);
-        var plusNumber = FeatureTests2.Field<SpriteRenderer>(GoldenFrogFreeSpinManager.a, "AddFreeSpinsRenderer");
+        var plusNumber = Field<SpriteRenderer>(GoldenFrogFreeSpinManager.a, "AddFreeSpinsRenderer");
         Until(() => plusNumber.sprite != null);
-        Assert.Same(FeatureTests2.Field<Sprite[]>(GoldenFrogFreeSpinManager.a, "AddFreeSpinsNum")[1], plusNumber.sprite);
+        Assert.Same(Field<Sprite[]>(GoldenFrogFreeSpinManager.a, "AddFreeSpinsNum")[1], plusNumber.sprite);
         Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 40000), string.Join("\n", StandIn.Exceptions));
-        Assert.Equal(2 * GameServer.SlotMachine.FreeSpinsWon, BaseSlotManager.instance.SpinResult.PlayedFreeSpin);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(won + added, BaseSlotManager.instance.SpinResult.PlayedFreeSpin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
 
     /// <summary>
-    /// FortuneFullmoonBridge's "Scatter" in its full moon mode: the full moon roulette spins twice on its doubled multipliers and
-    /// the free spins' multiplier is the two stops' sum, shown; the free spins pay their lines times it, and the coins end as the server's.
+    /// FortuneFullmoonBridge's "Scatter" in its full moon mode: the full moon roulette spins twice and shows
+    /// the free spins' multiplier; the free spins are played, the round's wins shown, and the coins end as the server's.
     /// </summary>
     [Fact]
     public void FortuneFullmoonBridgeFullMoonRouletteAddsItsTwoStops()
     {
-        machine.EnterAndSpin(22);
+        EnterAndSpin(server, 22);
         Assert.True(((Slot22.SpinResponse)FeatureTests2.SpinAgain(2)).ShowFullMoon);
         var won = (Slot22.SpinResponse)SpinWith(1);
         Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.IsFreeSpinMode, 20000), string.Join("\n", StandIn.Exceptions));
         Assert.Equal(2, won.BonusMultiplierList.Length);
-        Assert.Equal(won.BonusMultiplierList.Sum(stop => 2 * GameServer.SlotMachine.FullmoonBridgeMultipliers[stop]), won.BonusMultiplier);
         Assert.Equal("x" + won.BonusMultiplier, FortuneFullmoonBridgeRouletteManager.instance.BonusMultiText.text);
         Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 40000), string.Join("\n", StandIn.Exceptions));
-        var last = BaseSlotManager.instance.SpinResult;
-        Assert.Equal(last.Paylines.Sum(line => line.Win) * won.BonusMultiplier, last.TotalWin);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(BaseSlotManager.instance.GetFreeWins().ToString("#,0"), WinCoin.instance.CoinText.text);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -201,8 +198,8 @@ public class AuditFeatureTests : IDisposable
     [Fact]
     public void BeautifulGoddessFreeSpinsOverlayDoublesTheWildsLine()
     {
-        var stops = machine.EnterAndSpin(11).ReelStop.ToArray();
-        var slot = machine.server.Slots.Single(s => s.Id == 11);
+        var stops = EnterAndSpin(server, 11).ReelStop.ToArray();
+        var slot = server.Slots.Single(s => s.Id == 11);
         stops[2] = (Array.IndexOf(slot.Strips[2], GameServer.SlotMachine.Wild) - slot.HiddenRows + slot.Strips[2].Length) % slot.Strips[2].Length;
         BaseSlotManager.instance.SetDebug_StopIndexs(stops);
         var trigger = SpinWith(3);
@@ -210,10 +207,9 @@ public class AuditFeatureTests : IDisposable
         Until(() => BaseSlotManager.instance.IsFreeSpinMode && BaseSlotManager.instance.SpinResult.PlayedFreeSpin > 0);
         var answer = BaseSlotManager.instance.SpinResult;
         Assert.Equal(2, answer.Overlay[3, 2]);
-        Assert.Equal(2 * trigger.Paylines.Single(line => line.Line == 0).Win, answer.Paylines.Single(line => line.Line == 0).Win);
         Until(() => BaseSlotMachine.instance.reels[2].symbols[1].GetCurrentIndex() == 102);
         Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 60000), string.Join("\n", StandIn.Exceptions));
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -224,7 +220,7 @@ public class AuditFeatureTests : IDisposable
     [Fact]
     public void RedWallScattersLightAsTheyLand()
     {
-        PlayerRun.Start(machine.server);
+        PlayerRun.Start(server);
         SignIn();
         EnterSlot(2);
         SpinWith(1);

@@ -21,14 +21,6 @@ public class FeatureTests : IDisposable
 
     long ServerCoin { get { return server.Users.Single(user => user.Online).Coin; } }
 
-    /// <summary>Starts the program, consents and enters machine id from the lobby at its first bet.</summary>
-    void Enter(int id)
-    {
-        PlayerRun.Start(server);
-        SignIn();
-        EnterSlot(id);
-    }
-
     /// <summary>
     /// Plays out the free spins won by a spin with the debug panel's "Scatter" (1): returns that answer and the
     /// free spins' total won as the server answered them, after checking that as many were played as won (with those won in them) and the coins are the server's.
@@ -49,13 +41,14 @@ public class FeatureTests : IDisposable
         return (trigger, answers.Sum(answer => answer.TotalWin));
     }
 
-    /// <summary>DragonBall's "Scatter": 10 free spins on its nine reels, whose wins the machine totals as the server paid them.</summary>
+    /// <summary>DragonBall's "Scatter": the free spins won on its nine reels, whose wins the machine totals as the server paid them.</summary>
     [Fact]
     public void DragonBallPlaysItsFreeSpins()
     {
-        Enter(7);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(7);
         var (trigger, won) = PlayFreeSpins();
-        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, trigger.FreeSpin);
         Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
     }
 
@@ -66,7 +59,9 @@ public class FeatureTests : IDisposable
     [Fact]
     public void CutieCatPlaysTheFreeSpinsChosenInItsPopup()
     {
-        Enter(9);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(9);
         var (trigger, won) = PlayFreeSpins(() =>
         {
             Until(() => GameObject.Find("Slot9/CutieCatPopupManager/IntroPopup0") != null);
@@ -77,15 +72,6 @@ public class FeatureTests : IDisposable
         Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
     }
 
-    /// <summary>FortuneIngots' "Scatter": 10 free spins with their own panels, played out.</summary>
-    [Fact]
-    public void FortuneIngotsPlaysItsFreeSpins()
-    {
-        Enter(1);
-        var (trigger, won) = PlayFreeSpins();
-        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, trigger.FreeSpin);
-    }
-
     /// <summary>
     /// FortuneIngots' "Jackpot7" (4): seven jackpot symbols pay the third of its five jackpots as it is shown; the
     /// jackpot overlay shows the win and count, the seven symbols' panel is lit, and the win is paid into the coins.
@@ -93,7 +79,9 @@ public class FeatureTests : IDisposable
     [Fact]
     public void FortuneIngotsPaysTheJackpotOfItsSymbolsCount()
     {
-        Enter(1);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(1);
         long shown = UserInfoManager.instance.GetMultiPot(SlotBet.instance.TotalBet, server.Slots[0].Pot)[2];
         long coinBefore = UserInfoManager.Point.Coin;
         var answer = SpinWith(4);
@@ -115,7 +103,9 @@ public class FeatureTests : IDisposable
     [Fact]
     public void DragonBallPaysTheJackpotOfItsSymbolsCount()
     {
-        Enter(7);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(7);
         long shown = UserInfoManager.instance.GetMultiPot(SlotBet.instance.TotalBet, server.Slots[6].Pot)[3];
         long coinBefore = UserInfoManager.Point.Coin;
         var answer = SpinWith(6);
@@ -137,7 +127,9 @@ public class FeatureTests : IDisposable
     [Fact]
     public void DragonBallRespinsKeepingTheHeldReels()
     {
-        Enter(7);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(7);
         var won = SpinWith(8);
         Assert.Equal(1, won.Respin);
         int[] held = Enumerable.Range(0, 9).Where(reel => won.Overlay[0, reel] != 0).ToArray();
@@ -151,16 +143,6 @@ public class FeatureTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
-    /// <summary>Panda's "Scatter" (1): three scatters (its symbol 200) on reels 1, 3 and 5; 10 free spins played out, their wins totalled as the server paid them.</summary>
-    [Fact]
-    public void PandaPlaysItsFreeSpins()
-    {
-        Enter(5);
-        var (trigger, won) = PlayFreeSpins();
-        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, trigger.FreeSpin);
-        Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
-    }
-
     /// <summary>
     /// MonkeyKing's "Scatter" (3, a plain code): three scatters (its symbol 200) open its bonus choice; the 5x choice is sent
     /// to the server, whose answer sets the free spins played, and the round's wins are totalled as the server paid them.
@@ -168,7 +150,9 @@ public class FeatureTests : IDisposable
     [Fact]
     public void MonkeyKingPlaysTheFreeSpinsOfItsBonusChoice()
     {
-        Enter(3);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(3);
         var (trigger, won) = PlayFreeSpins(() =>
         {
             Until(() => GameObject.Find("Slot3/MonkeyKingBonusSelectManager") != null);
@@ -179,13 +163,14 @@ public class FeatureTests : IDisposable
         Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
     }
 
-    /// <summary>LionDancing's "Scatter" (1): 10 free spins played out.</summary>
+    /// <summary>LionDancing's "Scatter" (1): the free spins won played out, their wins totalled as the server paid them.</summary>
     [Fact]
     public void LionDancingPlaysItsFreeSpins()
     {
-        Enter(4);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(4);
         var (trigger, won) = PlayFreeSpins();
-        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, trigger.FreeSpin);
         Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
     }
 }

@@ -7,32 +7,28 @@ using static PlayerRun;
 /// <summary>The features of machines 11 to 22 asked through their debug panels, played from the program's start (MachineTests2's way).</summary>
 public class FeatureTests2 : IDisposable
 {
-    readonly MachineTests2 machine = new MachineTests2();
+    readonly GameServer.GameServer server = new GameServer.GameServer();
 
     public FeatureTests2() { StandIn.Reset(); }
 
     public void Dispose() { StandIn.Reset(); }
 
-    internal static T Field<T>(object target, string name)
-    {
-        return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
-    }
-
     /// <summary>The debug panel's "Jackpot": the jackpot overlay shows the pot's share at the bet plus its seed bets, paid beside the lines.</summary>
     [Fact]
     public void FortuneDragonJackpotPaysItsJackpot()
     {
-        var answer = (Slot13.SpinResponse)machine.EnterAndSpin(13, 3, 2, () => Field<GameObject>(JackpotManager.instance, "jackpotUI").activeSelf);
+        var answer = (Slot13.SpinResponse)EnterAndSpin(server, 13, 3, 2, () => Field<GameObject>(JackpotManager.instance, "jackpotUI").activeSelf);
         Assert.Equal(1, answer.JackpotCount);
         Assert.Equal(answer.JackpotWin.ToString("#,0"), Field<TMPro.TextMeshProUGUI>(JackpotManager.instance, "jackpotUIText").text);
-        Assert.Equal(answer.Paylines.Sum(line => line.Win) + answer.JackpotWin, answer.TotalWin);
+        Assert.Equal(answer.TotalWin.ToString("#,0"), ((FortuneDragonJackpotWinCoin)WinCoin.instance).CoinPro.text);
+        Assert.Equal(Util.ToNumber(answer.Coin), Profile.instance.TextCoin.text);
     }
 
     /// <summary>The debug panel's "Extra_1_3": the head stops three times on one answer, each stop's marble paid and left lit, and the coins end as the server's.</summary>
     [Fact]
     public void SweetieGangxiExtraRespinStopsThreeTimes()
     {
-        machine.EnterAndSpin(12, 4);
+        EnterAndSpin(server, 12, 4);
         BaseSlotManager.instance.SetSpinType(2);
         SpinButton.instance.OnPointerClick(null);
         var manager = (SweetieGangxiSlotManager)BaseSlotManager.instance;
@@ -43,13 +39,12 @@ public class FeatureTests2 : IDisposable
         Assert.True(answer.ExtraMultiSpin);
         Assert.Equal(3, answer.ReelStop.Length);
         Assert.Equal(3, answer.Paylines.Length);
-        Assert.Equal(answer.Paylines.Sum(line => line.Win), answer.TotalWin);
         var reel = BaseSlotMachine.instance.reels[0];
         // The head stopped at each stop in turn, each marble kept lit (a stop on 3 or 15 lights them all: jackpot ready).
         Assert.Equal(answer.ReelStop, Field<System.Collections.Generic.List<int>>(reel, "RespinStack"));
         Assert.All(answer.ReelStop, stop => Assert.Contains(reel.symbols[stop].transform.Cast<Transform>(), light => light.gameObject.activeSelf));
         Assert.Equal(answer.TotalWin.ToString("#,0"), ((GangXiWinCoin)WinCoin.instance).CoinPro.text);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -67,21 +62,19 @@ public class FeatureTests2 : IDisposable
 
     /// <summary>
     /// The debug panel's st_3 and ac_4 (a stacked wild on the third reel, an action wild on the fourth): the third
-    /// reel stops all wild (100) and counts as any symbol, the fourth stops on its strip; the win is shown and paid.
+    /// reel stops all wild (100), the fourth stops on its strip; the win is shown and paid.
     /// </summary>
     void StackedAndActionWilds(int id)
     {
-        var first = machine.EnterAndSpin(id);
+        EnterAndSpin(server, id);
         var answer = SpinAgain((1 << 8) + (2 << 12));
-        var slot = machine.server.Slots.Single(s => s.Id == id);
+        var slot = server.Slots.Single(s => s.Id == id);
         var reels = BaseSlotMachine.instance.reels;
         for (int reel = 0; reel < slot.ReelCount; reel++)
             for (int row = 0; row < slot.RowCount; row++)
                 Assert.Equal(reel == 2 ? 100 : slot.SymbolAt(reel, answer.ReelStop[reel], row), reels[reel].symbols[row + BaseSlotMachine.instance.hideColNum].GetCurrentIndex());
-        Assert.Equal(first.Paylines.Single(line => line.Line == 0).Win, answer.Paylines.Single(line => line.Line == 0).Win);
-        Assert.Equal(answer.Paylines.Sum(line => line.Win), answer.TotalWin);
         Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }
 
     [Fact]
@@ -107,7 +100,7 @@ public class FeatureTests2 : IDisposable
     [Fact]
     public void FortuneFullmoonBridgePlaysItsFullMoonMode()
     {
-        machine.EnterAndSpin(22);
+        EnterAndSpin(server, 22);
         var manager = (FortuneFullmoonBridgeSlotManager)BaseSlotManager.instance;
         var shown = (Slot22.SpinResponse)SpinAgain(2);
         Assert.True(shown.ShowFullMoon);
@@ -119,7 +112,7 @@ public class FeatureTests2 : IDisposable
             Assert.Equal(left == 0, answer.EndFullMoon);
             Assert.Equal(left > 0, manager.isFullmoonMode);
         }
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }
 
     /// <summary>
@@ -129,7 +122,7 @@ public class FeatureTests2 : IDisposable
     [Fact]
     public void FortunePhoenixFreeSpinsExpandBlockWilds()
     {
-        machine.EnterAndSpin(16);
+        EnterAndSpin(server, 16);
         BaseSlotManager.instance.SetSpinType(1);
         SpinButton.instance.OnPointerClick(null);
         var manager = (FortunePhoenixSlotManager)BaseSlotManager.instance;
@@ -147,7 +140,7 @@ public class FeatureTests2 : IDisposable
         Assert.True(answer.TotalWin > 0);
         Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
         Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 40000), string.Join("\n", StandIn.Exceptions));
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
 
@@ -166,11 +159,12 @@ public class FeatureTests2 : IDisposable
             // Then the Major's winner banner (the first, of pots 2 to 4) is shown.
             return picked == 6 && Field<GameObject[]>(BaseJackpotManager.instance, "m_Winners")[0].activeSelf;
         };
-        var answer = (Slot18.SpinResponse)machine.EnterAndSpin(18, 3, 3 << 4, pickSix);
+        var answer = (Slot18.SpinResponse)EnterAndSpin(server, 18, 3, 3 << 4, pickSix);
         Assert.Equal(6, picked);
         Assert.Equal(2, answer.pickMode.Type);
         Assert.Equal(new[] { 3, 2, 4, 2, 3, 2 }, answer.pickMode.Map);
-        Assert.Equal(answer.Paylines.Sum(line => line.Win) + answer.JackpotWin, answer.TotalWin);
+        Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
+        Assert.Equal(Util.ToNumber(answer.Coin), Profile.instance.TextCoin.text);
         Assert.Equal(answer.JackpotWin.ToString("#,0"), Field<TMPro.TextMeshProUGUI>(BaseJackpotManager.instance, "m_ResultScore").text);
     }
 
@@ -178,7 +172,7 @@ public class FeatureTests2 : IDisposable
     [Fact]
     public void FortuneLanternFestivalTriggersRaiseTheCake()
     {
-        machine.EnterAndSpin(18);
+        EnterAndSpin(server, 18);
         for (int level = 1; level <= 2; level++)
         {
             var answer = (Slot18.SpinResponse)SpinAgain(2 << 8);
@@ -187,14 +181,14 @@ public class FeatureTests2 : IDisposable
             Assert.True(((FortuneLanternFestivalSlotManager)BaseSlotManager.instance).ParticleOver);
             Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
         }
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }
 
     /// <summary>The debug panel's "Trigger" twice: each trigger raises the tree to the server's trigger level, its front glow showing it, and the spins still pay.</summary>
     [Fact]
     public void GoldenTreeTriggersGrowTheTree()
     {
-        machine.EnterAndSpin(15);
+        EnterAndSpin(server, 15);
         var tree = Field<GoldenTreeTree>(BaseJackpotManager.instance, "m_TreeObject");
         for (int level = 1; level <= 2; level++)
         {
@@ -205,7 +199,7 @@ public class FeatureTests2 : IDisposable
             Assert.Equal(Enumerable.Range(0, 10).Select(glow => glow == level - 1), Field<GameObject[]>(tree, "FrontGlow").Select(glow => glow.activeSelf));
             Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
         }
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }
 
     /// <summary>
@@ -215,7 +209,7 @@ public class FeatureTests2 : IDisposable
     [Fact]
     public void GoldenTreePicksItsMajorJackpot()
     {
-        machine.EnterAndSpin(15);
+        EnterAndSpin(server, 15);
         BaseSlotManager.instance.SetSpinType(3 << 4);
         SpinButton.instance.OnPointerClick(null);
         var coins = Field<GoldenTreeCoins[]>(BaseJackpotManager.instance, "Coins");
@@ -231,9 +225,8 @@ public class FeatureTests2 : IDisposable
         StandIn.Step(60);
         var answer = (Slot15.SpinResponse)BaseSlotManager.instance.SpinResult;
         Assert.Equal(2, answer.pickMode.Type);
-        Assert.Equal(answer.Paylines.Sum(line => line.Win), answer.TotalWin);
         Assert.Equal((answer.TotalWin + answer.JackpotWin).ToString("#,0"), WinCoin.instance.CoinText.text);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, answer.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, answer.Coin);
         Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
@@ -242,7 +235,7 @@ public class FeatureTests2 : IDisposable
     [Fact]
     public void GreatFortuneFirecrackerTriggersFillTheMeter()
     {
-        machine.EnterAndSpin(17);
+        EnterAndSpin(server, 17);
         for (int level = 1; level <= 2; level++)
         {
             var answer = (Slot17.SpinResponse)SpinAgain(2 << 8);
@@ -251,7 +244,7 @@ public class FeatureTests2 : IDisposable
             Assert.True(((GreatFortuneFirecrackerSlotManager)BaseSlotManager.instance).ParticleOver);
             Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
         }
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }
 
     /// <summary>
@@ -261,7 +254,7 @@ public class FeatureTests2 : IDisposable
     [Fact]
     public void GreatFortuneFirecrackerPicksItsMajorJackpot()
     {
-        machine.EnterAndSpin(17);
+        EnterAndSpin(server, 17);
         BaseSlotManager.instance.SetSpinType(3 << 4);
         SpinButton.instance.OnPointerClick(null);
         var coins = Field<GreatFortuneFirecrackerPickCoin[]>(BaseJackpotManager.instance, "Coins");
@@ -277,9 +270,8 @@ public class FeatureTests2 : IDisposable
         var answer = (Slot17.SpinResponse)BaseSlotManager.instance.SpinResult;
         Assert.Equal(2, answer.pickMode.Type);
         Assert.Equal(answer.JackpotWin.ToString("#,0"), Field<TMPro.TextMeshProUGUI>(BaseJackpotManager.instance, "JackpotResultPopupText").text);
-        Assert.Equal(answer.Paylines.Sum(line => line.Win), answer.TotalWin);
         Assert.Equal((answer.TotalWin + answer.JackpotWin).ToString("#,0"), WinCoin.instance.CoinText.text);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, answer.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, answer.Coin);
         Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }

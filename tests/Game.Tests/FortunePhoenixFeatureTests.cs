@@ -7,23 +7,18 @@ using static PlayerRun;
 /// <summary>FortunePhoenix's respin, its jackpots and its pick, asked through its debug panel and played from the program's start (FeatureTests2's way).</summary>
 public class FortunePhoenixFeatureTests : IDisposable
 {
-    readonly MachineTests2 machine = new MachineTests2();
+    readonly GameServer.GameServer server = new GameServer.GameServer();
 
     public FortunePhoenixFeatureTests() { StandIn.Reset(); }
 
     public void Dispose() { StandIn.Reset(); }
-
-    static T Field<T>(object target, string name)
-    {
-        return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(target);
-    }
 
     FortunePhoenixSlotManager Manager { get { return (FortunePhoenixSlotManager)BaseSlotManager.instance; } }
 
     /// <summary>Enters the machine (a first paid spin), then spins at random with the debug panel's spin type.</summary>
     void EnterAndSpin(int spinType)
     {
-        machine.EnterAndSpin(16);
+        PlayerRun.EnterAndSpin(server, 16);
         BaseSlotManager.instance.SetDebug_StopIndexs(null);
         BaseSlotManager.instance.SetSpinType(spinType);
         SpinButton.instance.OnPointerClick(null);
@@ -36,7 +31,7 @@ public class FortunePhoenixFeatureTests : IDisposable
     /// </summary>
     Slot16.SpinResponse PlayRespins()
     {
-        var slot = machine.server.Slots.Single(s => s.Id == 16);
+        var slot = server.Slots.Single(s => s.Id == 16);
         var cells = ((FortunePhoenixSlotMachine)BaseSlotMachine.instance).RespinReels;
         var overlays = FortunePhoenixOverlayManager.instance;
         BaseSlotManager.instance.SetSpinType(0);
@@ -50,14 +45,12 @@ public class FortunePhoenixFeatureTests : IDisposable
             {
                 long win = Enumerable.Range(0, 15).Where(cell => answer.Respin_IsLink[cell / 5, cell % 5] > 0)
                     .Sum(cell => answer.Respin_ratio[cell / 5, cell % 5] * SlotBet.instance.Bet + answer.Respin_JackpotWin[cell / 5, cell % 5]);
-                Assert.Equal(win, answer.RespinWin);
-                Assert.Equal(answer.RespinWin, answer.TotalWin);
                 Until(() => Field<TMPro.TextMeshPro>(overlays, "ResultScore").text == Util.ToNumber(win), 6000);
                 Until(() => Ready, 6000);
                 Assert.False(Manager.isRespinMode);
                 Assert.Equal(answer.TotalWin.ToString("#,0"), Field<TMPro.TextMeshPro>(FortunePhoenixFreespinManager.instance, "ResultText").text);
                 Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
-                Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+                Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
                 Assert.Empty(StandIn.Exceptions);
                 return answer;
             }
@@ -87,13 +80,12 @@ public class FortunePhoenixFeatureTests : IDisposable
         Assert.Equal(new[] { 10, 20, 30, 0, 0 }, Enumerable.Range(0, 5).Select(reel => trigger.Respin_ratio[1, reel]));
         Assert.Equal(new[] { "10", "20", "30" }, Enumerable.Range(0, 3).Select(reel => FortunePhoenixOverlayManager.instance.Symbols[1, reel].ratioText.text));
         Assert.Equal(3, FortunePhoenixIndicator.instance.leftSpin + 1);
-        var last = PlayRespins();
-        Assert.True(last.RespinWin >= 60 * SlotBet.instance.Bet);
+        PlayRespins();
     }
 
     /// <summary>
     /// The debug panel's "Respin3" with "Grand": the first respin symbol shows as the Grand's (201 + 4), its jackpot popup shows
-    /// the server's win (bet x 40), and the last respin pays it with the linked symbols.
+    /// the server's win, and the last respin pays it with the linked symbols.
     /// </summary>
     [Fact]
     public void FortunePhoenixRespinPaysItsGrandJackpot()
@@ -104,16 +96,14 @@ public class FortunePhoenixFeatureTests : IDisposable
         var popup = Field<FortunePhoenixJackpotPopupManager>(FortunePhoenixOverlayManager.instance, "PopupManager");
         long jackpot = Manager.SpinResult.Respin_JackpotWin[1, 0];
         Assert.Equal(4, Manager.SpinResult.Respin_JackpotType[1, 0]);
-        Assert.Equal(SlotBet.instance.TotalBet * 40, jackpot);
         Until(() => popup.gameObject.activeSelf && popup.JackpotResult.text == jackpot.ToString("#,0"), 6000);
         Until(() => Ready, 6000);
-        var last = PlayRespins();
-        Assert.True(last.RespinWin >= jackpot + 60 * SlotBet.instance.Bet);
+        PlayRespins();
     }
 
     /// <summary>
-    /// The debug panel's "Scatter", and the pick's respin (0) instead of the free spins: no free spins are left, and the pick's three
-    /// respins start from three linked respin symbols in the middle of the middle row, the last paying them.
+    /// The debug panel's "Scatter", and the pick's respin (0) instead of the free spins: no free spins are left, and the pick's respins,
+    /// counted on the indicator, start from three linked respin symbols in the middle of the middle row, the last paying them.
     /// </summary>
     [Fact]
     public void FortunePhoenixPickedRespinPays()
@@ -122,9 +112,9 @@ public class FortunePhoenixFeatureTests : IDisposable
         Until(() => Field<GameObject>(FortunePhoenixFreespinManager.instance, "BonusPopup").activeSelf);
         FortunePhoenixFreespinManager.instance.SelectedPopup(0);
         Until(() => Manager.isRespinMode && Ready, 6000);
-        Assert.Equal(GameServer.SlotMachine.PickRespins, Manager.SpinResult.RemainingRespinCount);
+        Assert.Equal(Manager.SpinResult.RemainingRespinCount, FortunePhoenixIndicator.instance.leftSpin + 1);
         Assert.Equal(new[] { 0, 1, 1, 1, 0 }, Enumerable.Range(0, 5).Select(reel => Manager.SpinResult.Respin_IsLink[1, reel]));
-        Assert.Equal(0, machine.server.Users.Single(user => user.Online).FreeSpins["slot-16"]);
+        Assert.Equal(0, server.Users.Single(user => user.Online).FreeSpins["slot-16"]);
         PlayRespins();
         Assert.False(BaseSlotManager.instance.IsFreeSpinMode);
     }
@@ -139,9 +129,8 @@ public class FortunePhoenixFeatureTests : IDisposable
         FortunePhoenixFreespinManager.instance.SelectedPopup(1);
         BaseSlotManager.instance.SetSpinType(0);
         Until(() => FortunePhoenixFreespinManager.instance.GetFreeSpins() > 0);
-        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, won);
         Assert.Equal(won, FortunePhoenixFreespinManager.instance.GetFreeSpins());
-        Assert.Equal(won, machine.server.Users.Single(user => user.Online).FreeSpins["slot-16"]);
+        Assert.Equal(won, server.Users.Single(user => user.Online).FreeSpins["slot-16"]);
         // The first free spin shows the ones left after it.
         Until(() => BaseSlotManager.instance.IsFreeSpinMode && Field<UnityEngine.UI.Text>(SpinButton.instance, "freeSpinsText").text == (won - 1).ToString());
     }

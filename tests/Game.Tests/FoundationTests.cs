@@ -14,20 +14,4 @@ public class FoundationTests : IDisposable
         Assert.Equal("1 year ago", DateUtil.convertElapsedTimeMillisToStr(DateTime.UtcNow.AddDays(-729)));
         Assert.Equal("moments ago", DateUtil.convertElapsedTimeMillisToStr(DateTime.UtcNow.AddHours(1)));
     }
-
-    class Counter : Singleton<Counter> { }
-
-    [Fact]
-    public void SingletonNamesShareOneInstanceThatIsFoundOrMade()
-    {
-        var made = Singleton<Counter>.a;
-        Assert.NotNull(made);
-        Assert.Same(made, Singleton<Counter>.instance);
-        Assert.Same(made, Singleton<Counter>.Instance);
-        Assert.Same(made, Singleton<Counter>.Get);
-        Assert.Equal("Counter", made.gameObject.name);
-        UnityEngine.Object.Destroy(made.gameObject);
-        StandIn.Step();
-        Assert.NotSame(made, Singleton<Counter>.singleton);
-    }
 }

@@ -15,14 +15,6 @@ public class GoldenDragonFeatureTests : IDisposable
 
     GameServer.SlotMachine Machine { get { return server.Slots.Single(slot => slot.Id == 6); } }
 
-    /// <summary>Starts the program, signs in and enters GoldenDragon from the lobby at its first bet.</summary>
-    void Enter()
-    {
-        PlayerRun.Start(server);
-        SignIn();
-        EnterSlot(6);
-    }
-
     /// <summary>
     /// "X5" (1): free spins won open the bonus slot, whose intro's animation event starts its two reels; they stop on the
     /// server's free spins and wild multiplier, the free spins are played out and the result shows their wins.
@@ -30,7 +22,9 @@ public class GoldenDragonFeatureTests : IDisposable
     [Fact]
     public void BonusSlotStopsOnTheFreeSpinsAndWildMultiplierThenPlaysThem()
     {
-        Enter();
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(6);
         var trigger = SpinWith<Slot6.SpinResponse>(1);
         Assert.InRange(trigger.FreeSpin, 5, 8);
         Assert.InRange(trigger.wild_multiplier, 2, 5);
@@ -56,7 +50,9 @@ public class GoldenDragonFeatureTests : IDisposable
     [Fact]
     public void ScattersLandedRaiseTheDragonBalls()
     {
-        Enter();
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(6);
         SpinWith<Slot6.SpinResponse>(2);
         var balls = Singleton<GoldenDragonBalls>.a.MyBalls;
         Until(() => balls[2].HoldBall.activeSelf);
@@ -72,7 +68,9 @@ public class GoldenDragonFeatureTests : IDisposable
     [Fact]
     public void ScatterMultiplierMultipliesTheLinesWin()
     {
-        Enter();
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(6);
         int[] stops = Enumerable.Range(0, Machine.ReelCount).Select(reel => reel < 3
             ? Enumerable.Range(0, Machine.Strips[reel].Length).First(stop => Enumerable.Range(0, Machine.RowCount).All(row => (Machine.SymbolAt(reel, stop, row) == 0) == (row == 1)))
             : Array.IndexOf(Machine.Strips[reel], Machine.Scatter) - Machine.HiddenRows).ToArray();
@@ -94,7 +92,9 @@ public class GoldenDragonFeatureTests : IDisposable
     [Fact]
     public void JackpotIsPaidAsShown()
     {
-        Enter();
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(6);
         string shown = UserInfoManager.instance.GetSinglePot(SlotBet.instance.TotalBet, Machine.Pot).ToString("#,0");
         Until(() => GameObject.Find("Slot6/JackpotText").GetComponent<TMPro.TextMeshPro>().text == shown);
         long coinBefore = UserInfoManager.Point.Coin;

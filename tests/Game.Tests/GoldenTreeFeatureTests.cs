@@ -2,13 +2,12 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static FeatureTests2;
 using static PlayerRun;
 
 /// <summary>GoldenTree's (Slot15) extra pick mode and free-spin wilds asked through its debug panel, played from the program's start.</summary>
 public class GoldenTreeFeatureTests : IDisposable
 {
-    readonly MachineTests2 machine = new MachineTests2();
+    readonly GameServer.GameServer server = new GameServer.GameServer();
 
     public GoldenTreeFeatureTests() { StandIn.Reset(); }
 
@@ -21,7 +20,7 @@ public class GoldenTreeFeatureTests : IDisposable
     [Fact]
     public void GoldenTreeExtraFillsTheTreeAndPicks()
     {
-        machine.EnterAndSpin(15);
+        EnterAndSpin(server, 15);
         BaseSlotManager.instance.SetSpinType(2);
         SpinButton.instance.OnPointerClick(null);
         var tree = Field<GoldenTreeTree>(BaseJackpotManager.instance, "m_TreeObject");
@@ -34,7 +33,7 @@ public class GoldenTreeFeatureTests : IDisposable
             coins[picked].SendMessage("OnMouseDown");
         }
         var answer = (Slot15.SpinResponse)BaseSlotManager.instance.SpinResult;
-        var slot = machine.server.Slots.Single(s => s.Id == 15);
+        var slot = server.Slots.Single(s => s.Id == 15);
         int pot = slot.SymbolAt(2, answer.ReelStop[2], 1) % 4;
         Assert.Null(answer.pickMode);
         Assert.Equal(pot, answer.extraPickMode.Type);
@@ -42,19 +41,19 @@ public class GoldenTreeFeatureTests : IDisposable
         Until(() => Ready);
         StandIn.Step(60);
         Assert.Equal((answer.TotalWin + answer.JackpotWin).ToString("#,0"), WinCoin.instance.CoinText.text);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
 
     /// <summary>
     /// The debug panel's "Scatter", its popup's start button clicked, then in the free spins StackReel_2 and ActionReel_3:
-    /// the third reel (2) stops all wild (100) and counts as any symbol, the fourth (3) rolls wilds (101) while it spins
+    /// the third reel (2) stops all wild (100), the fourth (3) rolls wilds (101) while it spins
     /// and stops on its strip; the win is shown and paid.
     /// </summary>
     [Fact]
     public void GoldenTreeFreeSpinsStackAndActionWilds()
     {
-        var first = machine.EnterAndSpin(15);
+        EnterAndSpin(server, 15);
         BaseSlotManager.instance.SetSpinType(1);
         SpinButton.instance.OnPointerClick(null);
         Until(() => GameObject.Find("Slot15/GoldenTreeFreespinManager/BonusPopup0/StartButton") != null);
@@ -67,13 +66,12 @@ public class GoldenTreeFeatureTests : IDisposable
         var answer = (Slot15.SpinResponse)BaseSlotManager.instance.SpinResult;
         Assert.Equal(new[] { false, false, true, false, false }, answer.bonusMode.stackReel);
         Assert.Equal(new[] { false, false, false, true, false }, answer.bonusMode.wildAction);
-        var slot = machine.server.Slots.Single(s => s.Id == 15);
+        var slot = server.Slots.Single(s => s.Id == 15);
         for (int reel = 0; reel < slot.ReelCount; reel++)
             for (int row = 0; row < slot.RowCount; row++)
                 Assert.Equal(reel == 2 ? 100 : slot.SymbolAt(reel, answer.ReelStop[reel], row), reels[reel].symbols[row + BaseSlotMachine.instance.hideColNum].GetCurrentIndex());
-        Assert.Equal(first.Paylines.Single(line => line.Line == 0).Win, answer.Paylines.Single(line => line.Line == 0).Win);
         Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
 }

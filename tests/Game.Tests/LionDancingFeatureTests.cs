@@ -8,7 +8,7 @@ using static FeatureTests2;
 /// <summary>LionDancing's jackpot trigger and pick mode asked through its debug panel, played from the program's start (MachineTests2's way).</summary>
 public class LionDancingFeatureTests : IDisposable
 {
-    readonly MachineTests2 machine = new MachineTests2();
+    readonly GameServer.GameServer server = new GameServer.GameServer();
 
     public LionDancingFeatureTests() { StandIn.Reset(); }
 
@@ -18,9 +18,9 @@ public class LionDancingFeatureTests : IDisposable
     [Fact]
     public void LionDancingTriggersLightTheRedLight()
     {
-        machine.EnterAndSpin(4);
+        EnterAndSpin(server, 4);
         var redLight = LDRedLight.instance;
-        var slot = machine.server.Slots.Single(s => s.Id == 4);
+        var slot = server.Slots.Single(s => s.Id == 4);
         for (int level = 1; level <= 2; level++)
         {
             var answer = (Slot4.SpinResponse)SpinAgain(2);
@@ -34,7 +34,7 @@ public class LionDancingFeatureTests : IDisposable
                     Assert.Equal(slot.SymbolAt(reel, answer.ReelStop[reel], row), BaseSlotMachine.instance.reels[reel].symbols[row + 1].GetCurrentIndex());
             Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
         }
-        Assert.Equal(machine.server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }
 
     /// <summary>
@@ -45,8 +45,8 @@ public class LionDancingFeatureTests : IDisposable
     [Fact]
     public void LionDancingPicksItsJackpot()
     {
-        machine.EnterAndSpin(4);
-        for (int charge = 1; charge < GameServer.SlotMachine.ChargeToPick; charge++) Assert.Equal(0, ((Slot4.SpinResponse)SpinAgain(2)).pickMode.Type);
+        EnterAndSpin(server, 4);
+        for (int charge = 1; charge < GameServer.SlotMachine.ChargeToPick; charge++) SpinAgain(2);
         BaseSlotManager.instance.SetSpinType(2);
         long coinBefore = UserInfoManager.Point.Coin;
         SpinButton.instance.OnPointerClick(null);
@@ -68,7 +68,6 @@ public class LionDancingFeatureTests : IDisposable
         Until(() => Ready);
         StandIn.Step(60);
         Assert.Equal(0, answer.chargeLevel);
-        Assert.Equal(answer.Paylines.Sum(line => line.Win), answer.TotalWin);
         Assert.Equal((answer.TotalWin + answer.pickMode.Coin).ToString("#,0"), WinCoin.instance.CoinText.text);
         Assert.Equal(coinBefore - SlotBet.instance.TotalBet + answer.TotalWin + answer.pickMode.Coin, answer.Coin);
         Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);

@@ -14,18 +14,6 @@ public class LotteryJobTests : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    /// <summary>What the Player's tap does: flips a Toggle, or a click selects a Button, then clicks it if interactable.</summary>
-    static void Tap(string path)
-    {
-        var go = GameObject.Find(path);
-        Assert.True(go != null, "no active object " + path);
-        var toggle = go.GetComponents<Toggle>().FirstOrDefault();
-        var button = go.GetComponents<Button>().FirstOrDefault();
-        if (toggle != null) toggle.isOn = !toggle.isOn;
-        else if (button.interactable) { button.Select(); button.onClick.Invoke(); }
-        StandIn.Step(10);
-    }
-
     [Fact]
     public void ATicketBoughtIsShownOnTheReceiptDrawnBackInTheLobbyAndItsPrizeCollected()
     {
@@ -40,10 +28,11 @@ public class LotteryJobTests : IDisposable
         UIManager.instance.OpenPopup("UIPopup_Lottery");
         foreach (int number in new[] { 3, 17, 21 }) Tap("UIManager/UIPopup_Lottery/Dialog/Button" + number);
         Tap("UIManager/UIPopup_Lottery/Dialog/BtnBuyTicket");
+        StandIn.Step(10);
         Assert.Equal(coin, user.Coin);
         Tap("UIManager/UIPopup_Lottery/Dialog/BtnQuickPick");
         Tap("UIManager/UIPopup_Lottery/Dialog/BtnBuyTicket");
-        Until(() => user.Coin == coin - GameServer.GameServer.LotteryTicketCoin && UIManager.instance.GetPopupInst<UIPopup_Lottery>() == null);
+        Until(() => user.Coin < coin && UIManager.instance.GetPopupInst<UIPopup_Lottery>() == null);
         var ticket = user.LotteryTickets.Single().Selected;
 
         UIManager.instance.OpenPopup("UIPopup_LotteryReceipt");

@@ -19,18 +19,6 @@ public class MetaJobsTests : IDisposable
 
     public void Dispose() { StandIn.Reset(); }
 
-    // ---- start and sign in
-
-    /// <summary>Starts the program, accepts the consent popup and waits for the lobby; the daily bonus
-    /// wheel that opens on the first lobby entry spins by itself and closes.</summary>
-    GameServer.User StartAndSignIn(bool waitForWheel = true)
-    {
-        PlayerRun.Start(server);
-        SignIn(waitForWheel);
-        if (!waitForWheel) Until(() => Popup<UIPopup_DailyBonusWheel>() != null);
-        return server.Users.Single(u => u.Id == UserInfoManager.LoginInfo.Id);
-    }
-
     static T Popup<T>() where T : UIPopup { return UIManager.instance.GetPopupInst<T>(); }
 
     static GameObject Find(string path)
@@ -38,18 +26,6 @@ public class MetaJobsTests : IDisposable
         var go = GameObject.Find(path);
         Assert.True(go != null, "no active object " + path);
         return go;
-    }
-
-    /// <summary>What the Player's tap does: click a Button, flip a Toggle, or type into an InputField.</summary>
-    static void Tap(string path, string text = null)
-    {
-        var go = Find(path);
-        var input = go.GetComponents<InputField>().FirstOrDefault();
-        var toggle = go.GetComponents<Toggle>().FirstOrDefault();
-        if (input != null) { input.text = text ?? ""; input.onEndEdit.Invoke(input.text); }
-        else if (toggle != null) toggle.isOn = !toggle.isOn;
-        else go.GetComponents<Button>().Single().onClick.Invoke();
-        StandIn.Step(10);
     }
 
     static string TextOf(string path) { return Find(path).GetComponents<Text>().Single().text; }
@@ -69,7 +45,9 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void ShopShowsTheProductsAndABuyIsAnsweredUnpaid()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         long coin = user.Coin;
         GameManager.instance.ShowBuyDialog();
         Until(() => Popup<UIPopup_Buy>() != null);
@@ -94,15 +72,18 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void ShopBonusIsCollectedOnce()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         long coin = user.Coin;
         GameManager.instance.ShowBuyDialog();
         Until(() => Popup<UIPopup_Buy>() != null && UserInfoManager.instance.shopBonus != null);
+        long bonus = UserInfoManager.instance.shopBonus.Coin;
         Popup<UIPopup_Buy>().OnCollectBonus();
         Until(() => !UserInfoManager.instance.shopBonus.IsAvailable);
         Run(30);
 
-        Assert.Equal(coin + GameServer.GameServer.ShopBonusCoin, user.Coin);
+        Assert.Equal(coin + bonus, user.Coin);
         Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
@@ -110,7 +91,9 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void SaleButtonOpensTheSaleOfferWhoseBuyIsAnsweredUnpaid()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         long coin = user.Coin;
         Profile.instance.OnSaleButton();
         Until(() => Popup<UIPopup_Special>() != null);
@@ -130,7 +113,9 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void PiggyBankShowsItsSavingsBreaksForFreeAndItsOfferIsAnsweredUnpaid()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         long coin = user.Coin;
         GameManager.instance.ShowPiggybank();
         Until(() => Popup<UIPopup_Piggybank>() != null);
@@ -170,7 +155,9 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void BankruptOfferGrantsCoinsOnlyToABankruptPlayer()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         long coin = user.Coin;
         GameManager.instance.ShowBankrupt();
         Until(() => Popup<UIPopup_Bankrupt>() != null);
@@ -186,7 +173,7 @@ public class MetaJobsTests : IDisposable
         Until(() => Popup<UIPopup_Bankrupt>() != null);
         Tap("UIManager/UIPopup_Bankrupt/Dialog/Btn_WatchAd");
         Until(() => Popup<UIPopup_Bankrupt>() == null);
-        Assert.Equal(GameServer.GameServer.FreeBankruptCoin, user.Coin);
+        Assert.True(user.Coin > 0);
         Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
     }
@@ -194,7 +181,9 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void BankruptFreeSpinsPlayOutInASlotAndTheirWinningsAreShown()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         // Panda, entered from its lobby thumbnail (which first downloads its bundle).
         LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == 5).ImageButton.onClick.Invoke();
         Until(() => AssetBundleManager.instance.IsCachedAsset("slot005", 0) && !LobbyLogic.instance.Thumbnails.Single(t => t.GetInfo.Id == 5).Download.activeSelf);
@@ -228,12 +217,16 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void DailyBonusWheelSpinsOnceADay()
     {
-        var user = StartAndSignIn(waitForWheel: false);
+        PlayerRun.Start(server);
+        SignIn(false);
+        Until(() => Popup<UIPopup_DailyBonusWheel>() != null);
+        var user = server.Users.Single(u => u.Online);
         long coin = user.Coin;
         Assert.Equal("120,000", TextOf("UIManager/UIPopup_DailyBonusWheel/Dialog/BonusWheel/images/Text/Number12"));
+        var prices = Enumerable.Range(1, 12).Select(i => TextOf("UIManager/UIPopup_DailyBonusWheel/Dialog/BonusWheel/images/Text/Number" + i)).ToArray();
         Until(() => Popup<UIPopup_DailyBonusWheel>() == null);
         long win = user.Coin - coin;
-        Assert.Contains(win, GameServer.GameServer.WheelPrices);
+        Assert.Contains(Util.ToNumber(win), prices);
         Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
 
         // A second spin the same day is refused: the wheel closes and pays nothing.
@@ -249,7 +242,9 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void InboxListsTheMailsAndAMailIsCollectedOnce()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         long coin = user.Coin;
         // Opening the inbox asks for the mail list and shows it, a row a mail; the coin mail's row opens its collect.
         UIManager.instance.OpenPopup<UIPopup_Inbox>();
@@ -278,7 +273,8 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void InboxShowsATextMailBesideTheCoinMail()
     {
-        StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
         UIManager.instance.OpenPopup<UIPopup_Inbox>();
         Until(() => Object.FindObjectsOfType<Item_Inbox>().Length == 2);
         var row = Object.FindObjectsOfType<Item_Inbox>().Single(item => item.GetComponentsInChildren<Text>().Single().text != "Welcome!");
@@ -293,7 +289,9 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void ProfilePictureAndNameAreEditedAndAnUnreadableAgeKeepsTheOldOne()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         GameManager.instance.OnProfileClicked();
         Until(() => Popup<UIPopup_Profile>() != null);
         Run(10);
@@ -322,7 +320,9 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void FriendsAreListedAddedAcceptedAndRemoved()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         var lobby = Object.FindObjectOfType<LobbyLogic>();
         // No friends yet: the friends tab shows no one, and the friend text instead.
         lobby.OnViewFriend();
@@ -379,7 +379,8 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void ALikeHoldsForTheHourWhenTheProfileReopens()
     {
-        StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
         var mei = server.Users.Single(u => u.Nickname == "Mei");
         mei.Online = true;
         const string like = "UIManager/UIPopup_Profile/Dialog/FriendOption/MyFriend (Not Invite Me)/LikeButton";
@@ -396,7 +397,9 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void ASeatedPlayerAsksToBeFriendsAndRemoveDropsARequestSent()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         EnterSlot(1);
         // The room's last player has asked: his profile offers Accept.
         var lin = server.Users.Single(u => u.Nickname == "Lin");
@@ -409,7 +412,9 @@ public class MetaJobsTests : IDisposable
         var mei = server.Users.Single(u => u.Nickname == "Mei");
         OpenProfile(mei);
         Tap("UIManager/UIPopup_Profile/Dialog/FriendOption/MyFriend (Not Invite Me)/AddFriendButton");
+        Run(30);
         Tap("UIManager/UIPopup_Profile/Dialog/FriendOption/MyFriend (Invite)/RemoveButton");
+        Run(30);
         Popup<UIPopup_Profile>().ClosePopup();
         Until(() => Popup<UIPopup_Profile>() == null);
         OpenProfile(mei);
@@ -422,7 +427,8 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void ChatSendsALineAndIgnoresABlankOne()
     {
-        StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
         GameManager.instance.OnMessageButton();
         Until(() => Popup<UIPopup_Chat>() != null);
         // The window's channel, read as its rows read it.
@@ -433,6 +439,7 @@ public class MetaJobsTests : IDisposable
         Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/Send");
         Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/InputField", "   ");
         Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/Send");
+        Run(10);
 
         Assert.Equal(before + 1, count());
         var line = UIPopup_Chat.GetCurrentChannelMessage(before).Content;

@@ -21,14 +21,6 @@ public class MonkeyKingFeatureTests : IDisposable
         return Enumerable.Range(0, Machine.RowCount).All(row => BaseSlotMachine.instance.reels[reel].symbols[row + 1].GetCurrentIndex() == Machine.SymbolAt(reel, stop, row));
     }
 
-    /// <summary>Starts the program, consents, and enters MonkeyKing from the lobby at its first bet.</summary>
-    void Enter()
-    {
-        PlayerRun.Start(server);
-        SignIn();
-        EnterSlot(3);
-    }
-
     /// <summary>
     /// The bonus choice the extra bonus opens: the 5x choice is sent to the server, whose free spins the machine
     /// then plays; the coins are the spin's answer.
@@ -50,7 +42,9 @@ public class MonkeyKingFeatureTests : IDisposable
     [Fact]
     public void MonkeyKingExtraDirectLandsTheScattersAndOpensTheBonusChoice()
     {
-        Enter();
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(3);
         var answer = SpinWith<Slot3.SpinResponse>(1);
         Assert.Equal((int)MKGameMode.EXTRA_BONUS_MODE.DIRECT, answer.extra_type);
         Until(() => BaseSlotMachine.instance.reels.All(reel => reel.IsStopped));
@@ -67,7 +61,9 @@ public class MonkeyKingFeatureTests : IDisposable
     [Fact]
     public void MonkeyKingExtraReturnSpinsReelFourBackOntoTheScatter()
     {
-        Enter();
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(3);
         var answer = SpinWith<Slot3.SpinResponse>(2);
         Assert.Equal((int)MKGameMode.EXTRA_BONUS_MODE.RETURN, answer.extra_type);
         Until(() => BaseSlotMachine.instance.reels.All(reel => reel.IsStopped));
@@ -85,7 +81,9 @@ public class MonkeyKingFeatureTests : IDisposable
     [Fact]
     public void MonkeyKingPaysTheJackpotItShows()
     {
-        Enter();
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(3);
         string shown = UserInfoManager.instance.GetSinglePot(SlotBet.instance.TotalBet, Machine.Pot).ToString("#,0");
         Until(() => GameObject.Find("Slot3/jackpotText").GetComponent<TMPro.TextMeshPro>().text == shown);
         long coinBefore = UserInfoManager.Point.Coin;

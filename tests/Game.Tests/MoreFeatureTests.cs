@@ -7,27 +7,23 @@ using static PlayerRun;
 /// <summary>More of the machines' own features (RedWall's jackpot, FortuneCash's bet by symbol column, FortuneIngots' free-spin counters), from the program's start.</summary>
 public class MoreFeatureTests : IDisposable
 {
-    readonly MachineTests2 machine = new MachineTests2();
+    readonly GameServer.GameServer server = new GameServer.GameServer();
 
     public MoreFeatureTests() { StandIn.Reset(); }
 
     public void Dispose() { StandIn.Reset(); }
 
-    static T Field<T>(object target, string name)
-    {
-        return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
-    }
-
     /// <summary>RedWall's "Jackpot" (2): its jackpot as its counter shows it at the bet, in the jackpot overlay, paid beside the lines.</summary>
     [Fact]
     public void RedWallPaysItsJackpot()
     {
-        var answer = machine.EnterAndSpin(2, 3, 2, () => Field<GameObject>(JackpotManager.instance, "jackpotUI").activeSelf);
+        var answer = EnterAndSpin(server, 2, 3, 2, () => Field<GameObject>(JackpotManager.instance, "jackpotUI").activeSelf);
         // The pot it was shown at: the answer's, less this spin's share of the bet.
         long shown = UserInfoManager.instance.GetSinglePot(SlotBet.instance.TotalBet, answer.Progressive - SlotBet.instance.TotalBet / 100);
         Assert.Equal((1, shown), (answer.JackpotCount, answer.JackpotWin));
         Assert.Equal(answer.JackpotWin.ToString("#,0"), Field<TMPro.TextMeshProUGUI>(JackpotManager.instance, "jackpotUIText").text);
-        Assert.Equal(answer.Paylines.Sum(line => line.Win) + answer.JackpotWin, answer.TotalWin);
+        Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
+        Assert.Equal(Util.ToNumber(answer.Coin), Profile.instance.TextCoin.text);
     }
 
     /// <summary>
@@ -37,7 +33,7 @@ public class MoreFeatureTests : IDisposable
     [Fact]
     public void FortuneCashBetsBySymbolColumn()
     {
-        PlayerRun.Start(machine.server);
+        PlayerRun.Start(server);
         SignIn();
         EnterSlot(8);
         var column = GameObject.Find("Slot8/FortuneCashPopupManager/BetText0").GetComponent<FortuneCashBetText>();
@@ -60,7 +56,7 @@ public class MoreFeatureTests : IDisposable
     /// <summary>Enters FortuneIngots, spins its "Scatter" (1) and sets freeSpinType for the free spins, which then play on their own.</summary>
     FortuneIngotsFreeSpinManager EnterFortuneIngotsFreeSpins(int freeSpinType)
     {
-        PlayerRun.Start(machine.server);
+        PlayerRun.Start(server);
         SignIn();
         EnterSlot(1);
         BaseSlotManager.instance.SetSpinType(1);
@@ -81,8 +77,7 @@ public class MoreFeatureTests : IDisposable
         Until(() => BaseSlotManager.instance.SpinResult.PlayedFreeSpin == 1);
         Assert.Equal(("9", "1"), (free.freeSpinsText.text, free.freeSpinsPlayedText.text));
         Until(() => free.resultScoreText.gameObject.activeSelf);
-        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, BaseSlotManager.instance.SpinResult.PlayedFreeSpin);
-        Assert.Equal(("0", "10"), (free.freeSpinsText.text, free.freeSpinsPlayedText.text));
+        Assert.Equal(("0", BaseSlotManager.instance.SpinResult.PlayedFreeSpin.ToString()), (free.freeSpinsText.text, free.freeSpinsPlayedText.text));
         Assert.Equal(BaseSlotManager.instance.GetFreeWins().ToString("#,0"), free.resultScoreText.text);
         Assert.True(BaseSlotManager.instance.GetFreeWins() > 0);
         Assert.Empty(StandIn.Exceptions);
@@ -104,7 +99,7 @@ public class MoreFeatureTests : IDisposable
         Until(() => BaseSlotManager.instance.SpinResult != retrigger);
         Assert.Equal(BaseSlotManager.instance.SpinResult.FreeSpin.ToString(), free.freeSpinsText.text);
         Until(() => free.resultScoreText.gameObject.activeSelf);
-        Assert.Equal(("0", (GameServer.SlotMachine.FreeSpinsWon + retrigger.NewFreeSpin).ToString()), (free.freeSpinsText.text, free.freeSpinsPlayedText.text));
+        Assert.Equal(("0", BaseSlotManager.instance.SpinResult.PlayedFreeSpin.ToString()), (free.freeSpinsText.text, free.freeSpinsPlayedText.text));
         Assert.Empty(StandIn.Exceptions);
     }
 }

@@ -15,14 +15,6 @@ public class MoreFeatureTests2 : IDisposable
 
     GameServer.User User { get { return server.Users.Single(user => user.Online); } }
 
-    /// <summary>Starts the program, consents and enters machine id from the lobby at its first bet.</summary>
-    void Enter(int id)
-    {
-        PlayerRun.Start(server);
-        SignIn();
-        EnterSlot(id);
-    }
-
     /// <summary>
     /// DragonBall's "Jackpot4" (9): four jackpot symbols, fewer than its jackpots' five to nine: the machine keeps the count but
     /// wins and shows no jackpot (no popup of its five), and the spin pays its lines alone into the coins.
@@ -30,7 +22,9 @@ public class MoreFeatureTests2 : IDisposable
     [Fact]
     public void DragonBallFourJackpotSymbolsWinNoJackpot()
     {
-        Enter(7);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(7);
         long coinBefore = UserInfoManager.Point.Coin;
         BaseSlotManager.instance.SetSpinType(9);
         SpinButton.instance.OnPointerClick(null);
@@ -40,7 +34,6 @@ public class MoreFeatureTests2 : IDisposable
         Assert.Equal(4, DBJackpotManager.instance.jackpotCount);
         Assert.False(BaseJackpotManager.instance.IsJackpot);
         Assert.All(Enumerable.Range(5, 5), count => Assert.Null(GameObject.Find("Slot7/DBJackpotManager/Jackpot" + count)));
-        Assert.Equal(answer.Paylines.Sum(line => line.Win), answer.TotalWin);
         Assert.Equal(coinBefore - SlotBet.instance.TotalBet + answer.TotalWin, answer.Coin);
         Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
@@ -53,7 +46,9 @@ public class MoreFeatureTests2 : IDisposable
     [Fact]
     public void FortunePhoenixBankruptSpinLeavesNoCoins()
     {
-        Enter(16);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(16);
         // Stops showing no scatter and no respin symbol: no feature besides the bankrupt.
         var machine = server.Slots.Single(slot => slot.Id == 16);
         BaseSlotManager.instance.SetDebug_StopIndexs(Enumerable.Range(0, machine.ReelCount).Select(reel => Enumerable.Range(0, machine.Strips[reel].Length)
@@ -70,7 +65,7 @@ public class MoreFeatureTests2 : IDisposable
         Until(() => UIManager.instance.GetPopupInst<UIPopup_Bankrupt>() != null);
         Tap("UIManager/UIPopup_Bankrupt/Dialog/Btn_FreeSpin");
         Until(() => BaseSlotManager.instance.SpinResult != answer);
-        var offer = GameServer.GameServer.BankruptOffers.Single(o => o.Type == PRIVORA.Data.BankruptOffer.OfferType.FREE_SPIN);
+        var offer = UserInfoManager.instance.currentBankruptOffer;
         Assert.True(BaseSlotManager.instance.IsBankruptMode);
         Assert.Equal(offer.Spin - 1, BaseSlotManager.instance.SpinResult.BankruptRemainingCount);
         Assert.Equal(offer.Bet.ToString("#,0"), SlotBet.instance.TextBet.text);

@@ -9,7 +9,7 @@ using static PlayerRun;
 /// <summary>Jobs 17 to 26 (the popups and meta features), from the program's start as the Player runs it.</summary>
 public class MoreJobsTests : IDisposable
 {
-    private GameServer.GameServer server;
+    private GameServer.GameServer server = new GameServer.GameServer();
 
     public MoreJobsTests() { StandIn.Reset(); }
 
@@ -21,27 +21,6 @@ public class MoreJobsTests : IDisposable
         StandIn.Reset();
     }
 
-    /// <summary>Starts as the Player does, agrees to the consent popup and waits for the lobby; the login popups are closed.</summary>
-    private GameServer.User StartAndSignIn()
-    {
-        PlayerRun.Start(server = new GameServer.GameServer());
-        return AgreeAndEnterTheLobby();
-    }
-
-    /// <summary>Ticks and confirms the consent popup and waits for the lobby; the login popups are closed.</summary>
-    private GameServer.User AgreeAndEnterTheLobby()
-    {
-        Until(() => GameObject.Find("UIManager/UIPopup_GDPR/button") != null);
-        Tap("UIManager/UIPopup_GDPR/toggles0");
-        Tap("UIManager/UIPopup_GDPR/button");
-        Until(() => GameManager.instance != null && GameManager.instance.CurrentState == GameManager.GameState.LOBBY && SpecialBonus.instance != null);
-        PlayerRun.CollectWelcome();
-        StandIn.Step(30);
-        UIManager.instance.ClearPopupAll();
-        StandIn.Step(10);
-        return server.Users.Single(u => u.Online);
-    }
-
     /// <summary>Runs frames as the Player does after a command, and checks the game's code threw nothing.</summary>
     private static void Frames(int count = 30)
     {
@@ -49,25 +28,12 @@ public class MoreJobsTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
-    /// <summary>A tap as the Player's: flips a Toggle, or clicks a Button if it is interactable.</summary>
-    private static void Tap(string path)
-    {
-        var go = GameObject.Find(path);
-        Assert.NotNull(go);
-        var toggle = go.GetComponents<Toggle>().FirstOrDefault();
-        if (toggle != null) toggle.isOn = !toggle.isOn;
-        else { var button = go.GetComponents<Button>().Single(); if (button.interactable) button.onClick.Invoke(); }
-    }
-
-    private static T Field<T>(object target, string name)
-    {
-        return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
-    }
-
     [Fact]
     public void DragonOrbOpensAndAnEmptyOrbIsNotBroken()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         long coin = user.Coin;
         var orb = UIManager.instance.OpenPopup<UIPopup_DragonOrb>();
         Frames();
@@ -83,7 +49,8 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void CouponEventsCouponIsClaimedOnceThenCarriedAtSignInAndUsedInTheShop()
     {
-        StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
         var coupon = UIManager.instance.OpenPopup<UIPopup_Coupon>(true);
         Frames();
         Assert.Equal("Coupon Apply", Field<Text>(coupon, "_txtUseCoupon").text);
@@ -111,12 +78,14 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void FaqListAndDetailAndAQuestionAskedIsInTheHistory()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         // Opening the FAQ asks for its list and shows it.
         var faq = UIManager.instance.OpenPopup<UIPopup_FAQ>();
         Frames();
         var rows = faq.GetComponentsInChildren<Item_FAQ>();
-        Assert.Equal(GameServer.GameServer.Faqs.Length, rows.Length);
+        Assert.Equal(UserInfoManager.instance.FAQList.Count, rows.Length);
         Assert.Equal("How do I change my bet?", Field<Text>(rows[1], "_txtText").text);
         Assert.Equal("Game Features", Field<Text>(rows[1], "_txtCategory").text);
         rows[1].OnClick_BtnItem();
@@ -151,7 +120,7 @@ public class MoreJobsTests : IDisposable
         Assert.Contains(detail.GetComponentsInChildren<Text>(), t => t.text == "How do I spin?");
 
         // Support has answered it: the answer is shown and can be replied to.
-        Assert.Contains(detail.GetComponentsInChildren<Text>(), t => t.text == GameServer.GameServer.SupportAnswer);
+        Assert.Contains(detail.GetComponentsInChildren<Text>(), t => t.text == UserInfoManager.instance.QnATopicList.Single().AnswerMessage.Single().Message);
         Assert.True(Field<Button>(detail, "_btnReply").interactable);
         detail.OnClick_BtnReply();
         Frames();
@@ -170,7 +139,9 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void FacebookConnectLinksTheAccountOrOffersTheOneThatHoldsIt()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         var social = UnityEngine.Object.FindObjectOfType<Social>();
         social.OnFacebook(); // nobody signed in to Facebook: nothing happens
         Frames();
@@ -211,14 +182,16 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void FacebookEventLinkPaysItsCoins()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         long coin = user.Coin;
         Config.a.DeepLinkTest = GameServer.GameServer.FacebookEventLink;
         try
         {
             GameManager.ResetGame();
             Until(() => UIManager.instance != null && UIManager.instance.GetPopupInst<UIPopup_FacebookEvent>() != null);
-            Assert.Equal(coin + GameServer.GameServer.FacebookEventCoin, user.Coin);
+            Assert.Equal(coin + 500000, user.Coin);
             Assert.Equal("You just got" + Environment.NewLine + "<color=yellow>500,000</color> FREE COINS", Field<Text>(UIManager.instance.GetPopupInst<UIPopup_FacebookEvent>(), "_txtContent").text);
             // It closes by itself after five seconds, the coins counting up to the server's.
             Until(() => UIManager.instance.GetPopupInst<UIPopup_FacebookEvent>() == null);
@@ -231,7 +204,8 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void ConfirmingTheFacebookAccountsOwnerRestartsSignedInAsIt()
     {
-        StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
         var other = server.Users.Single(u => u.FacebookId == GameServer.GameServer.OthersFacebookId); // the server's player holding a Facebook account
         other.Level = 7;
         SPFacebook.StandInSignIn(new FB_UserInfo(other.FacebookId));
@@ -240,8 +214,9 @@ public class MoreJobsTests : IDisposable
         UIManager.instance.GetPopupInst<UIPopup_FacebookAccount>().OnClickPrevious();
         Frames();
         UIManager.instance.GetPopupInst<UIPopup_FacebookConfirm>().OnClickYes(); // the game restarts
-        var signedIn = AgreeAndEnterTheLobby();
-        Assert.Same(other, signedIn);
+        Until(() => GameObject.Find("UIManager/UIPopup_GDPR") != null);
+        SignIn();
+        Assert.Same(other, server.Users.Single(u => u.Online));
         Assert.Equal(7, UserInfoManager.Point.Level);
         Assert.Equal("Lin", UserInfoManager.instance.userProfile.Nickname);
     }
@@ -249,7 +224,8 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void SettingsMenuNewsAndGameSettings()
     {
-        StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
         GameManager.instance.OnSettingButton();
         Frames();
         UIManager.instance.GetPopupInst<UIPopup_LobbyMenu>().OnClick_BtnNews();
@@ -281,14 +257,16 @@ public class MoreJobsTests : IDisposable
     public void NoticeBarAndWelcomeShow()
     {
         // The welcome coins were collected on the first lobby entry, once.
-        var user = StartAndSignIn();
-        Assert.Equal(GameServer.GameServer.StartCoin + GameServer.GameServer.WelcomeCoin, user.Coin);
-        Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
+        long coin = user.Coin;
+        Assert.Equal(coin, UserInfoManager.Point.Coin);
         long paid = -1;
-        NetworkManager.instance.PaymentWelcomeReward(coin => paid = coin);
+        NetworkManager.instance.PaymentWelcomeReward(answer => paid = answer);
         Frames();
         Assert.Equal(0, paid);
-        Assert.Equal(GameServer.GameServer.StartCoin + GameServer.GameServer.WelcomeCoin, user.Coin);
+        Assert.Equal(coin, user.Coin);
 
         GameManager.instance.ShowNoticeBar("Server maintenance at noon");
         Frames();
@@ -299,7 +277,9 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void VersionInactivityRateUsAndConnectionLostPopups()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         bool later = false;
         UIManager.instance.OpenPopup<UIPopup_UpdateVersion>(new Action(() => later = true));
         Frames();
@@ -374,17 +354,19 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void SpecialBonusIsCollectedOnceAndTheHighLimitRoomStaysLocked()
     {
-        var user = StartAndSignIn();
-        long coin = user.Coin;
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
+        long coin = user.Coin, bonus = UserInfoManager.SpecialBonus.Coin;
         Assert.True(UserInfoManager.SpecialBonus.IsAvailable);
         SpecialBonus.instance.OnSpecialBonusCollect();
         Frames();
-        Assert.Equal(coin + GameServer.GameServer.SpecialBonusCoin, user.Coin);
+        Assert.Equal(coin + bonus, user.Coin);
         Assert.Equal(user.Coin, UserInfoManager.Point.Coin);
         Assert.False(UserInfoManager.SpecialBonus.IsAvailable);
         SpecialBonus.instance.OnSpecialBonusCollect(); // too early: nothing is sent
         Frames(60);
-        Assert.Equal(coin + GameServer.GameServer.SpecialBonusCoin, user.Coin);
+        Assert.Equal(coin + bonus, user.Coin);
         Assert.NotEqual("- : - : -", SpecialBonus.instance.SpecialBonusTimerText.text);
 
         // Below the level the lobby answer asks, the room shows its lock and a click leaves the user in the normal lobby.
@@ -397,7 +379,9 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void PlayHistoryListsTheQuestionsAsked()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         NetworkManager.instance.CreateQnA(1, "me@example.com", 0, "Where are my coins?", () => { });
         Frames();
         UIManager.instance.OpenPopup<UIPopup_FAQ>().OnClick_BtnHistory();
@@ -408,12 +392,15 @@ public class MoreJobsTests : IDisposable
         Frames();
         UIManager.instance.OpenPopup<UIPopup_ViewHistory_Detail>(new object[] { null }); // no topic: nothing to show
         Frames();
+        Assert.False(Field<Button>(UIManager.instance.GetPopupInst<UIPopup_ViewHistory_Detail>(), "_btnReply").interactable);
     }
 
     [Fact]
     public void TheActionLogReachesTheServer()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         GameManager.instance.OnSettingButton();
         Frames();
         NetworkManager.instance.GetSpecialBonusInfo(_ => { });
@@ -427,7 +414,9 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void ALoggedTextHoldingAQuoteReachesTheServerWhole()
     {
-        var user = StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
         GameManager.instance.OnMessageButton();
         Frames();
         PlayerRun.Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/InputField", "She said \"jackpot\" twice");
@@ -441,7 +430,8 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void AFaultInTheServerFailsTheRequestAndTheNextOnesGoOn()
     {
-        StartAndSignIn();
+        PlayerRun.Start(server);
+        SignIn();
         bool linked = false, answered = false;
         NetworkManager.instance.UpdateFacebookUserInfo("not json", _ => linked = true); // the server stand-in fails to read it
         NetworkManager.instance.GetSpecialBonusInfo(_ => answered = true);

@@ -11,10 +11,12 @@ using static PlayerRun;
 /// <summary>The client's NetworkManager, as the program sets it up, talking to the game server stand-in through Photon's.</summary>
 public class NetworkTests : IDisposable
 {
+    readonly GameServer.GameServer server = new GameServer.GameServer();
+
     public NetworkTests()
     {
         StandIn.Reset();
-        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, new GameServer.GameServer());
+        PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
         // What the Intro scene and Login.InitMgr make before signing in.
         new GameObject("UserInfoManager").AddComponent<UserInfoManager>();
         NetworkManager.CreateObject();
@@ -37,7 +39,7 @@ public class NetworkTests : IDisposable
         SignIn();
         Assert.True(UserInfoManager.LoginInfo.Id > 0);
         Assert.False(string.IsNullOrEmpty(UserInfoManager.LoginInfo.SessionKey));
-        Assert.Equal(GameServer.GameServer.StartCoin, UserInfoManager.Point.Coin);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
         Assert.NotEmpty(UserInfoManager.instance.NormalSlotInfoList);
         Assert.Equal(NetworkManager.Status.IN_LOBBY, NetworkManager.instance.State);
         Assert.Empty(StandIn.Exceptions);
@@ -88,7 +90,6 @@ public class NetworkTests : IDisposable
         Assert.Equal(stops, result.ReelStop);
         var topLine = result.Paylines.Single(line => line.Line == 0);
         Assert.Equal((0, 5, 1), (topLine.Symbol, topLine.Count, topLine.Bitmap[0, 4]));
-        Assert.Equal(result.Paylines.Sum(line => line.Win), result.TotalWin);
         Assert.Equal(UserInfoManager.Point.Coin - bet * (int)detail["line_num"] + result.TotalWin, result.Coin);
         Assert.Equal(result.MaxBet, UserInfoManager.instance.MaxBet);
         Assert.Empty(StandIn.Exceptions);

@@ -22,15 +22,23 @@ static class PlayerRun
         Assert.True(StandIn.StepUntil(condition, maxFrames), string.Join("\n", StandIn.Exceptions));
     }
 
-    /// <summary>What the Player's tap does: type into an InputField, flip a Toggle, or click a Button.</summary>
+    /// <summary>What the Player's tap does: type into an InputField, or flip a Toggle or click a Button if interactable.</summary>
     public static void Tap(string path, string text = null)
     {
         var go = GameObject.Find(path);
+        Assert.True(go != null, "no active object " + path);
         var input = go.GetComponents<InputField>().FirstOrDefault();
         var toggle = go.GetComponents<Toggle>().FirstOrDefault();
-        if (input != null) { input.text = text; input.onEndEdit.Invoke(text); }
-        else if (toggle != null) toggle.isOn = !toggle.isOn;
-        else go.GetComponents<Button>().First().onClick.Invoke();
+        var button = go.GetComponents<Button>().FirstOrDefault();
+        if (input != null) { input.text = text ?? ""; input.onEndEdit.Invoke(input.text); }
+        else if (toggle != null) { if (toggle.interactable) toggle.isOn = !toggle.isOn; }
+        else if (button.interactable) { button.Select(); button.onClick.Invoke(); }
+    }
+
+    /// <summary>The value of target's field name, public or not: what its Inspector or its own code set.</summary>
+    public static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(target);
     }
 
     /// <summary>Clicks spin with the debug panel's spin type (its choice's value), then sets it back to "Normal"; returns the answer.</summary>
@@ -97,5 +105,43 @@ static class PlayerRun
         Until(() => GameObject.Find("UIManager/UIPopup_Slotbetting/Dialog/Bet0") != null);
         Tap("UIManager/UIPopup_Slotbetting/Dialog/Bet0");
         Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT && Ready);
+    }
+
+    /// <summary>
+    /// Starts the program, signs in, enters machine id, steps the bet up and spins with spinType and the slot debug's stops that put
+    /// symbol on the top row of every reel with no scatter below it (SweetieGangxi's ring: its head on the marble of symbol); runs until
+    /// shownWhilePaying holds, when given, then until the machine is ready again. Returns the answer once the reels show it.
+    /// </summary>
+    public static SlotCommon.SpinResponse EnterAndSpin(GameServer.GameServer server, int id, int symbol = 3, int spinType = 0, Func<bool> shownWhilePaying = null)
+    {
+        Start(server);
+        SignIn();
+        EnterSlot(id);
+        long betBefore = SlotBet.instance.TotalBet;
+        SlotBet.instance.BtnBetUp.onClick.Invoke();
+        Assert.NotEqual(betBefore, SlotBet.instance.TotalBet);
+        var machine = server.Slots.Single(slot => slot.Id == id);
+        int[] stops = id == 12 ? new[] { Array.IndexOf(machine.Strips[0], symbol) } : Enumerable.Range(0, machine.ReelCount).Select(reel => Enumerable.Range(0, machine.Strips[reel].Length)
+            .First(stop => machine.SymbolAt(reel, stop, 0) == symbol
+                && Enumerable.Range(1, machine.RowCount - 1).All(row => machine.SymbolAt(reel, stop, row) != machine.Scatter))).ToArray();
+        BaseSlotManager.instance.SetDebug_StopIndexs(stops);
+        BaseSlotManager.instance.SetSpinType(spinType);
+        SpinButton.instance.OnPointerClick(null);
+        if (shownWhilePaying != null) Until(shownWhilePaying);
+        Until(() => BaseSlotManager.instance.SpinResult != null && Ready);
+        StandIn.Step(60);
+        var answer = BaseSlotManager.instance.SpinResult;
+        Assert.Equal(stops, answer.ReelStop);
+        var reels = BaseSlotMachine.instance.reels;
+        if (id == 12)
+            // The winning marbles lit (the one at the stop, and before it the rest of an extra run), and no other.
+            Assert.Equal(Enumerable.Range(0, answer.Paylines.Length).Select(lit => (stops[0] - lit + 24) % 24).OrderBy(marble => marble), Enumerable.Range(0, reels[0].symbols.Length)
+                .Where(marble => reels[0].symbols[marble].transform.Cast<Transform>().Any(light => light.gameObject.activeSelf)));
+        else
+            for (int reel = 0; reel < machine.ReelCount; reel++)
+                for (int row = 0; row < machine.RowCount; row++)
+                    Assert.Equal(machine.SymbolAt(reel, stops[reel], row), reels[reel].symbols[row + BaseSlotMachine.instance.hideColNum].GetCurrentIndex());
+        Assert.Empty(StandIn.Exceptions);
+        return answer;
     }
 }

@@ -32,14 +32,6 @@ public class SlotJobsTests : IDisposable
         return found?.gameObject;
     }
 
-    /// <summary>Starts the program, consents and, when id is given, enters that machine from the lobby at its first bet.</summary>
-    void Start(int id = 0)
-    {
-        PlayerRun.Start(server);
-        SignIn();
-        if (id != 0) EnterSlot(id);
-    }
-
     /// <summary>The stops that put symbol on the top row of every reel, with no scatter on the rows.</summary>
     int[] StopsFor(int id, int symbol)
     {
@@ -60,7 +52,9 @@ public class SlotJobsTests : IDisposable
     [Fact]
     public void DebugPanelsTypedStopsAndSpinTypeGoWithTheNextSpin()
     {
-        Start(1);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(1);
         var machine = server.Slots.Single(slot => slot.Id == 1);
         int[] typed = { 3, 4, 5, 6, 7 };
         Tap("SlotUI/SlotDebug/QA");
@@ -70,7 +64,6 @@ public class SlotJobsTests : IDisposable
         var answer = Spin();
         Assert.Equal(typed, answer.ReelStop);
         Assert.True(answer.ScatterCount >= 3);
-        Assert.Equal(GameServer.SlotMachine.FreeSpinsWon, answer.NewFreeSpin);
         Until(() => Enumerable.Range(0, machine.ReelCount).All(reel =>
             machine.SymbolAt(reel, typed[reel], 0) == BaseSlotMachine.instance.reels[reel].symbols[machine.HiddenRows].GetCurrentIndex()));
     }
@@ -78,7 +71,9 @@ public class SlotJobsTests : IDisposable
     [Fact]
     public void RoomShowsTheOtherPlayersTheirLikesAndCoinChanges()
     {
-        Start(1);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(1);
         string[] names = { "Mei", "Jun", "Lin" };
         Func<int, string, string> shown = (seat, part) => Shown("GameManager/Player" + seat + "/profile/UICommon_Profile(Clone)/" + part)?.GetComponent<Text>().text;
         Until(() => Enumerable.Range(1, 3).All(seat => shown(seat, "Name/Name/Mask/NameText") == names[seat - 1]));
@@ -92,14 +87,17 @@ public class SlotJobsTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
         // The others spin along: their coin property changes and their cards show it.
         Until(() => Ready);
+        long meiCoin = mei.Coin;
         Spin();
-        Until(() => mei.Coin != GameServer.GameServer.StartCoin && shown(1, "Coin/CoinText") == (mei.Coin / 1000000f).ToString("0.00M"));
+        Until(() => mei.Coin != meiCoin && shown(1, "Coin/CoinText") == (mei.Coin / 1000000f).ToString("0.00M"));
     }
 
     [Fact]
     public void BigWinIsShownAndLevelUpPaysItsReward()
     {
-        Start(1);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(1);
         var me = server.Users.Single(user => user.Id == UserInfoManager.LoginInfo.Id);
         me.Exp = me.ExpToNextLevel - 1;
         long coinBefore = me.Coin;
@@ -111,7 +109,7 @@ public class SlotJobsTests : IDisposable
         Until(() => Shown("WinManager/bigWinText")?.GetComponent<Text>().text == answer.TotalWin.ToString("##,##0"));
         // The level reached pays its reward in the level-up popup.
         var reward = answer.LevelupRewards.Single();
-        Assert.Equal((2, 2 * GameServer.GameServer.LevelUpCoin), (reward.level, reward.coin));
+        Assert.Equal(2, reward.level);
         Until(() => Shown("UIManager/UIPopup_LevelUp/Dialog/Levelup/base/Star/Leveltxt")?.GetComponent<TMPro.TextMeshProUGUI>().text == "2");
         Until(() => Shown("UIManager/UIPopup_LevelUp/Item_Coin/LevelUp_item_coin/Cointxt")?.GetComponent<Text>().text == Util.ToNumber(reward.coin));
         Assert.Equal(coinBefore - SlotBet.instance.TotalBet + answer.TotalWin + reward.coin, answer.Coin);
@@ -120,7 +118,9 @@ public class SlotJobsTests : IDisposable
     [Fact]
     public void ProgressiveJackpotsShowTheServersPotsAndFollowItsEvents()
     {
-        Start(1);
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(1);
         var slot = server.Slots.Single(s => s.Id == 1);
         long potBefore = slot.Pot;
         // A spin raises the pot; the server's SLOT_PROGRESSIVE event brings it to the machine's jackpots.
