@@ -1480,14 +1480,14 @@ public class NetworkManager : Photon.PunBehaviour
         });
     }
 
-    public bool SelectBankruptOffer(int productId, System.Action action)
+    public bool SelectBankruptOffer(int productId, System.Action<bool> action)
     {
         Dictionary<byte, object> data = this.MakeArg();
         data.Add((int)MessageCode.PRODUCT_ID, productId);
 
         return this.SendCustomRequest(OperationCode.SelectBankruptOffer, (byte)MessageCode.SUCCESS, data, (retCode, jsonData) =>
         {
-            action();
+            action(retCode == ReturnCode.SUCCESS);
         });
     }
 

@@ -5,7 +5,8 @@ using UnityEngine.UI;
 /// <summary>
 /// Offer shown when the coins run out in a slot, from the login's bankrupt offers: the free-spin
 /// offer starts the slot's bankrupt mode with the offer's bet and spins, and the watch-ad offer
-/// grants coins. An offer the login did not send leaves its button off.
+/// grants coins. An offer the login did not send leaves its button off, and so does the free-spin
+/// offer outside a slot.
 /// </summary>
 public class UIPopup_Bankrupt : UIPopup
 {
@@ -32,7 +33,7 @@ public class UIPopup_Bankrupt : UIPopup
         _spinOffer = UserInfoManager.instance.bankruptOffer?.Find(offer => offer.Type == BankruptOffer.OfferType.FREE_SPIN);
         _coinOffer = UserInfoManager.instance.bankruptOffer?.Find(offer => offer.Type == BankruptOffer.OfferType.WATCH_AD);
 
-        _btnFreeSpin.interactable = _spinOffer != null;
+        _btnFreeSpin.interactable = _spinOffer != null && BaseSlotManager.instance != null;
         _btnWatchAd.interactable = _coinOffer != null;
         if (_spinOffer != null)
         {
@@ -45,10 +46,13 @@ public class UIPopup_Bankrupt : UIPopup
     {
         Sound.Play("Meta_se_button_1");
         BankruptOffer offer = _spinOffer;
-        NetworkManager.instance.SelectBankruptOffer(offer.ProductId, () =>
+        NetworkManager.instance.SelectBankruptOffer(offer.ProductId, granted =>
         {
-            UserInfoManager.instance.currentBankruptOffer = offer;
             Close();
+            // The server refuses a player who is not bankrupt; the spins are played in a slot only.
+            if (!granted || BaseSlotManager.instance == null)
+                return;
+            UserInfoManager.instance.currentBankruptOffer = offer;
             BaseSlotManager.instance.OnEnterBankrupt();
         });
     }

@@ -87,6 +87,11 @@ public class UIPopup_DragonOrb : UIPopup
 
         NetworkManager.instance.BreakThePiggyBank((BreakThePiggyBankResponse result) =>
         {
+            // An empty bank is refused (no result) and the popup stays.
+            if (result == null)
+                return;
+            Profile.instance.UpdateCoinAnimation(result.NewCoin, Profile.AniType.SPREAD, transform.parent);
+            Close();
         });
     }
 

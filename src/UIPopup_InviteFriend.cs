@@ -60,6 +60,7 @@ public class UIPopup_InviteFriend : UIPopup
     private void OnClick_BtnInvite()
     {
         Sound.Play("Meta_se_button_1");
+        FacebookManager.instance.InviteFriend();
     }
 
     private void OnClick_BtnSelectAll()

@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): no one is signed in, so no dialog is shown;
-// FB records the app requests asked of it.
+// FB records (and logs) the app requests asked of it.
 using System.Collections.Generic;
 
 namespace Facebook.Unity
@@ -17,6 +17,7 @@ namespace Facebook.Unity
             FacebookDelegate<IAppRequestResult> callback = null)
         {
             AppRequests.Add(message);
+            UnityEngine.Debug.Log("FB.AppRequest \"" + message + "\" (" + title + ")");
         }
     }
 }

@@ -94,6 +94,8 @@ namespace ExitGames.Client.Photon
             return true;
         }
 
+        internal static bool IsRegistered(Type type) { return customTypes.ContainsKey(type); }
+
         /// <summary>What arrives at the other end for a value sent: registered custom types (and arrays of them) go through their byte form.</summary>
         internal static object Transfer(object value)
         {

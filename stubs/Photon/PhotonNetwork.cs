@@ -12,6 +12,7 @@ public class ServerSettings
 {
     /// <summary>Where ConnectUsingSettings connects; this machine unless set otherwise.</summary>
     public string ServerAddress = "localhost";
+    public string ChatAppID = "";
 }
 
 public class NetworkingPeer : PhotonPeer
@@ -65,7 +66,7 @@ public static class PhotonNetwork
     internal static bool insideLobby;
     internal static RoomInfo[] roomList = new RoomInfo[0];
     private static PhotonPlayer localPlayer = new PhotonPlayer(true, -1, "");
-    private static readonly Dictionary<string, IPhotonServerStandIn> servers = new Dictionary<string, IPhotonServerStandIn>();
+    internal static readonly Dictionary<string, IPhotonServerStandIn> servers = new Dictionary<string, IPhotonServerStandIn>();
     private static List<Action> arrived = new List<Action>();
     private static List<Action> inTransit = new List<Action>();
 

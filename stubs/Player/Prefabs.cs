@@ -1,5 +1,6 @@
 // Stand-in of the prefabs the jobs need that are not shipped: what each holds, as the Inspector set it,
 // filled into its blank placeholder (StandIn.RegisterPrefab, keyed by the prefab's file name).
+using System.Linq;
 using UnityEngine;
 
 namespace Player
@@ -48,6 +49,18 @@ namespace Player
                 var scroll = go.transform.Find("_scroll").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>();
                 scroll.item = Resources.Load<GameObject>("Item_ViewHistory").GetComponent<Item_ViewHistory>();
                 SetField(go.GetComponent<UIPopup_ViewHistory>(), "_scroll", scroll);
+            });
+            // The invite list's row, three friends with a check mark each, inside the popup as the picture list's is.
+            StandIn.RegisterPrefab("UIPopup_InviteFriend", go =>
+            {
+                var popup = go.GetComponent<UIPopup_InviteFriend>();
+                var row = go.transform.Find("Dialog/ScrollRect/item").GetComponent<Item_InviteFriend>();
+                row.gameObject.SetActive(false); // the rows made from it show
+                row.invitefrienddialog = popup;
+                row.m_friends = new[] { 1, 2, 3 }.Select(i => row.transform.Find("Friend" + i).gameObject).ToArray();
+                row.m_check = row.m_friends.Select(friend => friend.transform.Find("Check").gameObject).ToArray();
+                popup.m_items = go.transform.Find("Dialog/ScrollRect").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>();
+                popup.m_items.item = row;
             });
             // ---- jobs 8-16
             StandIn.RegisterPrefab("UIPopup_Piggybank", go =>

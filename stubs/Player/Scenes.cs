@@ -47,6 +47,9 @@ namespace Player
             var game = Make("GameManager", null, false);
             var manager = Add<GameManager>(game);
             Make("Message", game, false);
+            var noticeBar = Make("NoticeBar", game, false);
+            Set(manager, "noticeBar", noticeBar);
+            Set(manager, "noticeText", Add<Text>(Make("Text", noticeBar)));
             manager.Players = Enumerable.Range(1, 4).Select(i =>
             {
                 var player = Make("Player" + i, game);

@@ -179,6 +179,25 @@ public class MetaJobsTests : IDisposable
     }
 
     [Fact]
+    public void BankruptFreeSpinsAreRefusedToAPlayerWithCoins()
+    {
+        PlayerRun.Start(server);
+        SignIn();
+        var user = server.Users.Single(u => u.Online);
+        EnterSlot(5);
+        long coin = user.Coin;
+        GameManager.instance.ShowBankrupt();
+        Until(() => Popup<UIPopup_Bankrupt>() != null);
+        Tap("UIManager/UIPopup_Bankrupt/Dialog/Btn_FreeSpin");
+        Until(() => Popup<UIPopup_Bankrupt>() == null);
+        Run(100);
+        Assert.False(BaseSlotManager.instance.IsBankruptMode);
+        Assert.Equal(coin, user.Coin);
+        Assert.Equal(coin, UserInfoManager.Point.Coin);
+        Assert.Empty(StandIn.Exceptions);
+    }
+
+    [Fact]
     public void BankruptFreeSpinsPlayOutInASlotAndTheirWinningsAreShown()
     {
         PlayerRun.Start(server);
@@ -249,7 +268,7 @@ public class MetaJobsTests : IDisposable
         // Opening the inbox asks for the mail list and shows it, a row a mail; the coin mail's row opens its collect.
         UIManager.instance.OpenPopup<UIPopup_Inbox>();
         Until(() => Object.FindObjectOfType<Item_Inbox>() != null);
-        Assert.Equal("Welcome!", TextOf("UIManager/UIPopup_Inbox/_scrollView/Viewport/Content/Item_Inbox(Clone)/_txtText"));
+        Assert.Equal("Welcome!", TextOf("UIManager/UIPopup_Inbox/_scrollView/Viewport/Content/item_0/_txtText"));
         var mail = UserInfoManager.instance.UserMailList.First();
         Object.FindObjectOfType<Item_Inbox>().OnClick_BtnItem();
         Assert.Equal("Welcome!", TextOf("UIManager/UIPopup_InboxCollect/txtContent"));
@@ -299,7 +318,7 @@ public class MetaJobsTests : IDisposable
         Tap("UIManager/UIPopup_Profile/Dialog/EditButton");
         Until(() => Popup<UIPopup_ProfileEdit>() != null);
         Popup<UIPopup_ProfileEdit>().OpenSelectPictureDialog();
-        Tap("UIManager/UIPopup_ProfileSelectPicture/Dialog/ScrollRect/Viewport/Content/item(Clone)/Image3");
+        Tap("UIManager/UIPopup_ProfileSelectPicture/Dialog/ScrollRect/Viewport/Content/item_0/Image3");
         Tap("UIManager/UIPopup_ProfileSelectPicture/Dialog/CloseButton");
         Run(30);
         Assert.Equal(2, user.Picture);
@@ -327,11 +346,11 @@ public class MetaJobsTests : IDisposable
         // No friends yet: the friends tab shows no one, and the friend text instead.
         lobby.OnViewFriend();
         Run(30);
-        Assert.Null(GameObject.Find("Lobby/FriendScrollView/Content/Item_LobbyFriend(Clone)"));
+        Assert.Null(GameObject.Find("Lobby/FriendScrollView/Content/item_0"));
         Assert.True(lobby.txtFriend.activeSelf);
         lobby.OnViewAllPlayer();
         Run(30);
-        Assert.Equal("Mei", TextOf("Lobby/FriendScrollView/Content/Item_LobbyFriend(Clone)/UICommon_Profile1/Name/Name/Mask/NameText"));
+        Assert.Equal("Mei", TextOf("Lobby/FriendScrollView/Content/item_0/UICommon_Profile1/Name/Name/Mask/NameText"));
 
         // A player met in a slot room: their picture opens the profile with the friend buttons.
         var mei = server.Users.Single(u => u.Nickname == "Mei");
@@ -360,7 +379,7 @@ public class MetaJobsTests : IDisposable
         Run(30);
         Assert.Contains("Jun", UserInfoManager.Friends.Select(f => f.Nickname));
         // The friends tab lists the friend and the player asked.
-        Assert.Equal(new[] { "Mei", "Jun" }, new[] { 1, 2 }.Select(i => TextOf("Lobby/FriendScrollView/Content/Item_LobbyFriend(Clone)/UICommon_Profile" + i + "/Name/Name/Mask/NameText")));
+        Assert.Equal(new[] { "Mei", "Jun" }, new[] { 1, 2 }.Select(i => TextOf("Lobby/FriendScrollView/Content/item_0/UICommon_Profile" + i + "/Name/Name/Mask/NameText")));
 
         lobby.OnRemoveButtonClicked(Ask<PlayerProfile>(done => NetworkManager.instance.GetPlayerProfile(jun.Id, done)));
         Run(30);
@@ -428,19 +447,24 @@ public class MetaJobsTests : IDisposable
     public void ChatSendsALineAndIgnoresABlankOne()
     {
         PlayerRun.Start(server);
-        SignIn();
+        SignIn(false);
+        Until(() => Popup<UIPopup_DailyBonusWheel>() != null);
+        // The server's notice at sign-in comes on the notice channel and shows in the notice bar.
+        Assert.Contains(UserInfoManager.Profile.Nickname, TextOf("GameManager/NoticeBar/Text"));
         GameManager.instance.OnMessageButton();
         Until(() => Popup<UIPopup_Chat>() != null);
         // The window's channel, read as its rows read it.
         Func<int> count = () => Enumerable.Range(0, 1000).First(i => UIPopup_Chat.GetCurrentChannelMessage(i) == null);
         int before = count();
 
-        Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/InputField", "hello all");
-        Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/Send");
         Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/InputField", "   ");
         Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/Send");
-        Run(10);
+        PlayerRun.Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/InputField", "hello all");
+        PlayerRun.Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/Send");
 
+        // The blank line is not sent; the other goes to the chat service and comes back from it.
+        Assert.Equal(before, count());
+        Run(30);
         Assert.Equal(before + 1, count());
         var line = UIPopup_Chat.GetCurrentChannelMessage(before).Content;
         Assert.Equal("hello all", line.text_message);

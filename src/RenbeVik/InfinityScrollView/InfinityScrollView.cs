@@ -6,8 +6,8 @@ namespace RenbeVik.InfinityScrollView
 {
     /// <summary>
     /// Vertical list on a ScrollRect that recycles itemGenerate row objects over totalNumberItem
-    /// rows of itemSize height: the rows in view are placed and reloaded with their row index
-    /// whenever the first visible row changes.
+    /// rows of itemSize height: the rows in view are placed, named item_<row index> and reloaded
+    /// with their row index whenever the first visible row changes.
     /// </summary>
     public class InfinityScrollView : MonoBehaviour
     {
@@ -97,6 +97,7 @@ namespace RenbeVik.InfinityScrollView
                 if (index < totalNumberItem)
                 {
                     row.transform.localPosition = new Vector3(row.transform.localPosition.x, -itemSize * index, 0f);
+                    row.name = "item_" + index;
                     row.Reload(this, index);
                 }
             }
