@@ -631,7 +631,7 @@ namespace GameServer
             {
                 int fullMoonSpins;
                 user.FullMoonSpins.TryGetValue(slot.Uuid, out fullMoonSpins);
-                user.FullMoonSpins[slot.Uuid] = slot.FullMoon(fullMoonSpins, request.Int(MessageCode.DEBUG), outcome, random);
+                user.FullMoonSpins[slot.Uuid] = slot.FullMoon(fullMoonSpins, request.Int(MessageCode.DEBUG), freeSpin, outcome, random);
             }
             if (slot.Id == 12)
             {

@@ -194,9 +194,10 @@ namespace GameServer
                 outcome.ReelStop[reel] = (Array.IndexOf(Strips[reel], RespinSymbol) - HiddenRows - RowCount / 2 + Strips[reel].Length) % Strips[reel].Length;
             // A debug spin for free spins with no stops of its own stops reels 1, 3 and 5 on the scatter, in the middle row (Panda counts those);
             // MonkeyKing's extra bonus reels 2 to 4, those it lands last (MonkeyKingSlotMachine.ReelEnd). BeautifulGoddess's Scatter2 to Scatter5
-            // (2 to 5) ask for that many scatters: reels 1, 3, 5, then 2 and 4. DragonBall's lands on its grid's corners' reels 1, 5 and 9 (DragonBallReels' start layout, ScatterLock).
+            // (2 to 5) ask for that many scatters: reels 1, 3, 5, then 2 and 4. DragonBall's lands on its grid's corners' reels 1, 5 and 9 (DragonBallReels' start layout, ScatterLock),
+            // where its free spins hold them, their scatters locked (DragonBallReels.ReelSpin), whatever the stops asked.
             int debugScatters = Id == 11 && debug >= 2 && debug <= 5 ? debug : DebugFreeSpins(debug) ? 3 : 0;
-            if (debugStops == null && debugScatters > 0)
+            if (debugStops == null && debugScatters > 0 || Id == 7 && freeSpin)
                 foreach (int reel in Id == 3 && debug != 3 ? new[] { 1, 2, 3 } : Id == 7 ? new[] { 0, 4, 8 } : new[] { 0, 2, 4, 1, 3 }.Take(debugScatters))
                     outcome.ReelStop[reel] = (Array.IndexOf(Strips[reel], Scatter) - HiddenRows - RowCount / 2 + Strips[reel].Length) % Strips[reel].Length;
             if (Id == 12)
@@ -273,24 +274,48 @@ namespace GameServer
             // The wild counts as any symbol on a line; CutieCat's, and BeautifulGoddess's in free spins, double the line's win, its cell overlaid
             // with its x2 (overlay, [row from the bottom, reel]: CutieCatSlotMachine.PlayMultiple; BeautifulGoddessSlotMachine.ActiveMultiple shows it as 102).
             var wildOverlay = new int[RowCount, ReelCount];
+            // FortuneLanternFestival's free spins: the debug panel's lantern wilds (bits 12 up, one a shown cell, row by row from the top) lock a wild on
+            // their cells, counting as any symbol; those on a paid line multiply its win by their 2, 5 or 8 added up (their overlay value), any other is 100
+            // (FortuneLanternFestivalLanternManager.PrizeWildNormal); the win before them is normal_win (FortuneLanternFestivalSlotManager.PrizeMulti).
+            var lanterns = new int[RowCount, ReelCount];
+            for (int cell = 0; Id == 18 && freeSpin && cell < lanterns.Length; cell++)
+                if ((debug >> (12 + cell) & 1) != 0) lanterns[cell / ReelCount, cell % ReelCount] = 100;
+            long plainWin = 0;
             for (int line = 0; line < Lines.Length; line++)
             {
                 int symbol = shown(0, Lines[line][0]);
                 int count = 1;
-                while (count < ReelCount && (shown(count, Lines[line][count]) == symbol || wildField[count] == 1 || shown(count, Lines[line][count]) == Wild)) count++;
+                while (count < ReelCount && (shown(count, Lines[line][count]) == symbol || wildField[count] == 1 || shown(count, Lines[line][count]) == Wild || lanterns[Lines[line][count], count] > 0)) count++;
                 if (count < 3 || symbol == Scatter || symbol == RespinSymbol) continue;
                 var bitmap = new int[RowCount, ReelCount];
                 for (int reel = 0; reel < count; reel++) bitmap[Lines[line][reel], reel] = 1;
                 long win = lineBet * count * (symbol + 1);
+                plainWin += win;
+                int times = 0;
+                for (int reel = 0; reel < count; reel++)
+                {
+                    if (lanterns[Lines[line][reel], reel] == 100) lanterns[Lines[line][reel], reel] = new[] { 2, 5, 8 }[random.Next(3)];
+                    times += lanterns[Lines[line][reel], reel];
+                }
+                if (times > 0) win *= times;
                 for (int reel = 1; reel < count && (Id == 9 || Id == 11 && freeSpin); reel++)
                     if (shown(reel, Lines[line][reel]) == Wild) { win *= 2; wildOverlay[RowCount - 1 - Lines[line][reel], reel] = 2; }
                 outcome.Paylines.Add(new JObject { ["line"] = line, ["bitmap"] = JArray.FromObject(bitmap), ["win"] = win, ["symbol"] = symbol, ["count"] = count });
                 outcome.TotalWin += win;
             }
             if (Id == 9 || Id == 11) outcome.Own["overlay"] = JArray.FromObject(wildOverlay);
+            if (Id == 18)
+            {
+                // Its overlay's rows count from the bottom, the hidden row below the rows first (FortuneLanternFestivalReels.PlaySymbols); 0: no lantern wild.
+                var overlay = new int[RowCount + 1, ReelCount];
+                for (int cell = 0; cell < lanterns.Length; cell++) overlay[RowCount - cell / ReelCount, cell % ReelCount] = lanterns[cell / ReelCount, cell % ReelCount];
+                outcome.Own["overlay"] = JArray.FromObject(overlay);
+                if (plainWin != outcome.TotalWin) { outcome.Own["normal_win"] = plainWin; outcome.Own["multi_win"] = outcome.TotalWin; }
+            }
+            // DragonBall's scatters held in its free spins give no more free spins.
             for (int reel = 0; reel < ReelCount; reel++)
                 for (int row = 0; row < RowCount; row++)
-                    if (shown(reel, row) == Scatter && wildField[reel] != 1) outcome.ScatterCount++;
+                    if (shown(reel, row) == Scatter && wildField[reel] != 1 && !(Id == 7 && freeSpin && reel % 4 == 0)) outcome.ScatterCount++;
             // A debug spin for free spins answers as three scatters would (BeautifulGoddess's as the scatters it asks for).
             outcome.ScatterCount = Math.Max(debugScatters, outcome.ScatterCount);
             if (outcome.ScatterCount >= 3) outcome.NewFreeSpins = FreeSpinsWon;
@@ -561,16 +586,17 @@ namespace GameServer
         /// <summary>
         /// FortuneFullmoonBridge's full moon: the debug panel's "FullMoon" (2) shows it outside the mode, which then lasts
         /// FullMoonSpins spins, the last one ending it. The queue count answered is the mode's spins left plus the one
-        /// the client takes off on each answer (FortuneFullmoonBridgeSlotManager.OnSpinRequestCallback). Free spins won
+        /// the client takes off on each answer (FortuneFullmoonBridgeSlotManager.OnSpinRequestCallback). Free spins leave the
+        /// count alone, as the client ends the mode on its normal spins only (SetHitEvent). Free spins won
         /// in the mode spin the full moon roulette twice (FortuneFullmoonBridgeRouletteManager.SpinMaster: two stops), on its
         /// doubled multipliers, which add up. Gives the spins left after this one.
         /// </summary>
-        public int FullMoon(int spinsLeft, int debug, SpinOutcome outcome, Random random)
+        public int FullMoon(int spinsLeft, int debug, bool freeSpin, SpinOutcome outcome, Random random)
         {
-            bool show = spinsLeft == 0 && (debug & 2) != 0;
+            bool show = !freeSpin && spinsLeft == 0 && (debug & 2) != 0;
             bool inMode = spinsLeft > 0;
             if (show) spinsLeft = FullMoonSpins;
-            else if (inMode) spinsLeft--;
+            else if (inMode && !freeSpin) spinsLeft--;
             outcome.Own["ShowFullMoon"] = show;
             outcome.Own["EndFullMoon"] = inMode && spinsLeft == 0;
             outcome.Own["FullMoonQueueRemaingCount"] = show || inMode ? spinsLeft + 1 : 0;

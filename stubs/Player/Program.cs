@@ -3,7 +3,7 @@
 //   run N                      run N frames
 //   call Type.Method [args]    call a public method of the first active Type, as a button wired in a scene would
 //   tap Path/To/Object [text]  click a Button, flip a Toggle, type text into an InputField and end the edit, move a Slider to text, or
-//                              click an object its scripts take clicks on (OnMouseDown, as Unity sends a collider's click,
+//                              click an object its scripts take clicks on (OnMouseDown then OnMouseUp, as Unity sends a collider's click,
 //                              or the pointer handlers); the path is the longest run of words naming an active object
 //   print [Path/To/Object]     the active hierarchy (or one object's) with the components and texts on it
 //   facebook [id]              the Facebook account a later Facebook login signs in (none without an id: the default)
@@ -124,7 +124,11 @@ namespace Player
             else if (toggle != null) { if (toggle.interactable) toggle.isOn = !toggle.isOn; }
             else if (button != null) { if (button.interactable) { button.Select(); button.onClick.Invoke(); } else Console.WriteLine(path + " is not interactable"); }
             else if (go.GetComponents<Slider>().Any() && text != null) go.GetComponents<Slider>().First().value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
-            else if (go.GetComponents<MonoBehaviour>().Any(behaviour => behaviour.GetType().GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null)) go.SendMessage("OnMouseDown");
+            else if (go.GetComponents<MonoBehaviour>().Any(behaviour => behaviour.GetType().GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null))
+            {
+                go.SendMessage("OnMouseDown");
+                go.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+            }
             else if (go.GetComponents<IEventSystemHandler>().Any())
             {
                 // A press and release where it was pressed, as the EventSystem sends them to the pointer handlers.
@@ -156,7 +160,7 @@ namespace Player
             var components = t.GetComponents<Component>();
             var parts = components.Where(c => !(c is Transform)).Select(c => c.GetType().Name).ToList();
             string text = components.OfType<Text>().FirstOrDefault()?.text ?? components.OfType<TMP_Text>().FirstOrDefault()?.text
-                ?? components.OfType<InputField>().FirstOrDefault()?.text;
+                ?? components.OfType<InputField>().FirstOrDefault()?.text ?? components.OfType<TextMesh>().FirstOrDefault()?.text;
             Console.WriteLine(new string(' ', depth * 2) + t.name + (parts.Count > 0 ? " [" + string.Join(", ", parts) + "]" : "")
                 + (string.IsNullOrEmpty(text) ? "" : " \"" + text.Replace("\n", "\\n") + "\""));
             foreach (Transform child in t) if (child.gameObject.activeSelf) Print(child, depth + 1);

@@ -162,7 +162,9 @@ namespace Player
                 effect.ExtraNonPrize = Children(effect.gameObject, "ExtraNonPrize", 2);
                 // The free spins' scatter animation of each scatter row, green then red.
                 Set(slot.GetComponentInChildren<PandaFreeSpinManager>(true), "freeSpinMainAni", Children(slot.GetComponentInChildren<PandaFreeSpinManager>(true).gameObject, "FreeSpinMainAni", 8));
-                Set(slot.GetComponentInChildren<PandaFreeSpinManager>(true), "freeSpinWinBoard", Children(slot.GetComponentInChildren<PandaFreeSpinManager>(true).gameObject, "FreeSpinWinBoard", 2));
+                // The free spins' win board, hidden until it shows 8 s of their exit (PandaSlotManager.StartFreeEnd).
+                Set(slot.GetComponentInChildren<PandaFreeSpinManager>(true), "freeSpinWinBoard", Enumerable.Range(0, 2).Select(board => Make("FreeSpinWinBoard" + board, slot.GetComponentInChildren<PandaFreeSpinManager>(true).gameObject, false)).ToArray());
+                slot.GetComponent<PandaSlotManager>().PandaFreeExitTime = 8f;
                 // The free spins' backgrounds: the base one, green, red.
                 Set(slot.GetComponent<PandaSlotManager>(), "freeSpinBG", Children(slot, "FreeSpinBG", 3));
                 // Its scatter is symbol 200 (PandaReel), the symbol's eleventh (PandaSymbols.HideScatter).
@@ -310,6 +312,10 @@ namespace Player
             {
                 var freeSpins = slot.GetComponentInChildren<GoldenTreeFreespinManager>(true);
                 Set(freeSpins, "WildReelEffects", Children(freeSpins.gameObject, "WildReelEffect", ReelCount - 2));
+                // Its symbols 11 to 14 of its start layout, its trigger 15 and the wilds 100 and 101 its reels show (GoldenTreeSlotMachine, GoldenTreeReel).
+                var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
+                symbol.symbolInfo = symbol.symbolInfo.Concat(new[] { 11, 12, 13, 14, 15, 100, 101 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index, normalSymbol = Make("Symbol" + index, symbol.gameObject, false),
+                    notableSymbol = Make("Notable" + index, symbol.gameObject, false), prizeSymbol = Make("Prize" + index, symbol.gameObject, false), unuseSymbol = Make("Unuse" + index, symbol.gameObject, false) })).ToArray();
                 // The free spins' popups, each closing on its animator, with its start button (clicked on its collider).
                 var popups = Children(freeSpins.gameObject, "BonusPopup", ReelCount - 2);
                 foreach (var popup in popups) { Add<Animator>(popup); Add<GoldenTreeBounusStartButton>(Make("StartButton", popup)); }
@@ -417,6 +423,13 @@ namespace Player
                 phoenix.symbolObject.symbolInfo = phoenix.symbolObject.symbolInfo.Concat(Enumerable.Range(201, 5).Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index,
                     normalSymbol = Make("Symbol" + index, phoenix.symbolObject.gameObject, false), notableSymbol = Make("Notable" + index, phoenix.symbolObject.gameObject, false),
                     prizeSymbol = Make("Prize" + index, phoenix.symbolObject.gameObject, false), unuseSymbol = Make("Unuse" + index, phoenix.symbolObject.gameObject, false) })).ToArray();
+                // The symbol's art, sprites under their parent: its InitSymbol turns on the symbol's own children (FortunePhoenixSymbols).
+                var sprites = Make("Sprites", phoenix.symbolObject.gameObject);
+                foreach (var info in phoenix.symbolObject.symbolInfo)
+                    foreach (var art in new[] { info.normalSymbol, info.notableSymbol, info.prizeSymbol, info.unuseSymbol }) { art.transform.SetParent(sprites.transform, false); Add<SpriteRenderer>(art); }
+                ((FortunePhoenixSymbols)phoenix.symbolObject).SpritesParent = sprites.transform;
+                // Its five jackpot counters (FortunePhoenixSlotManager.UpdateOnProgressive).
+                slot.GetComponent<FortunePhoenixSlotManager>().JackpotText = Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray();
                 // The respin's fifteen cells (a reel of one shown symbol each, FortunePhoenixSlotMachine.InitSlotMachine).
                 phoenix.RespinrowNum = RowCount * ReelCount;
                 phoenix.RespincolsNum = 1 + 2 * HiddenRows;
@@ -439,6 +452,8 @@ namespace Player
                 machine.symbolObject.symbolInfo = machine.symbolObject.symbolInfo.Concat(new[] { 100, 102, 201 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index,
                     normalSymbol = Make("Symbol" + index, machine.symbolObject.gameObject, false), notableSymbol = Make("Notable" + index, machine.symbolObject.gameObject, false),
                     prizeSymbol = Make("Prize" + index, machine.symbolObject.gameObject, false), unuseSymbol = Make("Unuse" + index, machine.symbolObject.gameObject, false) })).ToArray();
+                // Its notable symbols' animators, whose loop restarts as scatters land (BeautifulGoddessSymbol.ResetNotable).
+                foreach (var info in machine.symbolObject.symbolInfo) Add<Animator>(info.notableSymbol);
                 Set(slot.GetComponentInChildren<BeautifulGoddessFreeSpinManager>(true), "m_Numbers", Enumerable.Range(2, 24).Select(count => Resources.Load<Sprite>("Plus" + count)).ToArray());
             },
             // FortuneFullmoonBridge: the roulette's ten multiplier symbols.
@@ -446,17 +461,28 @@ namespace Player
             {
                 var roulette = slot.GetComponentInChildren<FortuneFullmoonBridgeRouletteManager>(true);
                 roulette.RouletteSymbols = Children(roulette.gameObject, "RouletteSymbol", 10).Select(Add<FortuneFullmoonBridgeRouletteSymbols>).ToArray();
+                // The roulette's start popup and the free spins' popups (normal and full moon), each closing on its animator, clicked on their colliders.
+                roulette.StartPopupAnim = Add<Animator>(roulette.StartPopup = Make("StartPopup", roulette.gameObject, false));
+                Add<FortuneFullmoonBridgeRouletteStarter>(roulette.StartPopup);
+                var freeSpins = slot.GetComponentInChildren<FortuneFullmoonBridgeFreeSpinManager>(true);
+                foreach (var popup in new[] { freeSpins.NormalPopup = Make("NormalPopup", freeSpins.gameObject, false), freeSpins.FullMoonPopup = Make("FullMoonPopup", freeSpins.gameObject, false) })
+                {
+                    Add<Animator>(popup);
+                    Add<FortuneFullmoonBridgePopupClicker>(popup);
+                }
                 // The stacked wild's effect of each reel, in the base game and in free spins (made from their templates at Start).
                 var stack = slot.GetComponentInChildren<FortuneFullmoonBridgeStackReelManager>(true);
                 Set(stack, "StackReelEffects", new GameObject[ReelCount]);
                 Set(stack, "StackReelBonusEffects", new GameObject[ReelCount]);
             },
-            // GoldenFrog: the jackpot popup's winner banner of each of the five jackpots, each shown 2 s.
+            // GoldenFrog: the jackpot popup's winner banner of each of the five jackpots, hidden until won, each shown 2 s.
             [20] = slot =>
             {
                 var jackpots = slot.GetComponentInChildren<GoldenFrogJackpotManager>(true);
-                Set(jackpots, "JackpotWinnerObj", Children(jackpots.gameObject, "JackpotWinner", 5));
+                Set(jackpots, "JackpotWinnerObj", Enumerable.Range(0, 5).Select(winner => Make("JackpotWinner" + winner, jackpots.gameObject, false)).ToArray());
                 jackpots.JackpotWaiter = Enumerable.Repeat(2f, 5).ToArray();
+                // Its five jackpot counters (GoldenFrogSlotManager.UpdateOnProgressive).
+                slot.GetComponent<GoldenFrogSlotManager>().JackpotText = Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray();
                 // The free-spin popup's numbers of spins won (8, 15, 25), and those added by 2 to 5 scatters (GoldenFrogFreeSpinManager.GetFreespinsPlus).
                 var freeSpins = slot.GetComponentInChildren<GoldenFrogFreeSpinManager>(true);
                 Set(freeSpins, "FreeSpinsNum", new[] { 8, 15, 25 }.Select(count => Resources.Load<Sprite>("FreeSpins" + count)).ToArray());
@@ -482,6 +508,23 @@ namespace Player
                     return picks;
                 }).ToArray());
                 Set(jackpots, "m_Winners", Enumerable.Range(0, 3).Select(winner => Make("Winner" + winner, jackpots.gameObject, false)).ToArray());
+                // Its free spins' lantern wilds: a lock lantern flies up from below to each cell of the overlay (four rows from the bottom, the
+                // hidden one first), which then holds its wild, made from the template when first locked.
+                var lanterns = slot.GetComponentInChildren<FortuneLanternFestivalLanternManager>(true);
+                var lantern = Make("Lantern", lanterns.gameObject, false);
+                Add<FortuneLanternFestivalLanterns>(lantern).MyAnim = Add<Animator>(lantern);
+                Set(lanterns, "m_LanternPrefab", lantern);
+                Set(lanterns, "m_LanternYRange", new FortuneLanternFestivalLanternManager.MinMaxRange { MIN = -10, MAX = 10 });
+                Set(lanterns, "m_LanternSpeedRange", new FortuneLanternFestivalLanternManager.MinMaxRange { MIN = 1, MAX = 1 });
+                Set(lanterns, "m_TargetPos", Children(lanterns.gameObject, "Cell", (RowCount + 1) * ReelCount).Select((cell, index) =>
+                {
+                    cell.transform.localPosition = new Vector3(2 * (index % ReelCount - 2), 2 * (index / ReelCount) - 4, 0);
+                    return cell.transform;
+                }).ToArray());
+                lanterns.WildSymbols = new FortuneLanternFestivalWildSymbols[(RowCount + 1) * ReelCount];
+                var wild = Make("WildSymbol", lanterns.gameObject, false);
+                Add<Animator>(wild);
+                lanterns.WildSymbolsPrefab = Add<FortuneLanternFestivalWildSymbols>(wild).gameObject;
             },
             // GreatFortuneFirecracker: the five jackpot counters, and the free spins' bet box effect of each level (0 to 3).
             [17] = slot =>
@@ -529,7 +572,14 @@ namespace Player
             {
                 var choice = slot.GetComponentInChildren<MonkeyKingBonusSelectManager>(true);
                 choice.gameObject.SetActive(false);
-                Set(choice, "BonusButton", Children(choice.gameObject, "BonusButton", 3).Select(button => { Add<Image>(button); return Add<Button>(button); }).ToArray());
+                // Each button picks its multiplier, 8x, 5x and 3x (wired in the Inspector).
+                Set(choice, "BonusButton", Children(choice.gameObject, "BonusButton", 3).Select((button, index) =>
+                {
+                    Add<Image>(button);
+                    var pick = Add<Button>(button);
+                    pick.onClick.AddListener(() => choice.SetBonus(new[] { 8, 5, 3 }[index]));
+                    return pick;
+                }).ToArray());
                 Set(choice, "BonusButtonSprite", Enumerable.Range(0, 6).Select(i => Resources.Load<Sprite>("BonusButton" + i)).ToArray());
                 // The bonus choice is the popup its free spins open and close.
                 Set(slot.GetComponent<MonkeyKingSlotManager>(), "SelectBonusPopup", choice.gameObject);
@@ -658,6 +708,13 @@ namespace Player
                 Add<Toggle>(Make("Custom_Normal", custom)).isOn = true;
                 foreach (int marble in Enumerable.Range(0, 24)) Add<Toggle>(Make(marble.ToString(), custom));
                 gangxiDebug.customObj = custom.transform;
+            }
+            // FortuneLanternFestival's panel: a toggle for each shown cell, row by row from the top, to lock a lantern wild on in free spins.
+            if (debug is Slot18Debug lanternDebug)
+            {
+                var wilds = Make("Wild", debugPanel);
+                foreach (var cell in Children(wilds, "Wild", RowCount * ReelCount)) Add<Toggle>(cell);
+                lanternDebug.bonusObj = wilds.transform;
             }
             slot.SetActive(true);
             slotUI.SetActive(true);

@@ -175,6 +175,8 @@ public class AuditFeatureTests : IDisposable
     /// <summary>
     /// FortuneFullmoonBridge's "Scatter" in its full moon mode: the full moon roulette spins twice and shows
     /// the free spins' multiplier; the free spins are played, the round's wins shown, and the coins end as the server's.
+    /// A tap on the free spins' popup and on the roulette's start popups starts them; the free spins leave the full moon's count shown when
+    /// they were won, whose last spin after them ends the mode.
     /// </summary>
     [Fact]
     public void FortuneFullmoonBridgeFullMoonRouletteAddsItsTwoStops()
@@ -182,12 +184,24 @@ public class AuditFeatureTests : IDisposable
         EnterAndSpin(server, 22);
         Assert.True(((Slot22.SpinResponse)FeatureTests2.SpinAgain(2)).ShowFullMoon);
         var won = (Slot22.SpinResponse)SpinWith(1);
+        foreach (var popup in new[] { "Slot22/FortuneFullmoonBridgeFreeSpinManager/FullMoonPopup", "Slot22/FortuneFullmoonBridgeRouletteManager/StartPopup", "Slot22/FortuneFullmoonBridgeRouletteManager/StartPopup" })
+        {
+            Until(() => GameObject.Find(popup) != null);
+            GameObject.Find(popup).SendMessage("OnMouseDown");
+            // It closes within 2 s, not on its 30 s timer.
+            Until(() => GameObject.Find(popup) == null, 60);
+        }
         Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.IsFreeSpinMode, 20000), string.Join("\n", StandIn.Exceptions));
         Assert.Equal(2, won.BonusMultiplierList.Length);
         Assert.Equal("x" + won.BonusMultiplier, FortuneFullmoonBridgeRouletteManager.instance.BonusMultiText.text);
         Assert.True(StandIn.StepUntil(() => BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 40000), string.Join("\n", StandIn.Exceptions));
         Assert.Equal(BaseSlotManager.instance.GetFreeWins().ToString("#,0"), WinCoin.instance.CoinText.text);
         Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+        var manager = (FortuneFullmoonBridgeSlotManager)BaseSlotManager.instance;
+        Assert.True(manager.isFullmoonMode);
+        Assert.Equal(won.FullMoonQueueRemaingCount.ToString(), FortuneFullmoonBridgeBackgroundController.instance.FullMoonStackText.text);
+        Assert.True(((Slot22.SpinResponse)FeatureTests2.SpinAgain(0)).EndFullMoon);
+        Assert.False(manager.isFullmoonMode);
         Assert.Empty(StandIn.Exceptions);
     }
 

@@ -52,6 +52,23 @@ public class FeatureTests : IDisposable
         Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
     }
 
+    /// <summary>DragonBall's free spins hold reels 1, 5 and 9 on the scatter they lock: the server stops them there too.</summary>
+    [Fact]
+    public void DragonBallFreeSpinsStopOnTheLockedScatters()
+    {
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(7);
+        SpinWith(1);
+        Until(() => BaseSlotManager.instance.SpinResult.PlayedFreeSpin == 1);
+        var machine = server.Slots.Single(slot => slot.Id == 7);
+        Assert.All(new[] { 0, 4, 8 }, reel =>
+        {
+            Assert.Equal(256, BaseSlotMachine.instance.reels[reel].symbols[0].GetCurrentIndex());
+            Assert.Equal(machine.Scatter, machine.SymbolAt(reel, BaseSlotManager.instance.SpinResult.ReelStop[reel], 0));
+        });
+    }
+
     /// <summary>
     /// CutieCat's "Scatter": its popup offers three choices of free spins; the chosen one is sent to the
     /// server, whose answer sets the free spins played, and the round's wins are totalled as the server paid them.

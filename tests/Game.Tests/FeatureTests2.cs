@@ -168,6 +168,25 @@ public class FeatureTests2 : IDisposable
         Assert.Equal(answer.JackpotWin.ToString("#,0"), Field<TMPro.TextMeshProUGUI>(BaseJackpotManager.instance, "m_ResultScore").text);
     }
 
+    /// <summary>
+    /// In the free spins of the debug panel's "Scatter3", its lantern wild on the top row's third cell locks a wild there: the line
+    /// through it pays times the wild's multiplier, its overlay value; the round is played out and the coins end as the server's.
+    /// </summary>
+    [Fact]
+    public void FortuneLanternFestivalLanternWildMultipliesItsLine()
+    {
+        long paid = EnterAndSpin(server, 18).Paylines.Single(line => line.Line == 0).Win;
+        SpinWith(1);
+        Tap("SlotUI/SlotDebug/Wild/Wild2");
+        Until(() => BaseSlotManager.instance.SpinResult.PlayedFreeSpin == 1);
+        var answer = BaseSlotManager.instance.SpinResult;
+        Assert.Contains(answer.Overlay[3, 2], new[] { 2, 5, 8 });
+        Assert.Equal(paid * answer.Overlay[3, 2], answer.Paylines.Single(line => line.Line == 0).Win);
+        Until(() => FortuneLanternFestivalLanternManager.instance.WildSymbols[3 * 5 + 2]?.gameObject.activeSelf == true);
+        Until(() => BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready, 60000);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
+    }
+
     /// <summary>The debug panel's "Trigger" twice: each trigger raises the cake to the server's trigger level, and the spins still pay.</summary>
     [Fact]
     public void FortuneLanternFestivalTriggersRaiseTheCake()

@@ -31,6 +31,18 @@ public class MachineTests2 : IDisposable
         Assert.Equal(Util.ToNumber(answer.Coin), Profile.instance.TextCoin.text);
     }
 
+    /// <summary>BeautifulGoddess's "Scatter3": as its scatters land on reels 1, 3 and 5, the first one's notable look restarts its loop.</summary>
+    [Fact]
+    public void BeautifulGoddessScattersLandingRestartTheirNotableLoop()
+    {
+        PlayerRun.Start(server);
+        SignIn();
+        EnterSlot(11);
+        SpinWith(3);
+        var notable = BaseSlotMachine.instance.reels[0].symbols.Select(symbol => symbol.symbolInfo.Single(info => info.symbolIndex == 200).notableSymbol);
+        Until(() => notable.Any(art => art.GetComponents<Animator>().Any(animator => animator.CurrentState == "Loop")));
+    }
+
     [Fact]
     public void SweetieGangxiSpinsAndPays()
     {

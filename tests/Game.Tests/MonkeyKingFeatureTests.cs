@@ -22,14 +22,15 @@ public class MonkeyKingFeatureTests : IDisposable
     }
 
     /// <summary>
-    /// The bonus choice the extra bonus opens: the 5x choice is sent to the server, whose free spins the machine
+    /// The bonus choice the extra bonus opens: the 8x choice tapped (not the 5x its timer picks) is sent to the server, whose free spins the machine
     /// then plays; the coins are the spin's answer.
     /// </summary>
     void PicksTheBonus(Slot3.SpinResponse answer)
     {
         Until(() => GameObject.Find("Slot3/MonkeyKingBonusSelectManager") != null);
-        GameObject.Find("Slot3/MonkeyKingBonusSelectManager").GetComponent<MonkeyKingBonusSelectManager>().SetBonus(5);
+        Tap("Slot3/MonkeyKingBonusSelectManager/BonusButton0");
         Until(() => BaseSlotManager.instance.IsFreeSpinMode);
+        Assert.Equal(8, ((MonkeyKingSlotManager)BaseSlotManager.instance).UserSelectMultiply);
         Assert.Equal(server.Users.Single(user => user.Online).FreeSpins["slot-03"], Singleton<MonkeyKingFreeSpinManager>.instance.GetFreeSpins());
         Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);

@@ -8,9 +8,10 @@ using Xunit;
 /// <summary>What the tests from the program's start share: the Player's start on the server stand-in, the consent, the lobby and a slot entered.</summary>
 static class PlayerRun
 {
-    /// <summary>Starts the program as the Player does: the Player's scenes, the server stand-in, scene 0.</summary>
+    /// <summary>Starts the program as the Player does: the Player's scenes, the server stand-in, scene 0. An exception the program logs (as Unity's console shows it) fails the test.</summary>
     public static void Start(GameServer.GameServer server)
     {
+        Application.logMessageReceived += (condition, stackTrace, type) => Assert.False(type == LogType.Exception, condition);
         Player.Scenes.Register();
         PhotonNetwork.RegisterServer(PhotonNetwork.PhotonServerSettings.ServerAddress, server);
         SceneManager.LoadScene(0);

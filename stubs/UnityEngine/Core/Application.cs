@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Application: OpenURL and Quit are logged (Quit also sets quitRequested, a
 // stand-in-only flag the Player reads); persistentDataPath is the folder named by the environment variable
-// UNITY_DATA_PATH, else PersistentData in the current directory.
+// UNITY_DATA_PATH, else PersistentData in the current directory. logMessageReceived hears what Debug logs, until StandIn.Reset.
 using System;
 using System.IO;
 
@@ -10,6 +10,11 @@ namespace UnityEngine
     {
         public static int targetFrameRate { get; set; } = -1;
         public static bool quitRequested { get; private set; }
+
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        static Application() { StandIn.Resetting += () => logMessageReceived = null; }
+        internal static void Logged(string condition, LogType type) { logMessageReceived?.Invoke(condition, "", type); }
 
         public static string persistentDataPath
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Debug and its unityLogger: log lines go to the console (standard output).
+// Stand-in for UnityEngine.Debug and its unityLogger: log lines go to the console (standard output) and Application.logMessageReceived.
 using System;
 
 namespace UnityEngine
@@ -19,6 +19,7 @@ namespace UnityEngine
             if (!unityLogger.logEnabled) return;
             string text = message == null ? "Null" : message.ToString();
             Console.Out.WriteLine(type == LogType.Log ? text : type + ": " + text);
+            Application.Logged(text, type);
         }
 
         public static void Log(object message) { Write(LogType.Log, message); }
