@@ -29,6 +29,10 @@ public class Slot17Debug : SlotDebug
         list.Add("Scatter_2", new DebugInfo(GetByteValue(2, 12)));
         list.Add("Scatter_3", new DebugInfo(GetByteValue(3, 12)));
         list.Add("Scatter_Free", new DebugInfo(GetByteValue(4, 12)));
+
+        list.Add("Wild_X2", new DebugInfo(GetByteValue(2, 16)));
+        list.Add("Wild_X3", new DebugInfo(GetByteValue(3, 16)));
+        list.Add("Wild_X5", new DebugInfo(GetByteValue(5, 16)));
     }
 
 

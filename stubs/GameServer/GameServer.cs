@@ -619,7 +619,13 @@ namespace GameServer
             int debug = request.Int(MessageCode.DEBUG);
             bool bankrupt = slot.Id == 16 && debug < 0;
             if (bankrupt) debug += 300;
-            var outcome = slot.Spin(bet, debug, request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random, symbolBet, freeSpin, held);
+            // The multiplier its free spins were won with; RedWall's locked wilds of its free spins, kept while they last.
+            int multiplier = freeSpin ? user.FreeSpinMultipliers.GetValueOrDefault(slot.Uuid) : 0;
+            int[] wilds = null;
+            if (slot.Id == 2 && freeSpin && !user.LockedWilds.TryGetValue(slot.Uuid, out wilds)) user.LockedWilds[slot.Uuid] = wilds = new int[slot.RowCount * slot.ReelCount];
+            var outcome = slot.Spin(bet, debug, request.Value(MessageCode.DEBUG_STOP_INDEX) as int[], random, symbolBet, freeSpin, held, wilds, slot.Id == 6 ? Math.Max(1, multiplier) : 1);
+            // MonkeyKing's and CutieCat's free spins won open their pick (SelectBonus).
+            if (outcome.NewFreeSpins > 0 && !freeSpin && (slot.Id == 3 || slot.Id == 9)) user.PicksOffered.Add(slot.Uuid);
             if (outcome.Held != null) user.Respins[slot.Uuid] = outcome.Held;
             if (slot.Id == 16)
             {
@@ -652,19 +658,18 @@ namespace GameServer
                 user.TriggerLevels[slot.Uuid] = slot.Charge(charge, request.Int(MessageCode.DEBUG), bet, freeSpin, outcome);
             }
             // A free spin pays its lines' win times the multiplier its free spins were won with; MonkeyKing's only when a peach
-            // hits, and its line-hit text shows the normal win without its jackpot (MonkeyKingSlotManager.HitEventWin).
+            // hits, and its line-hit text shows the normal win without its jackpot (MonkeyKingSlotManager.HitEventWin); GoldenDragon's only on its wilds' lines (Spin).
             long normalWin = outcome.TotalWin - (slot.Id == 3 ? outcome.Own.Value<long>("jackpot_win") : 0);
-            int multiplier;
             bool peachHit = slot.Id == 3 && freeSpin && user.PeachStages.ContainsKey(slot.Uuid) && slot.Peaches(user.PeachStages[slot.Uuid], outcome);
-            if (freeSpin && user.FreeSpinMultipliers.TryGetValue(slot.Uuid, out multiplier) && (slot.Id != 3 || peachHit)) outcome.Own["multi_win"] = outcome.TotalWin *= multiplier;
-            if (outcome.Own["BonusMultiplier"] != null) user.FreeSpinMultipliers[slot.Uuid] = (int)outcome.Own["BonusMultiplier"];
+            if (multiplier > 0 && slot.Id != 6 && (slot.Id != 3 || peachHit)) outcome.Own["multi_win"] = outcome.TotalWin *= multiplier;
+            if ((outcome.Own["BonusMultiplier"] ?? outcome.Own["wild_multiplier"]) is JToken won) user.FreeSpinMultipliers[slot.Uuid] = (int)won;
             if (respin) { }
             else if (freeSpin) freeSpins--;
             else if (bankruptSpin) { user.BankruptSpins--; user.BankruptAccCoin += outcome.TotalWin; }
             else user.Coin -= bet;
             freeSpins += outcome.NewFreeSpins;
             user.FreeSpins[slot.Uuid] = freeSpins;
-            if (freeSpins == 0) user.FreeSpinMultipliers.Remove(slot.Uuid);
+            if (freeSpins == 0) { user.FreeSpinMultipliers.Remove(slot.Uuid); user.LockedWilds.Remove(slot.Uuid); }
             // The free spins played of the round, this one counted (FortuneIngotsFreeSpinManager.SetFreeSpin reads a count); 0 outside free spins.
             int played;
             user.FreeSpinsPlayed.TryGetValue(slot.Uuid, out played);
@@ -740,6 +745,8 @@ namespace GameServer
                 }
                 return Ok(OperationCode.SelectBonus, MessageCode.BONUS, new JObject { ["free_spin"] = bonus == 0 ? phoenix.Left : user.FreeSpins[uuid] }.ToString(Formatting.None));
             }
+            // Refused when no pick was offered.
+            if (!user.PicksOffered.Remove(uuid)) return null;
             user.FreeSpins[uuid] = (user.FreeSpins.ContainsKey(uuid) ? user.FreeSpins[uuid] : 0) + 5 + bonus * 5;
             var peaches = Enumerable.Range(0, 5).Select(i => i <= bonus ? 1 : 0);
             // MonkeyKing's choices, buttons 8x, 5x and 3x (MonkeyKingBonusSelectManager.SetBonus): the multiplier a peach's hit pays, and its peaches' stages.

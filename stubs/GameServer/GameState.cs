@@ -32,8 +32,12 @@ namespace GameServer
         public readonly Dictionary<string, int[]> Respins = new Dictionary<string, int[]>();
         /// <summary>The respin in play, or offered by the pick, by slot uuid (FortunePhoenix).</summary>
         public readonly Dictionary<string, PhoenixRespin> PhoenixRespins = new Dictionary<string, PhoenixRespin>();
-        /// <summary>The multiplier the free spins still to play pay their wins by, by slot uuid (FortuneFullmoonBridge's roulette).</summary>
+        /// <summary>The multiplier the free spins still to play pay their wins by, by slot uuid (FortuneFullmoonBridge's roulette, GoldenDragon's wild multiplier).</summary>
         public readonly Dictionary<string, int> FreeSpinMultipliers = new Dictionary<string, int>();
+        /// <summary>RedWall's locked wilds of the free spins still to play: each cell's spins left, by slot uuid.</summary>
+        public readonly Dictionary<string, int[]> LockedWilds = new Dictionary<string, int[]>();
+        /// <summary>The machines whose pick (SelectBonus) was offered and not yet answered, by slot uuid (MonkeyKing, CutieCat).</summary>
+        public readonly HashSet<string> PicksOffered = new HashSet<string>();
         /// <summary>The stage of each peach (one a reel) of the free spins still to play, by slot uuid (MonkeyKing).</summary>
         public readonly Dictionary<string, int[]> PeachStages = new Dictionary<string, int[]>();
         /// <summary>The full moon mode's spins still to play, by slot uuid (FortuneFullmoonBridge).</summary>

@@ -46,15 +46,17 @@ namespace GameServer
             if (id == 11) RowCount = 4;
             // Each strip holds every symbol three times, but the scatter once (symbols 1 and 2 take its other places:
             // about one spin in a hundred gives free spins), shuffled.
+            // FortuneCash's hold instead each chip group's three symbols twice (the group's index / 10, FortuneCashPopupManager.InitPopupSymbols).
             Strips = Enumerable.Range(0, ReelCount)
-                .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => i > SymbolCount && i % SymbolCount == SymbolCount - 1 ? i / SymbolCount : i % SymbolCount == SymbolCount - 1 && Scatter >= 0 ? Scatter : i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
+                .Select(_ => Enumerable.Range(0, SymbolCount * 3).Select(i => id == 8 ? i % 15 / 3 * 10 + i % 3 + 1 : i > SymbolCount && i % SymbolCount == SymbolCount - 1 ? i / SymbolCount : i % SymbolCount == SymbolCount - 1 && Scatter >= 0 ? Scatter : i % SymbolCount).OrderBy(_ => random.Next()).ToArray())
                 .ToArray();
             // FortunePhoenix's respin symbol (FortunePhoenixReels.IsRespinSymbol: above 200) takes the first of symbol 2's places on each strip.
             if (id == 16) foreach (var strip in Strips) strip[Array.IndexOf(strip, 2)] = RespinSymbol;
             // Panda's bonus symbol takes the first of symbol 1's places on each strip.
             if (id == 5) foreach (var strip in Strips) strip[Array.IndexOf(strip, 1)] = PandaBonusSymbol;
-            // CutieCat's and BeautifulGoddess's wild (100: CutieCatSymbol, BeautifulGoddessSlotMachine.initSymbolIndexesBGs) takes the first of symbol 1's places on reels 2 to 4.
-            if (id == 9 || id == 11) for (int reel = 1; reel <= 3; reel++) Strips[reel][Array.IndexOf(Strips[reel], 1)] = Wild;
+            // CutieCat's, BeautifulGoddess's, RedWall's and GoldenDragon's wild (100: CutieCatSymbol, BeautifulGoddessSlotMachine.initSymbolIndexesBGs,
+            // RedWallSlotMachine.initSymbolIndexesRedWall, GoldenDragonSymbols.WildMulty) takes the first of symbol 1's places on reels 2 to 4.
+            if (id == 2 || id == 6 || id == 9 || id == 11) for (int reel = 1; reel <= 3; reel++) Strips[reel][Array.IndexOf(Strips[reel], 1)] = Wild;
             var lines = new List<int[]>();
             for (int row = 0; row < RowCount; row++) lines.Add(Enumerable.Repeat(row, ReelCount).ToArray());
             lines.Add(new[] { 0, 1, 2, 1, 0 }.Take(ReelCount).ToArray());
@@ -75,6 +77,8 @@ namespace GameServer
         public static readonly int[] GangxiJackpotMarbles = { 3, 15 };
         public const int RespinSymbol = 201;
         public const int Wild = 100;
+        /// <summary>The multipliers of RedWall's unlocking wilds (RWWildSymbol's x2, x3, x5) and of GreatFortuneFirecracker's overlay wilds.</summary>
+        public static readonly int[] WildMultipliers = { 2, 3, 5 };
 
         /// <summary>Panda's bonus symbol of its free spins (bonus_symbol), and what its bamboo reels count as.</summary>
         public const int PandaBonusSymbol = 11;
@@ -119,8 +123,8 @@ namespace GameServer
             switch (Id)
             {
                 case 8:
-                    // FortuneCash: each symbol's number at each symbol bet (0 to 5), by symbol index then bet: the bet.
-                    detail["symbol_ratio"] = JObject.FromObject(Enumerable.Range(0, SymbolCount).ToDictionary(symbol => symbol.ToString(),
+                    // FortuneCash: each symbol's number at each symbol bet (0 to 5), by symbol index (its strips' and its start's 0) then bet: the bet.
+                    detail["symbol_ratio"] = JObject.FromObject(Strips.SelectMany(strip => strip).Append(0).Distinct().ToDictionary(symbol => symbol.ToString(),
                         symbol => Enumerable.Range(0, 6).ToDictionary(bet => bet.ToString(), bet => bet)));
                     break;
                 case 10:
@@ -174,9 +178,10 @@ namespace GameServer
         /// <summary>
         /// Stops the reels (at debugStops when given, else at random) and pays each line whose first
         /// symbols from the left are the same (or the wild), three or more, bet / lines x the count; three or more
-        /// scatters anywhere (or a debug spin type with its lowest bit set) give free spins.
+        /// scatters anywhere (or a debug spin type with its lowest bit set) give free spins. wilds: RedWall's locked wilds of its free spins (below);
+        /// wildMultiplier: what the reels' wilds multiply their lines' win by (GoldenDragon's free spins).
         /// </summary>
-        public SpinOutcome Spin(long bet, int debug, int[] debugStops, Random random, int[] symbolBet = null, bool freeSpin = false, int[] held = null)
+        public SpinOutcome Spin(long bet, int debug, int[] debugStops, Random random, int[] symbolBet = null, bool freeSpin = false, int[] held = null, int[] wilds = null, int wildMultiplier = 1)
         {
             var outcome = new SpinOutcome();
             outcome.ReelStop = Enumerable.Range(0, ReelCount)
@@ -269,18 +274,43 @@ namespace GameServer
             var bonusReel = Enumerable.Range(0, ReelCount).Select(reel => Id == 5 && freeSpin && extraReel[reel] == 0 && wildField[reel] == 0
                 && Enumerable.Range(0, RowCount).Any(row => SymbolAt(reel, outcome.ReelStop[reel], row) == PandaBonusSymbol) ? 1 : 0).ToArray();
             if (bonusReel.Contains(1)) outcome.Own["bonus_exp"] = JArray.FromObject(bonusReel);
-            Func<int, int, int> shown = (reel, row) => extraReel[reel] == 1 || bonusReel[reel] == 1 ? PandaBonusSymbol : SymbolAt(reel, outcome.ReelStop[reel], row);
             long lineBet = Math.Max(1, bet / Lines.Length);
             // The wild counts as any symbol on a line; CutieCat's, and BeautifulGoddess's in free spins, double the line's win, its cell overlaid
             // with its x2 (overlay, [row from the bottom, reel]: CutieCatSlotMachine.PlayMultiple; BeautifulGoddessSlotMachine.ActiveMultiple shows it as 102).
             var wildOverlay = new int[RowCount, ReelCount];
+            // The cells ([row, reel]) a wild covers, with what it multiplies its lines' win by (1: nothing); GoldenDragon's reel wilds in free spins.
+            var cellWild = new int[RowCount, ReelCount];
+            for (int reel = 0; reel < ReelCount; reel++)
+                for (int row = 0; row < RowCount && wildMultiplier > 1; row++)
+                    if (SymbolAt(reel, outcome.ReelStop[reel], row) == Wild) cellWild[row, reel] = wildMultiplier;
+            // RedWall's free spins: a wild landing locks on its cell for the next two spins (wilds: each cell's spins left, [row x ReelCount + reel]),
+            // covering it. The overlay tells each cell's change (RedWallSlotManager.OnSpinRequestCallback, RWWildLayerManager.updateInfo): -1 a wild
+            // locked, -2 its life 2 to 1, 101 to 103 its last spin, which unlocks it x2, x3 or x5 on the lines it pays (the overlay's lines).
+            for (int reel = 0; wilds != null && reel < ReelCount; reel++)
+                for (int row = 0; row < RowCount; row++)
+                {
+                    int left = wilds[row * ReelCount + reel], code = left == 2 ? -2 : left == 1 ? 101 + random.Next(3) : SymbolAt(reel, outcome.ReelStop[reel], row) == Wild ? -1 : 0;
+                    wildOverlay[RowCount - 1 - row, reel] = code;
+                    cellWild[row, reel] = code > 100 ? WildMultipliers[code - 101] : Math.Min(left, 1);
+                    wilds[row * ReelCount + reel] = code == -1 ? 2 : code == -2 ? 1 : 0;
+                }
+            // GreatFortuneFirecracker's free spins: one in three overlays a cell of reels 2 to 4 with a wild x2, x3 or x5 (its debug Wild_X2 to Wild_X5,
+            // bits 16 to 19, the middle cell with that multiplier), shown as 100 + its multiplier (overlay: GreatFortuneFirecrackerSlotMachine.ActiveMultiple).
+            if (Id == 17 && freeSpin)
+            {
+                int multiplier = (debug >> 16) & 0xF, wildReel = 2, wildRow = 1;
+                if (multiplier < 2 && random.Next(3) == 0) { multiplier = WildMultipliers[random.Next(3)]; wildReel = 1 + random.Next(3); wildRow = random.Next(RowCount); }
+                if (multiplier >= 2) wildOverlay[RowCount - 1 - wildRow, wildReel] = cellWild[wildRow, wildReel] = multiplier;
+            }
+            Func<int, int, int> shown = (reel, row) => extraReel[reel] == 1 || bonusReel[reel] == 1 ? PandaBonusSymbol : cellWild[row, reel] > 0 ? Wild : SymbolAt(reel, outcome.ReelStop[reel], row);
+            var overlayLines = new JArray();
             // FortuneLanternFestival's free spins: the debug panel's lantern wilds (bits 12 up, one a shown cell, row by row from the top) lock a wild on
             // their cells, counting as any symbol; those on a paid line multiply its win by their 2, 5 or 8 added up (their overlay value), any other is 100
             // (FortuneLanternFestivalLanternManager.PrizeWildNormal); the win before them is normal_win (FortuneLanternFestivalSlotManager.PrizeMulti).
             var lanterns = new int[RowCount, ReelCount];
             for (int cell = 0; Id == 18 && freeSpin && cell < lanterns.Length; cell++)
                 if ((debug >> (12 + cell) & 1) != 0) lanterns[cell / ReelCount, cell % ReelCount] = 100;
-            long plainWin = 0;
+            long normalWin = 0;
             for (int line = 0; line < Lines.Length; line++)
             {
                 int symbol = shown(0, Lines[line][0]);
@@ -290,7 +320,13 @@ namespace GameServer
                 var bitmap = new int[RowCount, ReelCount];
                 for (int reel = 0; reel < count; reel++) bitmap[Lines[line][reel], reel] = 1;
                 long win = lineBet * count * (symbol + 1);
-                plainWin += win;
+                // FortuneCash pays a chip group's symbol at its column's credits (SYMBOL_BET) of one credit's bet, x the count x its place in the group.
+                if (Id == 8 && symbolBet != null) win = bet / Math.Max(1, symbolBet.Sum()) * symbolBet[symbol / 10] * count * (symbol % 10);
+                if (win == 0) continue;
+                for (int reel = 1; reel < count && (Id == 9 || Id == 11 && freeSpin); reel++)
+                    if (shown(reel, Lines[line][reel]) == Wild) { win *= 2; wildOverlay[RowCount - 1 - Lines[line][reel], reel] = 2; }
+                normalWin += win;
+                for (int reel = 0; reel < count; reel++) win *= Math.Max(1, cellWild[Lines[line][reel], reel]);
                 int times = 0;
                 for (int reel = 0; reel < count; reel++)
                 {
@@ -298,27 +334,31 @@ namespace GameServer
                     times += lanterns[Lines[line][reel], reel];
                 }
                 if (times > 0) win *= times;
-                for (int reel = 1; reel < count && (Id == 9 || Id == 11 && freeSpin); reel++)
-                    if (shown(reel, Lines[line][reel]) == Wild) { win *= 2; wildOverlay[RowCount - 1 - Lines[line][reel], reel] = 2; }
-                outcome.Paylines.Add(new JObject { ["line"] = line, ["bitmap"] = JArray.FromObject(bitmap), ["win"] = win, ["symbol"] = symbol, ["count"] = count });
+                var payline = new JObject { ["line"] = line, ["bitmap"] = JArray.FromObject(bitmap), ["win"] = win, ["symbol"] = symbol, ["count"] = count };
+                outcome.Paylines.Add(payline);
+                if (wilds != null && Enumerable.Range(0, count).Any(reel => wildOverlay[RowCount - 1 - Lines[line][reel], reel] is -2 or > 100)) overlayLines.Add(payline);
                 outcome.TotalWin += win;
             }
-            if (Id == 9 || Id == 11) outcome.Own["overlay"] = JArray.FromObject(wildOverlay);
+            if (Id == 9 || Id == 11 || Id == 17 && freeSpin || wilds != null) outcome.Own["overlay"] = JArray.FromObject(wildOverlay);
+            // RedWall's overlay's lines, those crossing a locked wild; the client counts the wilds' multiplied win up from the lines' own (normal_win).
+            if (wilds != null) outcome.Own["overlay_paylines"] = overlayLines;
             if (Id == 18)
             {
                 // Its overlay's rows count from the bottom, the hidden row below the rows first (FortuneLanternFestivalReels.PlaySymbols); 0: no lantern wild.
                 var overlay = new int[RowCount + 1, ReelCount];
                 for (int cell = 0; cell < lanterns.Length; cell++) overlay[RowCount - cell / ReelCount, cell % ReelCount] = lanterns[cell / ReelCount, cell % ReelCount];
                 outcome.Own["overlay"] = JArray.FromObject(overlay);
-                if (plainWin != outcome.TotalWin) { outcome.Own["normal_win"] = plainWin; outcome.Own["multi_win"] = outcome.TotalWin; }
+                if (normalWin != outcome.TotalWin) outcome.Own["multi_win"] = outcome.TotalWin;
             }
+            if (normalWin != outcome.TotalWin) outcome.Own["normal_win"] = normalWin;
             // DragonBall's scatters held in its free spins give no more free spins.
             for (int reel = 0; reel < ReelCount; reel++)
                 for (int row = 0; row < RowCount; row++)
                     if (shown(reel, row) == Scatter && wildField[reel] != 1 && !(Id == 7 && freeSpin && reel % 4 == 0)) outcome.ScatterCount++;
             // A debug spin for free spins answers as three scatters would (BeautifulGoddess's as the scatters it asks for).
             outcome.ScatterCount = Math.Max(debugScatters, outcome.ScatterCount);
-            if (outcome.ScatterCount >= 3) outcome.NewFreeSpins = FreeSpinsWon;
+            // GoldenTree's and GoldenFrog's by the scatters: 8, 15 or 25 (GoldenTreeFreespinManager.FreeCount, GoldenFrogFreeSpinManager.GetFreespinsEnter).
+            if (outcome.ScatterCount >= 3) outcome.NewFreeSpins = Id == 15 || Id == 20 ? new[] { 8, 15, 25 }[Math.Min(outcome.ScatterCount, 5) - 3] : FreeSpinsWon;
             // FortuneIngots' free spins add one free spin a scatter (FortuneIngotsSlotManager.OnFreeScatterIncreaseAniEnter).
             if (Id == 1 && freeSpin && outcome.NewFreeSpins > 0) outcome.NewFreeSpins = outcome.ScatterCount;
             if (Id == 7 && debug == 8 && held == null)
@@ -347,13 +387,6 @@ namespace GameServer
                     outcome.Own["bonus_win"] = outcome.PaidBeside;
                 }
             }
-            // RedWall's free spins answer the lines its wild overlays win and the overlay's change of each cell ([row, reel],
-            // RedWallSlotManager.OnSpinRequestCallback): none.
-            if (Id == 2 && freeSpin)
-            {
-                outcome.Own["overlay_paylines"] = new JArray();
-                outcome.Own["overlay"] = JArray.FromObject(new int[RowCount, ReelCount]);
-            }
             switch (Id)
             {
                 case 5:
@@ -372,7 +405,7 @@ namespace GameServer
                     if (Id == 7 && debug == 9) outcome.Own["jackpot_count"] = 4;
                     int jackpotSymbols = debug + (Id == 1 ? 3 : 2);
                     if (jackpotSymbols < 5 || jackpotSymbols > 9) break;
-                    PayJackpot(outcome, jackpotSymbols, Convert.ToInt64(SinglePot(bet) * Math.Round((double)MultiPotRatio[jackpotSymbols - 5], 4)) + bet * MultiPotMin[jackpotSymbols - 5]);
+                    PayJackpot(outcome, jackpotSymbols, MultiPot(bet, jackpotSymbols - 5));
                     break;
                 case 2:
                     // RedWall's debug "Jackpot" (bit 1): its one jackpot as it shows it, the pot's share at this bet
@@ -421,6 +454,8 @@ namespace GameServer
                     }
                     // Its debug "Jackpot" (4): the jackpot it shows, the pot's share at this bet (GoldenDragonSlotManager.UpdateOnProgressive), paid beside the lines.
                     if (debug == 4) PayJackpot(outcome, 1, SinglePot(bet));
+                    // Each free spin tells the wild multiplier its wilds pay by (GoldenDragonSlotManager.OnSpinRequestCallback), shown on them as 101 to 104.
+                    if (wildMultiplier > 1) outcome.Own["wild_multiplier"] = wildMultiplier;
                     // Free spins won spin its bonus slot (GoldenDragonBonusSlot), whose first reel stops on the free
                     // spins (5 to 8) and second on the wild multiplier (2 to 5, GoldenDragonSymbols.WildMulty): the first two reels' stops, modulo 4.
                     if (outcome.NewFreeSpins == 0) break;
@@ -439,7 +474,8 @@ namespace GameServer
                 case 18:
                     // GoldenTree's debug Mini to Grand (1 to 4 in bits 4 to 7): that pot (0 to 3); GreatFortuneFirecracker's Grand, Maxi,
                     // Major, Minor, Mini and FortuneLanternFestival's Mega, Maxi, Major, Minor, Mini (1 to 5): that pot (4 to 0). It is won
-                    // in the pick mode, its picks in order (map) giving it a third time on the sixth pick, no other pot more than twice.
+                    // in the pick mode, its picks in order (map) giving it a third time on the sixth pick, no other pot more than twice,
+                    // and pays as its meter shows it (GoldenTreeSlotManager.UpdateOnProgressive, GreatFortuneFirecrackerSlotManager.GetPot).
                     int pots = Id == 15 ? 4 : 5;
                     int pot = Id == 15 ? ((debug >> 4) & 0xF) - 1 : 5 - ((debug >> 4) & 0xF);
                     // GoldenTree's "Extra" (2 in the lowest four bits) fills the tree at once and plays the pick mode as its extra pick mode
@@ -449,7 +485,8 @@ namespace GameServer
                     // Their trigger's "Jackpot" (3 in bits 8 to 11) with no pot asked: the pot of the symbol under the trigger (the middle cell), its index mod 5.
                     if ((pot < 0 || pot >= pots) && ((debug >> 8) & 0xF) == 3) pot = SymbolAt(ReelCount / 2, outcome.ReelStop[ReelCount / 2], RowCount / 2) % pots;
                     if (pot < 0 || pot >= pots) break;
-                    long potWin = bet * 10 * (pot + 1);
+                    long potWin = MultiPot(bet, pot);
+                    Pot = 0;
                     outcome.Own[extra ? "extra_pick_mode" : "pick_mode"] = new JObject { ["type"] = pot, ["coin"] = potWin, ["map"] = JArray.FromObject(new[] { (pot + 1) % pots, pot, (pot + 2) % pots, pot, (pot + 1) % pots, pot }) };
                     outcome.Own["jackpot_count"] = 1;
                     outcome.Own["jackpot_win"] = potWin;
@@ -471,10 +508,10 @@ namespace GameServer
                     outcome.Own["multi_win"] = outcome.TotalWin;
                     break;
                 case 20:
-                    // GoldenFrog's debug Mini to Mega (2 to 6 in the lowest four bits): that jackpot (0 to 4) on line 0, marked on its cells.
+                    // GoldenFrog's debug Mini to Mega (2 to 6 in the lowest four bits): that jackpot (0 to 4) on line 0, marked on its cells, as its meter shows it.
                     int jackpot = (debug & 0xF) - 2;
                     if (jackpot < 0 || jackpot > 4) break;
-                    long jackpotWin = bet * 10 * (jackpot + 1);
+                    long jackpotWin = MultiPot(bet, jackpot);
                     outcome.Own["JackpotWinList"] = new JArray { new JObject { ["lineId"] = 0, ["type"] = jackpot, ["win"] = jackpotWin } };
                     var mark = new int[RowCount, ReelCount];
                     for (int reel = 0; reel < ReelCount; reel++) mark[Lines[0][reel], reel] = 1;
@@ -491,9 +528,16 @@ namespace GameServer
             return (long)(Pot * 0.49 * bet / (BetTable.Last() * (lines > 0 ? lines : Lines.Length)));
         }
 
-        /// <summary>A jackpot of count symbols won, paid beside the lines, in the total win.</summary>
-        static void PayJackpot(SpinOutcome outcome, int count, long win)
+        /// <summary>The pot of a machine with several jackpots as its meter of that index shows it at this bet (UserInfoManager.GetMultiPot).</summary>
+        long MultiPot(long bet, int index)
         {
+            return Convert.ToInt64(SinglePot(bet) * Math.Round((double)MultiPotRatio[index], 4)) + bet * MultiPotMin[index];
+        }
+
+        /// <summary>A jackpot of count symbols won, paid beside the lines, in the total win; the pot won starts again from nothing.</summary>
+        void PayJackpot(SpinOutcome outcome, int count, long win)
+        {
+            Pot = 0;
             outcome.Own["jackpot_count"] = count;
             outcome.Own["jackpot_win"] = win;
             outcome.TotalWin += win;
@@ -619,6 +663,7 @@ namespace GameServer
         {
             if (!ready || !outcome.ReelStop.Any(head => GangxiJackpotMarbles.Contains(head))) return (bool)outcome.Own["jackpot_ready"];
             long jackpot = SinglePot(bet, 81);
+            Pot = 0;
             outcome.Own["jackpot_count"] = 1;
             outcome.Own["jackpot_win"] = jackpot;
             outcome.PaidBeside = jackpot;
@@ -633,7 +678,7 @@ namespace GameServer
         /// is worth 10 x its reel's number (1 to 5) line bets (Normal_ratio); three or more on a row (the first such) start it: they
         /// close up toward the row's longest run (the one nearest the middle, then the left; FortunePhoenixOverlayManager.SetGap), locked
         /// and linked, and give as many respins; the debug panel's Grand, Major, Minor and Mini (1 to 4 in bits 4 to 7) make the first
-        /// of them that jackpot (types 4 to 1), worth bet x 10 x its type. Free spins won outside free spins offer instead the pick's
+        /// of them that jackpot (types 4 to 1), worth the pot its meter shows (type 1 the first, Mini). Free spins won outside free spins offer instead the pick's
         /// respin (SelectBonus): PickRespins respins from three linked respin symbols in the middle of the middle row. Each respin locks
         /// the respin symbols it lands; those side by side or one above the other with a linked one are linked too. The last respin,
         /// or one linking all fifteen cells (which doubles every ratio), pays each linked symbol its ratio x the line bet and its
@@ -677,7 +722,7 @@ namespace GameServer
                         respin.Ratio[line, cell] = ratio[line, at[symbol]];
                         if (symbol > 0 || jackpot < 1 || jackpot > 4) continue;
                         respin.JackpotType[line, cell] = types[line, at[symbol]] = 5 - jackpot;
-                        respin.JackpotWin[line, cell] = bet * 10 * (5 - jackpot);
+                        respin.JackpotWin[line, cell] = MultiPot(bet, 4 - jackpot);
                     }
                     outcome.Own["Normal_JackpotType"] = JArray.FromObject(types);
                     respin.Left = at.Length;
@@ -733,6 +778,7 @@ namespace GameServer
             for (int row = 0; row < RowCount; row++)
                 for (int reel = 0; reel < ReelCount; reel++)
                     if (respin.Linked[row, reel] > 0) respinWin += respin.Ratio[row, reel] * respin.LineBet + respin.JackpotWin[row, reel];
+            if (respin.JackpotWin.Cast<long>().Any(win => win > 0)) Pot = 0;
             outcome.Own["RespinWin"] = respinWin;
             outcome.TotalWin = respinWin;
             return null;

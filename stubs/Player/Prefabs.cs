@@ -92,6 +92,13 @@ namespace Player
                 SetField(row.GetComponent<Item_Chat>(), "_txtMessage", row.transform.Find("Message").GetComponent<UnityEngine.UI.Text>());
                 go.transform.Find("Dialog/ChatArea/Scroll View").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>().item = row.GetComponent<Item_Chat>();
             });
+            // RedWall's wild of its free spins' wild layer: its looks (lock, lives, unlock x2, x3, x5...), the plain one shown (RWWildSymbol).
+            StandIn.RegisterPrefab("wildsymbol", go =>
+            {
+                var wild = go.AddComponent<RWWildSymbol>();
+                foreach (var look in typeof(RWWildSymbol).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+                    if (look.FieldType == typeof(GameObject)) { var part = new GameObject(look.Name); part.transform.SetParent(go.transform, false); part.SetActive(look.Name == "wildSymbolNormal"); look.SetValue(wild, part); }
+            });
             // ---- job 16
             // The number buttons' check marks start hidden.
             StandIn.RegisterPrefab("UIPopup_Lottery", go =>

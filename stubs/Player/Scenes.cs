@@ -211,10 +211,11 @@ namespace Player
             [6] = slot =>
             {
                 var machine = slot.GetComponent<BaseSlotMachine>();
-                // Its scatter is symbol 200 (GoldenDragonSlotManager.OnReelDown), whose multipliers x5, x10 and x20 show on it (GoldenDragonSymbols.PrizeScatterMulty).
+                // Its scatter is symbol 200 (GoldenDragonSlotManager.OnReelDown), whose multipliers x5, x10 and x20 show on it (GoldenDragonSymbols.PrizeScatterMulty),
+                // and its wild 100, shown in free spins as 101 to 104 with its multiplier x2 to x5 (GoldenDragonSymbols.WildMulty).
                 var symbol = (GoldenDragonSymbols)machine.symbolObject;
-                symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 200, normalSymbol = Make("Symbol200", symbol.gameObject, false),
-                    notableSymbol = Make("Notable200", symbol.gameObject, false), prizeSymbol = Make("Prize200", symbol.gameObject, false), unuseSymbol = Make("Unuse200", symbol.gameObject, false) }).ToArray();
+                symbol.symbolInfo = symbol.symbolInfo.Concat(new[] { 200, 100, 101, 102, 103, 104 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index, normalSymbol = Make("Symbol" + index, symbol.gameObject, false),
+                    notableSymbol = Make("Notable" + index, symbol.gameObject, false), prizeSymbol = Make("Prize" + index, symbol.gameObject, false), unuseSymbol = Make("Unuse" + index, symbol.gameObject, false) })).ToArray();
                 symbol.ScatterMultiplier = new[] { 5, 10, 20 }.Select(multiplier => Make("ScatterMultiplierX" + multiplier, symbol.gameObject, false)).ToArray();
                 // The scatter multiplier's count from the lines' win up to the total shows 2 s (GoldenDragonSlotManager.HitEventMultiplier).
                 Set(slot.GetComponent<GoldenDragonSlotManager>(), "m_ScatterAllWinTimer", 2f);
@@ -285,8 +286,14 @@ namespace Player
                 Set(jackpots, "jackpotWinObj", Children(jackpots.gameObject, "JackpotWin", 5));
                 Set(jackpots, "jacktpotWinText", Add<TMPro.TextMeshPro>(Make("JackpotWinText", jackpots.gameObject, false)));
             },
-            // RedWall: the wild layer's fifteen cells, empty until a wild is made on one.
-            [2] = slot => slot.GetComponentInChildren<RWWildLayerManager>(true).wildSymbols = new RWWildSymbol[RowCount * ReelCount],
+            // RedWall: the wild layer's fifteen cells, empty until a wild is made on one, and its wild, symbol 100.
+            [2] = slot =>
+            {
+                slot.GetComponentInChildren<RWWildLayerManager>(true).wildSymbols = new RWWildSymbol[RowCount * ReelCount];
+                var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
+                symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 100, normalSymbol = Make("Symbol100", symbol.gameObject, false),
+                    notableSymbol = Make("Notable100", symbol.gameObject, false), prizeSymbol = Make("Prize100", symbol.gameObject, false), unuseSymbol = Make("Unuse100", symbol.gameObject, false) }).ToArray();
+            },
             // GreatFortunePond: the multiplier reel beside the reels, of the machine's symbols and curves.
             [10] = slot =>
             {
@@ -363,8 +370,16 @@ namespace Player
                     Set(betText, "m_Max", 5);
                     return betText;
                 }).ToArray());
-                // The symbol's number art, one for each number it can show (0 to 5).
+                // Its chip grid: a column of each group's three symbols (FortuneCashPopupManager.InitPopupSymbols), made from the machine's symbol
+                // with its parts (its background, win effect and number's parent).
                 var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
+                Set(popup.GetComponent<FortuneCashPopupManager>(), "m_Col", 5f);
+                Set(popup.GetComponent<FortuneCashPopupManager>(), "m_Row", 3f);
+                Set(popup.GetComponent<FortuneCashPopupManager>(), "m_SymbolObject", symbol);
+                Set(symbol, "ReelBG", Make("ReelBG", symbol.gameObject, false));
+                Set(symbol, "PrizeEffect", Make("PrizeEffect", symbol.gameObject, false));
+                Set(symbol, "SymbolnumberAnimParent", Add<FortuneCashDeactivator>(Make("SymbolnumberAnimParent", symbol.gameObject, false)));
+                // The symbol's number art, one for each number it can show (0 to 5).
                 Set(symbol, "Numbers", Enumerable.Range(0, 6).Select(number => new FortuneCashSymbol.NumberInfo
                 {
                     symbolIndex = number,
@@ -529,6 +544,10 @@ namespace Player
             // GreatFortuneFirecracker: the five jackpot counters, and the free spins' bet box effect of each level (0 to 3).
             [17] = slot =>
             {
+                // Its free spins' overlay wilds x2, x3 and x5, symbols 102, 103 and 105 (GreatFortuneFirecrackerSymbol.ActiveMulti).
+                var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
+                symbol.symbolInfo = symbol.symbolInfo.Concat(new[] { 102, 103, 105 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index, normalSymbol = Make("Symbol" + index, symbol.gameObject, false),
+                    notableSymbol = Make("Notable" + index, symbol.gameObject, false), prizeSymbol = Make("Prize" + index, symbol.gameObject, false), unuseSymbol = Make("Unuse" + index, symbol.gameObject, false) })).ToArray();
                 Set(slot.GetComponent<GreatFortuneFirecrackerSlotManager>(), "JackpotTexts", Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray());
                 var freeSpins = slot.GetComponentInChildren<GreatFortuneFirecrackerFreeSpinManager>(true);
                 Set(freeSpins, "m_BetBoxEffect", Children(freeSpins.gameObject, "BetBoxEffect", 4));

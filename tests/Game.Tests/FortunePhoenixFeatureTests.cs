@@ -85,7 +85,7 @@ public class FortunePhoenixFeatureTests : IDisposable
 
     /// <summary>
     /// The debug panel's "Respin3" with "Grand": the first respin symbol shows as the Grand's (201 + 4), its jackpot popup shows
-    /// the server's win, and the last respin pays it with the linked symbols.
+    /// the server's win (the last of its four pots as the meters show it at the bet), and the last respin pays it with the linked symbols.
     /// </summary>
     [Fact]
     public void FortunePhoenixRespinPaysItsGrandJackpot()
@@ -96,6 +96,7 @@ public class FortunePhoenixFeatureTests : IDisposable
         var popup = Field<FortunePhoenixJackpotPopupManager>(FortunePhoenixOverlayManager.instance, "PopupManager");
         long jackpot = Manager.SpinResult.Respin_JackpotWin[1, 0];
         Assert.Equal(4, Manager.SpinResult.Respin_JackpotType[1, 0]);
+        Assert.Equal(UserInfoManager.instance.GetMultiPot(SlotBet.instance.TotalBet, Manager.SpinResult.Progressive - SlotBet.instance.TotalBet / 100)[3], jackpot);
         Until(() => popup.gameObject.activeSelf && popup.JackpotResult.text == jackpot.ToString("#,0"), 6000);
         Until(() => Ready, 6000);
         PlayRespins();

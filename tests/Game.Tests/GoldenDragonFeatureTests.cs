@@ -17,7 +17,7 @@ public class GoldenDragonFeatureTests : IDisposable
 
     /// <summary>
     /// "X5" (1): free spins won open the bonus slot, whose intro's animation event starts its two reels; they stop on the
-    /// server's free spins and wild multiplier, the free spins are played out and the result shows their wins.
+    /// server's free spins and wild multiplier, the free spins are played out, each telling that multiplier, and the result shows their wins.
     /// </summary>
     [Fact]
     public void BonusSlotStopsOnTheFreeSpinsAndWildMultiplierThenPlaysThem()
@@ -37,6 +37,7 @@ public class GoldenDragonFeatureTests : IDisposable
         Until(() => { answers.Add(BaseSlotManager.instance.SpinResult); return BaseSlotManager.instance.SpinResult.FreeSpin == 0 && !BaseSlotManager.instance.IsFreeSpinMode && Ready; });
         answers.Remove(trigger);
         Assert.Equal(trigger.FreeSpin + answers.Sum(answer => answer.NewFreeSpin), answers.Count);
+        Assert.All(answers, answer => Assert.Equal(trigger.wild_multiplier, ((Slot6.SpinResponse)answer).wild_multiplier));
         var resultScore = Singleton<GoldenDragonBonusSlot>.a.transform.Find("ResultScore").GetComponent<TMPro.TextMeshPro>();
         Until(() => resultScore.text == answers.Sum(answer => answer.TotalWin).ToString("#,##0"));
         Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);

@@ -87,14 +87,15 @@ public class MachineTests : IDisposable
     [Fact]
     public void FortuneCashSpinsWithItsSymbolNumbers()
     {
-        var answer = EnterAndSpin(server, 8, 0);
+        var answer = EnterAndSpin(server, 8, 1);
         Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
         Assert.Equal(Util.ToNumber(answer.Coin), Profile.instance.TextCoin.text);
         var machine = (FortuneCashSlotMachine)BaseSlotMachine.instance;
-        int symbolBet = ((FortuneCashSlotManager)BaseSlotManager.instance).SymbolBet[0];
-        Assert.True(symbolBet > 0);
+        int[] symbolBet = ((FortuneCashSlotManager)BaseSlotManager.instance).SymbolBet;
+        Assert.True(symbolBet[0] > 0);
+        // Each shown symbol's number is its chip group's column's bet (FortuneCashSymbol: index / 10).
         Assert.All(machine.reels.SelectMany(reel => reel.symbols.Skip(1).Take(3)),
-            symbol => Assert.Equal(symbolBet, machine.SymbolRatio[symbol.GetCurrentIndex()][symbolBet]));
+            symbol => Assert.Equal(symbolBet[symbol.GetCurrentIndex() / 10], machine.SymbolRatio[symbol.GetCurrentIndex()][symbolBet[symbol.GetCurrentIndex() / 10]]));
     }
 
     [Fact]

@@ -17,10 +17,11 @@ public class MoreFeatureTests : IDisposable
     [Fact]
     public void RedWallPaysItsJackpot()
     {
+        long pot = server.Slots.Single(slot => slot.Id == 2).Pot;
         var answer = EnterAndSpin(server, 2, 3, 2, () => Field<GameObject>(JackpotManager.instance, "jackpotUI").activeSelf);
-        // The pot it was shown at: the answer's, less this spin's share of the bet.
-        long shown = UserInfoManager.instance.GetSinglePot(SlotBet.instance.TotalBet, answer.Progressive - SlotBet.instance.TotalBet / 100);
-        Assert.Equal((1, shown), (answer.JackpotCount, answer.JackpotWin));
+        // The pot it was shown at, the machine's on entering; won, the pot starts again from this spin's share of the bet.
+        long shown = UserInfoManager.instance.GetSinglePot(SlotBet.instance.TotalBet, pot);
+        Assert.Equal((1, shown, SlotBet.instance.TotalBet / 100), (answer.JackpotCount, answer.JackpotWin, answer.Progressive));
         Assert.Equal(answer.JackpotWin.ToString("#,0"), Field<TMPro.TextMeshProUGUI>(JackpotManager.instance, "jackpotUIText").text);
         Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
         Assert.Equal(Util.ToNumber(answer.Coin), Profile.instance.TextCoin.text);
@@ -28,7 +29,7 @@ public class MoreFeatureTests : IDisposable
 
     /// <summary>
     /// FortuneCash's bet by symbol column: the popup's bet of the first column, stepped up twice, shows 3 credits; the total
-    /// bet is the bet times all columns' credits, the shown symbols of that column (1 to 9) show their number at 3, and the spin costs that total.
+    /// bet is the bet times all columns' credits, the shown symbols of that column's chip group (1 to 9) show their number at 3, and the spin costs that total.
     /// </summary>
     [Fact]
     public void FortuneCashBetsBySymbolColumn()
@@ -48,7 +49,7 @@ public class MoreFeatureTests : IDisposable
         var answer = BaseSlotManager.instance.SpinResult;
         Assert.Equal(coinBefore - total + answer.TotalWin, answer.Coin);
         Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
-        Assert.All(BaseSlotMachine.instance.reels.SelectMany(reel => reel.symbols.Skip(1).Take(3)).Where(symbol => symbol.GetCurrentIndex() != 0),
+        Assert.All(BaseSlotMachine.instance.reels.SelectMany(reel => reel.symbols.Skip(1).Take(3)).Where(symbol => symbol.GetCurrentIndex() / 10 == 0),
             symbol => Assert.Equal("Number3(Clone)", Field<GameObject>(symbol, "m_MyCurrentNumber").name));
         Assert.Empty(StandIn.Exceptions);
     }
