@@ -325,8 +325,6 @@ namespace GameServer
             {
                 case OperationCode.GetSlotList:
                     return Ok(code, MessageCode.SLOT_LIST, Json(Slots.Select(s => new SlotInfo(s.Id, s.Name, s.Uuid, 1, 0.97f, 1.05f))));
-                case OperationCode.GetBundleInfoList:
-                    return Ok(code, MessageCode.ASSETBUNDLE_INFO_LIST, "[]");
                 case OperationCode.GetLobbyStatus:
                     inLobby.Add(client);
                     return Ok(code, MessageCode.LOBBY_STATUS, LobbyStatus(user).ToString(Formatting.None));
@@ -438,10 +436,6 @@ namespace GameServer
                         user.WelcomeCoin = 0;
                         return Ok(code, MessageCode.LAST_BUY_THE_COIN, paid);
                     }
-                case OperationCode.FIRST_BUY_POPUP:
-                    return null;
-                case OperationCode.GET_SEASON_OFFER_INFO:
-                    return null;
                 case OperationCode.UpdateFirstBuyViewCount:
                 case OperationCode.SubscribeSubscription:
                     return Ok(code);
@@ -468,8 +462,6 @@ namespace GameServer
                     }
 
                 // Bankrupt offers.
-                case OperationCode.GetBankruptOffer:
-                    return Ok(code, MessageCode.BANKRUPT_OFFER, "[]");
                 case OperationCode.GetFreeBankruptOffer:
                     if (user.Coin >= Slots[0].BetTable[0]) return null;
                     user.Coin += FreeBankruptCoin;
@@ -511,8 +503,6 @@ namespace GameServer
                 // Lottery.
                 case OperationCode.Lottery:
                     return BetLottery(user, request);
-                case OperationCode.GetWinLotteryInfo:
-                    return Ok(code);
                 case OperationCode.CollectLottery:
                     return CollectLottery(user, request);
 
@@ -534,12 +524,6 @@ namespace GameServer
                     return Mail(user, request, mail => { user.Mails.Remove(mail); return Ok(code); });
 
                 // Questions and answers.
-                case OperationCode.CreateUserQuestion:
-                    return Ok(code);
-                case OperationCode.GetUserQuestionWithAnswer:
-                    return Ok(code, MessageCode.USER_QUESTION_ANSWER, "[]");
-                case OperationCode.CollectQuestionRewardCoin:
-                    return Ok(code);
                 case OperationCode.CREATE_QNA:
                     {
                         var asked = JObject.Parse(request.String(MessageCode.CREATE_QNA));
@@ -565,8 +549,6 @@ namespace GameServer
                 case OperationCode.DELETE_QNA:
                     user.Questions.RemoveAll(q => q.Id == request.Int(MessageCode.TOPIC_ID));
                     return Ok(code);
-                case OperationCode.READ_QNA_ANSWER_MESSAGE:
-                    return Ok(code);
 
                 // Coupons: one coupon event runs, each user claims its coupon once; it lasts its days from the claim.
                 case OperationCode.GET_EVENT_COUPON:
@@ -585,11 +567,6 @@ namespace GameServer
                     return Ok(code);
                 case OperationCode.DID_RATE_US:
                     user.RatedUs = true;
-                    return Ok(code);
-                case OperationCode.CreateClub:
-                case OperationCode.JoinClub:
-                case OperationCode.ExitClub:
-                case OperationCode.DeleteClub:
                     return Ok(code);
             }
             return null;

@@ -571,7 +571,7 @@ namespace GameServer
         /// (trigger_bitmap, [row, reel] with rows from the bottom, LionDancingSlotManager.OnSpinRequestCallback), which fires
         /// to the red light and lights it one level up (LDRedLight.AddLight), charging it by one (charge_level). The trigger that
         /// charges it to ChargeToPick wins the pick mode (LDPickModeManager): the pot of the symbol under the trigger (its index
-        /// mod 5: Mini to Mega, types 1 to 5), bet x 10 x its type, paid beside the total win as the client shows it
+        /// mod 5: Mini to Mega, types 1 to 5), as its meter shows it (MultiPot), paid beside the total win as the client shows it
         /// (LionDancingSlotManager.ApplyFinalWin); its picks in order (map) give it a third time on the sixth pick, no other
         /// pot more than twice. A pick mode empties the charge. Gives the charge after this spin.
         /// </summary>
@@ -585,8 +585,9 @@ namespace GameServer
                 if (++charge >= ChargeToPick)
                 {
                     int pot = SymbolAt(ReelCount / 2, outcome.ReelStop[ReelCount / 2], RowCount / 2) % 5 + 1;
-                    outcome.Own["pick_mode"] = new JObject { ["type"] = pot, ["coin"] = bet * 10 * pot, ["map"] = JArray.FromObject(new[] { pot % 5 + 1, pot, (pot + 1) % 5 + 1, pot, pot % 5 + 1, pot }) };
-                    outcome.PaidBeside = bet * 10 * pot;
+                    outcome.PaidBeside = MultiPot(bet, pot - 1);
+                    Pot = 0;
+                    outcome.Own["pick_mode"] = new JObject { ["type"] = pot, ["coin"] = outcome.PaidBeside, ["map"] = JArray.FromObject(new[] { pot % 5 + 1, pot, (pot + 1) % 5 + 1, pot, pot % 5 + 1, pot }) };
                     charge = 0;
                 }
             }
