@@ -281,8 +281,7 @@ public class MetaJobsTests : IDisposable
         Assert.Single(Object.FindObjectsOfType<Item_Inbox>());
 
         // Collecting it again is refused and pays nothing.
-        bool collected = false;
-        UIManager.instance.OpenPopup<UIPopup_InboxCollect>(mail, (Action)(() => collected = true));
+        UIManager.instance.OpenPopup<UIPopup_InboxCollect>(mail, (Action)(() => { }));
         Popup<UIPopup_InboxCollect>().OnClick_BtnCollect();
         Until(() => Popup<UIPopup_OneBtn>() != null);
         Assert.Equal(coin + mail.Data, user.Coin);
