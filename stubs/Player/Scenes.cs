@@ -163,25 +163,23 @@ namespace Player
                 // The free spins' scatter animation of each scatter row, green then red.
                 Set(slot.GetComponentInChildren<PandaFreeSpinManager>(true), "freeSpinMainAni", Children(slot.GetComponentInChildren<PandaFreeSpinManager>(true).gameObject, "FreeSpinMainAni", 8));
                 // The free spins' win board, hidden until it shows 8 s of their exit (PandaSlotManager.StartFreeEnd).
-                Set(slot.GetComponentInChildren<PandaFreeSpinManager>(true), "freeSpinWinBoard", Enumerable.Range(0, 2).Select(board => Make("FreeSpinWinBoard" + board, slot.GetComponentInChildren<PandaFreeSpinManager>(true).gameObject, false)).ToArray());
+                Set(slot.GetComponentInChildren<PandaFreeSpinManager>(true), "freeSpinWinBoard", Children(slot.GetComponentInChildren<PandaFreeSpinManager>(true).gameObject, "FreeSpinWinBoard", 2, false));
                 slot.GetComponent<PandaSlotManager>().PandaFreeExitTime = 8f;
                 // The free spins' backgrounds: the base one, green, red.
                 Set(slot.GetComponent<PandaSlotManager>(), "freeSpinBG", Children(slot, "FreeSpinBG", 3));
                 // Its scatter is symbol 200 (PandaReel), the symbol's eleventh (PandaSymbols.HideScatter).
                 var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
-                symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 200, normalSymbol = Make("Symbol200", symbol.gameObject, false),
-                    notableSymbol = Make("Notable200", symbol.gameObject, false), prizeSymbol = Make("Prize200", symbol.gameObject, false), unuseSymbol = Make("Unuse200", symbol.gameObject, false) }).ToArray();
+                AddArt(symbol, 200);
                 // The bamboo pieces an extra reel's rows turn to, green 21 to 24 and red 31 to 34 (PandaSlotMachine.ExpandExtra), its bonus
                 // symbol 11, and the pieces an expanded wild's rows turn to, 111 to 114 (PandaSlotMachine.ExpandWild).
-                symbol.symbolInfo = symbol.symbolInfo.Concat(new[] { 21, 22, 23, 24, 31, 32, 33, 34, 11, 111, 112, 113, 114 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index, normalSymbol = Make("Symbol" + index, symbol.gameObject, false),
-                    notableSymbol = Make("Notable" + index, symbol.gameObject, false), prizeSymbol = Make("Prize" + index, symbol.gameObject, false), unuseSymbol = Make("Unuse" + index, symbol.gameObject, false) })).ToArray();
+                AddArt(symbol, 21, 22, 23, 24, 31, 32, 33, 34, 11, 111, 112, 113, 114);
                 // The big bamboo of 3 to 5 extra reels, red then green (PandaSymbols.BigBamboo).
-                ((PandaSymbols)symbol).BigBambooAni = Enumerable.Range(0, 6).Select(i => Make("BigBambooAni" + i, symbol.gameObject, false)).ToArray();
+                ((PandaSymbols)symbol).BigBambooAni = Children(symbol.gameObject, "BigBambooAni", 6, false);
                 // The expanded wild's animation, and a bonus reel's animations and no-prize looks from each row its bonus symbol stands on, red then green (PandaSymbols.Bonus).
                 ((PandaSymbols)symbol).WildExpAni = new[] { Make("WildExpAni", symbol.gameObject, false) };
-                ((PandaSymbols)symbol).BonusAni = Enumerable.Range(0, 8).Select(i => Make("BonusAni" + i, symbol.gameObject, false)).ToArray();
-                ((PandaSymbols)symbol).RBonusNonPrize = Enumerable.Range(0, 4).Select(i => Make("RBonusNonPrize" + i, symbol.gameObject, false)).ToArray();
-                ((PandaSymbols)symbol).GBonusNonPrize = Enumerable.Range(0, 4).Select(i => Make("GBonusNonPrize" + i, symbol.gameObject, false)).ToArray();
+                ((PandaSymbols)symbol).BonusAni = Children(symbol.gameObject, "BonusAni", 8, false);
+                ((PandaSymbols)symbol).RBonusNonPrize = Children(symbol.gameObject, "RBonusNonPrize", 4, false);
+                ((PandaSymbols)symbol).GBonusNonPrize = Children(symbol.gameObject, "GBonusNonPrize", 4, false);
             },
             // FortuneIngots: the five jackpot counters, and the free spins' intro, playing, three increase and three end panels and texts.
             [1] = slot =>
@@ -214,8 +212,7 @@ namespace Player
                 // Its scatter is symbol 200 (GoldenDragonSlotManager.OnReelDown), whose multipliers x5, x10 and x20 show on it (GoldenDragonSymbols.PrizeScatterMulty),
                 // and its wild 100, shown in free spins as 101 to 104 with its multiplier x2 to x5 (GoldenDragonSymbols.WildMulty).
                 var symbol = (GoldenDragonSymbols)machine.symbolObject;
-                symbol.symbolInfo = symbol.symbolInfo.Concat(new[] { 200, 100, 101, 102, 103, 104 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index, normalSymbol = Make("Symbol" + index, symbol.gameObject, false),
-                    notableSymbol = Make("Notable" + index, symbol.gameObject, false), prizeSymbol = Make("Prize" + index, symbol.gameObject, false), unuseSymbol = Make("Unuse" + index, symbol.gameObject, false) })).ToArray();
+                AddArt(symbol, 200, 100, 101, 102, 103, 104);
                 symbol.ScatterMultiplier = new[] { 5, 10, 20 }.Select(multiplier => Make("ScatterMultiplierX" + multiplier, symbol.gameObject, false)).ToArray();
                 // The scatter multiplier's count from the lines' win up to the total shows 2 s (GoldenDragonSlotManager.HitEventMultiplier).
                 Set(slot.GetComponent<GoldenDragonSlotManager>(), "m_ScatterAllWinTimer", 2f);
@@ -278,8 +275,7 @@ namespace Player
                     RespinHit = Make("RespinHit" + index, symbol.gameObject, false),
                 }).ToArray();
                 // Its scatter's locked look in the free spins, symbol 256 (DragonBallSymbols.ScatterLock).
-                symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 256, normalSymbol = Make("Symbol256", symbol.gameObject, false),
-                    notableSymbol = Make("Notable256", symbol.gameObject, false), prizeSymbol = Make("Prize256", symbol.gameObject, false), unuseSymbol = Make("Unuse256", symbol.gameObject, false) }).ToArray();
+                AddArt(symbol, 256);
                 // The jackpot popups of five to nine symbols, their win panels and the win's text.
                 var jackpots = slot.GetComponentInChildren<DBJackpotManager>(true);
                 foreach (int count in Enumerable.Range(5, 5)) Set(jackpots, "jackpot" + count, Make("Jackpot" + count, jackpots.gameObject, false));
@@ -291,8 +287,7 @@ namespace Player
             {
                 slot.GetComponentInChildren<RWWildLayerManager>(true).wildSymbols = new RWWildSymbol[RowCount * ReelCount];
                 var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
-                symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 100, normalSymbol = Make("Symbol100", symbol.gameObject, false),
-                    notableSymbol = Make("Notable100", symbol.gameObject, false), prizeSymbol = Make("Prize100", symbol.gameObject, false), unuseSymbol = Make("Unuse100", symbol.gameObject, false) }).ToArray();
+                AddArt(symbol, 100);
             },
             // GreatFortunePond: the multiplier reel beside the reels, of the machine's symbols and curves.
             [10] = slot =>
@@ -302,9 +297,7 @@ namespace Player
                 multi.colsNum = machine.colsNum;
                 multi.symbolObject = machine.symbolObject;
                 // Its multipliers, symbols 300 to 303 (GreatFortunePondMultiSlot.initSymbolIndexesMultiReel).
-                multi.symbolObject.symbolInfo = multi.symbolObject.symbolInfo.Concat(Enumerable.Range(300, 4).Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index,
-                    normalSymbol = Make("Symbol" + index, multi.symbolObject.gameObject, false), notableSymbol = Make("Notable" + index, multi.symbolObject.gameObject, false),
-                    prizeSymbol = Make("Prize" + index, multi.symbolObject.gameObject, false), unuseSymbol = Make("Unuse" + index, multi.symbolObject.gameObject, false) })).ToArray();
+                AddArt(multi.symbolObject, Enumerable.Range(300, 4).ToArray());
                 multi.startCurve = machine.startCurve;
                 multi.endCurve = machine.endCurve;
                 multi.loopSpeed = machine.loopSpeed;
@@ -321,8 +314,7 @@ namespace Player
                 Set(freeSpins, "WildReelEffects", Children(freeSpins.gameObject, "WildReelEffect", ReelCount - 2));
                 // Its symbols 11 to 14 of its start layout, its trigger 15 and the wilds 100 and 101 its reels show (GoldenTreeSlotMachine, GoldenTreeReel).
                 var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
-                symbol.symbolInfo = symbol.symbolInfo.Concat(new[] { 11, 12, 13, 14, 15, 100, 101 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index, normalSymbol = Make("Symbol" + index, symbol.gameObject, false),
-                    notableSymbol = Make("Notable" + index, symbol.gameObject, false), prizeSymbol = Make("Prize" + index, symbol.gameObject, false), unuseSymbol = Make("Unuse" + index, symbol.gameObject, false) })).ToArray();
+                AddArt(symbol, 11, 12, 13, 14, 15, 100, 101);
                 // The free spins' popups, each closing on its animator, with its start button (clicked on its collider).
                 var popups = Children(freeSpins.gameObject, "BonusPopup", ReelCount - 2);
                 foreach (var popup in popups) { Add<Animator>(popup); Add<GoldenTreeBounusStartButton>(Make("StartButton", popup)); }
@@ -331,18 +323,18 @@ namespace Player
                 var tree = Add<GoldenTreeTree>(Make("GoldenTreeTree", slot));
                 Set(slot.GetComponentInChildren<GoldenTreeJackpotManager>(true), "m_TreeObject", tree);
                 foreach (var (parts, count) in new[] { ("TreeCoins", 9), ("LightEffects", 5), ("CoinsInPot", 2), ("FrontGlow", 10), ("BackGlow", 10), ("Sparkles", 2), ("Energies", 2) })
-                    Set(tree, parts, Enumerable.Range(0, count).Select(part => Make(parts + part, tree.gameObject, false)).ToArray());
+                    Set(tree, parts, Children(tree.gameObject, parts, count, false));
                 // The pick mode's twelve coins, the marker row of each of the four pots (three marks each), and each pot's winner banner and popup.
                 var jackpots = slot.GetComponentInChildren<GoldenTreeJackpotManager>(true);
                 Set(jackpots, "Coins", Children(jackpots.gameObject, "Coin", 12).Select(Add<GoldenTreeCoins>).ToArray());
                 Set(jackpots, "Markers", Children(jackpots.gameObject, "Marker", 4).Select(marker =>
                 {
                     var markers = Add<GoldenTreeMarkers>(marker);
-                    Set(markers, "m_MyMarkers", Enumerable.Range(0, 3).Select(mark => Make("Mark" + mark, marker, false)).ToArray());
+                    Set(markers, "m_MyMarkers", Children(marker, "Mark", 3, false));
                     return markers;
                 }).ToArray());
-                Set(jackpots, "Winners", Enumerable.Range(0, 4).Select(winner => Make("Winner" + winner, jackpots.gameObject, false)).ToArray());
-                Set(jackpots, "m_JackpotPopups", Enumerable.Range(0, 4).Select(popup => Make("JackpotPopup" + popup, jackpots.gameObject, false)).ToArray());
+                Set(jackpots, "Winners", Children(jackpots.gameObject, "Winner", 4, false));
+                Set(jackpots, "m_JackpotPopups", Children(jackpots.gameObject, "JackpotPopup", 4, false));
             },
             // CutieCat and FortuneCash: the popups draw on their own canvas.
             // CutieCat's popups: the free spins' opening and its three choices (each closing on its animator), and the result's in and out.
@@ -354,8 +346,7 @@ namespace Player
                 Set(popups.GetComponent<CutieCatPopupManager>(), "m_OutPopup", Children(popups, "OutPopup", 2));
                 // Its wild, symbol 100, and the wild's x2 overlay, normal and big (CutieCatSymbol.multiInfo).
                 var symbol = (CutieCatSymbol)slot.GetComponent<BaseSlotMachine>().symbolObject;
-                symbol.symbolInfo = symbol.symbolInfo.Append(new BaseSymbol.SymbolInfo { symbolIndex = 100, normalSymbol = Make("Symbol100", symbol.gameObject, false),
-                    notableSymbol = Make("Notable100", symbol.gameObject, false), prizeSymbol = Make("Prize100", symbol.gameObject, false), unuseSymbol = Make("Unuse100", symbol.gameObject, false) }).ToArray();
+                AddArt(symbol, 100);
                 symbol.multiInfo = new[] { new CutieCatSymbol.MultipleInfo { MultiIndex = 2, normalPrize = Make("Multi2", symbol.gameObject, false), BigPrize = Make("BigMulti2", symbol.gameObject, false) } };
             },
             [8] = slot =>
@@ -435,9 +426,7 @@ namespace Player
                 Set(wilds, "WildAnim", new Animator[ReelCount]);
                 // The respin symbol 201 and its Mini to Grand forms, 202 to 205 (FortunePhoenixSymbols.SetOnTrigger).
                 var phoenix = slot.GetComponent<FortunePhoenixSlotMachine>();
-                phoenix.symbolObject.symbolInfo = phoenix.symbolObject.symbolInfo.Concat(Enumerable.Range(201, 5).Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index,
-                    normalSymbol = Make("Symbol" + index, phoenix.symbolObject.gameObject, false), notableSymbol = Make("Notable" + index, phoenix.symbolObject.gameObject, false),
-                    prizeSymbol = Make("Prize" + index, phoenix.symbolObject.gameObject, false), unuseSymbol = Make("Unuse" + index, phoenix.symbolObject.gameObject, false) })).ToArray();
+                AddArt(phoenix.symbolObject, Enumerable.Range(201, 5).ToArray());
                 // The symbol's art, sprites under their parent: its InitSymbol turns on the symbol's own children (FortunePhoenixSymbols).
                 var sprites = Make("Sprites", phoenix.symbolObject.gameObject);
                 foreach (var info in phoenix.symbolObject.symbolInfo)
@@ -464,9 +453,7 @@ namespace Player
             {
                 var machine = slot.GetComponent<BaseSlotMachine>();
                 machine.colsNum = 4 + 2 * HiddenRows;
-                machine.symbolObject.symbolInfo = machine.symbolObject.symbolInfo.Concat(new[] { 100, 102, 201 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index,
-                    normalSymbol = Make("Symbol" + index, machine.symbolObject.gameObject, false), notableSymbol = Make("Notable" + index, machine.symbolObject.gameObject, false),
-                    prizeSymbol = Make("Prize" + index, machine.symbolObject.gameObject, false), unuseSymbol = Make("Unuse" + index, machine.symbolObject.gameObject, false) })).ToArray();
+                AddArt(machine.symbolObject, 100, 102, 201);
                 // Its notable symbols' animators, whose loop restarts as scatters land (BeautifulGoddessSymbol.ResetNotable).
                 foreach (var info in machine.symbolObject.symbolInfo) Add<Animator>(info.notableSymbol);
                 Set(slot.GetComponentInChildren<BeautifulGoddessFreeSpinManager>(true), "m_Numbers", Enumerable.Range(2, 24).Select(count => Resources.Load<Sprite>("Plus" + count)).ToArray());
@@ -494,7 +481,7 @@ namespace Player
             [20] = slot =>
             {
                 var jackpots = slot.GetComponentInChildren<GoldenFrogJackpotManager>(true);
-                Set(jackpots, "JackpotWinnerObj", Enumerable.Range(0, 5).Select(winner => Make("JackpotWinner" + winner, jackpots.gameObject, false)).ToArray());
+                Set(jackpots, "JackpotWinnerObj", Children(jackpots.gameObject, "JackpotWinner", 5, false));
                 jackpots.JackpotWaiter = Enumerable.Repeat(2f, 5).ToArray();
                 // Its five jackpot counters (GoldenFrogSlotManager.UpdateOnProgressive).
                 slot.GetComponent<GoldenFrogSlotManager>().JackpotText = Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray();
@@ -513,7 +500,7 @@ namespace Player
                 Set(jackpots, "Markers", Children(jackpots.gameObject, "Marker", 5).Select(marker =>
                 {
                     var markers = Add<FortuneLanternFestivalMarkers>(marker);
-                    Set(markers, "m_MyMarkers", Enumerable.Range(0, 3).Select(mark => Make("Mark" + mark, marker, false)).ToArray());
+                    Set(markers, "m_MyMarkers", Children(marker, "Mark", 3, false));
                     return markers;
                 }).ToArray());
                 Set(jackpots, "Picks", Children(jackpots.gameObject, "Pick", 12).Select(pick =>
@@ -522,7 +509,7 @@ namespace Player
                     picks.m_JackpotCakes = new FortuneLanternFestivalJackpotPicks.PickCakes[5];
                     return picks;
                 }).ToArray());
-                Set(jackpots, "m_Winners", Enumerable.Range(0, 3).Select(winner => Make("Winner" + winner, jackpots.gameObject, false)).ToArray());
+                Set(jackpots, "m_Winners", Children(jackpots.gameObject, "Winner", 3, false));
                 // Its free spins' lantern wilds: a lock lantern flies up from below to each cell of the overlay (four rows from the bottom, the
                 // hidden one first), which then holds its wild, made from the template when first locked.
                 var lanterns = slot.GetComponentInChildren<FortuneLanternFestivalLanternManager>(true);
@@ -546,14 +533,13 @@ namespace Player
             {
                 // Its free spins' overlay wilds x2, x3 and x5, symbols 102, 103 and 105 (GreatFortuneFirecrackerSymbol.ActiveMulti).
                 var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
-                symbol.symbolInfo = symbol.symbolInfo.Concat(new[] { 102, 103, 105 }.Select(index => new BaseSymbol.SymbolInfo { symbolIndex = index, normalSymbol = Make("Symbol" + index, symbol.gameObject, false),
-                    notableSymbol = Make("Notable" + index, symbol.gameObject, false), prizeSymbol = Make("Prize" + index, symbol.gameObject, false), unuseSymbol = Make("Unuse" + index, symbol.gameObject, false) })).ToArray();
+                AddArt(symbol, 102, 103, 105);
                 Set(slot.GetComponent<GreatFortuneFirecrackerSlotManager>(), "JackpotTexts", Children(slot, "JackpotText", 5).Select(Add<TMPro.TextMeshPro>).ToArray());
                 var freeSpins = slot.GetComponentInChildren<GreatFortuneFirecrackerFreeSpinManager>(true);
                 Set(freeSpins, "m_BetBoxEffect", Children(freeSpins.gameObject, "BetBoxEffect", 4));
                 // Its scatter's pick: the two envelopes (ids 0 and 1, each with its animator), the next step's button, and the
                 // normal and free spins' backgrounds.
-                var envelopes = Enumerable.Range(0, 2).Select(id => Make("HongBao" + id, freeSpins.gameObject, false)).ToArray();
+                var envelopes = Children(freeSpins.gameObject, "HongBao", 2, false);
                 Set(freeSpins, "m_HongBao", envelopes);
                 Set(freeSpins, "m_HongBaoS", envelopes.Select((envelope, id) => { var hongbao = Add<GreatFortuneFirecrackerHongbao>(envelope); Set(hongbao, "HongbaoID", id); return hongbao; }).ToArray());
                 Set(freeSpins, "m_HongBaoAnim", envelopes.Select(Add<Animator>).ToArray());
@@ -580,11 +566,11 @@ namespace Player
                 Set(jackpots, "Markers", Children(jackpots.gameObject, "Marker", 5).Select(marker =>
                 {
                     var markers = Add<GreatFortuneFirecrackerMarker>(marker);
-                    Set(markers, "m_MyMarkers", Enumerable.Range(0, 3).Select(mark => Make("Mark" + mark, marker, false)).ToArray());
+                    Set(markers, "m_MyMarkers", Children(marker, "Mark", 3, false));
                     return markers;
                 }).ToArray());
-                Set(jackpots, "JackpotResultPopupBG", Enumerable.Range(0, 5).Select(popup => Make("JackpotResultPopupBG" + popup, jackpots.gameObject, false)).ToArray());
-                Set(jackpots, "Winners", Enumerable.Range(0, 5).Select(winner => Make("Winner" + winner, jackpots.gameObject, false)).ToArray());
+                Set(jackpots, "JackpotResultPopupBG", Children(jackpots.gameObject, "JackpotResultPopupBG", 5, false));
+                Set(jackpots, "Winners", Children(jackpots.gameObject, "Winner", 5, false));
             },
             // MonkeyKing: the bonus choice opens on a bonus, with its three buttons and their normal and dimmed faces.
             [3] = slot =>
@@ -605,14 +591,14 @@ namespace Player
                 Add<Animator>(choice.gameObject);
                 var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
                 // The expanded wild's animation from each row its wild stands on (MonkeyKingSymbols.ExPWild).
-                ((MonkeyKingSymbols)symbol).WildExpAni = Enumerable.Range(0, RowCount).Select(row => Make("WildExpAni" + row, symbol.gameObject, false)).ToArray();
+                ((MonkeyKingSymbols)symbol).WildExpAni = Children(symbol.gameObject, "WildExpAni", RowCount, false);
                 // Its five peach trees, one a reel, each with its four stages' idle and growing looks (MonkeyKingPeachs).
                 var peaches = slot.GetComponentInChildren<MonkeyKingPeachManager>(true);
                 peaches.Peachs = Children(peaches.gameObject, "Peach", ReelCount).Select(peach =>
                 {
                     var tree = Add<MonkeyKingPeachs>(peach);
-                    Set(tree, "Idle", Enumerable.Range(0, 4).Select(stage => Make("Idle" + stage, peach, false)).ToArray());
-                    Set(tree, "Grow", Enumerable.Range(0, 4).Select(stage => Make("Grow" + stage, peach, false)).ToArray());
+                    Set(tree, "Idle", Children(peach, "Idle", 4, false));
+                    Set(tree, "Grow", Children(peach, "Grow", 4, false));
                     return tree;
                 }).ToArray();
             },
@@ -632,14 +618,14 @@ namespace Player
                 // The jackpot frame the pick mode slides away and back, and the jackpot effect of each pot (Mini to Mega).
                 Add<LDJackpotFrame>(Make("s04_Reelframe_02", slot));
                 var jackpots = slot.GetComponentInChildren<LDJackpotManager>(true);
-                Set(jackpots, "jackpotWinObj", Enumerable.Range(0, 5).Select(pot => Make("JackpotWin" + pot, jackpots.gameObject, false)).ToArray());
+                Set(jackpots, "jackpotWinObj", Children(jackpots.gameObject, "JackpotWin", 5, false));
                 // The pick mode's stage: its five red lights and fifteen tiles, made at its Awake from its two red light
                 // templates (each closing on its animator) and the tile template, a tile in each of its fifteen places.
                 var stage = slot.GetComponentInChildren<LDRedLightStage>(true);
                 Set(stage, "RedLightGen", new GameObject[5]);
                 Set(stage, "RLDPick", new LDRedLightPick[15]);
                 Set(stage, "redLightsPrefab", Enumerable.Range(0, 2).Select(light => Add<Animator>(Make("RedLight" + light, stage.gameObject, false)).gameObject).ToArray());
-                Set(stage, "redLightPick", Enumerable.Range(0, 15).Select(place => Make("Pick" + place, stage.gameObject, false)).ToArray());
+                Set(stage, "redLightPick", Children(stage.gameObject, "Pick", 15, false));
                 // The tile's faces: closed, lit, and each pot's opened and won.
                 var tile = Add<LDRedLightPick>(Make("RedLightPick", stage.gameObject, false));
                 foreach (var face in new[] { "pickNormal", "pickNormalOn", "pickMiniNrm", "pickMiniPrz", "pickMinorNrm", "pickMinorPrz", "pickMajorNrm", "pickMajorPrz", "pickMaxiNrm", "pickMaxiPrz", "pickMegaNrm", "pickMegaPrz" })
@@ -685,14 +671,7 @@ namespace Player
             // The scatter is symbol 200 (as the server numbers it, BaseReel.isScatterSymbol), the symbol's tenth; FortuneCash and SweetieGangxi
             // have none, Panda and GoldenDragon add it as their eleventh.
             bool scatter = !new[] { 5, 6, 8, 12 }.Contains(id);
-            machine.symbolObject.symbolInfo = Enumerable.Range(0, SymbolCount).Select(i => scatter && i == SymbolCount - 1 ? 200 : i).Select(i => new BaseSymbol.SymbolInfo
-            {
-                symbolIndex = i,
-                normalSymbol = Make("Symbol" + i, symbol, false),
-                notableSymbol = Make("Notable" + i, symbol, false),
-                prizeSymbol = Make("Prize" + i, symbol, false),
-                unuseSymbol = Make("Unuse" + i, symbol, false),
-            }).ToArray();
+            machine.symbolObject.symbolInfo = Enumerable.Range(0, SymbolCount).Select(i => scatter && i == SymbolCount - 1 ? 200 : i).Select(i => Art(symbol, i)).ToArray();
             foreach (var name in parts.Length > 1 ? parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
                 Add(Make(name, slot), name);
 
@@ -749,9 +728,22 @@ namespace Player
             return go;
         }
 
-        static GameObject[] Children(GameObject parent, string name, int count)
+        /// <summary>The art of a symbol index under the symbol: its normal, notable, prize and unused looks, hidden.</summary>
+        static BaseSymbol.SymbolInfo Art(GameObject symbol, int index)
         {
-            return Enumerable.Range(0, count).Select(i => Make(name + i, parent)).ToArray();
+            return new BaseSymbol.SymbolInfo { symbolIndex = index, normalSymbol = Make("Symbol" + index, symbol, false), notableSymbol = Make("Notable" + index, symbol, false),
+                prizeSymbol = Make("Prize" + index, symbol, false), unuseSymbol = Make("Unuse" + index, symbol, false) };
+        }
+
+        /// <summary>Adds the art of these symbol indexes to the symbol's.</summary>
+        static void AddArt(BaseSymbol symbol, params int[] indexes)
+        {
+            symbol.symbolInfo = symbol.symbolInfo.Concat(indexes.Select(index => Art(symbol.gameObject, index))).ToArray();
+        }
+
+        static GameObject[] Children(GameObject parent, string name, int count, bool active = true)
+        {
+            return Enumerable.Range(0, count).Select(i => Make(name + i, parent, active)).ToArray();
         }
 
         static T Add<T>(GameObject go) where T : Component { return (T)Add(go, typeof(T)); }

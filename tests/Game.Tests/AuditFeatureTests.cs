@@ -43,8 +43,7 @@ public class AuditFeatureTests : IDisposable
     [Fact]
     public void GreatFortunePondPlaysItsFreeSpins()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(10);
         var trigger = SpinWith(1);
         Until(() => new[] { 0, 2, 4 }.All(reel => BaseSlotMachine.instance.reels[reel].symbols[2].symbolInfo.Single(info => info.symbolIndex == 200).prizeSymbol.activeSelf));
@@ -234,8 +233,7 @@ public class AuditFeatureTests : IDisposable
     [Fact]
     public void RedWallScattersLightAsTheyLand()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(2);
         SpinWith(1);
         Func<int, GameObject> notable = reel => BaseSlotMachine.instance.reels[reel].symbols[2].symbolInfo.Single(info => info.symbolIndex == 200).notableSymbol;

@@ -45,8 +45,7 @@ public class FeatureTests : IDisposable
     [Fact]
     public void DragonBallPlaysItsFreeSpins()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(7);
         var (trigger, won) = PlayFreeSpins();
         Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
@@ -56,8 +55,7 @@ public class FeatureTests : IDisposable
     [Fact]
     public void DragonBallFreeSpinsStopOnTheLockedScatters()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(7);
         SpinWith(1);
         Until(() => BaseSlotManager.instance.SpinResult.PlayedFreeSpin == 1);
@@ -76,8 +74,7 @@ public class FeatureTests : IDisposable
     [Fact]
     public void CutieCatPlaysTheFreeSpinsChosenInItsPopup()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(9);
         var (trigger, won) = PlayFreeSpins(() =>
         {
@@ -96,8 +93,7 @@ public class FeatureTests : IDisposable
     [Fact]
     public void FortuneIngotsPaysTheJackpotOfItsSymbolsCount()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(1);
         long shown = UserInfoManager.instance.GetMultiPot(SlotBet.instance.TotalBet, server.Slots[0].Pot)[2];
         long coinBefore = UserInfoManager.Point.Coin;
@@ -120,8 +116,7 @@ public class FeatureTests : IDisposable
     [Fact]
     public void DragonBallPaysTheJackpotOfItsSymbolsCount()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(7);
         long shown = UserInfoManager.instance.GetMultiPot(SlotBet.instance.TotalBet, server.Slots[6].Pot)[3];
         long coinBefore = UserInfoManager.Point.Coin;
@@ -144,8 +139,7 @@ public class FeatureTests : IDisposable
     [Fact]
     public void DragonBallRespinsKeepingTheHeldReels()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(7);
         var won = SpinWith(8);
         Assert.Equal(1, won.Respin);
@@ -167,8 +161,7 @@ public class FeatureTests : IDisposable
     [Fact]
     public void MonkeyKingPlaysTheFreeSpinsOfItsBonusChoice()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(3);
         var (trigger, won) = PlayFreeSpins(() =>
         {
@@ -184,8 +177,7 @@ public class FeatureTests : IDisposable
     [Fact]
     public void LionDancingPlaysItsFreeSpins()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(4);
         var (trigger, won) = PlayFreeSpins();
         Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());

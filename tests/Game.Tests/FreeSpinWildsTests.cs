@@ -45,8 +45,7 @@ public class FreeSpinWildsTests : IDisposable
     /// <summary>Starts the program, consents, enters machine id from the lobby at its first bet, and spins with the debug panel's spin type.</summary>
     void EnterAndSpin(int id, int spinType)
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(id);
         BaseSlotManager.instance.SetSpinType(spinType);
         SpinButton.instance.OnPointerClick(null);
@@ -115,8 +114,7 @@ public class FreeSpinWildsTests : IDisposable
     [Fact]
     public void MonkeyKingShowsItsLinesWinWithoutTheJackpot()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(3);
         BaseSlotManager.instance.SetDebug_StopIndexs(StopsOf(3, 0));
         BaseSlotManager.instance.SetSpinType(4);

@@ -22,8 +22,7 @@ public class GoldenDragonFeatureTests : IDisposable
     [Fact]
     public void BonusSlotStopsOnTheFreeSpinsAndWildMultiplierThenPlaysThem()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(6);
         var trigger = SpinWith<Slot6.SpinResponse>(1);
         Assert.InRange(trigger.FreeSpin, 5, 8);
@@ -51,8 +50,7 @@ public class GoldenDragonFeatureTests : IDisposable
     [Fact]
     public void ScattersLandedRaiseTheDragonBalls()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(6);
         SpinWith<Slot6.SpinResponse>(2);
         var balls = Singleton<GoldenDragonBalls>.a.MyBalls;
@@ -69,8 +67,7 @@ public class GoldenDragonFeatureTests : IDisposable
     [Fact]
     public void ScatterMultiplierMultipliesTheLinesWin()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(6);
         int[] stops = Enumerable.Range(0, Machine.ReelCount).Select(reel => reel < 3
             ? Enumerable.Range(0, Machine.Strips[reel].Length).First(stop => Enumerable.Range(0, Machine.RowCount).All(row => (Machine.SymbolAt(reel, stop, row) == 0) == (row == 1)))
@@ -93,8 +90,7 @@ public class GoldenDragonFeatureTests : IDisposable
     [Fact]
     public void JackpotIsPaidAsShown()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(6);
         string shown = UserInfoManager.instance.GetSinglePot(SlotBet.instance.TotalBet, Machine.Pot).ToString("#,0");
         Until(() => GameObject.Find("Slot6/JackpotText").GetComponent<TMPro.TextMeshPro>().text == shown);

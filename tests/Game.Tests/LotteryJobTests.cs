@@ -17,8 +17,7 @@ public class LotteryJobTests : IDisposable
     [Fact]
     public void ATicketBoughtIsShownOnTheReceiptDrawnBackInTheLobbyAndItsPrizeCollected()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         StandIn.Step(30);
         UIManager.instance.ClearPopupAll();
         var user = server.Users.Single(u => u.Online);

@@ -35,8 +35,7 @@ public class MachineTests2 : IDisposable
     [Fact]
     public void BeautifulGoddessScattersLandingRestartTheirNotableLoop()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(11);
         SpinWith(3);
         var notable = BaseSlotMachine.instance.reels[0].symbols.Select(symbol => symbol.symbolInfo.Single(info => info.symbolIndex == 200).notableSymbol);

@@ -45,9 +45,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void ShopShowsTheProductsAndABuyIsAnsweredUnpaid()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         long coin = user.Coin;
         GameManager.instance.ShowBuyDialog();
         Until(() => Popup<UIPopup_Buy>() != null);
@@ -72,9 +70,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void ShopBonusIsCollectedOnce()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         long coin = user.Coin;
         GameManager.instance.ShowBuyDialog();
         Until(() => Popup<UIPopup_Buy>() != null && UserInfoManager.instance.shopBonus != null);
@@ -91,9 +87,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void SaleButtonOpensTheSaleOfferWhoseBuyIsAnsweredUnpaid()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         long coin = user.Coin;
         Profile.instance.OnSaleButton();
         Until(() => Popup<UIPopup_Special>() != null);
@@ -113,9 +107,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void PiggyBankShowsItsSavingsBreaksForFreeAndItsOfferIsAnsweredUnpaid()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         long coin = user.Coin;
         GameManager.instance.ShowPiggybank();
         Until(() => Popup<UIPopup_Piggybank>() != null);
@@ -155,9 +147,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void BankruptOfferGrantsCoinsOnlyToABankruptPlayer()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         long coin = user.Coin;
         GameManager.instance.ShowBankrupt();
         Until(() => Popup<UIPopup_Bankrupt>() != null);
@@ -181,9 +171,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void BankruptFreeSpinsAreRefusedToAPlayerWithCoins()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         EnterSlot(5);
         long coin = user.Coin;
         GameManager.instance.ShowBankrupt();
@@ -200,9 +188,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void BankruptFreeSpinsPlayOutInASlotAndTheirWinningsAreShown()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         // Panda, entered from its lobby thumbnail (which first downloads its bundle).
         LobbyLogic.instance.Thumbnails.Single(thumbnail => thumbnail.GetInfo.Id == 5).ImageButton.onClick.Invoke();
         Until(() => AssetBundleManager.instance.IsCachedAsset("slot005", 0) && !LobbyLogic.instance.Thumbnails.Single(t => t.GetInfo.Id == 5).Download.activeSelf);
@@ -261,9 +247,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void InboxListsTheMailsAndAMailIsCollectedOnce()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         long coin = user.Coin;
         // Opening the inbox asks for the mail list and shows it, a row a mail; the coin mail's row opens its collect.
         UIManager.instance.OpenPopup<UIPopup_Inbox>();
@@ -291,8 +275,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void InboxShowsATextMailBesideTheCoinMail()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         UIManager.instance.OpenPopup<UIPopup_Inbox>();
         Until(() => Object.FindObjectsOfType<Item_Inbox>().Length == 2);
         var row = Object.FindObjectsOfType<Item_Inbox>().Single(item => item.GetComponentsInChildren<Text>().Single().text != "Welcome!");
@@ -307,9 +290,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void ProfilePictureAndNameAreEditedAndAnUnreadableAgeKeepsTheOldOne()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         GameManager.instance.OnProfileClicked();
         Until(() => Popup<UIPopup_Profile>() != null);
         Run(10);
@@ -338,9 +319,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void FriendsAreListedAddedAcceptedAndRemoved()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         var lobby = Object.FindObjectOfType<LobbyLogic>();
         // No friends yet: the friends tab shows no one, and the friend text instead.
         lobby.OnViewFriend();
@@ -397,8 +376,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void ALikeHoldsForTheHourWhenTheProfileReopens()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         var mei = server.Users.Single(u => u.Nickname == "Mei");
         mei.Online = true;
         const string like = "UIManager/UIPopup_Profile/Dialog/FriendOption/MyFriend (Not Invite Me)/LikeButton";
@@ -415,9 +393,7 @@ public class MetaJobsTests : IDisposable
     [Fact]
     public void ASeatedPlayerAsksToBeFriendsAndRemoveDropsARequestSent()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         EnterSlot(1);
         // The room's last player has asked: his profile offers Accept.
         var lin = server.Users.Single(u => u.Nickname == "Lin");

@@ -43,8 +43,7 @@ public class MonkeyKingFeatureTests : IDisposable
     [Fact]
     public void MonkeyKingExtraDirectLandsTheScattersAndOpensTheBonusChoice()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(3);
         var answer = SpinWith<Slot3.SpinResponse>(1);
         Assert.Equal((int)MKGameMode.EXTRA_BONUS_MODE.DIRECT, answer.extra_type);
@@ -62,8 +61,7 @@ public class MonkeyKingFeatureTests : IDisposable
     [Fact]
     public void MonkeyKingExtraReturnSpinsReelFourBackOntoTheScatter()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(3);
         var answer = SpinWith<Slot3.SpinResponse>(2);
         Assert.Equal((int)MKGameMode.EXTRA_BONUS_MODE.RETURN, answer.extra_type);
@@ -82,8 +80,7 @@ public class MonkeyKingFeatureTests : IDisposable
     [Fact]
     public void MonkeyKingPaysTheJackpotItShows()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(3);
         string shown = UserInfoManager.instance.GetSinglePot(SlotBet.instance.TotalBet, Machine.Pot).ToString("#,0");
         Until(() => GameObject.Find("Slot3/jackpotText").GetComponent<TMPro.TextMeshPro>().text == shown);

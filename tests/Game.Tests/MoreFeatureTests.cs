@@ -34,8 +34,7 @@ public class MoreFeatureTests : IDisposable
     [Fact]
     public void FortuneCashBetsBySymbolColumn()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(8);
         var column = GameObject.Find("Slot8/FortuneCashPopupManager/BetText0").GetComponent<FortuneCashBetText>();
         column.ChangeNumber(1);
@@ -57,8 +56,7 @@ public class MoreFeatureTests : IDisposable
     /// <summary>Enters FortuneIngots, spins its "Scatter" (1) and sets freeSpinType for the free spins, which then play on their own.</summary>
     FortuneIngotsFreeSpinManager EnterFortuneIngotsFreeSpins(int freeSpinType)
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(1);
         BaseSlotManager.instance.SetSpinType(1);
         SpinButton.instance.OnPointerClick(null);

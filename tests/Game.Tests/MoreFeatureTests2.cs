@@ -22,8 +22,7 @@ public class MoreFeatureTests2 : IDisposable
     [Fact]
     public void DragonBallFourJackpotSymbolsWinNoJackpot()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(7);
         long coinBefore = UserInfoManager.Point.Coin;
         BaseSlotManager.instance.SetSpinType(9);
@@ -46,8 +45,7 @@ public class MoreFeatureTests2 : IDisposable
     [Fact]
     public void FortunePhoenixBankruptSpinLeavesNoCoins()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(16);
         // Stops showing no scatter and no respin symbol: no feature besides the bankrupt.
         var machine = server.Slots.Single(slot => slot.Id == 16);

@@ -31,9 +31,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void DragonOrbOpensAndAnEmptyOrbIsNotBroken()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         long coin = user.Coin;
         var orb = UIManager.instance.OpenPopup<UIPopup_DragonOrb>();
         Frames();
@@ -49,8 +47,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void CouponEventsCouponIsClaimedOnceThenCarriedAtSignInAndUsedInTheShop()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         var coupon = UIManager.instance.OpenPopup<UIPopup_Coupon>(true);
         Frames();
         Assert.Equal("Coupon Apply", Field<Text>(coupon, "_txtUseCoupon").text);
@@ -78,9 +75,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void FaqListAndDetailAndAQuestionAskedIsInTheHistory()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         // Opening the FAQ asks for its list and shows it.
         var faq = UIManager.instance.OpenPopup<UIPopup_FAQ>();
         Frames();
@@ -139,9 +134,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void FacebookConnectLinksTheAccountOrOffersTheOneThatHoldsIt()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         var social = UnityEngine.Object.FindObjectOfType<Social>();
         social.OnFacebook(); // nobody signed in to Facebook: nothing happens
         Frames();
@@ -182,9 +175,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void FacebookEventLinkPaysItsCoins()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         long coin = user.Coin;
         Config.a.DeepLinkTest = GameServer.GameServer.FacebookEventLink;
         try
@@ -204,8 +195,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void ConfirmingTheFacebookAccountsOwnerRestartsSignedInAsIt()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         var other = server.Users.Single(u => u.FacebookId == GameServer.GameServer.OthersFacebookId); // the server's player holding a Facebook account
         other.Level = 7;
         SPFacebook.StandInSignIn(new FB_UserInfo(other.FacebookId));
@@ -224,8 +214,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void SettingsMenuNewsAndGameSettings()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         GameManager.instance.OnSettingButton();
         Frames();
         UIManager.instance.GetPopupInst<UIPopup_LobbyMenu>().OnClick_BtnNews();
@@ -257,9 +246,7 @@ public class MoreJobsTests : IDisposable
     public void NoticeBarAndWelcomeShow()
     {
         // The welcome coins were collected on the first lobby entry, once.
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         long coin = user.Coin;
         Assert.Equal(coin, UserInfoManager.Point.Coin);
         long paid = -1;
@@ -277,9 +264,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void VersionInactivityRateUsAndConnectionLostPopups()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         bool later = false;
         UIManager.instance.OpenPopup<UIPopup_UpdateVersion>(new Action(() => later = true));
         Frames();
@@ -354,9 +339,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void SpecialBonusIsCollectedOnceAndTheHighLimitRoomStaysLocked()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         long coin = user.Coin, bonus = UserInfoManager.SpecialBonus.Coin;
         Assert.True(UserInfoManager.SpecialBonus.IsAvailable);
         SpecialBonus.instance.OnSpecialBonusCollect();
@@ -379,9 +362,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void PlayHistoryListsTheQuestionsAsked()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         NetworkManager.instance.CreateQnA(1, "me@example.com", 0, "Where are my coins?", () => { });
         Frames();
         UIManager.instance.OpenPopup<UIPopup_FAQ>().OnClick_BtnHistory();
@@ -398,9 +379,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void TheActionLogReachesTheServer()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         GameManager.instance.OnSettingButton();
         Frames();
         NetworkManager.instance.GetSpecialBonusInfo(_ => { });
@@ -414,9 +393,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void ALoggedTextHoldingAQuoteReachesTheServerWhole()
     {
-        PlayerRun.Start(server);
-        SignIn();
-        var user = server.Users.Single(u => u.Online);
+        var user = StartAndSignIn(server);
         GameManager.instance.OnMessageButton();
         Frames();
         PlayerRun.Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/InputField", "She said \"jackpot\" twice");
@@ -430,8 +407,7 @@ public class MoreJobsTests : IDisposable
     [Fact]
     public void AFaultInTheServerFailsTheRequestAndTheNextOnesGoOn()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         bool linked = false, answered = false;
         NetworkManager.instance.UpdateFacebookUserInfo("not json", _ => linked = true); // the server stand-in fails to read it
         NetworkManager.instance.GetSpecialBonusInfo(_ => answered = true);

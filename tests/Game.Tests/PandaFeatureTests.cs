@@ -23,8 +23,7 @@ public class PandaFeatureTests : IDisposable
     [Fact]
     public void PandaExtraReelsTurnToBambooAndPayInFreeSpins()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(5);
         var before = BaseSlotManager.instance.SpinResult;
         BaseSlotManager.instance.SetSpinType(1);

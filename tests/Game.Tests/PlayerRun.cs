@@ -17,6 +17,14 @@ static class PlayerRun
         SceneManager.LoadScene(0);
     }
 
+    /// <summary>Starts the program and signs in as a new user would (SignIn); returns the user signed in.</summary>
+    public static GameServer.User StartAndSignIn(GameServer.GameServer server)
+    {
+        Start(server);
+        SignIn();
+        return server.Users.Single(user => user.Online);
+    }
+
     /// <summary>Runs frames until the condition holds; a failure names what the game's code threw meanwhile.</summary>
     public static void Until(Func<bool> condition, int maxFrames = 20000)
     {
@@ -115,8 +123,7 @@ static class PlayerRun
     /// </summary>
     public static SlotCommon.SpinResponse EnterAndSpin(GameServer.GameServer server, int id, int symbol = 3, int spinType = 0, Func<bool> shownWhilePaying = null)
     {
-        Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(id);
         long betBefore = SlotBet.instance.TotalBet;
         SlotBet.instance.BtnBetUp.onClick.Invoke();

@@ -52,8 +52,7 @@ public class SlotJobsTests : IDisposable
     [Fact]
     public void DebugPanelsTypedStopsAndSpinTypeGoWithTheNextSpin()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(1);
         var machine = server.Slots.Single(slot => slot.Id == 1);
         int[] typed = { 3, 4, 5, 6, 7 };
@@ -71,8 +70,7 @@ public class SlotJobsTests : IDisposable
     [Fact]
     public void RoomShowsTheOtherPlayersTheirLikesAndCoinChanges()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(1);
         string[] names = { "Mei", "Jun", "Lin" };
         Func<int, string, string> shown = (seat, part) => Shown("GameManager/Player" + seat + "/profile/UICommon_Profile(Clone)/" + part)?.GetComponent<Text>().text;
@@ -95,8 +93,7 @@ public class SlotJobsTests : IDisposable
     [Fact]
     public void BigWinIsShownAndLevelUpPaysItsReward()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(1);
         var me = server.Users.Single(user => user.Id == UserInfoManager.LoginInfo.Id);
         me.Exp = me.ExpToNextLevel - 1;
@@ -118,8 +115,7 @@ public class SlotJobsTests : IDisposable
     [Fact]
     public void ProgressiveJackpotsShowTheServersPotsAndFollowItsEvents()
     {
-        PlayerRun.Start(server);
-        SignIn();
+        StartAndSignIn(server);
         EnterSlot(1);
         var slot = server.Slots.Single(s => s.Id == 1);
         long potBefore = slot.Pot;
