@@ -40,7 +40,7 @@ public class GoldenTreeSymbol : BaseSymbol
         {
             SymbolAnim.Play("Default");
             Trigger.SetActive(value: true);
-            currentIndex = symbolIndex;
+            base.ChangeSymbolIndex(symbolIndex, bAppear);
         }
         else
         {

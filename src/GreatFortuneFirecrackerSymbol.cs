@@ -46,8 +46,8 @@ public class GreatFortuneFirecrackerSymbol : BaseSymbol
     }
 
     /// <summary>
-    /// Index 15 shows the trigger object and skips the base change, so the symbol art stays on its
-    /// default pose under it.
+    /// Index 15 shows the trigger object in place of the art shown, with the symbol animation on its
+    /// default pose.
     /// </summary>
     public override void ChangeSymbolIndex(int symbolIndex, bool bAppear = false)
     {
@@ -55,7 +55,7 @@ public class GreatFortuneFirecrackerSymbol : BaseSymbol
         {
             SymbolAnim.Play("Default");
             Trigger.SetActive(true);
-            currentIndex = symbolIndex;
+            base.ChangeSymbolIndex(symbolIndex, bAppear);
         }
         else
         {

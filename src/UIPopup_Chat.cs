@@ -73,6 +73,7 @@ public class UIPopup_Chat : UIPopup
 			if (!string.IsNullOrEmpty(reference))
 			{
                 CurrentChannel = reference;
+                UpdateChatView();
 			}
 		}
 

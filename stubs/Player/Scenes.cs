@@ -439,7 +439,7 @@ namespace Player
                 phoenix.RespincolsNum = 1 + 2 * HiddenRows;
                 // The respin's overlay symbol (one background a row) and its indicator of 3, 4 or 5 respins.
                 var overlays = slot.GetComponentInChildren<FortunePhoenixOverlayManager>(true);
-                var overlay = Add<FortunePhoenixOverlaySymbols>(Make("OverlaySymbol", overlays.gameObject, false));
+                var overlay = Add<FortunePhoenixOverlaySymbols>(Make("OverlaySymbol", overlays.gameObject));
                 overlay.BGs = Children(overlay.gameObject, "BG", RowCount);
                 Set(overlays, "symbolPrefab", overlay);
                 var indicator = Add<FortunePhoenixIndicator>(Make("FortunePhoenixIndicator", slot));
@@ -588,7 +588,12 @@ namespace Player
                 Set(choice, "BonusButtonSprite", Enumerable.Range(0, 6).Select(i => Resources.Load<Sprite>("BonusButton" + i)).ToArray());
                 // The bonus choice is the popup its free spins open and close.
                 Set(slot.GetComponent<MonkeyKingSlotManager>(), "SelectBonusPopup", choice.gameObject);
-                Add<Animator>(choice.gameObject);
+                // Its animator's open state, played each time the choice opens, starts with the event that turns the buttons back on
+                // (MonkeyKingBonusSelectManager.ResetAnimation).
+                var open = Add<Animator>(choice.gameObject);
+                open.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("MonkeyKingBonusSelect");
+                open.Play("Open");
+                open.GetCurrentAnimatorClipInfo(0)[0].clip.AddEvent(new AnimationEvent { functionName = "ResetAnimation" });
                 var symbol = slot.GetComponent<BaseSlotMachine>().symbolObject;
                 // The expanded wild's animation from each row its wild stands on (MonkeyKingSymbols.ExPWild).
                 ((MonkeyKingSymbols)symbol).WildExpAni = Children(symbol.gameObject, "WildExpAni", RowCount, false);

@@ -161,6 +161,7 @@ namespace UnityEngine
             foreach (var g in Subtree(go, active))
                 foreach (var c in g.components.ToArray())
                 {
+                    if (active && c is Animator animator && animator.enabled) animator.EnterDefaultState();
                     if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
                     if (active)
                     {

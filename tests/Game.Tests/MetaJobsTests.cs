@@ -449,4 +449,34 @@ public class MetaJobsTests : IDisposable
         Assert.Equal(new[] { line.nickname, "hello all" }, row.GetComponentsInChildren<Text>().Select(text => text.text));
         Assert.Empty(StandIn.Exceptions);
     }
+
+    /// <summary>
+    /// A private chat, started as a friend's chat button starts it, opens on its own channel: none of the room's lines, then its own;
+    /// the room's chat opened again shows the room's lines.
+    /// </summary>
+    [Fact]
+    public void APrivateChatShowsOnlyItsOwnChannel()
+    {
+        StartAndSignIn(server);
+        Func<string[]> rows = () => Popup<UIPopup_Chat>().GetComponentsInChildren<Item_Chat>().Select(row => row.GetComponentsInChildren<Text>()[1].text).ToArray();
+        Action<string> say = text =>
+        {
+            Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/InputField", text);
+            Tap("UIManager/UIPopup_Chat/Dialog/ChatArea/TypingArea/Send");
+            Until(() => rows().Contains(text));
+            Tap("UIManager/UIPopup_Chat/Dialog/BtnClose");
+            Until(() => Popup<UIPopup_Chat>() == null);
+        };
+        GameManager.instance.OnMessageButton();
+        Until(() => Popup<UIPopup_Chat>() != null);
+        say("Cats bring luck");
+        META.Chat.ChatManager.instance.StartPrivateChat("FS1");
+        Until(() => Popup<UIPopup_Chat>() != null);
+        Assert.Empty(rows());
+        say("Hi Mei");
+        GameManager.instance.OnMessageButton();
+        Until(() => Popup<UIPopup_Chat>() != null);
+        Assert.Contains("Cats bring luck", rows());
+        Assert.DoesNotContain("Hi Mei", rows());
+    }
 }

@@ -25,12 +25,12 @@ public class MonkeyKingFeatureTests : IDisposable
     /// The bonus choice the extra bonus opens: the 8x choice tapped (not the 5x its timer picks) is sent to the server, whose free spins the machine
     /// then plays; the coins are the spin's answer.
     /// </summary>
-    void PicksTheBonus(Slot3.SpinResponse answer)
+    void PicksTheBonus(Slot3.SpinResponse answer, int button = 0)
     {
         Until(() => GameObject.Find("Slot3/MonkeyKingBonusSelectManager") != null);
-        Tap("Slot3/MonkeyKingBonusSelectManager/BonusButton0");
+        Tap("Slot3/MonkeyKingBonusSelectManager/BonusButton" + button);
         Until(() => BaseSlotManager.instance.IsFreeSpinMode);
-        Assert.Equal(8, ((MonkeyKingSlotManager)BaseSlotManager.instance).UserSelectMultiply);
+        Assert.Equal(new[] { 8, 5, 3 }[button], ((MonkeyKingSlotManager)BaseSlotManager.instance).UserSelectMultiply);
         Assert.Equal(server.Users.Single(user => user.Online).FreeSpins["slot-03"], Singleton<MonkeyKingFreeSpinManager>.instance.GetFreeSpins());
         Assert.Equal(answer.Coin, UserInfoManager.Point.Coin);
         Assert.Empty(StandIn.Exceptions);
@@ -52,6 +52,24 @@ public class MonkeyKingFeatureTests : IDisposable
         Assert.All(Enumerable.Range(0, 5), reel => Assert.True(Shows(reel, answer.ReelStop[reel])));
         Assert.All(new[] { 1, 2, 3 }, reel => Assert.Equal(200, BaseSlotMachine.instance.reels[reel].symbols[2].GetCurrentIndex()));
         PicksTheBonus(answer);
+    }
+
+    /// <summary>
+    /// A second bonus in one session opens the choice with its three buttons on again: the 3x choice tapped gives its free spins and
+    /// peaches, and the round ends paying what the win display shows.
+    /// </summary>
+    [Fact]
+    public void MonkeyKingsSecondBonusChoiceTakesATap()
+    {
+        StartAndSignIn(server);
+        EnterSlot(3);
+        PicksTheBonus(SpinWith<Slot3.SpinResponse>(1));
+        Until(() => !BaseSlotManager.instance.IsFreeSpinMode && Ready);
+        var second = SpinWith<Slot3.SpinResponse>(1);
+        PicksTheBonus(second, 2);
+        Until(() => !BaseSlotManager.instance.IsFreeSpinMode && Ready);
+        Assert.Equal((UserInfoManager.Point.Coin - second.Coin).ToString("#,0"), WinCoin.instance.CoinText.text);
+        Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }
 
     /// <summary>

@@ -33,8 +33,11 @@ public class PlayerTests : IDisposable
     public void Job2_ASlotIsEnteredWithItsMachineAndLeftForTheLobby()
     {
         SignIn();
-        // A tap on the slot's thumbnail downloads its bundle first.
-        Download(5);
+        // A tap on the slot's thumbnail downloads its bundle first, from the server's local folder: in the same frames however busy the machine is.
+        var thumbnail = LobbyLogic.instance.Thumbnails.Single(t => t.GetInfo.Id == 5);
+        thumbnail.ImageButton.onClick.Invoke();
+        StandIn.Step(8);
+        Assert.True(AssetBundleManager.instance.IsCachedAsset("slot005", 0) && !thumbnail.Download.activeSelf);
 
         GameManager.instance.EnterSlotScene(5);
         Until(() => GameManager.instance.CurrentState == GameManager.GameState.SLOT);

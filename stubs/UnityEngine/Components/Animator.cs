@@ -2,7 +2,8 @@
 // the state last played, its parameters and speed. No controller is shipped, so a controller holds a blank
 // clip (length 0) for each state played on it, as the missing asset would have held one. A state played sends
 // its clip's animation events, each at its time, to the object's components while the state still plays; a
-// trigger plays the state of its name when the controller holds one (the missing controller's transition).
+// trigger plays the state of its name when the controller holds one (the missing controller's transition). Its
+// object made active, the animator plays its controller's first state, the default one.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -38,6 +39,12 @@ namespace UnityEngine
             int play = ++played;
             foreach (var animationEvent in runtimeAnimatorController.ClipFor(stateName).eventList)
                 Runtime.Delay(animationEvent.time, () => { if (play == played && isActiveAndEnabled) gameObject.SendMessage(animationEvent.functionName); });
+        }
+
+        internal void EnterDefaultState()
+        {
+            var clips = runtimeAnimatorController?.animationClips;
+            if (clips != null && clips.Length > 0) Play(clips[0].name);
         }
 
         /// <summary>The parameters set so far, a trigger as true (stand-in record).</summary>

@@ -1,8 +1,9 @@
 // Stand-in for UnityEngine.Networking.UnityWebRequest and its handlers (DownloadHandlerBuffer,
 // DownloadHandlerTexture, DownloadHandlerAssetBundle, UploadHandlerRaw, UnityWebRequestTexture) and for
 // UnityEngine.WWW.UnEscapeURL. Requests really go out, through HttpClient on a background task; file:// URLs
-// read local files. The request is done on the frame that the frame loop finds the task ended. Runs contact
-// no fixed address: a URL whose host is an IP address other than this machine's fails as unreachable.
+// read the local file at once, so that they end on the next frame however busy the machine is. The request is
+// done on the frame that the frame loop finds the task ended. Runs contact no fixed address: a URL whose host
+// is an IP address other than this machine's fails as unreachable.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,7 +47,7 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             if (timeout > 0) cancel.CancelAfter(TimeSpan.FromSeconds(timeout));
-            task = Task.Run(() => Transfer(cancel.Token));
+            task = new Uri(url).IsFile ? Transfer(cancel.Token) : Task.Run(() => Transfer(cancel.Token));
             return new UnityWebRequestAsyncOperation(this);
         }
 
@@ -85,7 +86,7 @@ namespace UnityEngine.Networking
         async Task<(long, string, byte[])> Transfer(CancellationToken token)
         {
             var uri = new Uri(url);
-            if (uri.IsFile) return (200, "OK", await File.ReadAllBytesAsync(uri.LocalPath, token));
+            if (uri.IsFile) return (200, "OK", File.ReadAllBytes(uri.LocalPath));
             IPAddress address;
             if (IPAddress.TryParse(uri.Host.Trim('[', ']'), out address) && !IPAddress.IsLoopback(address))
                 throw new SocketException((int)SocketError.HostUnreachable);
