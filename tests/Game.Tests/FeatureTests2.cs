@@ -48,6 +48,13 @@ public class FeatureTests2 : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
+    /// <summary>Each cell shows one symbol's art at most, a trigger's cells included.</summary>
+    static void OneArtACell()
+    {
+        Assert.All(BaseSlotMachine.instance.reels.SelectMany(reel => reel.symbols), symbol => Assert.True(symbol.symbolInfo
+            .SelectMany(info => new[] { info.normalSymbol, info.notableSymbol, info.prizeSymbol, info.unuseSymbol }).Count(art => art.activeSelf) <= 1));
+    }
+
     /// <summary>Spins again at the same stops with the debug panel's spin type and waits until the machine is ready with the new answer.</summary>
     internal static SlotCommon.SpinResponse SpinAgain(int spinType)
     {
@@ -217,9 +224,7 @@ public class FeatureTests2 : IDisposable
             Assert.Equal(level, Field<int>(tree, "m_TreeLevel"));
             Assert.Equal(Enumerable.Range(0, 10).Select(glow => glow == level - 1), Field<GameObject[]>(tree, "FrontGlow").Select(glow => glow.activeSelf));
             Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
-            // Each cell shows one symbol's art at most, the trigger's cells included.
-            Assert.All(BaseSlotMachine.instance.reels.SelectMany(reel => reel.symbols), symbol => Assert.True(symbol.symbolInfo
-                .SelectMany(info => new[] { info.normalSymbol, info.notableSymbol, info.prizeSymbol, info.unuseSymbol }).Count(art => art.activeSelf) <= 1));
+            OneArtACell();
         }
         Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }
@@ -265,9 +270,7 @@ public class FeatureTests2 : IDisposable
             Assert.Equal(level, GreatFortuneFirecrackerJackpotTrigger.instance.TriggerLevel);
             Assert.True(((GreatFortuneFirecrackerSlotManager)BaseSlotManager.instance).ParticleOver);
             Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
-            // Each cell shows one symbol's art at most, the trigger's cells included.
-            Assert.All(BaseSlotMachine.instance.reels.SelectMany(reel => reel.symbols), symbol => Assert.True(symbol.symbolInfo
-                .SelectMany(info => new[] { info.normalSymbol, info.notableSymbol, info.prizeSymbol, info.unuseSymbol }).Count(art => art.activeSelf) <= 1));
+            OneArtACell();
         }
         Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }

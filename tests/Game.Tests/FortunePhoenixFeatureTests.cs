@@ -110,8 +110,8 @@ public class FortunePhoenixFeatureTests : IDisposable
     public void FortunePhoenixPickedRespinPays()
     {
         EnterAndSpin(1);
-        string error = null;
-        Application.logMessageReceived += (condition, stackTrace, type) => error = type == LogType.Error ? error ?? condition : error;
+        var errors = new System.Collections.Generic.List<string>();
+        Application.logMessageReceived += (condition, stackTrace, type) => { if (type == LogType.Error) errors.Add(condition); };
         Until(() => Field<GameObject>(FortunePhoenixFreespinManager.instance, "BonusPopup").activeSelf);
         FortunePhoenixFreespinManager.instance.SelectedPopup(0);
         Until(() => Manager.isRespinMode && Ready, 6000);
@@ -120,7 +120,7 @@ public class FortunePhoenixFeatureTests : IDisposable
         Assert.Equal(0, server.Users.Single(user => user.Online).FreeSpins["slot-16"]);
         PlayRespins();
         Assert.False(BaseSlotManager.instance.IsFreeSpinMode);
-        Assert.Null(error);
+        Assert.Empty(errors);
     }
 
     /// <summary>The debug panel's "Scatter", and the pick's free spins (1): the free spins the spin won, no more, shown and counted down.</summary>
