@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
@@ -133,8 +134,8 @@ public class AndroidPlugin : MonoBehaviour
     }
 
     /// <summary>
-    /// Revenue and price are the localized price formatted with "N0", so decimals are rounded away
-    /// and group separators follow the current culture, e.g. 1234.5 may become "1,235". Quantity is
+    /// Revenue and price are the localized price formatted with the invariant culture, keeping
+    /// decimals and omitting group separators, e.g. 1234.5 becomes "1234.5". Quantity is
     /// always 1.
     /// </summary>
     public void AF_InAppEvent_Purchase(Product product_, AF_InAppEvent_Purchase purchaseType_)
@@ -143,8 +144,8 @@ public class AndroidPlugin : MonoBehaviour
         events.Add("PurchaseType", purchaseType_.ToString());
         events.Add("af_content_type", product_.definition.id);
         events.Add("af_currency", product_.metadata.isoCurrencyCode);
-        events.Add("af_revenue", product_.metadata.localizedPrice.ToString("N0"));
-        events.Add("af_price", product_.metadata.localizedPrice.ToString("N0"));
+        events.Add("af_revenue", product_.metadata.localizedPrice.ToString(CultureInfo.InvariantCulture));
+        events.Add("af_price", product_.metadata.localizedPrice.ToString(CultureInfo.InvariantCulture));
         events.Add("af_quantity", "1");
         AppsFlyer.trackRichEvent("af_purchase", events);
 
