@@ -262,7 +262,7 @@ public class AssetBundleManager : Singleton<AssetBundleManager> {
                 }
 
                 
-                if(www.isNetworkError)
+                if(www.isNetworkError || www.isHttpError)
                 {
                     NetworkManager.Log(NetworkManager.CURRENT_CATEGORY, PRIVORA.Data.ActionLog.ACTION.ASSET_DOWNLOAD_FAIL, url + " ,error=" + www.error);
                     result(false);
