@@ -130,12 +130,13 @@ public class CSVReader {
         }
         // A trailing comma leaves fromIndex at the end, so no empty last field is added.
         if (fromIndex < line.Length) {
-            // The last field always loses the line's final character, which is expected to be the
-            // '\r' of a CRLF line; the quoted form also loses its closing quote.
+            // The last field drops the line's final character only when it is the '\r' of a CRLF
+            // line; the quoted form also loses its closing quote.
+            int end = line[line.Length - 1] == '\r' ? line.Length - 1 : line.Length;
             if (line[fromIndex] == '"') {
-                wordList.Add(line.Substring(fromIndex + 1, line.Length - 3 - fromIndex).Replace("\\n", "\n"));
+                wordList.Add(line.Substring(fromIndex + 1, end - 2 - fromIndex).Replace("\\n", "\n"));
             }else
-                wordList.Add(line.Substring(fromIndex, line.Length - 1 - fromIndex ).Replace("\\n", "\n"));
+                wordList.Add(line.Substring(fromIndex, end - fromIndex ).Replace("\\n", "\n"));
         }
         return wordList.ToArray();//* converts the List<string>() to string[]
     }    
