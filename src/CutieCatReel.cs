@@ -9,6 +9,8 @@ public class CutieCatReel : BaseReelNoneSkippable {
 
     public float SlowDownTimer = 5;
 
+    private Coroutine slowDownRoutine;
+
     public override IEnumerator RountineStopping()
     {
         // Only reel 3 with a speed reel flag stops without skipping; all other reels allow skip.
@@ -39,12 +41,17 @@ public class CutieCatReel : BaseReelNoneSkippable {
     public override void ShowSpeedReelBG()
     {
         IsdelayReelStopSound = true;
-        StartCoroutine(SlowDown());
+        slowDownRoutine = StartCoroutine(SlowDown());
         base.ShowSpeedReelBG();
     }
 
     public override void HideSpeedReelBG()
     {
+        if (slowDownRoutine != null)
+        {
+            StopCoroutine(slowDownRoutine);
+            slowDownRoutine = null;
+        }
         Singleton<BaseSlotMachine>.a.reels[reelIndex].loopSpeed = Singleton<BaseSlotMachine>.a.loopSpeed;
         base.HideSpeedReelBG();
     }
