@@ -79,7 +79,7 @@ public class FacebookManager : MonoBehaviour
 
 		// A second call before OnAuth replaces the first callback, so the first one is never
 		// called.
-		this.ActLogin = actLogin;
+		this.ActLogin = actLogin ?? ((bool a) => {});
 		SPFacebook.Instance.Login();
 	}
 
