@@ -125,7 +125,7 @@ public class FortuneCashSymbol : BaseSymbol
         }
         else
         {
-            SymbolnumberAnim.Play("DefaultAnim");
+            if (SymbolnumberAnim != null) SymbolnumberAnim.Play("DefaultAnim");
         }
     }
     public void SymbolNumberGen(string prize = null)
