@@ -9,6 +9,7 @@ public class FortuneDragonJackpotPrizeManager : BasePrizeManager
 
     bool stopPrize = false;
     bool NowPrizing = false;
+    Coroutine prizeRoutine;
     /// <summary>
     /// A new call while cycling only clears the stop flag, so a single cycling coroutine keeps
     /// running.
@@ -19,7 +20,7 @@ public class FortuneDragonJackpotPrizeManager : BasePrizeManager
 
         if (NowPrizing == false)
         {
-            StartCoroutine(PandaPrize());
+            prizeRoutine = StartCoroutine(PandaPrize());
         }
     }
 
@@ -28,6 +29,11 @@ public class FortuneDragonJackpotPrizeManager : BasePrizeManager
         BaseSlotMachine.Instance.StopSymbols();
         stopPrize = true;
         NowPrizing = false;
+        if (prizeRoutine != null)
+        {
+            StopCoroutine(prizeRoutine);
+            prizeRoutine = null;
+        }
     }
 
     /// <summary>
