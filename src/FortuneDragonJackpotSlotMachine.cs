@@ -217,7 +217,7 @@ public class FortuneDragonJackpotSlotMachine : BaseSlotMachine
 				}
 				// The tick-by-tick style already put the reel on its target through ThirdTickTok,
 				// so it is not stopped again.
-				if (DelayType != 2)
+				if (DelayType != 2 || BaseSlotManager.a.SpinResult.SpeedReel[i] == 0 || BaseSlotManager.a.IsFreeSpinMode)
 				{
 					while (!reels[i].ReelStop(targetIndexs[i] - 1))
 					{
