@@ -394,7 +394,7 @@ public class FortuneFullmoonBridgeRouletteManager : Singleton<FortuneFullmoonBri
                 TransSymbol();
                 // Stops the fast phase on the slot STOPCOUNT before the target, or one slot
                 // earlier when the next slot is already selected and would be skipped.
-                if (m_NowIndex == CalcNextIndex(StopReelIndex - STOPCOUNT) || (RouletteSymbols[CalcNextIndex(m_NowIndex + 1)].isSelected && m_NowIndex + 1 == CalcNextIndex(StopReelIndex - STOPCOUNT)))
+                if (m_NowIndex == CalcNextIndex(StopReelIndex - STOPCOUNT) || (RouletteSymbols[CalcNextIndex(m_NowIndex + 1)].isSelected && CalcNextIndex(m_NowIndex + 1) == CalcNextIndex(StopReelIndex - STOPCOUNT)))
                 {
                     isStopable = false;
                     break;
@@ -409,7 +409,7 @@ public class FortuneFullmoonBridgeRouletteManager : Singleton<FortuneFullmoonBri
 
         // In that early case TransSymbol will skip the selected slot and count it too, so Count
         // starts at -1 to keep the landing spot right.
-        if (RouletteSymbols[CalcNextIndex(m_NowIndex + 1)].isSelected && m_NowIndex + 1 == CalcNextIndex(StopReelIndex - STOPCOUNT))
+        if (RouletteSymbols[CalcNextIndex(m_NowIndex + 1)].isSelected && CalcNextIndex(m_NowIndex + 1) == CalcNextIndex(StopReelIndex - STOPCOUNT))
         {
             Count--;
         }
