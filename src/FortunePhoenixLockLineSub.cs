@@ -30,8 +30,8 @@ public class FortunePhoenixLockLineSub : MonoBehaviour
             currentTime += Time.deltaTime;
             float progressive = currentTime / progressiveTime;
             // Progress goes from 0 up to the last index (Count - 1); with 3 dots at 0.5 this gives
-            // 0.5.
-            progressive = progressive > 1 ? dots.Count - 1 : progressive * dots.Count - 1;
+            // 1.
+            progressive = progressive > 1 ? dots.Count - 1 : progressive * (dots.Count - 1);
             int index = (int)progressive;
             float currnetProgress = progressive - index;
             int lastIndex = Mathf.CeilToInt(progressive);
