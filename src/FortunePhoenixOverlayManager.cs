@@ -447,9 +447,9 @@ public class FortunePhoenixOverlayManager : Singleton<FortunePhoenixOverlayManag
                     if (RespinLinkMap[i, j] > 0)
                     {
                         // Steps from result toward map halfway each pass: result 4, map 10 shows
-                        // 4, 7, 10. The integer halving loses an odd difference: result 4, map 9
-                        // ends at 8.
-                        Symbols[i, j].SetFullRatio(result[i, j] + ((map[i, j] - result[i, j]) / 2) * w);
+                        // 4, 7, 10. An odd difference rounds the middle step down: result 4, map 9
+                        // shows 4, 6, 9.
+                        Symbols[i, j].SetFullRatio(result[i, j] + ((map[i, j] - result[i, j]) * w) / 2);
                     }
                 }
             }
