@@ -460,7 +460,7 @@ public class FortunePhoenixSlotMachine : BaseSlotMachine
     }
     public void StopRespinSymbols(int line)
     {
-        Singleton<BasePrizeManager>.a.WallSwitch(true);
+        Singleton<BasePrizeManager>.a.WallSwitch(false);
         for (int i = 0; i < reels.Length; i++)
         {
             ((FortunePhoenixReels)reels[i]).StopRespinSymbols(line);
