@@ -219,7 +219,7 @@ public class ImageCache : Singleton<ImageCache>
                 try
                 {
                     Texture2D tex = null;
-                    if (!web.isHttpError)
+                    if (!web.isHttpError && !web.isNetworkError)
                     {
                         tex = CreateTexture(web.downloadHandler.data);
 
