@@ -68,10 +68,12 @@ public class InSlotPlayer : HideDesolve
         this.playerProfile = playerProfile;
         if (playerProfile == null)
         {
+            Id = -1;
             _commonProifle.transform.Hide();
         }
         else
         {
+            Id = playerProfile.Id;
             // The panel shows only the refreshed profile from the callback, not the one passed in;
             // until the callback runs the previous contents stay as they were.
             NetworkManager.instance.GetPlayerProfile(playerProfile.Id, (PlayerProfile newPlayerProfile) =>
