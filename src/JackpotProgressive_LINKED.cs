@@ -30,6 +30,11 @@ public class JackpotProgressive_LINKED : JackpotProgressive
         // Must run before base.Init, because base.Init calls Set, which calls LeftSet and needs
         // Leftslotjackpots and the Left arrays.
         Linked_LeftInit(args_);
+        if (Leftslotjackpots == null)
+        {
+            enabled = false;
+            return;
+        }
         base.Init(args_);
     }
 
