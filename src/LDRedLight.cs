@@ -323,7 +323,8 @@ public class LDRedLight : MonoBehaviour
                     Invoke("AddLightOff", 1f);
                     currState = STATE.NORMAL;
 
-                    currLevel += 1;
+                    if (currObj != normal)
+                        currLevel += 1;
 
                     // The level is capped at LV6, so each AddLight past that replays Lv6.
                     if (currLevel > LEVEL.LV5)

@@ -27,8 +27,8 @@ public class LionDancingFeatureTests : IDisposable
             Assert.Equal(1, answer.triggerBitmap[1, 2]);
             Assert.Equal(level, answer.chargeLevel);
             Assert.Equal(7, LDJackpotTriggerManager.instance.isExist());
-            // The light shown is the level reached (lv1 is its start), and the reels show the server's symbols, the one the trigger fired from too.
-            Assert.Equal(new[] { false, true }, new[] { level, level + 1 }.Select(shown => Field<GameObject>(redLight, "lv" + shown).activeSelf));
+            // The light shown is the level reached, and the reels show the server's symbols, the one the trigger fired from too.
+            Assert.Equal(new[] { true, false }, new[] { level, level + 1 }.Select(shown => Field<GameObject>(redLight, "lv" + shown).activeSelf));
             for (int reel = 0; reel < slot.ReelCount; reel++)
                 for (int row = 0; row < slot.RowCount; row++)
                     Assert.Equal(slot.SymbolAt(reel, answer.ReelStop[reel], row), BaseSlotMachine.instance.reels[reel].symbols[row + 1].GetCurrentIndex());
