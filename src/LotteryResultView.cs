@@ -26,6 +26,7 @@ public class LotteryResultView : MonoBehaviour
 
     private int BallCounter;
     private int CurrentIndex;
+    private bool isSkipped;
 
     void Awake()
     {
@@ -37,6 +38,7 @@ public class LotteryResultView : MonoBehaviour
     /// </summary>
     public void OnSkip()
     {
+        isSkipped = true;
         bool isHit = false;
         bool isSoundPlayed = false;
         while (BallCounter < 6)
@@ -89,6 +91,8 @@ public class LotteryResultView : MonoBehaviour
         // already advanced BallCounter. The next check then sees the updated count.
         gameObject.AddTween(
             new TweenDelay(0.5f).EndEvent(() => {
+                if (isSkipped)
+                    return;
                 
                 WinNumbers[BallCounter].SetActive(true);
 
@@ -119,6 +123,8 @@ public class LotteryResultView : MonoBehaviour
         gameObject.AddTween(
             new TweenDelay(2.0f).EndEvent(() =>
             {
+                if (isSkipped)
+                    return;
                 // Starts the next ball while any remain. The animator presumably calls back into
                 // OnSetResult for each "Run".
                 if (BallCounter < 6)

@@ -108,7 +108,13 @@ namespace Player
             // The draw view tells its own popup when the balls are shown; the ticket lines and their hit marks start hidden.
             StandIn.RegisterPrefab("UIPopup_LotteryResult", go =>
             {
-                go.transform.Find("Dialog/Result/Gacha").GetComponent<LotteryResultView>().resultPopup = go.GetComponent<UIPopup_LotteryResult>();
+                var gacha = go.transform.Find("Dialog/Result/Gacha").GetComponent<LotteryResultView>();
+                gacha.resultPopup = go.GetComponent<UIPopup_LotteryResult>();
+                // Its animator's run clip ends with the event that shows the next ball (LotteryResultView.OnSetResult).
+                gacha.animator = gacha.GetComponent<Animator>();
+                gacha.animator.Play("Run");
+                var run = gacha.animator.GetCurrentAnimatorClipInfo(0)[0].clip;
+                run.AddEvent(new AnimationEvent { functionName = "OnSetResult", time = 1f });
                 for (int line = 1; line <= 5; line++)
                 {
                     go.transform.Find("Dialog/paper/Numbers_" + line).gameObject.SetActive(false);

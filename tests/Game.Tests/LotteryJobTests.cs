@@ -50,11 +50,16 @@ public class LotteryJobTests : IDisposable
         Assert.Equal(result.Drawn.Intersect(ticket).Count(), result.MatchCount);
         int prize = result.MatchCount < 2 ? 0 : Const.LOTTERY_WIN_MONEY[result.MatchCount - 2];
 
-        // The first tap shows all six balls, the second collects.
+        // The balls come out one by one. A first tap while one is on its way shows all six at once, the second collects.
         UIManager.instance.ClearPopupAll();
         UIManager.instance.OpenPopup("UIPopup_LotteryResult");
-        StandIn.Step(30);
+        var gacha = GameObject.Find("UIManager/UIPopup_LotteryResult/Dialog/Result/Gacha").GetComponent<LotteryResultView>();
+        Func<int, bool> ballOut = ball => gacha.transform.parent.Find("Win" + ball).gameObject.activeSelf;
+        Until(() => ballOut(1) && gacha.ball.transform.Find("Text").GetComponent<Text>().text == result.Drawn[1].ToString());
+        Assert.False(ballOut(2));
         Tap("UIManager/UIPopup_LotteryResult/Dialog/Result/Button");
+        StandIn.Step(90);
+        Assert.Empty(StandIn.Exceptions);
         Assert.Equal(result.Drawn.Select(n => n.ToString()), Enumerable.Range(1, 6).Select(i => GameObject.Find("UIManager/UIPopup_LotteryResult/Dialog/Result/Win" + i + "/Text").GetComponent<Text>().text));
         long before = user.Coin;
         Tap("UIManager/UIPopup_LotteryResult/Dialog/Result/Button");
