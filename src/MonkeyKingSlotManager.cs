@@ -427,6 +427,7 @@ public class MonkeyKingSlotManager : BaseSlotManager<Slot3.SpinResponse>
 
     protected override IEnumerator HitEventInit()
     {
+        HitPeaches = false;
         if (Singleton<MonkeyKingExpWildManager>.instance.ExistWildExp() > 0)
         {
             Singleton<MonkeyKingExpWildManager>.instance.ExpandWilds();
