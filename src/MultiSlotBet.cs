@@ -17,7 +17,7 @@ public class MultiSlotBet : SlotBet
         {
             // In bankrupt mode the offer's fixed bet is split evenly across the symbol bets. With
             // an offer of 1000 and symbol bets {1, 1, 2}, the per-unit bet is 250. If every symbol
-            // bet is zero, the division throws.
+            // bet is zero, the bet reads as zero.
             if (BaseSlotManager.instance.IsBankruptMode)
             {
                 int multi = 0;
@@ -25,7 +25,7 @@ public class MultiSlotBet : SlotBet
                 {
                     multi += BaseSlotUI<MultipleSlotUI>.instance.SymbolBet[i];
                 }
-                return UserInfoManager.instance.currentBankruptOffer.Bet / multi;
+                return multi == 0 ? 0 : UserInfoManager.instance.currentBankruptOffer.Bet / multi;
             }
 
             // A negative index means no bet has been chosen yet, so the bet reads as zero.
