@@ -84,10 +84,10 @@ namespace PRIVORA.Data
 
         public override string ToString()
         {
-            // CouponData.ToString() throws when there is no coupon.
+            // A missing coupon is formatted as an empty string.
             return string.Format(
                 "id: {0}, name: {1}, type: {2}, base_coin:{3}, bonus_coin:{4}, bonus_percent:{5}, coin: {6}, price: {7}, day: {8}, coupon: {9}, percent_type: {10}",
-                Id, Name, Type, BaseCoin, BonusCoin, BonusPercent, Coin, Price, Day, CouponData.ToString(), PercentType
+                Id, Name, Type, BaseCoin, BonusCoin, BonusPercent, Coin, Price, Day, CouponData, PercentType
             );
         }
     }
