@@ -16,6 +16,8 @@ public class PandaPrizeManager : BasePrizeManager
 
     bool NowPrizing = false;
 
+    Coroutine prizeRoutine;
+
     [SerializeField]
     float RealPrizeTime = 1.5f;
 
@@ -34,16 +36,21 @@ public class PandaPrizeManager : BasePrizeManager
 
         if (NowPrizing == false)
         {
-            StartCoroutine(PandaPrize());
+            prizeRoutine = StartCoroutine(PandaPrize());
         }
     }
 
     /// <summary>
     /// Clearing NowPrizing here lets the next PlayPrizeSymbol start a fresh cycle; the running one
-    /// exits on its next pass because stopPrize is set.
+    /// is stopped here.
     /// </summary>
     public override void StopPrizeSymbol()
     {
+        if (prizeRoutine != null)
+        {
+            StopCoroutine(prizeRoutine);
+            prizeRoutine = null;
+        }
         BaseSlotMachine.instance.StopSymbols();
         stopPrize = true;
         NowPrizing = false;
