@@ -203,8 +203,8 @@ public class PandaSlotMachine : BaseSlotMachine
     }
 
     /// <summary>
-    /// Turns rows 1 to 4 of column Col into the mode's bamboo. The big bamboo is always drawn from
-    /// reel 0's first row, whatever BigBambooBitmapIndex is.
+    /// Turns rows 1 to 4 of column Col into the mode's bamboo. The big bamboo is drawn from the
+    /// first row of column BigBambooBitmapIndex, only when Col is that column.
     /// </summary>
     public void ExpandExtra(int Col, int BigBambooBitmapIndex, int extraCount)
     {
@@ -235,7 +235,10 @@ public class PandaSlotMachine : BaseSlotMachine
                 GameManager.SoundPlay(((PandaSlotMachine)BaseSlotMachine.instance).SOUND_BIGBAMBOO_EXPAND);
         }
 
-        ((PandaSymbols)reels[0].symbols[1]).DoBigBamboo((int)isbonusmode, extraCount);
+        if (isBigBamboo)
+        {
+            ((PandaSymbols)reels[BigBambooBitmapIndex].symbols[1]).DoBigBamboo((int)isbonusmode, extraCount);
+        }
 
         SetExtraOut();
     }
