@@ -388,6 +388,9 @@ public class Profile : Hidable
         string CurLanguage = I2.Loc.LocalizationManager.CurrentLanguage;
         for (int i = 0; i < SaleTextObj.Length; i++)
         {
+            if (SaleTextObj[i] == null)
+                continue;
+
             // Const.CurrentLanguage and SaleTextObj must stay aligned index by index; only the
             // text for the current I2 language is shown.
             if (Const.CurrentLanguage[i] == CurLanguage)
