@@ -383,13 +383,13 @@ public class RWWildLayerManager : MonoBehaviour
 
     /// <summary>
     /// Sets the multiplier type before PlayPrize so that the prize visual shown is the multiplier
-    /// one. The first branch indexes wildSymbols without a null check.
+    /// one. Cells whose slot in wildSymbols is empty are skipped.
     /// </summary>
     public void PlayPrizeMulti()
     {
         for (int i = 0; i < MAX_WILD_SYMBOLS; i++)
         {
-            if (updateInfo[i] > 100 && PrizeList[i] > 0)
+            if (wildSymbols[i] != null && updateInfo[i] > 100 && PrizeList[i] > 0)
             {
                 wildSymbols[i].SetWildTypeToDestroy(updateInfo[i]);
             }
