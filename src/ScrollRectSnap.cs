@@ -236,10 +236,10 @@ public class ScrollRectSnap : ScrollRect
 
     private void InitItems()
     {
-        // Index 0 is the content's own Transform. The list then holds every descendant, not only
-        // direct children.
-        _items = new List<Transform>(scroll.content.GetComponentsInChildren<Transform>());
-        _items.RemoveAt(0);
+        // The list holds only the direct children of the content, in sibling order.
+        _items = new List<Transform>();
+        foreach (Transform child in scroll.content)
+            _items.Add(child);
     }
 
     private void FirstItems()
