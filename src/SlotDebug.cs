@@ -46,7 +46,7 @@ public class SlotDebug : MonoBehaviour
             show = !show;
         });
 
-        toggles = window.GetComponentsInChildren<Toggle>();
+        toggles = window.GetComponentsInChildren<Toggle>(true);
 
         for (int i = 0; i < toggles.Length; i++)
         {
