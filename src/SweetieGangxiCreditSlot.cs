@@ -168,7 +168,7 @@ public class SweetieGangxiCreditSlot : MonoBehaviour
                 SpinTimer -= Time.deltaTime;
                 yield return null;
             }
-            while (SpinTimer < 0f)
+            while (SpinTimer < 0f && Count < STARTSTOPCOUNT)
             {
                 ReelTrans();
                 SpinTimer += Mathf.Lerp(MaxSpinTimer, StartSpinTimer, (float)Count / STARTSTOPCOUNT);
