@@ -583,6 +583,10 @@ public class UIPopup_Buy : UIPopup
         NetworkManager.Log(ActionLog.CATEGORY.BONUSCOIN, ActionLog.ACTION.COLLECTBONUS, UserInfoManager.instance.shopBonus.Coin.ToString());
         NetworkManager.instance.CollectShopBonus(UserInfoManager.instance.shopBonus, (bonus) =>
         {
+            if (bonus.Coin <= 0)
+            {
+                CloseBtn.interactable = true;
+            }
             if(bonus.Coin > 0)              
             {
                 Sound.Play("meta_coin_2");
