@@ -72,8 +72,7 @@ public class UIPopup_Chat : UIPopup
 
 			if (!string.IsNullOrEmpty(reference))
 			{
-                CurrentChannel = reference;
-                UpdateChatView();
+                ChangeChannel(reference);
 			}
 		}
 
