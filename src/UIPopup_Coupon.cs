@@ -105,7 +105,7 @@ public class UIPopup_Coupon : UIPopup
         TimeSpan remainTime = Util.GetRemaindTime(_userCoupon.EndDate.Ticks);
 
         // For example, 5 h 7 min left shows "05:07".
-        if (remainTime.Days <= 0)
+        if (remainTime.Ticks > 0 && remainTime.Days <= 0)
         {
             StringBuilder builder = new StringBuilder();
             builder.Append(remainTime.Hours.ToString("00"));
@@ -114,7 +114,7 @@ public class UIPopup_Coupon : UIPopup
 
             _txtRemaindTime.text = builder.ToString();
         }
-        else if (remainTime.Minutes <= 0)
+        else if (remainTime.Ticks <= 0)
         {
             _txtRemaindTime.text = "00:00";
         }
