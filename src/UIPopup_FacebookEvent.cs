@@ -70,7 +70,8 @@ public class UIPopup_FacebookEvent : UIPopup
                     });
                 break;
             case FacebookEvent.Type.FREE_SPIN:
-                // A free-spin event does nothing here, so the popup is not closed by this handler.
+                // A free-spin event has no reward animation, so the popup closes right away.
+                Close();
                 break;
         }
     }
