@@ -119,10 +119,10 @@ public class UIPopup_InviteFriend : UIPopup
         // At most six row objects are generated; the scroll view recycles them for longer lists.
         m_items.itemGenerate = Math.Min(m_ivalue, 6);
 
-        if (m_selectCheck == null)
+        if (m_selectCheck == null || m_selectCheck.GetLength(0) < m_ivalue)
         {
-            // The array is only allocated once; on later calls the existing array is cleared over
-            // m_ivalue rows.
+            // The array is allocated when missing or too small; otherwise the existing array is
+            // cleared over m_ivalue rows.
             m_selectCheck = new bool[m_ivalue, 3];
         }
         else
