@@ -101,7 +101,10 @@ public class UIPopup_LevelUp : UIPopup
             return;
         }
 
-        UpdateData((bool)args_[0], args_[1] as Action);
+        if (!UpdateData((bool)args_[0], args_[1] as Action))
+        {
+            return;
+        }
         Set();
 
         Singleton<NativeManager>.instance.PLUGIN.AF_InAppEvent_LevelAchieved(UserInfoManager.instance.userPoint.Level.ToString());
@@ -109,6 +112,11 @@ public class UIPopup_LevelUp : UIPopup
 
     public void OnClick_BtnHighLimitOk()
     {
+        if (highlimitok)
+        {
+            return;
+        }
+        highlimitok = true;
         Sound.Play("Meta_se_button_1");
         Close();
         EnterLobbyEventManager.instance.SetEventQueue(AfterWork);
@@ -159,6 +167,7 @@ public class UIPopup_LevelUp : UIPopup
         }
 
         ItemButton.transform.parent.gameObject.SetActive(true);
+        ItemButton.interactable = true;
 
         StartCoroutine(countseconds(ItemButtonText));
         StartCoroutine(DelayGetItemAni());
@@ -174,7 +183,10 @@ public class UIPopup_LevelUp : UIPopup
             time -= Time.deltaTime / 5f;
             yield return null;
         }
-        OnClick_BtnCollectItem();
+        if (ItemButton.interactable)
+        {
+            OnClick_BtnCollectItem();
+        }
     }
 
     private IEnumerator GetItemAni()
