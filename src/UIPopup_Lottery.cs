@@ -77,6 +77,7 @@ public class UIPopup_Lottery : UIPopup
         }
 
         _maxLotteryCount = (int)args_[0];
+        _curLotteryCount = 1;
         Refresh();
     }
 
