@@ -125,7 +125,10 @@ public class UIPopup_PayInfo : UIPopup
     public void OnClick_BtnClose()
     {
         // Destroyed so the next open loads the prefab of whatever slot is current.
-        Destroy(payInfo.gameObject);
+        if (null != payInfo)
+        {
+            Destroy(payInfo.gameObject);
+        }
         payInfo = null;
         Close();
     }
