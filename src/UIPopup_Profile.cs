@@ -460,6 +460,7 @@ public class UIPopup_Profile : UIPopup
         else if (!_playerProfileData.IsPlayerInSameRoom && _playerProfileData.IsPlayerOnline)
         {
             editObj.SetActive(false);
+            playTogetherObj.SetActive(true);
         }
         else
         {

@@ -330,9 +330,14 @@ public class MetaJobsTests : IDisposable
         Run(30);
         Assert.Equal("Mei", TextOf("Lobby/FriendScrollView/Content/item_0/UICommon_Profile1/Name/Name/Mask/NameText"));
 
-        // A player met in a slot room: their picture opens the profile with the friend buttons.
+        // Mei online in another room: her picture in the list offers to play together.
         var mei = server.Users.Single(u => u.Nickname == "Mei");
         mei.Online = true;
+        lobby.OnPlayerImageButton(Ask<PlayerProfile>(done => NetworkManager.instance.GetPlayerProfile(mei.Id, done)));
+        Find("UIManager/UIPopup_Profile/Dialog/FriendOption/PlayTogether/PlayTogetherButton");
+        Popup<UIPopup_Profile>().ClosePopup();
+        Until(() => Popup<UIPopup_Profile>() == null);
+        // Met in a slot room, her picture opens the profile with the friend buttons.
         UIManager.instance.OpenPopup<UIPopup_Profile>(Ask<PlayerProfile>(done => NetworkManager.instance.GetPlayerProfile(mei.Id, done)), true);
         Tap("UIManager/UIPopup_Profile/Dialog/FriendOption/MyFriend (Not Invite Me)/AddFriendButton");
         Run(30);
