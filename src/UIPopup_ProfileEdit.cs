@@ -118,8 +118,9 @@ public class UIPopup_ProfileEdit : UIPopup {
     private void GenderSetting()
     {
 
-        // genderList is never cleared here, unlike countryList, so each UpdateUI call appends
-        // three more entries to it before they are added to the dropdown.
+        // genderList is cleared here, like countryList, so each UpdateUI call rebuilds the
+        // three entries before they are added to the dropdown.
+        genderList.Clear();
         _dropGender.ClearOptions();
         genderList.Add(new UnityEngine.UI.Dropdown.OptionData(ScriptLocalization.Get("FEMALE")));
         genderList.Add(new UnityEngine.UI.Dropdown.OptionData(ScriptLocalization.Get("MALE")));
