@@ -348,7 +348,7 @@ public class UserInfoManager : MonoBehaviour
             WheelBonus = null;
         }
 
-        if (aResult["friend_list" + "list"] != null && aResult["friend_list"].HasValues)
+        if (aResult["friend_list"] != null && aResult["friend_list"].HasValues)
             UpdateFriendList(aResult["friend_list"]);
 
 		lotteryDrawResult.Clear();
