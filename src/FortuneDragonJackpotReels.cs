@@ -30,6 +30,8 @@ public class FortuneDragonJackpotReels : BaseReelNoneSkippable
 
 	public float SlowDownScale = 0.15f;
 
+	private Coroutine slowDownRoutine;
+
 	/// <summary>
 	/// Row 0 always gets symbol 0; the other rows take values in order, wrapping to the start when
 	/// the array runs out, e.g. 5 extra rows with 3 values give v0,v1,v2,v0,v1.
@@ -156,7 +158,7 @@ public class FortuneDragonJackpotReels : BaseReelNoneSkippable
 	// overrides BaseReel
 	public override void ShowSpeedReelBG()
 	{
-		StartCoroutine(SlowDown());
+		slowDownRoutine = StartCoroutine(SlowDown());
 	}
 
 	IEnumerator SlowDown()
@@ -178,8 +180,13 @@ public class FortuneDragonJackpotReels : BaseReelNoneSkippable
 	// overrides BaseReel
 	public override void HideSpeedReelBG()
 	{
-		// Brings loop speed back to the machine's speed, undoing SlowDown, before the base hides
+		// Stops SlowDown and brings loop speed back to the machine's speed before the base hides
 		// the background.
+		if (slowDownRoutine != null)
+		{
+			StopCoroutine(slowDownRoutine);
+			slowDownRoutine = null;
+		}
 		Singleton<BaseSlotMachine>.a.reels[reelIndex].loopSpeed = Singleton<BaseSlotMachine>.a.loopSpeed;
 		base.HideSpeedReelBG();
 	}
