@@ -182,9 +182,9 @@ public class FortunePhoenixLockLineManager : Singleton<FortunePhoenixLockLineMan
         {
             currentTime += Time.deltaTime;                                       // 실행시간 체크 변수에 프레임시간 더하기
             float progressive = currentTime / progressiveTime;                   // 진행 변수 값에 실행시간 변수 값을 실행시간까지 값을 나누어 대입
-            // Progress is scaled to point positions; with 5 dots at 0.5 this gives 1.5, meaning
-            // halfway between point 1 and point 2. Early frames can give a negative value.
-            progressive = progressive > 1 ? dots.Count - 1 : progressive * dots.Count - 1;  // 진행 변수 값이 1보다 크면 라인 리스트 -1의 값을 대입하고 1보다 작을시에 진행 변수 값에 라인 잠기는 연출 리스트 만큼의 진행 변수 값 계산하여 대입
+            // Progress is scaled to point positions; with 5 dots at 0.6 this gives 2.4, between
+            // point 2 and point 3.
+            progressive = progressive > 1 ? dots.Count - 1 : progressive * (dots.Count - 1);  // 진행 변수 값이 1보다 크면 라인 리스트 -1의 값을 대입하고 1보다 작을시에 진행 변수 값에 라인 잠기는 연출 리스트 만큼의 진행 변수 값 계산하여 대입
             int index = (int)progressive;                                        // 라인 인덱스 진행 변수 값을 정수형 값으로 바꿔 라인 인덱스에 대입
             float currnetProgress = progressive - index;                         // 실수 값 진행 변수 값에서 라인 인덱스를 빼서 값 대입 (2.189 - 2 = 0.189)
             // lastIndex is the point being drawn toward; positionCount is one more than it so that
