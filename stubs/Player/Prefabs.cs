@@ -9,12 +9,12 @@ namespace Player
     {
         public static void Register()
         {
-            // ---- jobs 5-7
+            // ---- slot rooms' players
             // The profile card's friend button faces (UICommon_Profile shows the fourth once a like is sent).
             StandIn.RegisterPrefab("UICommon_Profile", go => SetField(go.GetComponent<UICommon_Profile>(), "imgFriendBtn", new Sprite[4]));
             // The friend button's disappear animator starts in its one state (UICommon_Profile reads its clip's length once shown).
             StandIn.RegisterPrefab("Profile_FriendBtn", go => go.transform.Find("friend_icon_disappear").GetComponent<Animator>().Play("friend_icon_disappear"));
-            // ---- jobs 17-26
+            // ---- special bonus, news, settings, coupon, FAQ, inbox, history and invites
             StandIn.RegisterPrefab("SpecialBonus", go => SetField(go.GetComponent<SpecialBonus>(), "_specialbtnImg", new Sprite[2]));
             StandIn.RegisterPrefab("UIPopup_News", go =>
             {
@@ -62,7 +62,7 @@ namespace Player
                 popup.m_items = go.transform.Find("Dialog/ScrollRect").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>();
                 popup.m_items.item = row;
             });
-            // ---- jobs 8-16
+            // ---- piggy bank, shop and profile pictures
             StandIn.RegisterPrefab("UIPopup_Piggybank", go =>
             {
                 go.GetComponent<UIPopup_Piggybank>().Piggy = new Sprite[2];
@@ -83,7 +83,7 @@ namespace Player
             // The picture list's row prefab is a row of five pictures.
             StandIn.RegisterPrefab("UIPopup_ProfileSelectPicture", go =>
                 go.transform.Find("Dialog/ScrollRect").GetComponent<RenbeVik.InfinityScrollView.InfinityScrollView>().item = go.transform.Find("Dialog/ScrollRect/item").GetComponent<Item_SelectPicture>());
-            // ---- jobs 8-26, loose ends
+            // ---- chat, and a machine's wild
             // The chat list's row prefab: a sender's name and the line written.
             StandIn.RegisterPrefab("UIPopup_Chat", go =>
             {
@@ -99,7 +99,7 @@ namespace Player
                 foreach (var look in typeof(RWWildSymbol).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
                     if (look.FieldType == typeof(GameObject)) { var part = new GameObject(look.Name); part.transform.SetParent(go.transform, false); part.SetActive(look.Name == "wildSymbolNormal"); look.SetValue(wild, part); }
             });
-            // ---- job 16
+            // ---- lottery
             // The number buttons' check marks start hidden.
             StandIn.RegisterPrefab("UIPopup_Lottery", go =>
             {

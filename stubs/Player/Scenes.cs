@@ -692,7 +692,7 @@ namespace Player
             bet.BtnBetUp.onClick.AddListener(bet.OnBetUp);
             bet.BtnBetDown = Add<Button>(Make("BtnBetDown", bet.gameObject));
             bet.BtnBetDown.onClick.AddListener(bet.OnBetDown);
-            // ---- job 4, the machine's debug panel (SlotNDebug): its QA button, and a window of a toggle for each
+            // ---- the machine's debug panel (SlotNDebug): its QA button, and a window of a toggle for each
             // spin type it lists (named by the list's key, as the panel finds them) and "Custom", and a stop index field a reel.
             var debugPanel = Make("SlotDebug", slotUI);
             var debug = (SlotDebug)Add(debugPanel, "Slot" + id + "Debug");

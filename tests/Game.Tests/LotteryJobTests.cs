@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using static PlayerRun;
 
-/// <summary>Job 16 (lottery: bet, receipt, result), from the program's start as the Player joins it.</summary>
+/// <summary>The lottery (bet, receipt, result), from the program's start as the Player joins it.</summary>
 public class LotteryJobTests : IDisposable
 {
     readonly GameServer.GameServer server = new GameServer.GameServer();

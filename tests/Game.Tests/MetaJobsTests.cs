@@ -8,8 +8,8 @@ using static PlayerRun;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 8 to 16 (popups and meta features), from the program's start as the Player joins it: the scenes,
-/// the server stand-in, the consent taps, then each job opened by the method its button calls.
+/// The shop, piggy bank, bankrupt offer, bonus wheel, inbox, profile, friends and chat, from the program's start as
+/// the Player joins it: the scenes, the server stand-in, the consent taps, then each opened by the method its button calls.
 /// </summary>
 public class MetaJobsTests : IDisposable
 {
@@ -40,7 +40,7 @@ public class MetaJobsTests : IDisposable
 
     static void Run(int frames) { StandIn.Step(frames); }
 
-    // ---- job 8: shop
+    // ---- shop
 
     [Fact]
     public void ShopShowsTheProductsAndABuyIsAnsweredUnpaid()
@@ -102,7 +102,7 @@ public class MetaJobsTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // ---- job 9: piggy bank
+    // ---- piggy bank
 
     [Fact]
     public void PiggyBankShowsItsSavingsBreaksForFreeAndItsOfferIsAnsweredUnpaid()
@@ -142,7 +142,7 @@ public class MetaJobsTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // ---- job 10: bankrupt
+    // ---- bankrupt
 
     [Fact]
     public void BankruptOfferGrantsCoinsOnlyToABankruptPlayer()
@@ -217,7 +217,7 @@ public class MetaJobsTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // ---- job 11: daily bonus wheel
+    // ---- daily bonus wheel
 
     [Fact]
     public void DailyBonusWheelSpinsOnceADay()
@@ -242,7 +242,7 @@ public class MetaJobsTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // ---- job 12: inbox
+    // ---- inbox
 
     [Fact]
     public void InboxListsTheMailsAndAMailIsCollectedOnce()
@@ -285,7 +285,7 @@ public class MetaJobsTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // ---- job 13: profile
+    // ---- profile
 
     [Fact]
     public void ProfilePictureAndNameAreEditedAndAnUnreadableAgeKeepsTheOldOne()
@@ -314,7 +314,7 @@ public class MetaJobsTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // ---- job 14: friends
+    // ---- friends
 
     [Fact]
     public void FriendsAreListedAddedAcceptedAndRemoved()
@@ -421,7 +421,7 @@ public class MetaJobsTests : IDisposable
         Assert.Empty(StandIn.Exceptions);
     }
 
-    // ---- job 15: chat
+    // ---- chat
 
     [Fact]
     public void ChatSendsALineAndIgnoresABlankOne()

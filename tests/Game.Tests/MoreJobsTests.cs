@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using static PlayerRun;
 
-/// <summary>Jobs 17 to 26 (the popups and meta features), from the program's start as the Player runs it.</summary>
+/// <summary>The later popups and meta features (dragon orb to the action log), from the program's start as the Player runs it.</summary>
 public class MoreJobsTests : IDisposable
 {
     private GameServer.GameServer server = new GameServer.GameServer();

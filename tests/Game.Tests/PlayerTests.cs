@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static PlayerRun;
 
-/// <summary>Jobs 1 and 2 from the program's start: the Player's scenes on the server stand-in, as a new user plays them.</summary>
+/// <summary>The start and a slot from the lobby, from the program's start: the Player's scenes on the server stand-in, as a new user plays them.</summary>
 public class PlayerTests : IDisposable
 {
     readonly GameServer.GameServer server = new GameServer.GameServer();
@@ -19,7 +19,7 @@ public class PlayerTests : IDisposable
     public void Dispose() { StandIn.Reset(); }
 
     [Fact]
-    public void Job1_TheLobbyShowsTheSignedInUsersCoinsLevelAndSlotList()
+    public void TheLobbyShowsTheSignedInUsersCoinsLevelAndSlotList()
     {
         SignIn();
         var user = server.Users.Single(u => u.DeviceId != null);
@@ -30,7 +30,7 @@ public class PlayerTests : IDisposable
     }
 
     [Fact]
-    public void Job2_ASlotIsEnteredWithItsMachineAndLeftForTheLobby()
+    public void ASlotIsEnteredWithItsMachineAndLeftForTheLobby()
     {
         SignIn();
         // A tap on the slot's thumbnail downloads its bundle first, from the server's local folder: in the same frames however busy the machine is.

@@ -7,7 +7,7 @@ using Xunit;
 using static PlayerRun;
 
 /// <summary>
-/// Jobs 4 to 7 from the program's start: the slot debug panel, the players in a slot room, big win and
+/// From the program's start: the slot debug panel, the players in a slot room, big win and
 /// level up, and the progressive jackpots, on the Player's scenes and the game server stand-in.
 /// </summary>
 public class SlotJobsTests : IDisposable
