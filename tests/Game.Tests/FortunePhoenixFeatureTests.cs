@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static PlayerRun;
 
-/// <summary>FortunePhoenix's respin, its jackpots and its pick, asked through its debug panel and played from the program's start (FeatureTests2's way).</summary>
+/// <summary>FortunePhoenix's respin, its jackpots and its pick, asked through its debug panel and played from the program's start (Slots11To22FeatureTests's way).</summary>
 public class FortunePhoenixFeatureTests : IDisposable
 {
     readonly GameServer.GameServer server = new GameServer.GameServer();

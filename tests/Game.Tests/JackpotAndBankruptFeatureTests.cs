@@ -5,11 +5,11 @@ using Xunit;
 using static PlayerRun;
 
 /// <summary>More debug panel spin types of the machines (DragonBall's four jackpot symbols, FortunePhoenix's bankrupt), from the program's start.</summary>
-public class MoreFeatureTests2 : IDisposable
+public class JackpotAndBankruptFeatureTests : IDisposable
 {
     readonly GameServer.GameServer server = new GameServer.GameServer();
 
-    public MoreFeatureTests2() { StandIn.Reset(); }
+    public JackpotAndBankruptFeatureTests() { StandIn.Reset(); }
 
     public void Dispose() { StandIn.Reset(); }
 

@@ -3,9 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static PlayerRun;
-using static FeatureTests2;
+using static Slots11To22FeatureTests;
 
-/// <summary>LionDancing's jackpot trigger and pick mode asked through its debug panel, played from the program's start (MachineTests2's way).</summary>
+/// <summary>LionDancing's jackpot trigger and pick mode asked through its debug panel, played from the program's start (Slots11To22Tests's way).</summary>
 public class LionDancingFeatureTests : IDisposable
 {
     readonly GameServer.GameServer server = new GameServer.GameServer();

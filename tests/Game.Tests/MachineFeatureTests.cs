@@ -4,12 +4,12 @@ using UnityEngine;
 using Xunit;
 using static PlayerRun;
 
-/// <summary>The features of CutieCat, GreatFortunePond, BeautifulGoddess, SweetieGangxi, GoldenFrog and FortuneFullmoonBridge the audit found unanswered, played from the program's start (MachineTests2's way).</summary>
-public class AuditFeatureTests : IDisposable
+/// <summary>The features of CutieCat, GreatFortunePond, BeautifulGoddess, SweetieGangxi, GoldenFrog and FortuneFullmoonBridge, played from the program's start (Slots11To22Tests's way).</summary>
+public class MachineFeatureTests : IDisposable
 {
     readonly GameServer.GameServer server = new GameServer.GameServer();
 
-    public AuditFeatureTests() { StandIn.Reset(); }
+    public MachineFeatureTests() { StandIn.Reset(); }
 
     public void Dispose() { StandIn.Reset(); }
 
@@ -24,7 +24,7 @@ public class AuditFeatureTests : IDisposable
         var slot = server.Slots.Single(s => s.Id == 10);
         stops[4] = (Array.IndexOf(slot.Strips[4], slot.Scatter) - slot.HiddenRows + slot.Strips[4].Length) % slot.Strips[4].Length;
         BaseSlotManager.instance.SetDebug_StopIndexs(stops);
-        var answer = (Slot10.SpinResponse)FeatureTests2.SpinAgain(0);
+        var answer = (Slot10.SpinResponse)Slots11To22FeatureTests.SpinAgain(0);
         Assert.True(answer.IsMultiReelSpin);
         var multiplier = GreatFortunePondMultiSlot.a.reels.symbols[2];
         var strip = GreatFortunePondMultiSlot.a.reels.reelStips;
@@ -90,12 +90,12 @@ public class AuditFeatureTests : IDisposable
     {
         EnterAndSpin(server, 12, 4);
         BaseSlotManager.instance.SetDebug_StopIndexs(new[] { 3 });
-        var ready = (Slot12.SpinResponse)FeatureTests2.SpinAgain(0);
+        var ready = (Slot12.SpinResponse)Slots11To22FeatureTests.SpinAgain(0);
         var manager = (SweetieGangxiSlotManager)BaseSlotManager.instance;
         Assert.True(ready.JackpotReady);
         Assert.True(manager.JackpotReady);
         long shownPot = UserInfoManager.instance.GetSinglePot(((MultipleSlotUI)BaseSlotUI.instance).TotalBetting(), ready.Progressive);
-        var answer = (Slot12.SpinResponse)FeatureTests2.SpinAgain(0);
+        var answer = (Slot12.SpinResponse)Slots11To22FeatureTests.SpinAgain(0);
         Assert.Equal((1, false), (answer.JackpotCount, answer.JackpotReady));
         Assert.Equal(shownPot, answer.JackpotWin);
         Assert.Equal(answer.JackpotWin.ToString("#,0"), Field<TMPro.TextMeshProUGUI>(JackpotManager.instance, "jackpotUIText").text);
@@ -115,7 +115,7 @@ public class AuditFeatureTests : IDisposable
         EnterAndSpin(server, 12, 4);
         Tap("SlotUI/SlotDebug/Custom/Custom_Normal");
         Tap("SlotUI/SlotDebug/Custom/7");
-        var answer = FeatureTests2.SpinAgain(0);
+        var answer = Slots11To22FeatureTests.SpinAgain(0);
         Assert.Equal(new[] { 7 }, answer.ReelStop);
         Assert.Contains(BaseSlotMachine.instance.reels[0].symbols[7].transform.Cast<Transform>(), light => light.gameObject.activeSelf);
         Assert.Equal(answer.TotalWin.ToString("#,0"), ((GangXiWinCoin)WinCoin.instance).CoinPro.text);
@@ -135,7 +135,7 @@ public class AuditFeatureTests : IDisposable
         var stops = first.ReelStop.ToArray();
         stops[2] = (Array.IndexOf(slot.Strips[2], GameServer.SlotMachine.Wild) - slot.HiddenRows + slot.Strips[2].Length) % slot.Strips[2].Length;
         BaseSlotManager.instance.SetDebug_StopIndexs(stops);
-        var answer = FeatureTests2.SpinAgain(0);
+        var answer = Slots11To22FeatureTests.SpinAgain(0);
         Assert.Equal(2, answer.Overlay[2, 2]);
         var wild = (CutieCatSymbol)BaseSlotMachine.instance.reels[2].symbols[1];
         Assert.Equal(100, wild.GetCurrentIndex());
@@ -181,7 +181,7 @@ public class AuditFeatureTests : IDisposable
     public void FortuneFullmoonBridgeFullMoonRouletteAddsItsTwoStops()
     {
         EnterAndSpin(server, 22);
-        Assert.True(((Slot22.SpinResponse)FeatureTests2.SpinAgain(2)).ShowFullMoon);
+        Assert.True(((Slot22.SpinResponse)Slots11To22FeatureTests.SpinAgain(2)).ShowFullMoon);
         var won = (Slot22.SpinResponse)SpinWith(1);
         foreach (var popup in new[] { "Slot22/FortuneFullmoonBridgeFreeSpinManager/FullMoonPopup", "Slot22/FortuneFullmoonBridgeRouletteManager/StartPopup", "Slot22/FortuneFullmoonBridgeRouletteManager/StartPopup" })
         {
@@ -199,7 +199,7 @@ public class AuditFeatureTests : IDisposable
         var manager = (FortuneFullmoonBridgeSlotManager)BaseSlotManager.instance;
         Assert.True(manager.isFullmoonMode);
         Assert.Equal(won.FullMoonQueueRemaingCount.ToString(), FortuneFullmoonBridgeBackgroundController.instance.FullMoonStackText.text);
-        Assert.True(((Slot22.SpinResponse)FeatureTests2.SpinAgain(0)).EndFullMoon);
+        Assert.True(((Slot22.SpinResponse)Slots11To22FeatureTests.SpinAgain(0)).EndFullMoon);
         Assert.False(manager.isFullmoonMode);
         Assert.Empty(StandIn.Exceptions);
     }

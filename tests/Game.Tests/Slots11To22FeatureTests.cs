@@ -4,12 +4,12 @@ using UnityEngine;
 using Xunit;
 using static PlayerRun;
 
-/// <summary>The features of machines 11 to 22 asked through their debug panels, played from the program's start (MachineTests2's way).</summary>
-public class FeatureTests2 : IDisposable
+/// <summary>The features of machines 11 to 22 asked through their debug panels, played from the program's start (Slots11To22Tests's way).</summary>
+public class Slots11To22FeatureTests : IDisposable
 {
     readonly GameServer.GameServer server = new GameServer.GameServer();
 
-    public FeatureTests2() { StandIn.Reset(); }
+    public Slots11To22FeatureTests() { StandIn.Reset(); }
 
     public void Dispose() { StandIn.Reset(); }
 

@@ -5,11 +5,11 @@ using Xunit;
 using static PlayerRun;
 
 /// <summary>Machines 11 to 22 played from the program's start: the Player's scenes on the game server stand-in.</summary>
-public class MachineTests2 : IDisposable
+public class Slots11To22Tests : IDisposable
 {
     readonly GameServer.GameServer server = new GameServer.GameServer();
 
-    public MachineTests2() { StandIn.Reset(); }
+    public Slots11To22Tests() { StandIn.Reset(); }
 
     public void Dispose() { StandIn.Reset(); }
 
