@@ -58,7 +58,7 @@ public class CutieCatSymbol : BaseSymbol
     public void PlayMulti(int index)
     {
         DeactiveAllMulti();
-        if (!Singleton<BasePrizeManager>.a.IsBigWin())
+        if (Singleton<BasePrizeManager>.a.IsBigWin())
         {
             TargetSetActive(multiInfo[MultipleArrayIndex[index]].BigPrize, true);
         }
@@ -70,7 +70,7 @@ public class CutieCatSymbol : BaseSymbol
     public void ActiveMulti(int index)
     {
         DeactiveAllMulti();
-        if (!Singleton<BasePrizeManager>.a.IsBigWin())
+        if (Singleton<BasePrizeManager>.a.IsBigWin())
         {
             TargetSetActive(multiInfo[MultipleArrayIndex[index]].BigPrize, true);
         }

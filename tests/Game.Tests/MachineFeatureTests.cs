@@ -139,7 +139,7 @@ public class MachineFeatureTests : IDisposable
         Assert.Equal(2, answer.Overlay[2, 2]);
         var wild = (CutieCatSymbol)BaseSlotMachine.instance.reels[2].symbols[1];
         Assert.Equal(100, wild.GetCurrentIndex());
-        Assert.True(wild.transform.Find("Multi2").gameObject.activeSelf || wild.transform.Find("BigMulti2").gameObject.activeSelf);
+        Assert.True(wild.transform.Find(BasePrizeManager.instance.IsBigWin() ? "BigMulti2" : "Multi2").gameObject.activeSelf);
         Assert.Equal(answer.TotalWin.ToString("#,0"), WinCoin.instance.CoinText.text);
         Assert.Equal(server.Users.Single(user => user.Online).Coin, UserInfoManager.Point.Coin);
     }
