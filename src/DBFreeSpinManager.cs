@@ -107,7 +107,7 @@ public class DBFreeSpinManager : MonoBehaviour {
 
 	/// <summary>
 	/// Resets both the main timer and the sub timer; the sub-state PREPARE runs alongside the CLOSE
-	/// panel and only while currOpenState stays CLOSE.
+	/// panel.
 	/// </summary>
 	public void BonusModeOn() {
 		bonusMode = true;
@@ -159,81 +159,6 @@ public class DBFreeSpinManager : MonoBehaviour {
 				openBonusMode.SetActive (true);
 				idleBonusMode.SetActive (false);
 			}
-			// The sub-state only advances inside the CLOSE case; once the main state leaves CLOSE
-			// after closeBonusModeTime, any sub-state not yet at NONE freezes.
-			switch (currSubState) {
-			case BONUS_OPEN_SUB_STATE.NONE:
-				break;
-
-			case BONUS_OPEN_SUB_STATE.PREPARE:
-				currSubTime += Time.deltaTime;
-				// Runs every frame while PREPARE lasts, so the call is scheduled many times, not
-				// once.
-				Invoke ("PalySoundbonusOpenDoorSound", 0.3f);
-				if (currSubTime >= freeSpinsPrepareTime) {
-					currSubTime = 0;
-					currSubState = BONUS_OPEN_SUB_STATE.OPEN;
-					// Only 7, 10 and 15 free spins have a panel; any other count shows nothing.
-					switch (freeSpins) {
-						case 7:
-							// Turning it off first restarts its animation even if it was left
-							// active.
-							freeSpins1.SetActive(false);
-							freeSpins1.SetActive(true);
-							break;
-
-						case 10:
-							freeSpins2.SetActive(false);
-							freeSpins2.SetActive(true);
-							break;
-
-						case 15:
-							freeSpins3.SetActive(false);
-							freeSpins3.SetActive(true);
-							break;
-					}
-				}
-				break;
-
-			case BONUS_OPEN_SUB_STATE.OPEN:
-				currSubTime += Time.deltaTime;
-				if (currSubTime >= freeSpinsOpenTime) {
-					currSubTime = 0;
-					currSubState = BONUS_OPEN_SUB_STATE.IDLE;
-						
-					nPlayCount = 0;
-				}
-				break;
-
-			case BONUS_OPEN_SUB_STATE.IDLE:
-				currSubTime += Time.deltaTime;
-				if (currSubTime >= freeSpinsIdleTime) {
-					currSubTime = 0;
-					currSubState = BONUS_OPEN_SUB_STATE.CLOSE;
-				}
-				break;
-
-			case BONUS_OPEN_SUB_STATE.CLOSE:
-				currSubTime += Time.deltaTime;
-				if (currSubTime >= freeSpinsCloseTime) {
-					currSubTime = 0f;
-					currSubState = BONUS_OPEN_SUB_STATE.NONE;
-					switch (freeSpins) {
-					case 7:
-						freeSpins1.SetActive (false);
-						break;
-
-					case 10:
-						freeSpins2.SetActive (false);
-						break;
-
-					case 15:
-						freeSpins3.SetActive (false);
-						break;
-					}
-				}
-				break;
-			}
 			break;
 
 			case BONUS_OPEN_STATE.OPEN:
@@ -245,6 +170,81 @@ public class DBFreeSpinManager : MonoBehaviour {
 					openBonusMode.SetActive (false);
 					idleBonusMode.SetActive (true);
 				}
+			break;
+		}
+
+		// The sub-state advances on its own, so it goes on after the main state leaves CLOSE.
+		switch (currSubState) {
+		case BONUS_OPEN_SUB_STATE.NONE:
+			break;
+
+		case BONUS_OPEN_SUB_STATE.PREPARE:
+			currSubTime += Time.deltaTime;
+			// Runs every frame while PREPARE lasts, so the call is scheduled many times, not
+			// once.
+			Invoke ("PalySoundbonusOpenDoorSound", 0.3f);
+			if (currSubTime >= freeSpinsPrepareTime) {
+				currSubTime = 0;
+				currSubState = BONUS_OPEN_SUB_STATE.OPEN;
+				// Only 7, 10 and 15 free spins have a panel; any other count shows nothing.
+				switch (freeSpins) {
+					case 7:
+						// Turning it off first restarts its animation even if it was left
+						// active.
+						freeSpins1.SetActive(false);
+						freeSpins1.SetActive(true);
+						break;
+
+					case 10:
+						freeSpins2.SetActive(false);
+						freeSpins2.SetActive(true);
+						break;
+
+					case 15:
+						freeSpins3.SetActive(false);
+						freeSpins3.SetActive(true);
+						break;
+				}
+			}
+			break;
+
+		case BONUS_OPEN_SUB_STATE.OPEN:
+			currSubTime += Time.deltaTime;
+			if (currSubTime >= freeSpinsOpenTime) {
+				currSubTime = 0;
+				currSubState = BONUS_OPEN_SUB_STATE.IDLE;
+					
+				nPlayCount = 0;
+			}
+			break;
+
+		case BONUS_OPEN_SUB_STATE.IDLE:
+			currSubTime += Time.deltaTime;
+			if (currSubTime >= freeSpinsIdleTime) {
+				currSubTime = 0;
+				currSubState = BONUS_OPEN_SUB_STATE.CLOSE;
+			}
+			break;
+
+		case BONUS_OPEN_SUB_STATE.CLOSE:
+			currSubTime += Time.deltaTime;
+			if (currSubTime >= freeSpinsCloseTime) {
+				currSubTime = 0f;
+				currSubState = BONUS_OPEN_SUB_STATE.NONE;
+				switch (freeSpins) {
+				case 7:
+					freeSpins1.SetActive (false);
+					break;
+
+				case 10:
+					freeSpins2.SetActive (false);
+					break;
+
+				case 15:
+					freeSpins3.SetActive (false);
+					break;
+				}
+			}
 			break;
 		}
 

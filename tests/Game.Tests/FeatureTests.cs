@@ -47,8 +47,11 @@ public class FeatureTests : IDisposable
     {
         StartAndSignIn(server);
         EnterSlot(7);
-        var (trigger, won) = PlayFreeSpins();
+        // The intro's panel of the 10 free spins won closes again.
+        const string panel = "Slot7/DBFreeSpinManager/freeSpins2";
+        var (trigger, won) = PlayFreeSpins(() => Until(() => GameObject.Find(panel) != null));
         Assert.Equal(won, BaseSlotManager.instance.GetFreeWins());
+        Assert.Null(GameObject.Find(panel));
     }
 
     /// <summary>DragonBall's free spins hold reels 1, 5 and 9 on the scatter they lock: the server stops them there too.</summary>
