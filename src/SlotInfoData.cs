@@ -57,7 +57,7 @@ public class SlotInfoData : ScriptableObject
     public int GetSlotNumFromUUID(string str)
     {
         for (int i = 0; i < UserInfoManager.instance.SlotInfoList.Count; i++)
-            if (UserInfoManager.instance.SlotInfoList[i].Equals(str)) return i;
+            if (UserInfoManager.instance.SlotInfoList[i].Uuid == str) return i;
 
         return -1;
     }

@@ -548,7 +548,7 @@ public class UIPopup_Profile : UIPopup
             // into the slot.
             if (Singleton<AssetBundleManager>.instance.SlotAssetDownload(slotInfo.Id))
             {
-                GameManager.instance.EnterSlotScene(SlotInfoData.instance.GetSlotNumFromUUID(_playerProfileData.CurrentPlayingSlotUuid), _playerProfileData.CurrentRoomId);
+                GameManager.instance.EnterSlotScene(slotInfo.Id, _playerProfileData.CurrentRoomId);
             }
         }
         else

@@ -369,6 +369,17 @@ public class MetaJobsTests : IDisposable
         Assert.DoesNotContain(jun.Id, user.Friends);
         Assert.DoesNotContain("Jun", UserInfoManager.Friends.Select(f => f.Nickname));
         Assert.Empty(StandIn.Exceptions);
+
+        // Mei playing slot 5 in her room: playing together enters that slot, for her room.
+        Popup<UIPopup_Profile>().ClosePopup();
+        Until(() => Popup<UIPopup_Profile>() == null);
+        Download(5);
+        var playing = Ask<PlayerProfile>(done => NetworkManager.instance.GetPlayerProfile(mei.Id, done));
+        playing.CurrentPlayingSlotUuid = server.Slots.Single(slot => slot.Id == 5).Uuid;
+        playing.CurrentRoomId = "room-of-mei";
+        lobby.OnPlayerImageButton(playing);
+        Tap("UIManager/UIPopup_Profile/Dialog/FriendOption/PlayTogether/PlayTogetherButton");
+        Assert.Equal((5, "room-of-mei"), (UserInfoManager.instance.CurrentSlotIndex, UserInfoManager.instance.DestinationRoomId));
     }
 
     /// <summary>Opens another player's profile as met in a slot room, the friend buttons shown.</summary>
