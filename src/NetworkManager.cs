@@ -732,7 +732,7 @@ public class NetworkManager : Photon.PunBehaviour
         return this.SendCustomRequest(OperationCode.GetSlotList, (byte)MessageCode.SLOT_LIST, data,
             (retCode, jsonData) =>
             {
-                JToken json = JToken.Parse(jsonData);
+                JToken json = jsonData == null ? null : JToken.Parse(jsonData);
                 action(json);
             });
     }
@@ -746,7 +746,7 @@ public class NetworkManager : Photon.PunBehaviour
 		return this.SendCustomRequest(OperationCode.GetBundleInfoList, (byte)MessageCode.ASSETBUNDLE_INFO_LIST, data,
             (retCode, jsonData) =>
             {
-                JToken json = JToken.Parse(jsonData);
+                JToken json = jsonData == null ? null : JToken.Parse(jsonData);
                 action(json);
             });
     }
@@ -884,10 +884,11 @@ public class NetworkManager : Photon.PunBehaviour
         this.SendCustomRequest(OperationCode.Spin, new byte[] { (byte)MessageCode.SPIN, (byte)MessageCode.ASSETS }, data,
             (retCode, jsonData) =>
             {
-                WriteLog("OnSpinResult:{0}", new object[] { jsonData[0] });
+                WriteLog("OnSpinResult:{0}", new object[] { jsonData == null ? null : jsonData[0] });
                 Working = null;
 
-                if (action == null)
+                // A refused spin brings no result to hand on.
+                if (action == null || jsonData == null)
                     return;
 
                 // The counter only rises when a callback is present. It is reset to 0 when
@@ -2188,6 +2189,8 @@ public class NetworkManager : Photon.PunBehaviour
             {
                 ((LobbyInMessage)currentMessage).responseAction();
                 currentMessage.RecieveState = DONE;
+                // The same action is ActEnterLobby, which the room list update would run again.
+                this.ActEnterLobby = null;
             }
             else if (this.ActEnterLobby != null)
             {

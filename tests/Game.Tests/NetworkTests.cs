@@ -93,5 +93,13 @@ public class NetworkTests : IDisposable
         Assert.Equal(UserInfoManager.Point.Coin - bet * (int)detail["line_num"] + result.TotalWin, result.Coin);
         Assert.Equal(result.MaxBet, UserInfoManager.instance.MaxBet);
         Assert.Empty(StandIn.Exceptions);
+
+        // A spin the server refuses, the coins being gone, hands on no result and throws nothing.
+        server.Users.Single(user => user.Online).Coin = 0;
+        result = null;
+        NetworkManager.instance.Spin<Slot1.SpinResponse>(slot.Uuid, bet, 0, null, 0, response => result = response);
+        StandIn.Step(30);
+        Assert.Null(result);
+        Assert.Empty(StandIn.Exceptions);
     }
 }
