@@ -3,8 +3,9 @@ using System;
 public class FortuneFullmoonBridgePrizeManager : BasePrizeManager
 {
     /// <summary>
-    /// Outside free spins each map gets one extra empty leading entry (start = 1). Only the first
-    /// count entries keep their payline marks; the rest stay all zeros.
+    /// Outside free spins each reel's column gets one extra empty leading entry (start = 1), as
+    /// the server's bitmap does. Only the first count reels keep their payline marks; the rest
+    /// stay all zeros.
     /// </summary>
     protected override int[][] GetBitMap(int payline, int count)
     {
@@ -16,15 +17,14 @@ public class FortuneFullmoonBridgePrizeManager : BasePrizeManager
 
         int[][] bitmap = bitmapData[payline];
 
-        int[][] newbitmap = new int[bitmap.Length + start][];
+        int[][] newbitmap = new int[bitmap.Length][];
 
-        // With start = 1 and 5 source rows, i runs 1..5 and newbitmap[0] stays null.
-        for (int i = start; i < bitmap.Length + start; i++)
+        for (int i = 0; i < bitmap.Length; i++)
         {
-            newbitmap[i] = new int[bitmap[i - start].Length];
-            if (i - start < count)
+            newbitmap[i] = new int[bitmap[i].Length + start];
+            if (i < count)
             {
-                Array.Copy(bitmap[i - start], newbitmap[i], bitmap[i - start].Length);
+                Array.Copy(bitmap[i], 0, newbitmap[i], start, bitmap[i].Length);
             }
         }
 
